@@ -1,0 +1,121 @@
+namespace Zaplati.Spravki
+{
+    partial class FrmForma76
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.eZveno = new System.Windows.Forms.TextBox();
+            this.bOK = new System.Windows.Forms.Button();
+            this.bZatvori = new System.Windows.Forms.Button();
+            this.ckbNerabotni = new System.Windows.Forms.CheckBox();
+            System.Windows.Forms.Label label1 = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            label1.AutoSize = true;
+            label1.Location = new System.Drawing.Point(12, 15);
+            label1.Name = "label1";
+            label1.Size = new System.Drawing.Size(41, 13);
+            label1.TabIndex = 0;
+            label1.Text = "Звено:";
+            // 
+            // eZveno
+            // 
+            this.eZveno.Location = new System.Drawing.Point(59, 12);
+            this.eZveno.Name = "eZveno";
+            this.eZveno.Size = new System.Drawing.Size(109, 20);
+            this.eZveno.TabIndex = 1;
+            // 
+            // bOK
+            // 
+            this.bOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.bOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.bOK.Location = new System.Drawing.Point(12, 61);
+            this.bOK.Name = "bOK";
+            this.bOK.Size = new System.Drawing.Size(75, 23);
+            this.bOK.TabIndex = 2;
+            this.bOK.Text = "ОК";
+            this.bOK.UseVisualStyleBackColor = true;
+            this.bOK.Click += new System.EventHandler(this.bOK_Click);
+            // 
+            // bZatvori
+            // 
+            this.bZatvori.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.bZatvori.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.bZatvori.Location = new System.Drawing.Point(93, 61);
+            this.bZatvori.Name = "bZatvori";
+            this.bZatvori.Size = new System.Drawing.Size(75, 23);
+            this.bZatvori.TabIndex = 3;
+            this.bZatvori.Text = "Затвори";
+            this.bZatvori.UseVisualStyleBackColor = true;
+            // 
+            // ckbNerabotni
+            // 
+            this.ckbNerabotni.AutoSize = true;
+            this.ckbNerabotni.Checked = true;
+            this.ckbNerabotni.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.ckbNerabotni.Location = new System.Drawing.Point(12, 38);
+            this.ckbNerabotni.Name = "ckbNerabotni";
+            this.ckbNerabotni.Size = new System.Drawing.Size(160, 17);
+            this.ckbNerabotni.TabIndex = 4;
+            this.ckbNerabotni.Text = "Отб. на неработни дни с Н";
+            this.ckbNerabotni.UseVisualStyleBackColor = true;
+            // 
+            // FrmForma76
+            // 
+            this.AcceptButton = this.bOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.bZatvori;
+            this.ClientSize = new System.Drawing.Size(180, 96);
+            this.Controls.Add(this.ckbNerabotni);
+            this.Controls.Add(this.bZatvori);
+            this.Controls.Add(this.bOK);
+            this.Controls.Add(this.eZveno);
+            this.Controls.Add(label1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "FrmForma76";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Форма 76";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.TextBox eZveno;
+        private System.Windows.Forms.Button bOK;
+        private System.Windows.Forms.Button bZatvori;
+        private System.Windows.Forms.CheckBox ckbNerabotni;
+    }
+}

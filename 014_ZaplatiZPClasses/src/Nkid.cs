@@ -1,0 +1,295 @@
+using System;
+using System.Linq;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+using Zaplati.ZPGlobal;
+
+namespace Zaplati.ZPClasses
+{
+    public class Nkid: NKBase,OperaciiDB
+    {
+        public Nkid(int aGodina) : base(aGodina)
+        {
+            sTip = "nkid";            
+        }
+        public Nkid(string Kod, string Ime, int Godina)
+            : base(Kod, Ime, Godina)
+        {
+            sTip = "nkid";
+        }
+        /// <summary>
+        /// Loads the name for this code and year from the database. When no row matches or the
+        /// query fails, the code is cleared to an empty string, which callers test to tell a
+        /// missing entry from a found one.
+        /// </summary>
+        public Nkid(string Kod, int Godina)
+            : base(Kod, Godina)
+        {            
+            sTip = "nkid";
+
+            SqlConnection Konekcija = new SqlConnection(Global.strMainConn);
+            SqlCommand Temp = new SqlCommand();
+
+            Temp.Connection=Konekcija;
+
+            Temp.CommandText="select nkid_ime from nkid where nkid_kod = @kod and nk_godina = @godina";
+            Temp.Parameters.AddWithValue("@kod", sKod ?? "");
+            Temp.Parameters.AddWithValue("@godina", iGodina);
+
+            try
+            {
+                Konekcija.Open();
+                object imePom = Temp.ExecuteScalar();
+
+                if (imePom != null)
+                {
+                    sIme = imePom.ToString();
+                }
+                else
+                {
+                    sKod = "";
+                }
+            }
+            catch (Exception ex)
+            {
+                // Clearing the code here makes a failed lookup look the same as a missing row to
+                // callers such as DobaviDB.
+                sKod = "";
+                MessageBox.Show(ex.Message, "Nkid", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            finally             
+            {
+                Konekcija.Close();
+            }
+        }
+        /// <summary>
+        /// Two entries are equal when both code and year match; the name is ignored.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            Nkid Pom = obj as Nkid;
+
+            if ((object)Pom == null)
+            {
+                return false;
+            }
+            if (Convert.IsDBNull(obj))
+            {
+                return false;
+            }
+
+            if (sKod != Pom.sKod)
+            {
+                return false;
+            }
+            if (iGodina != Pom.iGodina)
+            {
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// The hash comes from the base class, not from the code and year that Equals compares.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+        public override string ToString()
+        {
+            return String.Format("{0,-10}{1}", sKod, sIme);
+        }
+        /// <summary>
+        /// Any null operand makes == false, even when both are null.
+        /// </summary>
+        public static bool operator ==(Nkid a, Nkid b)
+        {
+            if (((object)a == null) || ((object)b == null))
+            {
+                return false;
+            }
+            if (a.iGodina != b.iGodina)
+            {
+                return false;
+            }
+            if (a.sKod != b.sKod)
+            {
+                return false;
+            }
+             return true;
+        }
+        /// <summary>
+        /// Kept as the exact negation of ==, so a null operand always gives true.
+        /// </summary>
+        public static bool operator !=(Nkid a, Nkid b)
+        {
+            if (((object)a == null)||((object)b == null))
+            {
+                return true;
+            }
+            if (a.iGodina != b.iGodina)
+            {
+                return true;
+            }
+            if (a.sKod != b.sKod)
+            {
+                return true;
+            }
+            return false;         
+        }
+        /// <summary>
+        /// Copies fields directly instead of using the lookup constructor, so cloning never queries
+        /// the database.
+        /// </summary>
+        public Nkid Clone()
+        {
+            Nkid Pom = new Nkid(iGodina);
+            Pom.iGodina = iGodina;
+            Pom.sKod = sKod;
+            Pom.sIme = sIme;
+            Pom.sTip = sTip;
+            return Pom;
+        }
+
+        #region OperaciiDB Members
+
+        public bool DobaviDB(SqlTransaction trans)
+        {
+            // A fresh lookup decides insert versus update: if the code already exists for this
+            // year the row is updated instead, so calling this twice never inserts a duplicate.
+            // The lookup runs on its own connection, outside any passed transaction.
+            if ((new Nkid(sKod, iGodina)).kod != "")
+            {
+                return ObnoviDB(trans);
+            }
+            // Column order must match the table: code, name, year.
+            SqlCommand Temp = new SqlCommand("insert into nkid values(@kod, @ime, @godina)");
+            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            Temp.Parameters.AddWithValue("@ime", this.sIme ?? "");
+            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+            // Without a transaction the command gets its own connection and closes it in finally;
+            // with one, the caller's connection is used and left open for the caller to commit or
+            // roll back.
+            if (trans == null)
+            {
+                Temp.Connection = new SqlConnection(Global.strMainConn);
+            }
+            else
+            {
+                Temp.Transaction = trans;
+                Temp.Connection = trans.Connection;
+            }
+
+            try
+            {
+                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                {
+                    Temp.Connection.Open();
+                }
+                Temp.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Nkid::DobaviDB", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            finally
+            {
+                if (trans == null)
+                {
+                    Temp.Connection.Close();
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Deletes only the row for this code and year; other years keep their entry with the same
+        /// code.
+        /// </summary>
+        public bool IztriiDB(SqlTransaction trans)
+        {
+            SqlCommand Temp = new SqlCommand("delete from nkid where nkid_kod = @kod"
+                                             + " and nk_godina = @godina");
+            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+            if (trans == null)
+            {
+                Temp.Connection = new SqlConnection(Global.strMainConn);
+            }
+            else
+            {
+                Temp.Transaction = trans;
+                Temp.Connection = trans.Connection;
+            }
+            try
+            {
+                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                {
+                    Temp.Connection.Open();
+                }
+                Temp.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Nkid::IztriiDB", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            finally
+            {
+                if (trans == null)
+                {
+                    Temp.Connection.Close();
+                }
+            }
+            return true;
+
+        }
+
+        /// <summary>
+        /// Only the name can change; code and year identify the row. If no row matches, nothing is
+        /// written and the method still returns true.
+        /// </summary>
+        public bool ObnoviDB(SqlTransaction trans)
+        {
+            SqlCommand Temp = new SqlCommand();
+            if (trans == null)
+            {
+                Temp.Connection = new SqlConnection(Global.strMainConn);
+            }
+            else
+            {
+                Temp.Transaction = trans;
+                Temp.Connection = trans.Connection;
+            }
+            Temp.CommandText = "update nkid set nkid_ime = @ime" + " where nkid_kod = @kod"
+                               + " and nk_godina = @godina";
+            Temp.Parameters.AddWithValue("@ime", this.sIme ?? "");
+            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+
+            try
+            {
+                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                {
+                    Temp.Connection.Open();
+                }
+                Temp.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Nkid::ObnoviDB", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            finally
+            {
+                if (trans == null)
+                {
+                    Temp.Connection.Close();
+                }
+            }
+            return true;
+        }
+        #endregion
+    }
+}
