@@ -44,7 +44,7 @@ start_sqlserver() {
   mkdir -p "$ZAPLATI_SQL_DATA"
   dotnet build -nologo -v q "$proj" >/dev/null
   local log="$ZAPLATI_SQL_DATA/server.log"
-  dotnet run --no-build --project "$proj" -- --port "$ZAPLATI_SQL_PORT" --data "$ZAPLATI_SQL_DATA" \
+  dotnet "$ROOT/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" --port "$ZAPLATI_SQL_PORT" --data "$ZAPLATI_SQL_DATA" \
     --sa-password "$ZAPLATI_SA_PASSWORD" >"$log" 2>&1 &
   STARTED_PIDS+=($!)
   for _ in $(seq 1 100); do

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Platejni;
+using Xunit;
+
+namespace Zaplati.Tests.Platejni
+{
+    public class PlatejniTests
+    {
+        // The sample order Platejni's Program starts with.
+        private static Platejno Primer()
+        {
+            Platejno p = new Platejno();
+            p.bankaIme = "Банка ДСК-ЕАД";
+            p.bankaKlon = "оф. София";
+            p.bankaAdres = "кл. Калоян";
+            p.dataPredstavqne = new DateTime(2013, 5, 16);
+            p.poluchatel = "ТД на НАП";
+            p.poluchatelBanka = "Си Банк АД";
+            p.poluchatelIBAN = "BG27BUIB98888193944400";
+            p.poluchatelBIC = "BUIBBGSF";
+            p.suma = 324.65m;
+            p.osnovanie = "Осигуровки за м. 04.2013";
+            p.dataDokument = new DateTime(2013, 5, 16);
+            p.periodOt = new DateTime(2013, 4, 1);
+            p.periodDo = new DateTime(2013, 4, 30);
+            p.zadaljenoLice = "ЕТ \"Примерна Фирма\"";
+            p.bulstat = "1234567890";
+            p.nareditel = "ЕТ \"Примерна Фирма\"";
+            p.nareditelIBAN = "BG00STSA00000000000000";
+            p.nareditelBIC = "STSABGSF";
+            p.platejnaSistema = "БИСЕРА";
+            p.vidPlastane = "111111";
+            return p;
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static void Click(object o, string name)
+        {
+            try
+            {
+                o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        // The report's text boxes as the viewer shows them, by text box name.
+        private static string Shown(Form report, string textBox)
+        {
+            Control[] found = report.Controls.Find(textBox, true);
+            Assert.Single(found);
+            return found[0].Text;
+        }
+
+        [Fact]
+        public void EditedFieldsAreKeptAndPreviewed()
+        {
+            Platejno pl = Primer();
+            using (FrmPlatejnoDanni frm = new FrmPlatejnoDanni(pl))
+            {
+                frm.Show();
+                Application.DoEvents();
+                Field<TextBox>(frm, "ePolIBAN").Text = "BG80BNBG96611020345678";
+                Field<TextBox>(frm, "eSuma").Text = "1500.50";
+                Field<TextBox>(frm, "eOsnovanie").Text = "Данъци за м. 05.2013";
+                Field<RadioButton>(frm, "rbEgn").Checked = true;
+                Field<TextBox>(frm, "eBulstat").Text = "7501010010";
+
+                // "Печат" opens the preview modally; it is read and closed from a timer tick.
+                string shownSuma = null, shownIban = null, shownEgn = null;
+                Timer t = new Timer();
+                t.Interval = 200;
+                t.Tick += delegate
+                {
+                    Form rep = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is FrmPlatejnoReport);
+                    if (rep == null) return;
+                    t.Stop();
+                    shownSuma = Shown(rep, "tb_suma");
+                    shownIban = Shown(rep, "tb_poluchatelIBANIntervali");
+                    shownEgn = Shown(rep, "tb_EGN");
+                    rep.Close();
+                };
+                t.Start();
+                Click(frm, "bPechat_Click");
+                t.Dispose();
+
+                Assert.Equal("BG80BNBG96611020345678", pl.poluchatelIBAN);
+                Assert.Equal(1500.50m, pl.suma);
+                Assert.Equal("Данъци за м. 05.2013", pl.osnovanie);
+                Assert.Equal("7501010010", pl.EGN);
+                Assert.Equal("", pl.bulstat);
+                Assert.Equal("1500.50", shownSuma);
+                Assert.Equal("B G 8 0 B N B G 9 6 6 1 1 0 2 0 3 4 5 6 7 8", shownIban);
+                Assert.Equal("7501010010", shownEgn);
+            }
+        }
+
+        [Fact]
+        public void AmountThatIsNoNumberIsRefused()
+        {
+            Platejno pl = Primer();
+            using (FrmPlatejnoDanni frm = new FrmPlatejnoDanni(pl))
+            {
+                frm.Show();
+                Application.DoEvents();
+                Field<TextBox>(frm, "eSuma").Text = "12,3x";
+                Assert.Throws<FormatException>(() => Click(frm, "bPechat_Click"));
+                Assert.Equal(324.65m, pl.suma);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is FrmPlatejnoReport);
+            }
+        }
+
+        [Fact]
+        public void PreviewShowsOnePagePerOrder()
+        {
+            Platejno a = Primer();
+            Platejno b = Primer();
+            b.suma = 12.5m;
+            b.poluchatel = "ТД на НАП Пловдив";
+            using (FrmPlatejnoReport rep = new FrmPlatejnoReport(new System.Collections.Generic.List<Platejno> { a, b }, "Платежни по параграфи", false))
+            {
+                rep.Show();
+                Application.DoEvents();
+                Control[] sumi = rep.Controls.Find("tb_suma", true);
+                Assert.Equal(new[] { "324.65", "12.50" }, sumi.Select(c => c.Text).ToArray());
+                Assert.Equal("ТД на НАП Пловдив", rep.Controls.Find("tb_poluchatel", true)[1].Text);
+                Assert.Equal("  триста двадесет и четири лв. 65 ст.", rep.Controls.Find("tb_sumaSlovom", true)[0].Text);
+            }
+        }
+    }
+}
