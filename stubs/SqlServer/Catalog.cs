@@ -21,6 +21,16 @@ namespace SqlServerStandIn
             }
         }
 
+        public static readonly Dictionary<string, int> TypeIds = new Dictionary<string, int>
+        {
+            { "image", 34 }, { "text", 35 }, { "uniqueidentifier", 36 }, { "date", 40 }, { "time", 41 }, { "datetime2", 42 }, { "tinyint", 48 },
+            { "smallint", 52 }, { "int", 56 }, { "smalldatetime", 58 }, { "real", 59 }, { "money", 60 }, { "datetime", 61 }, { "float", 62 },
+            { "ntext", 99 }, { "bit", 104 }, { "decimal", 106 }, { "numeric", 108 }, { "smallmoney", 122 }, { "bigint", 127 }, { "varbinary", 165 },
+            { "varchar", 167 }, { "binary", 173 }, { "char", 175 }, { "nvarchar", 231 }, { "nchar", 239 }, { "sysname", 256 }
+        };
+
+        static int TypeId(string name) => TypeIds.TryGetValue(name, out var i) ? i : 231;
+
         class Obj { public string Name, Type, TypeDesc, Created; public int Id; }
 
         static List<Obj> Objects(Session s, string db)
@@ -195,7 +205,8 @@ namespace SqlServerStandIn
                             }
                         }
                         if (key == "sys.columns")
-                            Fill(s, tname, "object_id int, table_name nvarchar(128), name nvarchar(128)" + S + ", column_id int, type_name nvarchar(128), max_length smallint, precision tinyint, scale tinyint, is_nullable bit, is_identity bit, char_len int", rows);
+                            Fill(s, tname, "object_id int, table_name nvarchar(128), name nvarchar(128)" + S + ", column_id int, type_name nvarchar(128), max_length smallint, precision tinyint, scale tinyint, is_nullable bit, is_identity bit, char_len int, system_type_id tinyint, user_type_id int",
+                                rows.Select(r => r.Concat(new object[] { TypeId((string)r[4]), TypeId((string)r[4]) }).ToArray()));
                         else if (key == "sys.syscolumns")
                             Fill(s, tname, "id int, table_name nvarchar(128), name nvarchar(128)" + S + ", colid smallint, type_name nvarchar(128), length smallint, prec smallint, scale int, isnullable int, is_identity int, char_len int", rows);
                         else
@@ -241,6 +252,76 @@ namespace SqlServerStandIn
                         Fill(s, tname, "role_name nvarchar(128)" + S + ", member_name nvarchar(128)" + S, rows);
                         break;
                     }
+                case "sys.sql_modules":
+                    {
+                        string sch = s.Schema(db);
+                        var rows = new List<object[]>();
+                        using (var cmd = s.Conn.CreateCommand())
+                        {
+                            cmd.CommandText = "SELECT name, body FROM " + s.Q(sch) + ".__procs";
+                            using (var r = cmd.ExecuteReader())
+                                while (r.Read()) rows.Add(new object[] { StableId(dbName, r.GetString(0)), r.GetString(1) });
+                        }
+                        Fill(s, tname, "object_id int, definition nvarchar(-1)", rows);
+                        break;
+                    }
+                case "sys.indexes": case "sys.index_columns":
+                    {
+                        string sch = s.Schema(db);
+                        var idx = new List<object[]>(); var cols = new List<object[]>();
+                        foreach (var o in Objects(s, db).Where(o => o.Type == "U "))
+                        {
+                            var ts = s.GetSchema(sch, o.Name);
+                            var list = new List<(string, bool, string)>();
+                            using (var cmd = s.Conn.CreateCommand())
+                            {
+                                cmd.CommandText = "PRAGMA " + s.Q(sch) + ".index_list(" + s.Q(o.Name) + ")";
+                                using (var r = cmd.ExecuteReader()) while (r.Read()) list.Add((r.GetString(1), r.GetInt64(2) != 0, r.GetString(3)));
+                            }
+                            int id = 1;
+                            var pkCols = ts?.Columns.Where(c => c.Pk).ToList() ?? new List<ColumnInfo>();
+                            if (pkCols.Count == 1 && pkCols[0].Identity)
+                            {
+                                idx.Add(new object[] { o.Id, "PK_" + o.Name, id, 1, 1, 1 });
+                                cols.Add(new object[] { o.Id, id, ts.Columns.IndexOf(pkCols[0]) + 1, 1, 0 });
+                                id++;
+                            }
+                            foreach (var (iname, unique, origin) in list)
+                            {
+                                bool pk = origin == "pk";
+                                string shown = pk ? "PK_" + o.Name : iname.StartsWith(o.Name + ".") ? iname.Substring(o.Name.Length + 1) : iname;
+                                idx.Add(new object[] { o.Id, shown, id, pk ? 1 : 0, unique ? 1 : 0, pk ? 1 : 2 });
+                                using (var cmd = s.Conn.CreateCommand())
+                                {
+                                    cmd.CommandText = "PRAGMA " + s.Q(sch) + ".index_info(" + s.Q(iname) + ")";
+                                    using (var r = cmd.ExecuteReader())
+                                        while (r.Read()) cols.Add(new object[] { o.Id, id, r.GetInt64(1) + 1, r.GetInt64(0) + 1, 0 });
+                                }
+                                id++;
+                            }
+                        }
+                        if (key == "sys.indexes")
+                            Fill(s, tname, "object_id int, name nvarchar(128)" + S + ", index_id int, is_primary_key bit, is_unique bit, type tinyint", idx);
+                        else
+                            Fill(s, tname, "object_id int, index_id int, column_id int, key_ordinal tinyint, is_descending_key bit", cols);
+                        break;
+                    }
+                case "sys.foreign_keys":
+                    Fill(s, tname, "name nvarchar(128)" + S + ", object_id int, parent_object_id int, referenced_object_id int, delete_referential_action tinyint, update_referential_action tinyint", new object[0][]);
+                    break;
+                case "sys.foreign_key_columns":
+                    Fill(s, tname, "constraint_object_id int, constraint_column_id int, parent_object_id int, parent_column_id int, referenced_object_id int, referenced_column_id int", new object[0][]);
+                    break;
+                case "sys.triggers":
+                    Fill(s, tname, "name nvarchar(128)" + S + ", object_id int, parent_class tinyint, parent_id int, is_ms_shipped bit, is_disabled bit", new object[0][]);
+                    break;
+                case "sys.database_permissions":
+                    Fill(s, tname, "class tinyint, major_id int, minor_id int, grantee_principal_id int, grantor_principal_id int, type char(4), permission_name nvarchar(128), state char(1), state_desc nvarchar(60)", new object[0][]);
+                    break;
+                case "sys.types":
+                    Fill(s, tname, "name nvarchar(128)" + S + ", system_type_id tinyint, user_type_id int, max_length smallint, precision tinyint, scale tinyint, is_nullable bit, is_user_defined bit",
+                        TypeIds.Select(kv => new object[] { kv.Key, kv.Value, kv.Value, 8, 0, 0, 1, 0 }));
+                    break;
                 default:
                     throw new SqlError(208, "Invalid object name '" + key + "' (not kept by the SQL Server stand-in).");
             }

@@ -49,6 +49,7 @@ namespace SqlServerStandIn
         readonly Dictionary<string, Cursor> cursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, TSqlFragment> parseCache = new Dictionary<string, TSqlFragment>();
         int tableVarSeq;
+        int dynDepth;
 
         // ---------------- SQLite connection and databases ----------------
 
@@ -78,16 +79,24 @@ namespace SqlServerStandIn
             return info.Name;
         }
 
+        readonly Dictionary<string, DbInfo> attachedInfo = new Dictionary<string, DbInfo>(StringComparer.OrdinalIgnoreCase);
+
         void EnsureAttached(DbInfo info)
         {
-            if (attached.ContainsKey(info.Name)) { attached[info.Name] = ++attachTick; return; }
+            if (attached.ContainsKey(info.Name))
+            {
+                if (attachedInfo.TryGetValue(info.Name, out var was) && ReferenceEquals(was, info)) { attached[info.Name] = ++attachTick; return; }
+                // the database was dropped and made again (or restored as new) since this session opened it
+                if (TranCount > 0) throw new SqlError(50000, "The stand-in cannot reopen database '" + info.Name + "' inside a transaction.");
+                Detach(info.Name);
+                SchemaChanged();
+            }
             if (TranCount > 0)
                 throw new SqlError(50000, "The stand-in cannot open database '" + info.Name + "' inside a transaction; open it before BEGIN TRANSACTION.");
             if (attached.Count >= 8)
             {
                 var victim = attached.Where(kv => !kv.Key.Equals(CurrentDb, StringComparison.OrdinalIgnoreCase)).OrderBy(kv => kv.Value).First().Key;
-                Sql("DETACH DATABASE \"" + victim + "\"");
-                attached.Remove(victim);
+                Detach(victim);
             }
             if (!File.Exists(info.Path)) throw new SqlError(5120, "Unable to open the physical file \"" + info.Path + "\".");
             using (var cmd = Conn.CreateCommand())
@@ -98,10 +107,12 @@ namespace SqlServerStandIn
             }
             Server.InitDbTables(Conn, info.Name);
             attached[info.Name] = ++attachTick;
+            attachedInfo[info.Name] = info;
         }
 
         void Detach(string name)
         {
+            attachedInfo.Remove(name);
             if (attached.Remove(name))
                 try { Sql("DETACH DATABASE \"" + name + "\""); } catch (Exception) { }
         }
@@ -113,7 +124,7 @@ namespace SqlServerStandIn
             Schema(info.Name);
             string old = CurrentDb;
             CurrentDb = info.Name;
-            if (sendEnv)
+            if (sendEnv && dynDepth == 0 && procDepth == 0)
             {
                 Out.EnvChange(1, info.Name, old);
                 SendInfo("Changed database context to '" + info.Name + "'.", 5701);
@@ -182,6 +193,18 @@ namespace SqlServerStandIn
                 if (sqlText == null || sqlText.IndexOf("AUTOINCREMENT", StringComparison.OrdinalIgnoreCase) < 0)
                     foreach (var c in s.Columns) c.Identity = false;
             }
+            if (schema != "temp" && s.Columns.Any(c => c.Identity))
+                using (var cmd = Conn.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT col, type FROM " + Q(schema) + ".__identity WHERE tbl = @t";
+                    cmd.Parameters.AddWithValue("@t", table);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read())
+                        {
+                            var c = s.Find(r.GetString(0));
+                            if (c != null && c.Identity) c.Type = SqlType.Parse(r.GetString(1)) ?? c.Type;
+                        }
+                }
             if (schema != "temp")
                 using (var cmd = Conn.CreateCommand())
                 {
@@ -231,8 +254,36 @@ namespace SqlServerStandIn
             if (frag is TSqlScript script)
                 foreach (var batch in script.Batches)
                     foreach (var st in batch.Statements)
-                        Exec(st, scope);
+                        ExecStatement(st, scope);
         }
+
+        static readonly HashSet<int> StatementLevel = new HashSet<int>
+        {
+            2627, 2601, 515, 547, 8152, 8134, 2812, 2714, 1801, 3701, 3702, 15151, 15023, 15025, 15007, 15410, 5120, 50000
+        };
+
+        int tryDepth;
+
+        /// <summary>Runs one statement; as in SQL Server, an error that ends only the statement is sent and the
+        /// batch goes on (outside TRY), with @@ERROR set.</summary>
+        void ExecStatement(TSqlStatement st, Scope scope)
+        {
+            try
+            {
+                Exec(st, scope);
+                if (!(st is IfStatement || st is WhileStatement || st is BeginEndBlockStatement || st is TryCatchStatement)) ErrorVar = 0;
+            }
+            catch (Exception ex) when (tryDepth == 0 && (ex is SqlError || ex is SqliteException))
+            {
+                var e = Wrap(ex);
+                if (!e.StatementLevel && !(StatementLevel.Contains(e.Number) && e.Number != 50000)) throw;
+                SendError(e);
+                ErrorVar = e.Number;
+                HadError = true;
+            }
+        }
+
+        public bool HadError;
 
         // ---------------- statements ----------------
 
@@ -245,7 +296,7 @@ namespace SqlServerStandIn
         public void ExecList(StatementList list, Scope scope)
         {
             if (list == null) return;
-            foreach (var s in list.Statements) Exec(s, scope);
+            foreach (var s in list.Statements) ExecStatement(s, scope);
         }
 
         public void Exec(TSqlStatement st, Scope scope)
@@ -275,10 +326,10 @@ namespace SqlServerStandIn
                         SchemaChanged();
                         break;
                     }
-                case SetVariableStatement s: ExecSetVar(s, scope); break;
+                case SetVariableStatement s: ExecSetVar(s, scope); RowCount = 1; break;
                 case IfStatement s:
-                    if (EvalBool(s.Predicate, scope)) Exec(s.ThenStatement, scope);
-                    else if (s.ElseStatement != null) Exec(s.ElseStatement, scope);
+                    if (EvalBool(s.Predicate, scope)) ExecStatement(s.ThenStatement, scope);
+                    else if (s.ElseStatement != null) ExecStatement(s.ElseStatement, scope);
                     break;
                 case WhileStatement s:
                     {
@@ -286,7 +337,7 @@ namespace SqlServerStandIn
                         while (EvalBool(s.Predicate, scope))
                         {
                             if (++guard > 10000000) throw new SqlError(50000, "WHILE loop ran too long.");
-                            try { Exec(s.Statement, scope); }
+                            try { ExecStatement(s.Statement, scope); }
                             catch (BreakSignal) { break; }
                             catch (ContinueSignal) { }
                         }
@@ -310,16 +361,18 @@ namespace SqlServerStandIn
                             msg = System.Text.RegularExpressions.Regex.Replace(msg, "%[-+ 0#]*\\d*[dsiu]", m => ai < args.Length ? (string)args[ai++] : m.Value);
                         }
                         if (sev <= 10) SendInfo(msg, 50000);
-                        else throw new SqlError(50000, msg, (byte)Math.Min(sev, 18));
+                        else throw new SqlError(50000, msg, (byte)Math.Min(sev, 18)) { StatementLevel = true };
                         break;
                     }
                 case ThrowStatement s:
                     if (s.Message == null) throw new SqlError(50000, "THROW");
                     throw new SqlError((int)SqlType.ToLong(Eval(s.ErrorNumber, scope, out _)), SqlType.ToText(Eval(s.Message, scope, out _)));
                 case TryCatchStatement s:
-                    try { ExecList(s.TryStatements, scope); }
+                    tryDepth++;
+                    try { ExecList(s.TryStatements, scope); tryDepth--; }
                     catch (Exception e) when (!(e is ReturnSignal || e is BreakSignal || e is ContinueSignal))
                     {
+                        tryDepth--;
                         lastError = Wrap(e);
                         ErrorVar = lastError.Number;
                         ExecList(s.CatchStatements, scope);
@@ -343,9 +396,15 @@ namespace SqlServerStandIn
                     {
                         var tr = new Translator(this, scope);
                         var (sch, tname) = tr.TargetName(s.SchemaObjectName);
-                        Sql(tr.CreateTable(sch, tname, s.Definition, out var defaults));
+                        Sql(tr.CreateTable(sch, tname, s.Definition, out var defaults, out var ident));
                         foreach (var (col, expr) in defaults)
                             SetDefault(sch, tname, col, expr);
+                        if (ident != null && sch != "temp")
+                        {
+                            Server.Exec(Conn, "INSERT OR REPLACE INTO " + Q(sch) + ".__identity(tbl, col, type) VALUES(@p0, @p1, @p2)", tname, ident.Value.col, ident.Value.type);
+                            if (ident.Value.seed != 1)
+                                Server.Exec(Conn, "INSERT INTO " + Q(sch) + ".sqlite_sequence(name, seq) VALUES(@p0, @p1)", tname, ident.Value.seed - 1);
+                        }
                         SchemaChanged();
                         break;
                     }
@@ -384,6 +443,7 @@ namespace SqlServerStandIn
                             Sql("DROP TABLE " + Q(sch) + "." + Q(tname));
                         }
                         if (sch != "temp") Server.Exec(Conn, "DELETE FROM " + Q(sch) + ".__defaults WHERE tbl = @p0", tname);
+                        if (sch != "temp") Server.Exec(Conn, "DELETE FROM " + Q(sch) + ".__identity WHERE tbl = @p0", tname);
                     }
                     SchemaChanged();
                     break;
@@ -475,6 +535,22 @@ namespace SqlServerStandIn
                         SchemaChanged();
                     }
                     break;
+                case AlterDatabaseSetStatement s:
+                    {
+                        // WITH ROLLBACK IMMEDIATE / ROLLBACK AFTER n ends the other connections to the database
+                        var term = s.Termination;
+                        if (term != null && (term.ImmediateRollback || term.RollbackAfter != null) && s.DatabaseName != null)
+                        {
+                            var dbi = srv.GetDb(s.DatabaseName.Value);
+                            if (dbi != null)
+                            {
+                                List<Session> others;
+                                lock (srv.Lock) others = srv.Sessions.Values.Where(o => o != this && o.CurrentDb.Equals(dbi.Name, StringComparison.OrdinalIgnoreCase)).ToList();
+                                foreach (var o in others) o.Kill();
+                            }
+                        }
+                        break;
+                    }
                 case AlterDatabaseStatement _: break;
                 case CreateLoginStatement s:
                     {
@@ -560,6 +636,7 @@ namespace SqlServerStandIn
         }
 
         SqlError lastError;
+        public SqlError LastError => lastError;
 
         Cursor GetCursor(string name)
         {
@@ -650,7 +727,9 @@ namespace SqlServerStandIn
                         rs.Names.Add(r.GetName(i));
                         string dt = null;
                         try { dt = r.GetDataTypeName(i); } catch (Exception) { }
-                        rs.Types.Add(dt == null ? null : dt == "INTEGER" ? null : dt == "REAL" || dt == "TEXT" || dt == "BLOB" ? null : SqlType.Parse(dt));
+                        var st = dt == null || dt == "INTEGER" || dt == "REAL" || dt == "TEXT" || dt == "BLOB" ? null : SqlType.Parse(dt);
+                        if (st != null && st.Name == "decimal") st.Scale = 2;   // the declared scale is not given here
+                        rs.Types.Add(st);
                     }
                     while (r.Read())
                     {
@@ -662,7 +741,6 @@ namespace SqlServerStandIn
                         }
                         rs.Rows.Add(row);
                     }
-                    RowCount = r.RecordsAffected >= 0 ? r.RecordsAffected : rs.Rows.Count;
                 }
                 return rs;
             }
@@ -944,7 +1022,11 @@ namespace SqlServerStandIn
                     {
                         var sb = new StringBuilder();
                         foreach (var part in sl.Strings) sb.Append(SqlType.ToText(Eval(part, scope, out _)));
-                        ExecText(sb.ToString(), new Scope(), true);
+                        string saveDb = CurrentDb;
+                        dynDepth++;
+                        try { ExecText(sb.ToString(), new Scope(), true); }
+                        catch (ReturnSignal) { }
+                        finally { dynDepth--; CurrentDb = saveDb; }
                         break;
                     }
                 case ExecutableProcedureReference pr:
@@ -955,8 +1037,9 @@ namespace SqlServerStandIn
                         else
                         {
                             var so = pr.ProcedureReference.ProcedureReference.Name;
-                            name = so.BaseIdentifier.Value;
-                            if (so.DatabaseIdentifier != null) name = so.DatabaseIdentifier.Value + ".." + name;
+                            name = "[" + so.BaseIdentifier.Value.Replace("]", "]]") + "]";
+                            if (so.SchemaIdentifier != null && so.SchemaIdentifier.Value.Equals("sys", StringComparison.OrdinalIgnoreCase)) name = "sys." + name;
+                            if (so.DatabaseIdentifier != null) name = "[" + so.DatabaseIdentifier.Value + "].." + name;
                         }
                         var args = new List<ExecArg>();
                         foreach (var p in pr.Parameters)
@@ -993,8 +1076,23 @@ namespace SqlServerStandIn
         public int CallProcedure(string name, List<ExecArg> args, Scope caller)
         {
             string dbPrefix = null;
-            int dd = name.IndexOf("..", StringComparison.Ordinal);
-            if (dd > 0) { dbPrefix = name.Substring(0, dd); name = name.Substring(dd + 2); }
+            {
+                // [db].[dbo].[name], db..name, dbo.name, [name]
+                var parts = new List<string>();
+                var cur = new StringBuilder();
+                bool br = false;
+                foreach (char ch in name)
+                {
+                    if (ch == '[' && !br) { br = true; continue; }
+                    if (ch == ']' && br) { br = false; continue; }
+                    if (ch == '.' && !br) { parts.Add(cur.ToString()); cur.Clear(); continue; }
+                    cur.Append(ch);
+                }
+                parts.Add(cur.ToString());
+                name = parts[parts.Count - 1].Trim();
+                if (parts.Count >= 3 && parts[parts.Count - 3].Trim() != "") dbPrefix = parts[parts.Count - 3].Trim();
+                if (parts.Count == 2 && parts[0].Trim().Equals("sys", StringComparison.OrdinalIgnoreCase)) name = "sys." + name;
+            }
             string lname = name.ToLowerInvariant();
             if (lname.StartsWith("sys.")) lname = lname.Substring(4);
             switch (lname)
@@ -1075,8 +1173,6 @@ namespace SqlServerStandIn
             string pdb = dbPrefix ?? CurrentDb;
             string psch = Schema(pdb);
             string pname = name;
-            if (pname.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase)) pname = pname.Substring(4);
-            pname = pname.Trim('[', ']');
             var body = Server.Scalar(Conn, "SELECT body FROM " + Q(psch) + ".__procs WHERE name = @p0", pname) as string;
             if (body == null && !pdb.Equals("master", StringComparison.OrdinalIgnoreCase) && pname.StartsWith("sp_", StringComparison.OrdinalIgnoreCase))
                 body = Server.Scalar(Conn, "SELECT body FROM main.__procs WHERE name = @p0", pname) as string;
@@ -1162,7 +1258,11 @@ namespace SqlServerStandIn
                 v.Value = v.Type.ToStorage(a.Value);
                 if (a.Output) outMap.Add((a, vn));
             }
-            ExecText(stmt, scope, true);
+            string saveDb = CurrentDb;
+            dynDepth++;
+            try { ExecText(stmt, scope, true); }
+            catch (ReturnSignal) { }
+            finally { dynDepth--; CurrentDb = saveDb; }
             foreach (var (a, vn) in outMap) { a.Value = scope.Vars[vn].Value; a.Type = scope.Vars[vn].Type; }
             return 0;
         }

@@ -90,6 +90,7 @@ namespace SqlServerStandIn
             Exec(c, "CREATE TABLE IF NOT EXISTS \"" + schema + "\".__rolemembers(role TEXT COLLATE NOCASE, member TEXT COLLATE NOCASE, PRIMARY KEY(role, member))");
             Exec(c, "CREATE TABLE IF NOT EXISTS \"" + schema + "\".__defaults(tbl TEXT COLLATE NOCASE, col TEXT COLLATE NOCASE, expr TEXT, PRIMARY KEY(tbl, col))");
             Exec(c, "CREATE TABLE IF NOT EXISTS \"" + schema + "\".__objects(name TEXT PRIMARY KEY COLLATE NOCASE, created TEXT)");
+            Exec(c, "CREATE TABLE IF NOT EXISTS \"" + schema + "\".__identity(tbl TEXT COLLATE NOCASE, col TEXT COLLATE NOCASE, type TEXT, PRIMARY KEY(tbl, col))");
         }
 
         public DbInfo GetDb(string name)

@@ -71,6 +71,14 @@ namespace SqlServerStandIn
             Out.EnvChangeBin(18, new byte[0], new byte[0]);
         }
 
+        /// <summary>Ends this connection from another one (ALTER DATABASE ... WITH ROLLBACK IMMEDIATE).</summary>
+        public void Kill()
+        {
+            lock (srv.Lock) srv.Sessions.Remove(Spid);
+            try { client.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both); } catch (Exception) { }
+            try { client.Close(); } catch (Exception) { }
+        }
+
         // ---------------- login ----------------
 
         bool Handshake()
@@ -124,7 +132,8 @@ namespace SqlServerStandIn
             if (packetSize >= 512 && packetSize <= 32767) tds.PacketSize = packetSize;
             else if (packetSize > 32767) tds.PacketSize = 32767;
 
-            if (integrated || !srv.CheckLogin(user, password))
+            bool windows = user.Contains("\\");
+            if (integrated || !(windows ? CheckWindowsLogin(user, password) : srv.CheckLogin(user, password)))
             {
                 string who = integrated ? "" : user;
                 Out.Error(false, 18456, 1, 14, "Login failed for user '" + who + "'.", Environment.MachineName, "", 1);
@@ -165,6 +174,52 @@ namespace SqlServerStandIn
             return true;
         }
 
+        /// <summary>
+        /// A Windows login (MACHINE\\user, no password) as SQL Server trusts the operating system for it: only
+        /// from loopback, only when the client's socket belongs to that OS user on this machine, and only for the
+        /// machine's administrators (root or the account the server runs as), who are sysadmin.
+        /// </summary>
+        bool CheckWindowsLogin(string user, string password)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(password)) return false;
+                var parts = user.Split(new[] { '\\' }, 2);
+                if (!parts[0].Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase)) return false;
+                var remote = (System.Net.IPEndPoint)client.Client.RemoteEndPoint;
+                var local = (System.Net.IPEndPoint)client.Client.LocalEndPoint;
+                var ra = remote.Address.IsIPv4MappedToIPv6 ? remote.Address.MapToIPv4() : remote.Address;
+                if (!System.Net.IPAddress.IsLoopback(ra)) return false;
+                int uid = -1;
+                foreach (var f in new[] { "/proc/net/tcp", "/proc/net/tcp6" })
+                {
+                    if (!File.Exists(f)) continue;
+                    foreach (var line in File.ReadAllLines(f))
+                    {
+                        var cols = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (cols.Length < 8 || !cols[1].Contains(":")) continue;
+                        int lp = Convert.ToInt32(cols[1].Substring(cols[1].LastIndexOf(':') + 1), 16);
+                        int rp = Convert.ToInt32(cols[2].Substring(cols[2].LastIndexOf(':') + 1), 16);
+                        if (lp == remote.Port && rp == local.Port) { uid = int.Parse(cols[7]); break; }
+                    }
+                    if (uid >= 0) break;
+                }
+                if (uid < 0) return false;
+                string name = null;
+                foreach (var line in File.ReadAllLines("/etc/passwd"))
+                {
+                    var f = line.Split(':');
+                    if (f.Length > 2 && f[2] == uid.ToString()) { name = f[0]; break; }
+                }
+                if (name == null || !name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)) return false;
+                int own = -1;
+                foreach (var line in File.ReadAllLines("/proc/self/status"))
+                    if (line.StartsWith("Uid:")) { own = int.Parse(line.Split(new[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1]); break; }
+                return uid == 0 || uid == own;
+            }
+            catch (Exception) { return false; }
+        }
+
         // ---------------- requests ----------------
 
         static int SkipAllHeaders(byte[] data)
@@ -181,7 +236,8 @@ namespace SqlServerStandIn
             string sql = Encoding.Unicode.GetString(data, off, data.Length - off);
             if (srv.Trace) Console.Error.WriteLine("[" + Spid + "] batch: " + sql);
             bool failed = false;
-            try { ExecText(sql, new Scope(), false); }
+            HadError = false;
+            try { ExecText(sql, new Scope(), false); failed = HadError; }
             catch (SqlError e) { SendError(e); failed = true; }
             catch (ReturnSignal) { }
             catch (Exception e) { SendError(Wrap(e)); failed = true; }
@@ -194,8 +250,14 @@ namespace SqlServerStandIn
             if (e is SqliteException sq)
             {
                 string m = sq.Message;
+                var mu = System.Text.RegularExpressions.Regex.Match(m, "UNIQUE constraint failed: ([^.']+)\\.([^',]+)");
+                if (mu.Success)
+                    return new SqlError(2627, "Violation of PRIMARY KEY constraint 'PK_" + mu.Groups[1].Value + "'. Cannot insert duplicate key in object 'dbo." + mu.Groups[1].Value + "'.", 14);
                 if (m.Contains("UNIQUE constraint failed") || m.Contains("PRIMARY KEY"))
-                    return new SqlError(2627, "Violation of PRIMARY KEY constraint. Cannot insert duplicate key. (" + m + ")", 14);
+                    return new SqlError(2627, "Violation of PRIMARY KEY constraint. Cannot insert duplicate key.", 14);
+                var mn = System.Text.RegularExpressions.Regex.Match(m, "NOT NULL constraint failed: ([^.']+)\\.([^']+)");
+                if (mn.Success)
+                    return new SqlError(515, "Cannot insert the value NULL into column '" + mn.Groups[2].Value + "', table 'dbo." + mn.Groups[1].Value + "'; column does not allow nulls. INSERT fails.");
                 if (m.Contains("NOT NULL constraint failed"))
                     return new SqlError(515, "Cannot insert the value NULL into column. (" + m + ")");
                 var mt = System.Text.RegularExpressions.Regex.Match(m, "no such table: (?:[^.']*\\.)?([^']*)'");
@@ -321,7 +383,8 @@ namespace SqlServerStandIn
         {
             if (TranCount == 0)
             {
-                Sql("BEGIN");
+                // the write lock is taken at once, so two transactions never wait on each other half-way
+                Sql("BEGIN IMMEDIATE");
                 tranDescriptor = ((long)Spid << 32) | (uint)Environment.TickCount;
                 if (tranDescriptor == 0) tranDescriptor = 1;
                 Out.EnvChangeBin(8, BitConverter.GetBytes(tranDescriptor), new byte[0]);

@@ -277,7 +277,8 @@ namespace SqlServerStandIn
                 case 21: case 121: return d.ToString("yyyy-MM-dd HH:mm:ss.fff", ci);
                 case 23: return d.ToString("yyyy-MM-dd", ci);
                 case 126: case 127: return d.ToString("yyyy-MM-ddTHH:mm:ss.fff", ci);
-                default: return d.ToString("MMM d yyyy h:mmtt", ci).Replace(" ", d.Day < 10 ? "  " : " ").Replace("  ", " ").PadRight(0);
+                case 9: case 109: return d.ToString("MMM", ci) + " " + d.Day.ToString().PadLeft(2) + " " + d.ToString("yyyy", ci) + " " + d.ToString("h", ci).PadLeft(2) + d.ToString(":mm:ss:ffftt", ci);
+                default: return d.ToString("MMM", ci) + " " + d.Day.ToString().PadLeft(2) + " " + d.ToString("yyyy", ci) + " " + d.ToString("h", ci).PadLeft(2) + d.ToString(":mmtt", ci);
             }
         }
 
@@ -292,16 +293,36 @@ namespace SqlServerStandIn
                 if (t.IsString)
                 {
                     string r;
-                    if (ft != null && ft.IsDate)
+                    int st = IsNull(style) ? 0 : (int)SqlType.ToLong(style);
+                    if (v is byte[] bytes)
+                        r = st == 1 ? "0x" + System.Convert.ToHexString(bytes) : st == 2 ? System.Convert.ToHexString(bytes) : (t.IsUnicode ? Encoding.Unicode.GetString(bytes) : SqlType.AnsiEncoding.GetString(bytes));
+                    else if (ft != null && (ft.Name == "float" || ft.Name == "real") && (st == 1 || st == 2) && !(v is string))
+                        r = SqlType.ToDouble(v).ToString(st == 1 ? "0.0000000e+000" : "0.000000000000000e+000", CultureInfo.InvariantCulture);
+                    else if (ft != null && ft.IsDate)
                         r = DateStyle(SqlType.ToDate(v), IsNull(style) ? 0 : (int)SqlType.ToLong(style));
                     else if (ft != null && (ft.Name == "decimal" || ft.Name == "money" || ft.Name == "smallmoney"))
-                        r = Math.Round(SqlType.ToDecimal(v), ft.Scale, MidpointRounding.AwayFromZero).ToString("F" + (ft.Name == "decimal" ? ft.Scale : 2), CultureInfo.InvariantCulture);
+                        r = Math.Round(SqlType.ToDecimal(v), ft.Scale, MidpointRounding.AwayFromZero).ToString("F" + (ft.Name == "decimal" ? ft.Scale : st == 2 ? 4 : 2), CultureInfo.InvariantCulture);
                     else if (v is double d)
                         r = (ft != null && (ft.Name == "float" || ft.Name == "real")) ? d.ToString(Math.Abs(d) >= 1e6 || (d != 0 && Math.Abs(d) < 1e-4) ? "0.#####e+0" : "0.#####", CultureInfo.InvariantCulture) : d.ToString("R", CultureInfo.InvariantCulture);
                     else r = SqlType.ToText(v);
                     if (t.Length > 0 && r.Length > t.Length) r = r.Substring(0, t.Length);
                     if ((t.Name == "char" || t.Name == "nchar") && t.Length > 0) r = r.PadRight(t.Length);
                     return r;
+                }
+                if (t.IsDate && v is string ds && !IsNull(style))
+                {
+                    string[] f = null;
+                    switch ((int)SqlType.ToLong(style) % 100)
+                    {
+                        case 3: f = new[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yy" }; break;
+                        case 4: f = new[] { "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy" }; break;
+                        case 5: f = new[] { "dd-MM-yyyy", "d-M-yyyy", "dd-MM-yy" }; break;
+                        case 1: f = new[] { "MM/dd/yyyy", "M/d/yyyy", "MM/dd/yy" }; break;
+                        case 10: f = new[] { "MM-dd-yyyy", "M-d-yyyy", "MM-dd-yy" }; break;
+                        case 12: f = new[] { "yyyyMMdd", "yyMMdd" }; break;
+                    }
+                    if (f != null && DateTime.TryParseExact(ds.Trim(), f, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out var dd))
+                        return t.ToStorage(dd);
                 }
                 if (t.IsInteger && v is string s && s.Trim().Contains('.'))
                     throw new SqlError(245, "Conversion failed when converting the varchar value '" + s + "' to data type int.");

@@ -578,7 +578,7 @@ namespace SqlServerStandIn
     /// <summary>An error that goes back to the client as an ERROR token.</summary>
     class SqlError : Exception
     {
-        public int Number; public byte Class = 16; public byte State = 1;
+        public int Number; public byte Class = 16; public byte State = 1; public bool StatementLevel;
         public SqlError(int number, string msg, byte cls = 16) : base(msg) { Number = number; Class = cls; }
     }
 }

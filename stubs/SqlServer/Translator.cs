@@ -79,9 +79,8 @@ namespace SqlServerStandIn
         {
             for (int i = scopes.Count - 1; i >= 0; i--)
             {
+                // a table with an alias is known only by its alias
                 var src = scopes[i].FirstOrDefault(x => x.Alias != null && x.Alias.Equals(qual, StringComparison.OrdinalIgnoreCase));
-                if (src != null) return src;
-                src = scopes[i].FirstOrDefault(x => x.Table != null && x.Table.Equals(qual, StringComparison.OrdinalIgnoreCase));
                 if (src != null) return src;
             }
             return null;
@@ -546,7 +545,7 @@ namespace SqlServerStandIn
                 case "COUNT": case "YEAR": case "MONTH": case "DAY": case "DATEPART": case "DATEDIFF": case "LEN": case "DATALENGTH":
                 case "CHARINDEX": case "PATINDEX": case "OBJECT_ID": case "DB_ID": case "ROW_NUMBER": case "RANK": case "DENSE_RANK":
                 case "ISNUMERIC": case "ISDATE": case "ASCII": case "UNICODE": case "SIGN": case "HAS_DBACCESS": case "IS_SRVROLEMEMBER": case "IS_MEMBER":
-                case "@@ROWCOUNT": case "USER_ID": case "SUSER_ID": case "DATABASEPROPERTYEX":
+                case "@@ROWCOUNT": case "USER_ID": case "SUSER_ID": case "DATABASEPROPERTYEX": case "ERROR_NUMBER": case "ERROR_SEVERITY": case "ERROR_STATE": case "ERROR_LINE":
                     return SqlType.Int;
                 case "COUNT_BIG": return SqlType.BigInt;
                 case "SUM":
@@ -583,7 +582,8 @@ namespace SqlServerStandIn
                 case "POWER": case "SQRT": case "EXP": case "LOG": case "LOG10": case "PI": case "RAND": return SqlType.Float;
                 case "NEWID": return new SqlType { Name = "uniqueidentifier" };
                 case "DATENAME": case "QUOTENAME": case "DB_NAME": case "SUSER_SNAME": case "SUSER_NAME": case "USER_NAME": case "HOST_NAME": case "APP_NAME":
-                case "OBJECT_NAME": case "NCHAR": case "FORMAT": case "CONCAT": case "SERVERPROPERTY":
+                case "ERROR_MESSAGE": case "ERROR_PROCEDURE":
+                case "OBJECT_NAME": case "NCHAR": case "FORMAT": case "CONCAT": case "SERVERPROPERTY": case "TYPE_NAME": case "COL_NAME":
                     return SqlType.NVarChar(4000);
             }
             return null;
@@ -656,7 +656,7 @@ namespace SqlServerStandIn
             throw new SqlError(50000, "Expression not supported by the stand-in: " + e.GetType().Name);
         }
 
-        string UserName() => s.Login.Equals("sa", StringComparison.OrdinalIgnoreCase) ? "dbo" : s.Login;
+        string UserName() => s.Login.Equals("sa", StringComparison.OrdinalIgnoreCase) || s.Login.Contains("\\") ? "dbo" : s.Login;
 
         string Global(string name)
         {
@@ -679,10 +679,20 @@ namespace SqlServerStandIn
             throw new SqlError(50000, "Global variable not supported by the stand-in: " + name);
         }
 
+        // a binary literal (0x02) in arithmetic is a number
+        string NumExpr(ScalarExpression e)
+        {
+            if (e is BinaryLiteral bl && bl.Value.Length > 2 && bl.Value.Length <= 18)
+                return long.Parse(bl.Value.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+            return Expr(e);
+        }
+
         string Binary(BinaryExpression b)
         {
             var ta = TypeOf(b.FirstExpression); var tb = TypeOf(b.SecondExpression);
-            string a = Expr(b.FirstExpression), c = Expr(b.SecondExpression);
+            if (b.FirstExpression is BinaryLiteral) ta = SqlType.Int;
+            if (b.SecondExpression is BinaryLiteral) tb = SqlType.Int;
+            string a = NumExpr(b.FirstExpression), c = NumExpr(b.SecondExpression);
             switch (b.BinaryExpressionType)
             {
                 case BinaryExpressionType.Add:
@@ -822,6 +832,14 @@ namespace SqlServerStandIn
                         }
                     }
                 case "DATABASEPROPERTYEX": return "NULL";
+                case "ERROR_NUMBER": return s.LastError == null ? "NULL" : s.LastError.Number.ToString(CultureInfo.InvariantCulture);
+                case "ERROR_MESSAGE": return s.LastError == null ? "NULL" : Lit(s.LastError.Message);
+                case "ERROR_SEVERITY": return s.LastError == null ? "NULL" : s.LastError.Class.ToString(CultureInfo.InvariantCulture);
+                case "ERROR_STATE": return s.LastError == null ? "NULL" : s.LastError.State.ToString(CultureInfo.InvariantCulture);
+                case "ERROR_LINE": return s.LastError == null ? "NULL" : "1";
+                case "ERROR_PROCEDURE": return "NULL";
+                case "TYPE_NAME": return "(SELECT name FROM temp." + Q(Catalog.Build(s, s.CurrentDb, "sys.types")) + " WHERE user_type_id = " + A(0) + ")";
+                case "COL_NAME": return "(SELECT name FROM temp." + Q(Catalog.Build(s, s.CurrentDb, "sys.columns")) + " WHERE object_id = " + A(0) + " AND column_id = " + A(1) + ")";
                 case "COUNT": case "COUNT_BIG":
                     {
                         string inner = ps.Count == 1 && ps[0] is ColumnReferenceExpression cw && cw.ColumnType == ColumnType.Wildcard ? "*" : A(0);
@@ -904,7 +922,12 @@ namespace SqlServerStandIn
         string Coerce(string exprSql, ScalarExpression e, SqlType from, SqlType target)
         {
             if (target.IsDate) return DateValue(e);
-            if (target.Name == "bit" && from != null && from.IsString) return "tsql_conv('bit', " + exprSql + ", NULL, '')";
+            if (from == null || e is NullLiteral) return exprSql;
+            if (target.Name == "bit" && (from.IsString || (from.IsNumeric && from.Name != "bit"))) return "tsql_conv('bit', " + exprSql + ", NULL, '')";
+            bool fractional = from.Name == "float" || from.Name == "real" || from.Name == "decimal" || from.Name == "money" || from.Name == "smallmoney";
+            if (target.IsInteger && (fractional || from.IsString)) return "tsql_conv(" + Lit(target.ToString()) + ", " + exprSql + ", NULL, " + Lit(from.ToString()) + ")";
+            if ((target.Name == "decimal" || target.Name == "money" || target.Name == "smallmoney") && (from.Name == "float" || from.Name == "real" || from.IsString || (fractional && Scale(from) > target.Scale)))
+                return "tsql_conv(" + Lit(target.ToString()) + ", " + exprSql + ", NULL, " + Lit(from.ToString()) + ")";
             return exprSql;
         }
 
@@ -1197,7 +1220,7 @@ namespace SqlServerStandIn
                 if (c is NullableConstraintDefinition nc && !nc.Nullable && !forAlter) sb.Append(" NOT NULL");
                 if (c is UniqueConstraintDefinition uc && !forAlter) sb.Append(uc.IsPrimaryKey ? " PRIMARY KEY" : " UNIQUE");
             }
-            if (forAlter && defaultExpr != null)
+            if (defaultExpr != null)
             {
                 var lit = ConstantDefault(defaultExpr, t);
                 if (lit != null) sb.Append(" DEFAULT " + lit);
@@ -1229,14 +1252,25 @@ namespace SqlServerStandIn
         }
 
         public string CreateTable(string sch, string t, TableDefinition def, out List<(string, string)> defaults)
+            => CreateTable(sch, t, def, out defaults, out _);
+
+        public string CreateTable(string sch, string t, TableDefinition def, out List<(string, string)> defaults, out (string col, string type, long seed)? identity)
         {
             defaults = new List<(string, string)>();
+            identity = null;
             var parts = new List<string>();
             string identityCol = null;
             foreach (var cd in def.ColumnDefinitions)
             {
                 parts.Add(ColumnDef(cd, out var dflt, out var ident));
-                if (ident) identityCol = cd.ColumnIdentifier.Value;
+                if (ident)
+                {
+                    identityCol = cd.ColumnIdentifier.Value;
+                    var it = cd.DataType == null ? SqlType.Int : SqlType.Parse(Session.TextOf(cd.DataType)) ?? SqlType.Int;
+                    long seed = 1;
+                    if (cd.IdentityOptions.IdentitySeed != null) long.TryParse(Session.TextOf(cd.IdentityOptions.IdentitySeed).Trim('(', ')', ' '), out seed);
+                    identity = (identityCol, it.Name == "decimal" ? "bigint" : it.Name, seed);
+                }
                 if (dflt != null) defaults.Add((cd.ColumnIdentifier.Value, dflt));
             }
             foreach (var c in def.TableConstraints)

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EnumSqlServers;
+using Microsoft.SqlServer.Management.Smo;
+using Xunit;
+using Zaplati.Tests.SqlServerLib;
+
+namespace Zaplati.Tests.EnumSqlServers
+{
+    public class EnumSqlServersTests
+    {
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static void Handler(object o, string name)
+        {
+            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        // The forms reach the local instance that the SQL Browser names, with the Windows login.
+        private static readonly string Local = Environment.MachineName + "\\SQLEXPRESS";
+
+        private static void OnLocal(string sql)
+        {
+            Server s = new Server(Local);
+            try { s.Databases["master"].ExecuteNonQuery(sql); }
+            finally { s.ConnectionContext.Disconnect(); }
+        }
+
+        [Fact]
+        public void PickServerAndDatabaseThenRunSqlAndSeeTheRowsInResults()
+        {
+            string db = "ZpEnum" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            frmSqlServer f = new frmSqlServer();
+            try
+            {
+                OnLocal("create database [" + db + "]");
+                OnLocal("use [" + db + "]\ncreate table kadri (id int, ime nvarchar(30))\ninsert into kadri values (1, N'Иван')\ninsert into kadri values (2, N'Мария')");
+
+                List<string> shown = Dialogs.Closing(() => f.Show());
+                Assert.True(shown.Count == 0, string.Join(" | ", shown));
+                ComboBox cbServeri = Field<ComboBox>(f, "cbServeri");
+                Assert.Contains(Local.ToUpper(), cbServeri.Items.Cast<object>().Select(o => o.ToString().ToUpper()));
+                Assert.Equal(Local.ToUpper(), cbServeri.Text.ToUpper());
+
+                ComboBox cbDB = Field<ComboBox>(f, "cbDB");
+                Assert.DoesNotContain("master", cbDB.Items.Cast<object>());
+                cbDB.SelectedItem = db;
+                ListBox lbTablici = Field<ListBox>(f, "lbTablici");
+                Assert.Equal(new object[] { "kadri" }, lbTablici.Items.Cast<object>().ToArray());
+
+                // "Изпълнение" opens frmExecSql as a dialog; it is driven while open.
+                DataTable result = null;
+                List<string> execShown = null;
+                Timer drive = new Timer { Interval = 200 };
+                drive.Tick += delegate
+                {
+                    frmExecSql ex = Application.OpenForms.OfType<frmExecSql>().FirstOrDefault();
+                    if (ex == null || !ex.Visible) return;
+                    drive.Stop();
+                    Field<RichTextBox>(ex, "eSqlScript").Text = "use [" + db + "]\nselect ime from kadri order by id";
+                    execShown = Dialogs.Closing(() => Handler(ex, "bIzpalni_Click"));
+                    FrmResultati res = ex.OwnedForms.OfType<FrmResultati>().FirstOrDefault();
+                    if (res != null)
+                    {
+                        result = (DataTable)Field<DataGridView>(res, "dgvResultati").DataSource;
+                        res.Close();
+                    }
+                    ex.Close();
+                };
+                drive.Start();
+                Handler(f, "bIzpalnenie_Click");
+                drive.Dispose();
+
+                Assert.NotNull(execShown);
+                Assert.Single(execShown);
+                Assert.Contains("Изпълнението на скрипта приключи!", execShown[0]);
+                Assert.NotNull(result);
+                Assert.Equal(new[] { "Иван", "Мария" }, result.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+            }
+            finally
+            {
+                f.Close();
+                Server serv = Field<Server>(f, "serv");
+                if (serv != null) serv.ConnectionContext.Disconnect();
+                f.Dispose();
+                try { OnLocal("drop database [" + db + "]"); } catch (Exception) { }
+            }
+        }
+
+        [Fact]
+        public void UnattendedScriptWritesTheTableAndItsRowsThenCloses()
+        {
+            string db = SqlStandIn.NewDatabase("ZpScr");
+            string file = Path.Combine(Path.GetTempPath(), db + ".sql");
+            frmSqlServer f = null;
+            try
+            {
+                SqlStandIn.Exec(db, "create table kadri (id int, ime nvarchar(30))");
+                SqlStandIn.Exec(db, "insert into kadri values (1, N'Иван'); insert into kadri values (2, N'О''Нийл')");
+                f = new frmSqlServer(SqlStandIn.Server, "sa", SqlStandIn.SecurePassword(), db, file);
+                frmSqlServer form = f;
+                List<string> shown = Dialogs.Closing(() => form.ShowDialog(), form);
+                Assert.Single(shown);
+                Assert.Contains("Създаването на скрипта приключи!", shown[0]);
+                Assert.False(f.Visible);
+                string text = File.ReadAllText(file, Encoding.Unicode);
+                Assert.Contains("CREATE TABLE [dbo].[kadri]", text);
+                Assert.Contains("INSERT INTO [kadri] ([id], [ime]) VALUES (2, N'О''Нийл')", text);
+                Assert.Equal(0, Convert.ToInt32(SqlStandIn.Scalar(db, "select count(*) from sys.objects where name = 'InsertGenerator'")));
+            }
+            finally
+            {
+                if (f != null)
+                {
+                    Server serv = Field<Server>(f, "serv");
+                    if (serv != null) serv.ConnectionContext.Disconnect();
+                    f.Dispose();
+                }
+                SqlStandIn.DropDatabase(db);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ExecSqlShowsTheServerErrorOfABadScript()
+        {
+            List<string> shown = Dialogs.Closing(() => frmExecSql.ExecSql("select * from ZpNoSuchTable", Local));
+            Assert.Single(shown);
+            Assert.StartsWith("Изпълнение на sql скрипт", shown[0]);
+            Assert.Contains("ExecuteNonQuery failed for Database 'master'", shown[0]);
+        }
+
+        [Fact]
+        public void ResultsStepThroughEveryResultSetAndBackToTheFirst()
+        {
+            DataSet ds = new DataSet();
+            ds.Tables.Add("a").Columns.Add("x");
+            ds.Tables.Add("b").Columns.Add("y");
+            using (FrmResultati r = new FrmResultati(ds))
+            {
+                Assert.True(Field<Button>(r, "bSledvasti").Enabled);
+                Handler(r, "bSledvasti_Click");
+                Assert.Equal("1", Field<Label>(r, "lIx").Text);
+                Assert.Same(ds.Tables[1], Field<DataGridView>(r, "dgvResultati").DataSource);
+                Handler(r, "bSledvasti_Click");
+                Assert.Equal("0", Field<Label>(r, "lIx").Text);
+                Assert.Same(ds.Tables[0], Field<DataGridView>(r, "dgvResultati").DataSource);
+            }
+        }
+
+        [Fact]
+        public void BinaryThatIsNoPictureIsShownAsThePlaceholder()
+        {
+            DataSet ds = new DataSet();
+            ds.Tables.Add("a");
+            using (FrmResultati r = new FrmResultati(ds))
+            {
+                DataGridViewCellFormattingEventArgs e = new DataGridViewCellFormattingEventArgs(0, 0, new byte[] { 1, 2, 3 }, typeof(System.Drawing.Image), new DataGridViewCellStyle());
+                r.GetType().GetMethod("dgvResultati_CellFormatting", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(r, new object[] { null, e });
+                Assert.True(e.FormattingApplied);
+                Assert.IsAssignableFrom<System.Drawing.Image>(e.Value);
+            }
+        }
+    }
+}
