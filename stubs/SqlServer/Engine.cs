@@ -72,11 +72,28 @@ namespace SqlServerStandIn
         public string Schema(string db)
         {
             if (db == null) db = CurrentDb;
-            if (db.Equals("master", StringComparison.OrdinalIgnoreCase)) return "main";
+            if (db.Equals("master", StringComparison.OrdinalIgnoreCase)) { TxLock("main"); return "main"; }
             var info = srv.GetDb(db);
             if (info == null) throw new SqlError(911, "Database '" + db + "' does not exist. Make sure that the name is entered correctly.");
             EnsureAttached(info);
+            TxLock(info.Name);
             return info.Name;
+        }
+
+        /// <summary>Databases whose write lock this transaction holds.</summary>
+        public readonly HashSet<string> TxLocked = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Inside a transaction, the first use of a database takes its write lock before anything is read
+        /// from it (SQLite cannot later turn a read into a write once another connection has written), so
+        /// that two transactions on the same database wait for each other instead of failing, while
+        /// transactions on different databases go on side by side.
+        /// </summary>
+        void TxLock(string schema)
+        {
+            if (TranCount == 0 || TxLocked.Contains(schema)) return;
+            TxLocked.Add(schema);
+            Sql("INSERT OR REPLACE INTO " + Q(schema) + ".__objects(name, created) VALUES('__tx', '')");
         }
 
         readonly Dictionary<string, DbInfo> attachedInfo = new Dictionary<string, DbInfo>(StringComparer.OrdinalIgnoreCase);
@@ -499,11 +516,19 @@ namespace SqlServerStandIn
                         foreach (var fg in s.FileGroups ?? new List<FileGroupDefinition>())
                             foreach (var fd in fg.FileDeclarations)
                                 foreach (var opt in fd.Options)
-                                    if (opt is FileNameFileDeclarationOption fn && path == null && fd.IsPrimary)
-                                        path = MapPath(SqlType.ToText(((Literal)fn.OSFileName).Value));
-                        if (path != null && s.AttachMode == AttachMode.Attach)
+                                    if (opt is FileNameFileDeclarationOption fn && path == null)
+                                    {
+                                        string f = MapPath(SqlType.ToText(((Literal)fn.OSFileName).Value));
+                                        if (!f.EndsWith(".ldf", StringComparison.OrdinalIgnoreCase)) path = f;
+                                    }
+                        if (path != null && (s.AttachMode == AttachMode.Attach || s.AttachMode == AttachMode.AttachRebuildLog))
                         {
-                            srv.Register(s.DatabaseName.Value, path, Path.ChangeExtension(path, null) + "_log.ldf");
+                            if (!File.Exists(path)) throw new SqlError(5120, "Unable to open the physical file \"" + path + "\". Operating system error 2: \"2(The system cannot find the file specified.)\".");
+                            if (srv.GetDb(s.DatabaseName.Value) != null) throw new SqlError(1801, "Database '" + s.DatabaseName.Value + "' already exists. Choose a different database name.");
+                            string log = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_log.ldf");
+                            if (!File.Exists(log)) File.WriteAllBytes(log, new byte[0]);
+                            using (var c = Server.Open(path)) Server.InitDbTables(c);
+                            srv.Register(s.DatabaseName.Value, path, log);
                             break;
                         }
                         srv.CreateDatabase(s.DatabaseName.Value, path);
@@ -778,8 +803,13 @@ namespace SqlServerStandIn
             {
                 var tr = new Translator(this, scope);
                 var (sch, tname) = tr.TargetName(s.Into);
-                string q = tr.Query(s.QueryExpression, out _, null);
-                int n = RunNonQuery("CREATE TABLE " + Q(sch) + "." + Q(tname) + " AS " + q, tr);
+                string q = tr.Query(s.QueryExpression, out var icols, null);
+                if (icols.Any(c => string.IsNullOrEmpty(c.Name)))
+                    throw new SqlError(1038, "An object or column name is missing or empty. For SELECT INTO statements, verify each column has a name.");
+                // the new table gets the declared types of the query's columns
+                var defs = icols.Select(c => Q(c.Name) + " " + (c.Type == null ? "" : Translator.DeclText(c.Type) + (c.Type.IsString ? " COLLATE tsqlci" : "")));
+                Sql("CREATE TABLE " + Q(sch) + "." + Q(tname) + " (" + string.Join(", ", defs) + ")");
+                RunNonQuery("INSERT INTO " + Q(sch) + "." + Q(tname) + " " + q, tr);
                 SchemaChanged();
                 RowCount = Convert.ToInt64(Server.Scalar(Conn, "SELECT COUNT(*) FROM " + Q(sch) + "." + Q(tname)));
                 Done(0xC1, RowCount, true);

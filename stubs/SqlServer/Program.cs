@@ -19,6 +19,7 @@ namespace SqlServerStandIn
             string saPassword = "";
             string instance = "SQLEXPRESS";
             bool verbose = Environment.GetEnvironmentVariable("SQLSTANDIN_TRACE") == "1";
+            bool browser = true;
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -28,8 +29,9 @@ namespace SqlServerStandIn
                     case "--sa-password": saPassword = args[++i]; break;
                     case "--instance": instance = args[++i]; break;
                     case "--trace": verbose = true; break;
+                    case "--no-browser": browser = false; break;
                     default:
-                        Console.Error.WriteLine("usage: SqlServer [--port N] [--data DIR] [--sa-password P] [--instance NAME] [--trace]");
+                        Console.Error.WriteLine("usage: SqlServer [--port N] [--data DIR] [--sa-password P] [--instance NAME] [--no-browser] [--trace]");
                         return 2;
                 }
             }
@@ -44,7 +46,7 @@ namespace SqlServerStandIn
                 var ll = l;
                 new Thread(() => AcceptLoop(ll, server)) { IsBackground = true }.Start();
             }
-            StartBrowser(port, instance);
+            if (browser) StartBrowser(port, instance);
             Console.WriteLine("SqlServer stand-in ready on 127.0.0.1:" + port + " (instance " + instance + ", data " + server.DataDir + ")");
             Console.Out.Flush();
             Thread.Sleep(Timeout.Infinite);
@@ -87,7 +89,8 @@ namespace SqlServerStandIn
                             string asked = req.Length > 1 ? Encoding.ASCII.GetString(req, 1, req.Length - 1).TrimEnd('\0') : "";
                             if ((req[0] == 4 && !asked.Equals(instance, StringComparison.OrdinalIgnoreCase)) || (req[0] != 4 && req[0] != 2 && req[0] != 3))
                                 continue;
-                            string info = "ServerName;" + Environment.MachineName + ";InstanceName;" + instance +
+                            // It listens on loopback only, so it names itself by the loopback name.
+                            string info = "ServerName;localhost;InstanceName;" + instance +
                                 ";IsClustered;No;Version;16.0.1000.6;tcp;" + port + ";;";
                             var body = Encoding.ASCII.GetBytes(info);
                             var resp = new byte[body.Length + 3];

@@ -64,7 +64,7 @@ namespace SqlServerStandIn
         /// <summary>sp_reset_connection, as a pooled connection is taken again.</summary>
         void ResetSession(bool endTran)
         {
-            if (endTran && TranCount > 0) { try { Sql("ROLLBACK"); } catch (Exception) { } TranCount = 0; }
+            if (endTran && TranCount > 0) { try { Sql("ROLLBACK"); } catch (Exception) { } TranCount = 0; TxLocked.Clear(); }
             CurrentDb = srv.GetDb(loginDb)?.Name ?? "master";
             NoCount = false;
             ResetState();
@@ -383,13 +383,14 @@ namespace SqlServerStandIn
         {
             if (TranCount == 0)
             {
-                // the write lock is taken at once, so two transactions never wait on each other half-way
-                Sql("BEGIN IMMEDIATE");
+                Sql("BEGIN");
+                TxLocked.Clear();
                 tranDescriptor = ((long)Spid << 32) | (uint)Environment.TickCount;
                 if (tranDescriptor == 0) tranDescriptor = 1;
                 Out.EnvChangeBin(8, BitConverter.GetBytes(tranDescriptor), new byte[0]);
             }
             TranCount++;
+            if (TranCount == 1) Schema(null);
         }
 
         public void CommitTran(bool all = false)
@@ -398,6 +399,7 @@ namespace SqlServerStandIn
             TranCount = all ? 0 : TranCount - 1;
             if (TranCount == 0)
             {
+                TxLocked.Clear();
                 Sql("COMMIT");
                 Out.EnvChangeBin(9, new byte[0], BitConverter.GetBytes(tranDescriptor));
             }
@@ -407,6 +409,7 @@ namespace SqlServerStandIn
         {
             if (TranCount == 0) throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             TranCount = 0;
+            TxLocked.Clear();
             Sql("ROLLBACK");
             Out.EnvChangeBin(10, new byte[0], BitConverter.GetBytes(tranDescriptor));
         }

@@ -337,7 +337,6 @@ namespace SqlServerStandIn
                         decimal a = Math.Abs(m);
                         for (int i = 0; i < Scale; i++) a *= 10;
                         a = Math.Truncate(a);
-                        var bits = decimal.GetBits(a);  // scale of a is <= its own scale; normalize
                         var bi = new System.Numerics.BigInteger(a);
                         var bytes = bi.ToByteArray();
                         var outb = new byte[16];

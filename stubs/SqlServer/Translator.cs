@@ -901,8 +901,11 @@ namespace SqlServerStandIn
         /// <summary>Expression text, converted to the given type when it is a date (literals at once).</summary>
         string CoerceTo(ScalarExpression e, SqlType target)
         {
-            if (target == null || !target.IsDate) return Expr(e);
-            return DateValue(e);
+            if (target == null) return Expr(e);
+            if (target.IsDate) return DateValue(e);
+            var from = TypeOf(e);
+            if (from != null && from.IsString && target.IsNumeric && !(e is NullLiteral)) return Coerce(Expr(e), e, from, target);
+            return Expr(e);
         }
 
         string DateValue(ScalarExpression e)

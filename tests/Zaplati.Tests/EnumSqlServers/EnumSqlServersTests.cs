@@ -26,7 +26,7 @@ namespace Zaplati.Tests.EnumSqlServers
         }
 
         // The forms reach the local instance that the SQL Browser names, with the Windows login.
-        private static readonly string Local = Environment.MachineName + "\\SQLEXPRESS";
+        private static readonly string Local = "localhost\\SQLEXPRESS";
 
         private static void OnLocal(string sql)
         {

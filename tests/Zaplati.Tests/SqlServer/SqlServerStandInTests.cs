@@ -163,6 +163,28 @@ namespace Zaplati.Tests.SqlServer
         }
 
         [Fact]
+        public void SelectAssignmentAddsEveryRowInOrder()
+        {
+            Exec("create table schetovodna (schet_id int identity(1,1) primary key, kad_id int, do_data datetime, flag int)");
+            Exec("insert into schetovodna (kad_id, do_data, flag) values (7, '01-20-2024', 0), (7, '01-10-2024', 0), (7, '01-15-2024', 2), (8, '01-05-2024', 0)");
+            Assert.Equal("2,1,", new SqlCommand("declare @ids nvarchar(250) set @ids = '' " +
+                "select @ids = @ids + cast(schet_id as nvarchar(10)) + ',' from schetovodna where kad_id = 7 and flag & 2 = 0 order by do_data " +
+                "select @ids", conn).ExecuteScalar());
+        }
+
+        [Fact]
+        public void DuplicateKeyEndsOnlyItsStatement()
+        {
+            Exec("create table predpriqtiq (predpriqtie nvarchar(50) not null primary key, imeDB nvarchar(10))");
+            SqlException ex = Assert.Throws<SqlException>(() => Exec(
+                "insert into predpriqtiq values (N'Фирма', 'ZWinZP001') " +
+                "insert into predpriqtiq values (N'ФИРМА', 'ZWinZP002') " +
+                "insert into predpriqtiq values (N'Друга', 'ZWinZP003')"));
+            Assert.Equal(2627, ex.Number);
+            Assert.Equal(2, (int)new SqlCommand("select count(*) from predpriqtiq", conn).ExecuteScalar());
+        }
+
+        [Fact]
         public void SyntaxErrorRaisesSqlException()
         {
             SqlException ex = Assert.Throws<SqlException>(() => Exec("select from where"));

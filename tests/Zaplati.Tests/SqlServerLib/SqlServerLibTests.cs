@@ -18,7 +18,7 @@ namespace Zaplati.Tests.SqlServerLib
             ArrayList list = new ArrayList { "OLD-SERVER" };
             SqlServerServiz.BrowseForServers(list, false, false);
             Assert.DoesNotContain("OLD-SERVER", list.ToArray());
-            Assert.Contains((Environment.MachineName + "\\SQLEXPRESS").ToUpper(), list.ToArray());
+            Assert.Contains("LOCALHOST\\SQLEXPRESS", list.ToArray());
         }
 
         [Fact]
