@@ -283,12 +283,12 @@ namespace AppServiceUpdate {
                     Directory.CreateDirectory(dir);
                 // ако същестува файлът, го запазваме преди това в директория на текущата версия
                 if (File.Exists(failove[i])) {
-                    string dirBak = Path.Combine("bak\\"+sStaraVersiq, dir);
+                    string dirBak = Path.Combine(Path.Combine("bak", sStaraVersiq), dir);
                     if (!Directory.Exists(dirBak))
                         Directory.CreateDirectory(dirBak);
-                    if (File.Exists(Path.Combine("bak\\" + sStaraVersiq, failove[i])))
-                        File.Delete(Path.Combine("bak\\" + sStaraVersiq, failove[i]));
-                    File.Move(failove[i], Path.Combine("bak\\"+sStaraVersiq, failove[i]));
+                    if (File.Exists(Path.Combine(Path.Combine("bak", sStaraVersiq), failove[i])))
+                        File.Delete(Path.Combine(Path.Combine("bak", sStaraVersiq), failove[i]));
+                    File.Move(failove[i], Path.Combine(Path.Combine("bak", sStaraVersiq), failove[i]));
                 }
                 // изтегляме и записваме файла
                 UpdateService update = new UpdateService();

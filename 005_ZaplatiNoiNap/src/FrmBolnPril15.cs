@@ -27,7 +27,7 @@ namespace Zaplati.NoiNap {
 
 			enTipPero = tip_pero;
 			// With no type given, the type is read from the database through the absence id.
-			if (enTipPero == TIP_PERO.NULL_TIP_PERO) {
+			if (enTipPero == TIP_PERO.NESASTESTVUVAST_TIP) {
 				using (SqlConnection sqlconn = new SqlConnection(Global.strPredprConn)) {
 					SqlCommand sqlcmd = new SqlCommand();
 					sqlcmd.Connection = sqlconn;
@@ -112,11 +112,11 @@ namespace Zaplati.NoiNap {
 						ckbOsig.Enabled = true;
 						break;
 				}
-				if (Pero.IsBoln(enTipPero) && enTipPero != TIP_PERO.BOLN_PROF_BOLEST) {
+				if (Pero.IsBoln(enTipPero) && enTipPero != TIP_PERO.t23_BREMIR_TYPE) {
 					ckbOsSt6.Checked = (kadar.osStajMes >= 6 || kadar.osStajGod >= 1);
 					edtpOsSt6.Enabled = !ckbOsSt6.Checked;
 					ckbOsSt12.Enabled = false;
-				} else if (enTipPero == TIP_PERO.BOLN_PROF_BOLEST) {
+				} else if (enTipPero == TIP_PERO.t23_BREMIR_TYPE) {
 					ckbOsSt12.Checked = kadar.osStajMes >= 1;
 					edtpOsSt12.Enabled = !ckbOsSt12.Checked;
 					ckbOsSt6.Enabled = false;
@@ -197,7 +197,7 @@ namespace Zaplati.NoiNap {
 					dnZapis.osiguren = ckbOsig.Checked;
 					dnZapis.osSt12 = ckbOsSt12.Checked;
 					dnZapis.osSt6 = ckbOsSt6.Checked;
-					dnZapis.bremBoln = (enTipPero == TIP_PERO.BOLN_PROF_BOLEST);
+					dnZapis.bremBoln = (enTipPero == TIP_PERO.t23_BREMIR_TYPE);
 
 					Prinositel p = new Prinositel();
 					p.getObj(cbPrin.Text);
@@ -248,8 +248,8 @@ namespace Zaplati.NoiNap {
 				streamWriter1.WriteLine(line, (new Bulstat(Global.rabMesec)).bulstat);
 
 				if (ckbOsig.Checked) TPLFile.Define("OSIG");
-				if (enTipPero == TIP_PERO.BOLN_PROF_BOLEST) TPLFile.Define("BREM");
-				// For BOLN_PROF_BOLEST records both lines of the 6-month block are read and a dash
+				if (enTipPero == TIP_PERO.t23_BREMIR_TYPE) TPLFile.Define("BREM");
+				// For t23_BREMIR_TYPE (pregnancy) records both lines of the 6-month block are read and a dash
 				// is written instead. The 12-month block below does the same for all other
 				// records.
 				if (dnZapis.bremBoln) {		//ако е бременност болнич.

@@ -14,7 +14,9 @@ namespace Zaplati.NoiNap
         {
             InitializeComponent();
             danni = new List<D6Danni>();
-            // Columns are built before Load binds data, because AutoGenerateColumns is off.
+            // The list is the source before the columns are built: Mono binds each column to its
+            // D6Danni property only then. Columns are built here because AutoGenerateColumns is off.
+            bsPoleta.DataSource = danni;
             PopalniPoleta();
         }
 
@@ -166,9 +168,9 @@ namespace Zaplati.NoiNap
                 danni.AddRange(D6Danni.DanniZaMesec(mes));
             }
             // The same list object is rebound. List<T> raises no change events, so ResetBindings
-            // is what makes the grid reread it.
+            // (with metadata, which Mono needs) is what makes the grid reread it.
             bsPoleta.DataSource = danni;
-            bsPoleta.ResetBindings(false);
+            bsPoleta.ResetBindings(true);
         }
 
         private void dgvDanni_CellParsing(object sender, DataGridViewCellParsingEventArgs e)

@@ -1015,7 +1015,7 @@ namespace Zaplati.NoiNap
         }
 
         /// <summary>
-        /// Correction mode relative to the month sprMes. It needs a pero of type SUMA_KORIGIRANE1;
+        /// Correction mode relative to the month sprMes. It needs a pero of type 99 (t99_CORDOP_TYPE);
         /// without one nothing is written. Every row is written with rejim 1.
         /// </summary>
         private void Dekl1Kor(BackgroundWorkerMasiv worker,
@@ -1024,7 +1024,7 @@ namespace Zaplati.NoiNap
             DateTime sprMes = (DateTime)param[0];
             string searchText = (string)param[1];
             int rejim = 1;
-            int newPero = Pero.PeroIDPoTip(TIP_PERO.SUMA_KORIGIRANE1);
+            int newPero = Pero.PeroIDPoTip(TIP_PERO.t99_CORDOP_TYPE);
             if (newPero == 0)
             {
                 MessageBox.Show("Липсва перо тип 99 за автоматични корекции от минал месец!",
@@ -1200,13 +1200,13 @@ namespace Zaplati.NoiNap
                     Pero per1 = Pero.nachisleniq[ppid];
                     // Compensation pero types close the open period on the previous day; any other
                     // pero type reopens one on this day.
-                    if (zp && (per1.tipPero == TIP_PERO.OBESHTESTVENO_BB || per1.tipPero == TIP_PERO.OBESHTESTVENO_IZVRSH))
+                    if (zp && (per1.tipPero == TIP_PERO.t20_BOLN_TYPE || per1.tipPero == TIP_PERO.t23_BREMIR_TYPE))
                     {
                         zp = false;
                         if (otrCount > 0)
                             zpo[z2++, 1] = otrCount;
                     }
-                    if (!zp && per1.tipPero != TIP_PERO.OBESHTESTVENO_BB && per1.tipPero != TIP_PERO.OBESHTESTVENO_IZVRSH)
+                    if (!zp && per1.tipPero != TIP_PERO.t20_BOLN_TYPE && per1.tipPero != TIP_PERO.t23_BREMIR_TYPE)
                     {
                         zp = true;
                         zpo[z1++, 0] = (byte)(otrCount + 1);

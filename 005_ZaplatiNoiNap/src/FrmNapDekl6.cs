@@ -9,9 +9,8 @@ namespace Zaplati.NoiNap
 	using System.Data.SqlClient;
 	using System.ComponentModel;
 
-	using custKalendarLib;
+	using custKalendar;
 	using ZPClasses;
-	using ZPClasses.AsmBase;
 	using Zaplati.ZPGlobal;
 	using Zaplati.Pechat;
 
@@ -738,7 +737,7 @@ namespace Zaplati.NoiNap
 				cnMax.Close();
 			}
 
-            new PeroCollection(TipPeroCollection.OsnovnoUdyrjane).PeraPoTip(TIP_PERO.Avans).PopalniSpisak(cbAvansKod.Items);
+            new PeroCollection(TipPeroCollection.udrajki).PeraPoTip(TIP_PERO.t42_AVANS_TYPE).PopalniSpisak(cbAvansKod.Items);
 			if (cbAvansKod.Items.Count > 0)
 				cbAvansKod.SelectedIndex = 0;
 
@@ -1448,7 +1447,7 @@ namespace Zaplati.NoiNap
 
 				// vidOs holds the insured-type codes within the month, and kol the start day of
 				// each segment.
-				bool[] sks = Kadar.KadKSO(ekip[i].kadID, zapisi[tekZapisIx].mesec, ref vidOs, ref kol);
+				bool[] sks = Kadar.KadKSO(ekip[i].kadID, zapisi[tekZapisIx].mesec, out vidOs, out kol);
 					
 				for (int j = 0; j < vidOs.Length; j++)
 				{
@@ -1538,7 +1537,7 @@ namespace Zaplati.NoiNap
 								// For December with pb.rzSlMesec, the month's debit items are
 								// skipped. The December DOD from the old sums is added instead.
 								if (!(zapisi[tekZapisIx].mesec.Month == 12 && pb.rzSlMesec))
-									zapisi[tekZapisIx].dod += sc.SumaPoTip(TIP_PERO.DebitnaBudPDBOs) + sc.SumaPoTip(TIP_PERO.DebitnaBudPDBZeti);
+									zapisi[tekZapisIx].dod += sc.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + sc.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
 								
 								if (ded_lice < 0)
 									zapisi[tekZapisIx].dod += ded_lice;
@@ -1553,7 +1552,7 @@ namespace Zaplati.NoiNap
 
 									// The old-sums December DOD is added only when the accounting
 									// record has no StariSumiMes item.
-									if (sc.pera[TIP_PERO.StariSumiMes] == null)
+									if (sc.pera[TIP_PERO.NESASTESTVUVAST_TIP] == null)
 									{
 										zapisi[tekZapisIx].dod += ssc[zapisi[tekZapisIx].mesec.Year][12].dod;
 									}
@@ -1563,16 +1562,16 @@ namespace Zaplati.NoiNap
 								// the two debit item types.
 								for (int k = 0; k < sc.korekcii.Count; k++)
 								{
-									if (sc.korekcii[k].tipPero == TIP_PERO.AvansKM98)
+									if (sc.korekcii[k].tipPero == TIP_PERO.t98_CORRECT_TYPE)
 									{
-										if (((Tip98)sc.korekcii[k]).korPero.tipPero == TIP_PERO.DebitnaBudPDBOs ||
-											((Tip98)sc.korekcii[k]).korPero.tipPero == TIP_PERO.DebitnaBudPDBZeti)
+										if (((Tip98)sc.korekcii[k]).korPero.tipPero == TIP_PERO.t40_DOD_TYPE ||
+											((Tip98)sc.korekcii[k]).korPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 											zapisi[tekZapisIx].dod += sc.korekcii[k].zakraglenaSumaPero;
 									}
 									else
 									{
-										if (((Tip99)sc.korekcii[k]).korPero.tipPero == TIP_PERO.DebitnaBudPDBOs ||
-											((Tip99)sc.korekcii[k]).korPero.tipPero == TIP_PERO.DebitnaBudPDBZeti)
+										if (((Tip99)sc.korekcii[k]).korPero.tipPero == TIP_PERO.t40_DOD_TYPE ||
+											((Tip99)sc.korekcii[k]).korPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 											zapisi[tekZapisIx].dod += sc.korekcii[k].zakraglenaSumaPero;
 									}
 								}
@@ -1617,7 +1616,7 @@ namespace Zaplati.NoiNap
 								// An empty -116 sumator selects the other set of ZO sources.
 								if (sumki[-116].pera.Count == 0)
 								{
-									zapisi[tekZapisIx].zo += sc.SumaPoTip(TIP_PERO.RazhKZL);
+									zapisi[tekZapisIx].zo += sc.SumaPoTip(TIP_PERO.t47_ZO_TYPE);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-105], -105);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-508], -508);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-511], -511);
@@ -1647,7 +1646,7 @@ namespace Zaplati.NoiNap
 										tekZapisIx = DanniIx(zapisi, zapisi[tekZapisIx].mesec, zapisi[tekZapisIx].dataPlastane, D6VidPlastane.ДОД, false);
 
 									if (!(zapisi[tekZapisIx].mesec.Month == 12 && pb.rzSlMesec))
-										zapisi[tekZapisIx].dod += sc.SumaPoTip(TIP_PERO.DebitnaBudPDBOs) + sc.SumaPoTip(TIP_PERO.DebitnaBudPDBZeti);
+										zapisi[tekZapisIx].dod += sc.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + sc.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
 									
 									if (ded_lice < 0)
 										zapisi[tekZapisIx].dod += ded_lice;
@@ -1660,7 +1659,7 @@ namespace Zaplati.NoiNap
 											ssc.ObnovqvaneSS(sc, 0);
 										}
 
-										if (sc.pera[TIP_PERO.StariSumiMes] == null)
+										if (sc.pera[TIP_PERO.NESASTESTVUVAST_TIP] == null)
 										{
 											zapisi[tekZapisIx].dod += ssc[zapisi[tekZapisIx].mesec.Year][12].dod;
 										}
@@ -1668,16 +1667,16 @@ namespace Zaplati.NoiNap
 
 									for (int tt = 0; tt < sc.korekcii.Count; tt++)
 									{
-										if (sc.korekcii[tt].tipPero == TIP_PERO.AvansKM98)
+										if (sc.korekcii[tt].tipPero == TIP_PERO.t98_CORRECT_TYPE)
 										{
-											if (((Tip98)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.DebitnaBudPDBOs ||
-												((Tip98)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.DebitnaBudPDBZeti)
+											if (((Tip98)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.t40_DOD_TYPE ||
+												((Tip98)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 												zapisi[tekZapisIx].dod += sc.korekcii[tt].zakraglenaSumaPero;
 										}
 										else
 										{
-											if (((Tip99)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.DebitnaBudPDBOs ||
-												((Tip99)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.DebitnaBudPDBZeti)
+											if (((Tip99)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.t40_DOD_TYPE ||
+												((Tip99)sc.korekcii[tt]).korPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 												zapisi[tekZapisIx].dod += sc.korekcii[tt].zakraglenaSumaPero;
 										}
 									}
@@ -1751,8 +1750,8 @@ namespace Zaplati.NoiNap
 		}
 
 		/// <summary>
-		/// Sums rate × advance over the Sumator's items that are Tip97 with variant DO, UPF, ZO or
-		/// ZZO; other items add nothing.
+		/// Sums rate × advance over the Sumator's items that are Tip97 with a pay-based variant
+		/// (ФРЗ, ФРЗ+Соц. р-ди, Здравно осиг., ЗО+Соц. р-ди); other items add nothing.
 		/// </summary>
 		private decimal VnoskaAvans(decimal avans, Schetovodna schet, Sumator sum)
 		{
@@ -1762,7 +1761,7 @@ namespace Zaplati.NoiNap
 				Tip97 t97 = schet.pera[sum.pera[i].kodPero, false] as Tip97;
 				if (t97 == null) continue;
 
-				if (t97.variant == VidOsD.DO || t97.variant == VidOsD.UPF || t97.variant == VidOsD.ZO || t97.variant == VidOsD.ZZO)
+				if (t97.variant == VidOsD.FRZ || t97.variant == VidOsD.FRZ_Soc || t97.variant == VidOsD.OblagS || t97.variant == VidOsD.ZO_Soc)
 				{
 					// Each item is rounded to cents before summing. E.g. 333.33 at 1% twice gives
 					// 3.33 + 3.33 = 6.66, where rounding the total would give 6.67.

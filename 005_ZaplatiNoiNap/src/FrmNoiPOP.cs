@@ -505,7 +505,7 @@ namespace Zaplati.NoiNap
                     write.Write(zapis.poredenNomer + ",");
                                 
                     // kso starts at 0 and is written as 0 unless KadKSO sets it.
-                    Kadar.KadKSO(zapis.kadID, zapis.nachalo, ref kso);
+                    Kadar.KadKSO(zapis.kadID, zapis.nachalo, out kso);
                     
                     // 13
                     // код кодиране на рисковете и социалните случайи

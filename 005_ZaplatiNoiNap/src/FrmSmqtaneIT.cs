@@ -109,8 +109,8 @@ namespace Zaplati.NoiNap
 		private void FrmSmqtaneIT_Load(object sender, EventArgs e)
 		{
 			cbPero.Items.Clear();
-			(new PeroCollection(TipPeroCollection.tvPolzvsLichni)).PeraPoTip(
-				TIP_PERO.ZAPLATA_V_DNI).PopalniSpisak(cbPero.Items);
+			(new PeroCollection(TipPeroCollection.nachisleniq)).PeraPoTip(
+				TIP_PERO.t05_IZVTRUD_TYPE).PopalniSpisak(cbPero.Items);
 			// Items are "1".."6", so the stored month count maps to index count - 1. A count of 0
 			// from a failed parse leaves nothing selected.
 			cbPeriod.SelectedIndex = nastr.iPeriod - 1;

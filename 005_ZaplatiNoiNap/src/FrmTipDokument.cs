@@ -36,7 +36,7 @@ namespace Zaplati.NoiNap
 				return;
 			// Delete the record in the database first, then remove the row from the binding
 			// source.
-			dokumenti[dgvDokumenti.CurrentRow.Index].IztriiDB();
+			dokumenti[dgvDokumenti.CurrentRow.Index].IztriiDB(null);
 			bind.RemoveAt( dgvDokumenti.CurrentRow.Index );
 		}
 
@@ -45,7 +45,7 @@ namespace Zaplati.NoiNap
 			if ( e.ColumnIndex == 1 )
 				dokumenti[e.RowIndex].ObnoviDB( star_tip );
 			else
-				dokumenti[e.RowIndex].ObnoviDB();
+				dokumenti[e.RowIndex].ObnoviDB(null);
 		}
 
 		private void dgvDokumenti_CellBeginEdit( object sender, DataGridViewCellCancelEventArgs e )

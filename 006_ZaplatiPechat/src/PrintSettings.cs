@@ -136,7 +136,7 @@ namespace Zaplati.Pechat
 
                 PrinterSettings prs = new PrinterSettings();
                 prs.PrinterName = sPrinterName;
-                graphics = prs.CreateMeasurementGraphics();
+                graphics = MeasurementGraphics(prs);
             }
             else
             {
@@ -156,12 +156,43 @@ namespace Zaplati.Pechat
         /// <returns>Bool</returns>
         public static bool IsPrinterValid(string aPrinterName)
         {
+            // A name that is not installed is not valid. It is not handed to PrinterSettings,
+            // which under Mono throws NullReferenceException for a name CUPS does not list.
+            bool installed = false;
+            foreach (string name in PrinterSettings.InstalledPrinters)
+                if (name == aPrinterName)
+                    installed = true;
+            if (!installed)
+                return false;
             PrinterSettings ps = new PrinterSettings();
             ps.PrinterName = aPrinterName;
             if (ps.IsValid)
                 return true;
             else
                 return false;
+        }
+
+        /// <summary>
+        /// The printer's measurement graphics. Mono has no CreateMeasurementGraphics (it throws
+        /// NotImplementedException); there the graphics is one of the printer's resolution,
+        /// measuring in hundredths of an inch as a printer graphics does.
+        /// </summary>
+        private static Graphics MeasurementGraphics(PrinterSettings prs)
+        {
+            try
+            {
+                return prs.CreateMeasurementGraphics();
+            }
+            catch (NotImplementedException)
+            {
+                Bitmap bmp = new Bitmap(1, 1);
+                PrinterResolution res = prs.DefaultPageSettings.PrinterResolution;
+                if (res != null && res.X > 0 && res.Y > 0)
+                    bmp.SetResolution(res.X, res.Y);
+                Graphics g = Graphics.FromImage(bmp);
+                g.PageUnit = GraphicsUnit.Display;
+                return g;
+            }
         }
 
         /// <summary>
@@ -203,7 +234,7 @@ namespace Zaplati.Pechat
                 r = ps.Bounds;
                 PrinterSettings prs = new PrinterSettings();
                 prs.PrinterName = printer;
-                Graphics gr = prs.CreateMeasurementGraphics();                
+                Graphics gr = MeasurementGraphics(prs);                
                 return (int)((r.Height - pTop - pBottom) / fnt.GetHeight(gr));
             }
             else
@@ -247,7 +278,7 @@ namespace Zaplati.Pechat
             PrinterSettings ps = new PrinterSettings();
             if (IsPrinterValid(printer))
                 ps.PrinterName = printer;
-            Graphics g = ps.CreateMeasurementGraphics();
+            Graphics g = MeasurementGraphics(ps);
             g.PageUnit = GraphicsUnit.Pixel;
             float width = g.MeasureString("M", new Font(ZPGlobal.Global.usrSettings.docFont, ZPGlobal.Global.usrSettings.docFontSize, GraphicsUnit.Inch)).Width;
             // The glyph width is rounded up to whole hundreds of pixels, so the character count is
@@ -323,7 +354,7 @@ namespace Zaplati.Pechat
                         prset.DefaultPageSettings.Margins.Top,
                         prset.DefaultPageSettings.Margins.Right - prset.DefaultPageSettings.Margins.Left,
                         prset.DefaultPageSettings.Margins.Bottom - prset.DefaultPageSettings.Margins.Top);
-                    Graphics gr = prset.CreateMeasurementGraphics();
+                    Graphics gr = MeasurementGraphics(prset);
                     // The device context must stay held until FormatRangeDone has run, and is
                     // released only after it.
                     IntPtr grDC = gr.GetHdc();
@@ -346,6 +377,8 @@ namespace Zaplati.Pechat
                 else
                 {
                     pageBounds = new Rectangle(0, 0, 827, 1169);
+                    // Without a printer the text is one page, as before any paging.
+                    alPages.Add(0);
                 }
             } // lock
         }

@@ -19,6 +19,12 @@ namespace Sdelno
         public Decimal suma;
         public short flagove;
 
+        public enum Flagove
+        {
+            // bit 1: the team's amount is shared by all its orders, so it is counted once per team
+            NjamaAgeDate = 1
+        }
+
         public BrigSumaDanni()
         {
         }

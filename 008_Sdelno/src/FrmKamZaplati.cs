@@ -20,10 +20,10 @@ namespace Sdelno
 
         private void FrmKamZaplati_Load(object sender, EventArgs e)
         {
-            // Only items of type TIP_PERO.SDELNA are offered. The chosen item's peroId is the key
+            // Only items of type TIP_PERO.t10_ZAR_TYPE are offered. The chosen item's peroId is the key
             // that the per-period amounts are written under.
-            new PeroCollection(TipPeroCollection.PersonalenChasovnikFormula)
-                .PeraPoTip(TIP_PERO.SDELNA)
+            new PeroCollection(TipPeroCollection.nachisleniq)
+                .PeraPoTip(TIP_PERO.t10_ZAR_TYPE)
                 .PopalniSpisak(cbPera.Items);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Zaplati.ZPData;
 using Zaplati.ZPGlobal;
 using Zaplati.ZPClasses;
 

@@ -289,7 +289,7 @@ namespace Sdelno
                     foreach (Pero p in sumList[-103].pera)
                     {
                         Tip64 dooPero = shet.pera[p.kodPero, false] as Tip64;
-                        if (dooPero != null && dooPero.variant == VidOsD.Osigur)
+                        if (dooPero != null && dooPero.variant == VidOsD.FRZ)
                         {
                             decimal suma = Math.Round(vhOsnovni * dooPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                             DOO += suma;
@@ -302,14 +302,14 @@ namespace Sdelno
                     foreach (Pero p in sumList[-106].pera)
                     {
                         Tip64 dzpoPero = shet.pera[p.kodPero, false] as Tip64;
-                        if (dzpoPero != null && dzpoPero.variant == VidOsD.Osigur)
+                        if (dzpoPero != null && dzpoPero.variant == VidOsD.FRZ)
                         {
                             decimal suma = Math.Round(vhOsnovni * dzpoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                             DZPO += suma;
                             vhOsnDob += suma;
                         }
                     }
-                    Tip47 zoPero = shet.pera[TIP_PERO.ZO] as Tip47;
+                    Tip47 zoPero = shet.pera[TIP_PERO.t47_ZO_TYPE] as Tip47;
                     if (zoPero != null)
                     {
                         decimal suma = Math.Round(vhOsnovni * zoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
@@ -319,46 +319,46 @@ namespace Sdelno
                     foreach (Pero p in sumList[-500].pera)
                     {
                         Tip97 pbPero = shet.pera[p.kodPero, false] as Tip97;
-                        if (pbPero != null && pbPero.variant == VidOsD.Osigur)
+                        if (pbPero != null && pbPero.variant == VidOsD.FRZ)
                             PB += Math.Round(vhOsnovni * pbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     foreach (Pero p in sumList[-512].pera)
                     {
                         Tip97 tpbPero = shet.pera[p.kodPero, false] as Tip97;
-                        if (tpbPero != null && tpbPero.variant == VidOsD.Osigur)
+                        if (tpbPero != null && tpbPero.variant == VidOsD.FRZ)
                             TPB += Math.Round(vhOsnovni * tpbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     foreach (Pero p in sumList[-504].pera)
                     {
                         Tip97 pfsoPero = shet.pera[p.kodPero, false] as Tip97;
-                        if (pfsoPero != null && pfsoPero.variant == VidOsD.Osigur)
+                        if (pfsoPero != null && pfsoPero.variant == VidOsD.FRZ)
                             PFSO += Math.Round(vhOsnovni * pfsoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     foreach (Pero p in sumList[-503].pera)
                     {
                         Tip97 pfdoPero = shet.pera[p.kodPero, false] as Tip97;
-                        if (pfdoPero != null && pfdoPero.variant == VidOsD.Osigur)
+                        if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                             PFDO += Math.Round(vhOsnovni * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     foreach (Pero p in sumList[-508].pera)
                     {
                         Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
-                        // UD entries are matched on VidOsD.Ud, not on VidOsD.Osigur like the
+                        // UD entries are matched on VidOsD.OblagS, not on VidOsD.FRZ like the
                         // others.
-                        if (udPero != null && udPero.variant == VidOsD.Ud)
+                        if (udPero != null && udPero.variant == VidOsD.OblagS)
                             UD += Math.Round(vhOsnovni * udPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     foreach (Pero p in sumList[-513].pera)
                     {
                         Tip97 gvrsPero = shet.pera[p.kodPero, false] as Tip97;
-                        if (gvrsPero != null && gvrsPero.variant == VidOsD.Osigur)
+                        if (gvrsPero != null && gvrsPero.variant == VidOsD.FRZ)
                             GVRS += Math.Round(vhOsnovni * gvrsPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
                     // Изчисляване на отчислените от ДОД суми
-                    Tip40 t40 = shet.pera[TIP_PERO.DOD] as Tip40;
+                    Tip40 t40 = shet.pera[TIP_PERO.t40_DOD_TYPE] as Tip40;
                     if (t40 != null)
                         sumDOD += Schetovodna.SmetniDOD(vhObshto - vhOsnDob, tablDod);
-                    Tip41 t41 = shet.pera[TIP_PERO.SOD] as Tip41;
+                    Tip41 t41 = shet.pera[TIP_PERO.t41_DODI_TYPE] as Tip41;
                     if (t41 != null)
                     {
                         // For SOD the base is first reduced by 660, and a negative result is set
@@ -383,8 +383,8 @@ namespace Sdelno
                         // The earnings date selects the accounting record, so each date key must
                         // match a record in schCol.
                         Schetovodna shet = schCol[hzKvp.Key];
-                        t40 = shet.pera[TIP_PERO.DOD] as Tip40;
-                        t41 = shet.pera[TIP_PERO.SOD] as Tip41;
+                        t40 = shet.pera[TIP_PERO.t40_DOD_TYPE] as Tip40;
+                        t41 = shet.pera[TIP_PERO.t41_DODI_TYPE] as Tip41;
                         decimal hOsn = hzKvp.Value;
                         if (brigKadr.ContainsKey(kvpKadri.Key))
                         {
@@ -401,7 +401,7 @@ namespace Sdelno
                         foreach (Pero p in sumList[-103].pera)
                         {
                             Tip64 dooPero = shet.pera[p.kodPero, false] as Tip64;
-                            if (dooPero != null && dooPero.variant == VidOsD.Osigur)
+                            if (dooPero != null && dooPero.variant == VidOsD.FRZ)
                             {
                                 decimal suma = Math.Round(hOsn * dooPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                                 DOO += suma;
@@ -411,14 +411,14 @@ namespace Sdelno
                         foreach (Pero p in sumList[-106].pera)
                         {
                             Tip64 dzpoPero = shet.pera[p.kodPero, false] as Tip64;
-                            if (dzpoPero != null && dzpoPero.variant == VidOsD.Osigur)
+                            if (dzpoPero != null && dzpoPero.variant == VidOsD.FRZ)
                             {
                                 decimal suma = Math.Round(hOsn * dzpoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                                 DZPO += suma;
                                 hOsnDob += suma;
                             }
                         }
-                        Tip47 zoPero = shet.pera[TIP_PERO.ZO] as Tip47;
+                        Tip47 zoPero = shet.pera[TIP_PERO.t47_ZO_TYPE] as Tip47;
                         if (zoPero != null)
                         {
                             decimal suma = Math.Round(hOsn * zoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
@@ -428,37 +428,37 @@ namespace Sdelno
                         foreach (Pero p in sumList[-500].pera)
                         {
                             Tip97 pbPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (pbPero != null && pbPero.variant == VidOsD.Osigur)
+                            if (pbPero != null && pbPero.variant == VidOsD.FRZ)
                                 PB += Math.Round(hOsn * pbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         foreach (Pero p in sumList[-512].pera)
                         {
                             Tip97 tpbPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (tpbPero != null && tpbPero.variant == VidOsD.Osigur)
+                            if (tpbPero != null && tpbPero.variant == VidOsD.FRZ)
                                 TPB += Math.Round(hOsn * tpbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         foreach (Pero p in sumList[-504].pera)
                         {
                             Tip97 pfsoPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (pfsoPero != null && pfsoPero.variant == VidOsD.Osigur)
+                            if (pfsoPero != null && pfsoPero.variant == VidOsD.FRZ)
                                 PFSO += Math.Round(hOsn * pfsoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         foreach (Pero p in sumList[-503].pera)
                         {
                             Tip97 pfdoPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (pfdoPero != null && pfdoPero.variant == VidOsD.Osigur)
+                            if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                                 PFDO += Math.Round(hOsn * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         foreach (Pero p in sumList[-508].pera)
                         {
                             Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (udPero != null && udPero.variant == VidOsD.Ud)
+                            if (udPero != null && udPero.variant == VidOsD.OblagS)
                                 UD += Math.Round(hOsn * udPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         foreach (Pero p in sumList[-513].pera)
                         {
                             Tip97 gvrsPero = shet.pera[p.kodPero, false] as Tip97;
-                            if (gvrsPero != null && gvrsPero.variant == VidOsD.Osigur)
+                            if (gvrsPero != null && gvrsPero.variant == VidOsD.FRZ)
                                 GVRS += Math.Round(hOsn * gvrsPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
                         osn += hOsn;
@@ -503,7 +503,7 @@ namespace Sdelno
                 foreach (Pero p in sumList[-103].pera)
                 {
                     Tip64 dooPero = shet.pera[p.kodPero, false] as Tip64;
-                    if (dooPero != null && dooPero.variant == VidOsD.Osigur)
+                    if (dooPero != null && dooPero.variant == VidOsD.FRZ)
                     {
                         decimal suma = Math.Round(vhOsnovni * dooPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         DOO += suma;
@@ -513,14 +513,14 @@ namespace Sdelno
                 foreach (Pero p in sumList[-106].pera)
                 {
                     Tip64 dzpoPero = shet.pera[p.kodPero, false] as Tip64;
-                    if (dzpoPero != null && dzpoPero.variant == VidOsD.Osigur)
+                    if (dzpoPero != null && dzpoPero.variant == VidOsD.FRZ)
                     {
                         decimal suma = Math.Round(vhOsnovni * dzpoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         DZPO += suma;
                         vhOsnDob += suma;
                     }
                 }
-                Tip47 zoPero = shet.pera[TIP_PERO.ZO] as Tip47;
+                Tip47 zoPero = shet.pera[TIP_PERO.t47_ZO_TYPE] as Tip47;
                 if (zoPero != null)
                 {
                     decimal suma = Math.Round(vhOsnovni * zoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
@@ -530,44 +530,44 @@ namespace Sdelno
                 foreach (Pero p in sumList[-500].pera)
                 {
                     Tip97 pbPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (pbPero != null && pbPero.variant == VidOsD.Osigur)
+                    if (pbPero != null && pbPero.variant == VidOsD.FRZ)
                         PB += Math.Round(vhOsnovni * pbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 foreach (Pero p in sumList[-512].pera)
                 {
                     Tip97 tpbPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (tpbPero != null && tpbPero.variant == VidOsD.Osigur)
+                    if (tpbPero != null && tpbPero.variant == VidOsD.FRZ)
                         TPB += Math.Round(vhOsnovni * tpbPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 foreach (Pero p in sumList[-504].pera)
                 {
                     Tip97 pfsoPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (pfsoPero != null && pfsoPero.variant == VidOsD.Osigur)
+                    if (pfsoPero != null && pfsoPero.variant == VidOsD.FRZ)
                         PFSO += Math.Round(vhOsnovni * pfsoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 foreach (Pero p in sumList[-503].pera)
                 {
                     Tip97 pfdoPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (pfdoPero != null && pfdoPero.variant == VidOsD.Osigur)
+                    if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                         PFDO += Math.Round(vhOsnovni * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 foreach (Pero p in sumList[-508].pera)
                 {
                     Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (udPero != null && udPero.variant == VidOsD.Ud)
+                    if (udPero != null && udPero.variant == VidOsD.OblagS)
                         UD += Math.Round(vhOsnovni * udPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 foreach (Pero p in sumList[-513].pera)
                 {
                     Tip97 gvrsPero = shet.pera[p.kodPero, false] as Tip97;
-                    if (gvrsPero != null && gvrsPero.variant == VidOsD.Osigur)
+                    if (gvrsPero != null && gvrsPero.variant == VidOsD.FRZ)
                         GVRS += Math.Round(vhOsnovni * gvrsPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
                 // Изчисляване на отчислените от ДОД суми
-                Tip40 t40 = shet.pera[TIP_PERO.DOD] as Tip40;
+                Tip40 t40 = shet.pera[TIP_PERO.t40_DOD_TYPE] as Tip40;
                 if (t40 != null)
                     sumDOD += Schetovodna.SmetniDOD(cBaza - vhOsnDob, tablDod);
-                Tip41 t41 = shet.pera[TIP_PERO.SOD] as Tip41;
+                Tip41 t41 = shet.pera[TIP_PERO.t41_DODI_TYPE] as Tip41;
                 if (t41 != null)
                 {
                     decimal DOD = Schetovodna.SmetniDOD(cBaza - vhOsnDob - 660, tablDod);

@@ -80,7 +80,7 @@ namespace Sdelno
         {
             iID = (int)rdr["op_id"]; iKod = (int)rdr["op_kod"];
             sOperaciq = rdr["op_operaciq"].ToString(); sMqrka = rdr["op_mqrka"].ToString();
-            fRazcenka = (decimal)rdr["razcenka"]; fNorma = (decimal)rdr["op_norma"];
+            fRazcenka = (decimal)rdr["op_razcenka"]; fNorma = (decimal)rdr["op_norma"];
 
             if (rdr.IsDBNull(rdr.GetOrdinal("vop_id")))
                 csVidOp = new VidOperaciq("");

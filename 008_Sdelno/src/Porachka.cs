@@ -7,7 +7,6 @@ using System.Collections;
 using Pechat;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPUtility;
 
 namespace Sdelno
 {

@@ -73,9 +73,9 @@ namespace Zaplati.Spravki
       /// </summary>
       private void AvtSpisaci_Load(object sender, EventArgs e)
       {
-         PeroCollection pera = new PeroCollection(TipPeroCollection.Nach);
+         PeroCollection pera = new PeroCollection(TipPeroCollection.vsichki);
 
-         pera.IztriiPoTipPero(new TIP_PERO[] { TIP_PERO.General });
+         pera.IztriiPoTipPero(new TIP_PERO[] { TIP_PERO.t98_CORRECT_TYPE });
          
          pera.PopalniSpisakNach(cbNach.Items);
          pera.PopalniSpisakUdr(cbUdr.Items);
@@ -193,7 +193,7 @@ namespace Zaplati.Spravki
             zvena.Add("");
 
          // In Zveno mode a combined report over several units is refused.
-         if (Global.usrSettings.rejimSpravki == RejimSpravki.Zveno && rbPodObsta.Checked == true && zvena.Count > 1)
+         if (Global.usrSettings.rejimSpravki == RejimSpravki.zveno && rbPodObsta.Checked == true && zvena.Count > 1)
          {
             MessageBox.Show(this, "Обща справка по звена не може да се изпълни при режим на справките Звено!", 
                this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -424,7 +424,7 @@ namespace Zaplati.Spravki
             SchetovodnaCollection scc;
             // In Obshta mode records are found by person ID. Otherwise they are found by service
             // number within the first unit code only.
-            if (Global.usrSettings.rejimSpravki == RejimSpravki.Obshta)
+            if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel)
                scc = new SchetovodnaCollection(kprc[i].kadID, doMes, false);
             else //zveno
                scc = new SchetovodnaCollection(kprc[i].kadSlNo, doMes, zvena[0]);
@@ -446,7 +446,7 @@ namespace Zaplati.Spravki
             razdelFlags = 0;
             for (; razdelFlags < pera.Count; razdelFlags++)
             {
-               if (pera[razdelFlags].tipPero != TIP_PERO.Korekcii)
+               if (pera[razdelFlags].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                {
                   // An item missing from the regular list is looked up among absences. If neither
                   // has it, only the corrections count.
@@ -461,7 +461,7 @@ namespace Zaplati.Spravki
 
                   // The return value, not only the ref argument, becomes the correction amount
                   // added to this month's sum.
-                  val = scht.KorekciiPoKod(pera[razdelFlags].kodPero, pera[razdelFlags].nachislenie, otMes, SravnenieData.SamoTochniq, ref val);
+                  val = scht.KorekciiPoKod(pera[razdelFlags].kodPero, pera[razdelFlags].nachislenie, otMes, SravnenieData.ravno, out val);
 
                   if (_dictKadr.ContainsKey(key))
                      _dictKadr[key] += (peroSchet != null ? peroSchet.zakraglenaSumaPero : 0) + val;
@@ -479,7 +479,7 @@ namespace Zaplati.Spravki
 
                   for (int j = 0; j < scht.korekcii.Count; j++)
                   {
-                     if (scht.korekcii[j].tipPero == TIP_PERO.Sumirane)
+                     if (scht.korekcii[j].tipPero == TIP_PERO.t99_CORDOP_TYPE)
                      {
                         var pero = (Tip99)scht.korekcii[j];
 
@@ -556,7 +556,7 @@ namespace Zaplati.Spravki
          using (StreamWriter sr = new StreamWriter(filestr, false, Encoding.GetEncoding(1251)))
          {
             string s = "";
-            if (pera[0].tipPero != TIP_PERO.Korekcii)
+            if (pera[0].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                s = string.Format("Суми по код: {0,3}.{1}", pera[0].kodPero, pera[0].imePero);
             else
             {
@@ -572,7 +572,7 @@ namespace Zaplati.Spravki
             sr.WriteLine(s);
             for (int i = 1; i < pera.Count; i++)
             {
-               if (pera[i].tipPero != TIP_PERO.Korekcii)
+               if (pera[i].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                   s = string.Format("{0,16}.{1}", pera[i].kodPero, pera[i].imePero);
                else
                {
@@ -609,7 +609,7 @@ namespace Zaplati.Spravki
             string naslov = " No     Сл. No    " + ObstiFunkcii.CenterText("Име", 27) + "Сума код:";
             for (int i = 0; i < pera.Count; i++)
             {
-               if (pera[i].tipPero != TIP_PERO.Korekcii)
+               if (pera[i].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                   naslov += " " + ObstiFunkcii.CenterText(pera[i].kodPero + (pera[i].nachislenie ? "(нач.)" : "(удр.)"), 12);
                else
                   naslov += " " + ObstiFunkcii.CenterText(pera[i].kodPero + "(нач.)", 12) + " " + ObstiFunkcii.CenterText(pera[i].kodPero + "(удр.)", 12) +
@@ -643,7 +643,7 @@ namespace Zaplati.Spravki
                   string key = "";
                   decimal val = 0;
 
-                  if (pera[j].tipPero != TIP_PERO.Korekcii)
+                  if (pera[j].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                   {
                      key = (pera[j].nachislenie == false ? "-" : "") + pera[j].kodPero.ToString();
 
@@ -729,7 +729,7 @@ namespace Zaplati.Spravki
             decimal vsichko = 0m;
             for (int i = 0; i < pera.Count; i++)
             {
-               if (pera[i].tipPero == TIP_PERO.Korekcii)
+               if (pera[i].tipPero == TIP_PERO.t99_CORDOP_TYPE)
                {
                   sr.Write(" {0, 12:F2}", itogi[i]);
                   sr.Write(" {0, 12:F2}", itogi[pera.Count]);

@@ -396,48 +396,48 @@ namespace Zaplati.Spravki
                             decimal bp26 = 0;
                             decimal bp27 = 0;
 
-                            int count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP20);
-                            int cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP20);
+                            int count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t20_BOLN_TYPE);
+                            int cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t20_BOLN_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
                                 bp20 = (decimal)count / cd;
                             }
 
-                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP21);
-                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP21);
+                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t21_TZ_TYPE);
+                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t21_TZ_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
                                 bp21 = (decimal)count / cd;
                             }
 
-                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP23);
-                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP23);
+                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t23_BREMIR_TYPE);
+                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t23_BREMIR_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
                                 bp23 = (decimal)count / cd;
                             }
 
-                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP25);
-                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP25);
+                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t25_BOLNR_TYPE);
+                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t25_BOLNR_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
                                 bp25 = (decimal)count / cd;
                             }
 
-                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP26);
-                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP26);
+                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t26_BOLN26_TYPE);
+                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t26_BOLN26_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
                                 bp26 = (decimal)count / cd;
                             }
 
-                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.BP27);
-                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.BP27);
+                            count = kad.GetDniOtsastvie(dateFrom, dateTo, (int)TIP_PERO.t27_BOLN27_TYPE);
+                            cd = kad.GetDniOtsastvie(1, DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month), (int)TIP_PERO.t27_BOLN27_TYPE);
                             
                             if (count > 0 && cd > 0)
                             {
@@ -447,12 +447,12 @@ namespace Zaplati.Spravki
                             Schetovodna sch = kad.schet[kad.schet.Count - 1].SazdaiObsta();
                             sch.SmetniSumi();
 
-                            decimal sum = bp20 * sch.SumaPoTip(TIP_PERO.BP20);
-                            decimal sum1 = bp21 * sch.SumaPoTip(TIP_PERO.BP21);
-                            decimal sum2 = bp23 * sch.SumaPoTip(TIP_PERO.BP23);
-                            decimal sum3 = bp25 * sch.SumaPoTip(TIP_PERO.BP25);
-                            decimal sum4 = bp26 * sch.SumaPoTip(TIP_PERO.BP26);
-                            decimal sum5 = bp27 * sch.SumaPoTip(TIP_PERO.BP27);
+                            decimal sum = bp20 * sch.SumaPoTip(TIP_PERO.t20_BOLN_TYPE);
+                            decimal sum1 = bp21 * sch.SumaPoTip(TIP_PERO.t21_TZ_TYPE);
+                            decimal sum2 = bp23 * sch.SumaPoTip(TIP_PERO.t23_BREMIR_TYPE);
+                            decimal sum3 = bp25 * sch.SumaPoTip(TIP_PERO.t25_BOLNR_TYPE);
+                            decimal sum4 = bp26 * sch.SumaPoTip(TIP_PERO.t26_BOLN26_TYPE);
+                            decimal sum5 = bp27 * sch.SumaPoTip(TIP_PERO.t27_BOLN27_TYPE);
 
                             tekOsnBol = sum + sum1 + sum2 + sum3 + sum4 + sum5;
                         }

@@ -294,10 +294,10 @@ namespace Zaplati.Spravki
               }
               // Rodeni1959 keeps people born up to 1959. GodinaNad1959 keeps those born from 1960
               // on.
-              if( cur.rodeni == FilterRodeni.Rodeni1959 && kpr[ i ].dataRajdane.Year > 1959 )
+              if( cur.rodeni == FilterRodeni.predi60 && kpr[ i ].dataRajdane.Year > 1959 )
                 continue;
 
-              if( cur.rodeni == FilterRodeni.GodinaNad1959 && kpr[ i ].dataRajdane.Year < 1960 )
+              if( cur.rodeni == FilterRodeni.sled59 && kpr[ i ].dataRajdane.Year < 1960 )
                 continue;
 
               lstParam[ 2 ] = kpr[ i ].kadSlNo;

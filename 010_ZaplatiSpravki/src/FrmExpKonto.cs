@@ -133,14 +133,14 @@ namespace Zaplati.Spravki
                                 List<string> cre = sh.AnalitichnostiKredit(2);
                                 string s;
                                 // The description falls back in order: the template text, the
-                                // summator name, the item name when osd is PER, and finally the
+                                // summator name, the item name when osd is ОсД_без, and finally the
                                 // enum name with underscores turned to spaces.
                                 if (lstShemi[j].shabloni[i].opisanie == "")
                                 {
                                     if (lstShemi[j].shabloni[i].sumator != null)
                                         s = lstShemi[j].shabloni[i].sumator.ime;
                                     else
-                                        if (lstShemi[j].shabloni[i].osd == Schema.PER)
+                                        if (lstShemi[j].shabloni[i].osd == SchShablon.OsD.ОсД_без)
                                             s = lstShemi[j].shabloni[i].pero.imePero;
                                         else
                                             s = lstShemi[j].shabloni[i].osd.ToString().Replace('_', ' ');

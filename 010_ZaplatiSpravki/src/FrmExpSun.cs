@@ -139,9 +139,9 @@ namespace Zaplati.Spravki
                         }
                         // predi1960 keeps only those born in 1959 or earlier, and sled1960 only
                         // those born in 1960 or later.
-                        if (shablon.rodeni == FilterRodeni.predi1960 && kadri[i].dataRajdane.Year > 1959)
+                        if (shablon.rodeni == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
                             continue;
-                        if (shablon.rodeni == FilterRodeni.sled1960 && kadri[i].dataRajdane.Year < 1960)
+                        if (shablon.rodeni == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
                             continue;
 
                         info[1] = kadri[i].ime;

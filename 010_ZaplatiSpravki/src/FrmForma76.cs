@@ -211,22 +211,22 @@ namespace Zaplati.Spravki
                                     // BAZOV_PLATEN counts as ОП. The sick-leave kinds and
                                     // POSTOQNNO_NARUSHENE count as ОН. POLOVIN_RZ_MAJKA/BASHTA
                                     // count as ОМ. Every other kind counts as ОБ.
-                                    if (Pero.nachisleniq[oznNach].tipPero == TIP_PERO.BAZOV_PLATEN)
+                                    if (Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t11_REDOTP_TYPE)
                                     {
                                         platenOtpKad++;
                                         record += " ОП|";
                                     }
-                                    else if(Pero.nachisleniq[oznNach].tipPero == TIP_PERO.BOLNICHEN_VINA_RABOTODATEL100
-                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.BOLNICHEN_VINA_FOND100PROC
-                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.BOLNICHEN_100PROC_30DNA_OTHERS
-                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.BOLNICHEN_VINA_FOND90PROC
-                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.POSTOQNNO_NARUSHENE)
+                                    else if(Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t20_BOLN_TYPE
+                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t21_TZ_TYPE
+                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t25_BOLNR_TYPE
+                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t26_BOLN26_TYPE
+                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t27_BOLN27_TYPE)
                                     {
                                         neplatenOtpKad++;
                                         record += " ОН|";
                                     }
-                                    else if (Pero.nachisleniq[oznNach].tipPero == TIP_PERO.POLOVIN_RZ_MAJKA
-                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.POLOVIN_RZ_BASHTA)
+                                    else if (Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t23_BREMIR_TYPE
+                                        || Pero.nachisleniq[oznNach].tipPero == TIP_PERO.t24_GLD2G_TYPE)
                                     {
                                         otpKadMag++;
                                         record += " ОМ|";

@@ -654,11 +654,11 @@ public class FrmReviziqK10 : Form
             // Predi keeps people born in 1959 or earlier and Sled keeps those born in 1960 or
             // later, as the radio labels say; Bezuslovno keeps everyone. Skipped people report no
             // progress.
-            if (rodeni == FilterRodeni.Predi && kadri[idx].dataRajdane.Year > 1959)
+            if (rodeni == FilterRodeni.predi60 && kadri[idx].dataRajdane.Year > 1959)
             {
                 continue;
             }
-            if (rodeni == FilterRodeni.Sled && kadri[idx].dataRajdane.Year < 1960)
+            if (rodeni == FilterRodeni.sled59 && kadri[idx].dataRajdane.Year < 1960)
             {
                 continue;
             }
@@ -682,11 +682,11 @@ public class FrmReviziqK10 : Form
                 schet = kadar.schet[0];
             }
 
-            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.Tip97, 1m, true);
-            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.Tip64, 1m, true);
-            decimal procentRl3 = schet.ProcentSumator(sumRl3, TIP_PERO.Tip97, 1m, true);
-            decimal procentSl2 = schet.ProcentSumator(sumSl2, TIP_PERO.Tip64, 1m, true);
-            decimal procentRl2 = schet.ProcentSumator(sumRl2, TIP_PERO.Tip97, 1m, true);
+            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.t97_OsVn_TYPE, 1m, true);
+            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.t64_LO_TYPE, 1m, true);
+            decimal procentRl3 = schet.ProcentSumator(sumRl3, TIP_PERO.t97_OsVn_TYPE, 1m, true);
+            decimal procentSl2 = schet.ProcentSumator(sumSl2, TIP_PERO.t64_LO_TYPE, 1m, true);
+            decimal procentRl2 = schet.ProcentSumator(sumRl2, TIP_PERO.t97_OsVn_TYPE, 1m, true);
             // People whose percentages under all these summators add up to less than 0.01 have
             // none of these contributions. They are skipped before any sums are calculated.
             if (procentRl + procentSl + procentRl2 + procentRl3 + procentSl2 < 0.01m)
@@ -700,7 +700,7 @@ public class FrmReviziqK10 : Form
             decimal avans = 0;
             for (int z = 0; z < sumAvans.pera.Count; z++)
             {
-                if (sumAvans.pera[z].tipPero == TIP_PERO.Tip42)
+                if (sumAvans.pera[z].tipPero == TIP_PERO.t42_AVANS_TYPE)
                 {
                     if (schet.pera[sumAvans.pera[z].kodPero, false] is not null)
                     {
@@ -709,7 +709,7 @@ public class FrmReviziqK10 : Form
                     // korekciaOt is passed by ref and declared once per method, so it carries its
                     // value across pera and people. korekcii decides whether the returned
                     // correction or the value in korekciaOt is added.
-                    decimal korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                    decimal korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                     if (korekcii)
                     {
                         avans += korekcia;
@@ -725,8 +725,8 @@ public class FrmReviziqK10 : Form
             // a_bruto + z_bruto = bruto + bruto3. Example: bruto 1000, advance 400 and bruto3 50
             // give a_bruto 400 and z_bruto 650, written as a total of 1050.
             danni.a_bruto += avans;
-            decimal bruto = schet.SumaSumator(sumBruto, 1, korekcii, nachalo, SravnenieData.Ravno);
-            decimal bruto3 = schet.SumaSumator(sumBruto3, 3, korekcii, nachalo, SravnenieData.Ravno);
+            decimal bruto = schet.SumaSumator(sumBruto, 1, korekcii, nachalo, SravnenieData.ravno);
+            decimal bruto3 = schet.SumaSumator(sumBruto3, 3, korekcii, nachalo, SravnenieData.ravno);
             danni.z_bruto += bruto - avans;
             danni.z_bruto += bruto3;
 
@@ -738,13 +738,13 @@ public class FrmReviziqK10 : Form
             decimal daljimiRl = avans * procentRl / 100m;
             decimal daljimiRl2 = avans * procentRl2 / 100m;
             danni.a_daljimi += daljimiRl + daljimiRl2;
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.Ravno) - daljimiRl;
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl2, sumRl2.kod, korekcii, nachalo, SravnenieData.Ravno) - daljimiRl2;
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl3, sumRl3.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.ravno) - daljimiRl;
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl2, sumRl2.kod, korekcii, nachalo, SravnenieData.ravno) - daljimiRl2;
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl3, sumRl3.kod, korekcii, nachalo, SravnenieData.ravno);
             // Only the rl part is split off for the advance; the sl sums go wholly to
             // z_daljimi_sl.
-            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.Ravno);
-            danni.z_daljimi_sl += schet.SumaSumator(sumSl2, sumSl2.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.ravno);
+            danni.z_daljimi_sl += schet.SumaSumator(sumSl2, sumSl2.kod, korekcii, nachalo, SravnenieData.ravno);
         }
 
         lock (spisakDanni)
@@ -779,11 +779,11 @@ public class FrmReviziqK10 : Form
 
         for (int idx = 0; idx < kadri.Count; idx++)
         {
-            if (rodeni == FilterRodeni.Predi && kadri[idx].dataRajdane.Year > 1959)
+            if (rodeni == FilterRodeni.predi60 && kadri[idx].dataRajdane.Year > 1959)
             {
                 continue;
             }
-            if (rodeni == FilterRodeni.Sled && kadri[idx].dataRajdane.Year < 1960)
+            if (rodeni == FilterRodeni.sled59 && kadri[idx].dataRajdane.Year < 1960)
             {
                 continue;
             }
@@ -805,15 +805,15 @@ public class FrmReviziqK10 : Form
                 schet = kadar.schet[0];
             }
 
-            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.Tip97, 1m, true);
+            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.t97_OsVn_TYPE, 1m, true);
             // A missing Tip47 pero counts as 0 percent.
-            decimal procent47 = schet.pera[TIP_PERO.Tip47] is null ? 0m : ((Tip47)schet.pera[TIP_PERO.Tip47]).procent;
-            decimal procentRl3 = schet.ProcentSumator(sumRl3, TIP_PERO.Tip97, 1m, true);
-            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.Tip64, 1m, true);
-            decimal procentRl2 = schet.ProcentSumator(sumRl2, TIP_PERO.Tip97, 1m, true);
+            decimal procent47 = schet.pera[TIP_PERO.t47_ZO_TYPE] is null ? 0m : ((Tip47)schet.pera[TIP_PERO.t47_ZO_TYPE]).procent;
+            decimal procentRl3 = schet.ProcentSumator(sumRl3, TIP_PERO.t97_OsVn_TYPE, 1m, true);
+            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.t64_LO_TYPE, 1m, true);
+            decimal procentRl2 = schet.ProcentSumator(sumRl2, TIP_PERO.t97_OsVn_TYPE, 1m, true);
             // sumDop is checked over all pero types. Its Tip97 and Tip64 pera are added below to
             // rl and sl.
-            decimal procentDop = schet.ProcentSumator(sumDop, TIP_PERO.Vsichki, 1m, false);
+            decimal procentDop = schet.ProcentSumator(sumDop, TIP_PERO.NESASTESTVUVAST_TIP, 1m, false);
             if (procentRl + procent47 + procentRl2 + procentRl3 + procentSl + procentDop < 0.01m)
             {
                 continue;
@@ -824,13 +824,13 @@ public class FrmReviziqK10 : Form
             decimal korekcia;
             for (int z = 0; z < sumAvans.pera.Count; z++)
             {
-                if (sumAvans.pera[z].tipPero == TIP_PERO.Tip42)
+                if (sumAvans.pera[z].tipPero == TIP_PERO.t42_AVANS_TYPE)
                 {
                     if (schet.pera[sumAvans.pera[z].kodPero, false] is not null)
                     {
                         avans += schet.pera[sumAvans.pera[z].kodPero, false].zakraglenaSumaPero;
                     }
-                    korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                    korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                     if (korekcii)
                     {
                         avans += korekcia;
@@ -843,26 +843,26 @@ public class FrmReviziqK10 : Form
             }
 
             danni.a_bruto += avans;
-            decimal bruto = schet.SumaSumator(sumBruto, sumBruto.kod, korekcii, nachalo, SravnenieData.Ravno);
-            decimal bruto3 = schet.SumaSumator(sumBruto3, sumBruto3.kod, korekcii, nachalo, SravnenieData.Ravno);
+            decimal bruto = schet.SumaSumator(sumBruto, sumBruto.kod, korekcii, nachalo, SravnenieData.ravno);
+            decimal bruto3 = schet.SumaSumator(sumBruto3, sumBruto3.kod, korekcii, nachalo, SravnenieData.ravno);
             danni.z_bruto += bruto - avans;
             danni.z_bruto += bruto3;
 
             avans = schet.OsD(avans);
             decimal daljimiRl = avans * procentRl / 100m;
             danni.a_daljimi += daljimiRl;
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.Ravno) - daljimiRl;
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl2, sumRl2.kod, korekcii, nachalo, SravnenieData.Ravno);
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl3, sumRl3.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.ravno) - daljimiRl;
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl2, sumRl2.kod, korekcii, nachalo, SravnenieData.ravno);
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl3, sumRl3.kod, korekcii, nachalo, SravnenieData.ravno);
 
             // Only Tip97 and Tip64 pera present in this account are counted; other types in sumDop
             // are ignored.
             foreach (Pero pero in sumDop.pera)
             {
-                if (pero.tipPero == TIP_PERO.Tip97 && schet.pera[pero.kodPero, pero.nachislenie] is not null)
+                if (pero.tipPero == TIP_PERO.t97_OsVn_TYPE && schet.pera[pero.kodPero, pero.nachislenie] is not null)
                 {
                     danni.z_daljimi_rl += schet.pera[pero.kodPero, pero.nachislenie].zakraglenaSumaPero;
-                    korekcia = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                    korekcia = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, nachalo, SravnenieData.ravno, out korekciaOt);
                     if (korekcii)
                     {
                         danni.z_daljimi_rl += korekcia;
@@ -872,10 +872,10 @@ public class FrmReviziqK10 : Form
                         danni.z_daljimi_rl += korekciaOt;
                     }
                 }
-                else if (pero.tipPero == TIP_PERO.Tip64 && schet.pera[pero.kodPero, pero.nachislenie] is not null)
+                else if (pero.tipPero == TIP_PERO.t64_LO_TYPE && schet.pera[pero.kodPero, pero.nachislenie] is not null)
                 {
                     danni.z_daljimi_sl += schet.pera[pero.kodPero, pero.nachislenie].zakraglenaSumaPero;
-                    korekcia = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                    korekcia = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, nachalo, SravnenieData.ravno, out korekciaOt);
                     if (korekcii)
                     {
                         danni.z_daljimi_sl += korekcia;
@@ -887,11 +887,11 @@ public class FrmReviziqK10 : Form
                 }
             }
 
-            if (schet.pera[TIP_PERO.Tip47] is not null)
+            if (schet.pera[TIP_PERO.t47_ZO_TYPE] is not null)
             {
-                Tip47 pero47 = (Tip47)schet.pera[TIP_PERO.Tip47];
+                Tip47 pero47 = (Tip47)schet.pera[TIP_PERO.t47_ZO_TYPE];
                 danni.z_daljimi_sl += pero47.zakraglenaSumaPero;
-                korekcia = schet.KorekciiPoKod(pero47.kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                korekcia = schet.KorekciiPoKod(pero47.kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                 if (korekcii)
                 {
                     danni.z_daljimi_sl += korekcia;
@@ -902,7 +902,7 @@ public class FrmReviziqK10 : Form
                 }
             }
 
-            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.ravno);
         }
 
         lock (spisakDanni)
@@ -934,11 +934,11 @@ public class FrmReviziqK10 : Form
 
         for (int idx = 0; idx < kadri.Count; idx++)
         {
-            if (rodeni == FilterRodeni.Predi && kadri[idx].dataRajdane.Year > 1959)
+            if (rodeni == FilterRodeni.predi60 && kadri[idx].dataRajdane.Year > 1959)
             {
                 continue;
             }
-            if (rodeni == FilterRodeni.Sled && kadri[idx].dataRajdane.Year < 1960)
+            if (rodeni == FilterRodeni.sled59 && kadri[idx].dataRajdane.Year < 1960)
             {
                 continue;
             }
@@ -960,10 +960,10 @@ public class FrmReviziqK10 : Form
                 schet = kadar.schet[0];
             }
 
-            decimal procentRlVariant = schet.ProcentSumator(sumRlVariant, TIP_PERO.Tip97, 1m, true);
-            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.Tip97, 1m, true);
-            decimal procentSlVariant = schet.ProcentSumator(sumSlVariant, TIP_PERO.Tip64, 1m, true);
-            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.Tip64, 1m, true);
+            decimal procentRlVariant = schet.ProcentSumator(sumRlVariant, TIP_PERO.t97_OsVn_TYPE, 1m, true);
+            decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.t97_OsVn_TYPE, 1m, true);
+            decimal procentSlVariant = schet.ProcentSumator(sumSlVariant, TIP_PERO.t64_LO_TYPE, 1m, true);
+            decimal procentSl = schet.ProcentSumator(sumSl, TIP_PERO.t64_LO_TYPE, 1m, true);
             if (procentRlVariant + procentRl + procentSlVariant + procentSl < 0.01m)
             {
                 continue;
@@ -974,13 +974,13 @@ public class FrmReviziqK10 : Form
             decimal korekcia;
             for (int z = 0; z < sumAvans.pera.Count; z++)
             {
-                if (sumAvans.pera[z].tipPero == TIP_PERO.Tip42)
+                if (sumAvans.pera[z].tipPero == TIP_PERO.t42_AVANS_TYPE)
                 {
                     if (schet.pera[sumAvans.pera[z].kodPero, false] is not null)
                     {
                         avans += schet.pera[sumAvans.pera[z].kodPero, false].zakraglenaSumaPero;
                     }
-                    korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                    korekcia = schet.KorekciiPoKod(sumAvans.pera[z].kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                     if (korekcii)
                     {
                         avans += korekcia;
@@ -993,27 +993,27 @@ public class FrmReviziqK10 : Form
             }
 
             danni.a_bruto += avans;
-            decimal bruto = schet.SumaSumator(sumBruto, 1, korekcii, nachalo, SravnenieData.Ravno);
-            decimal bruto3 = schet.SumaSumator(sumBruto3, 3, korekcii, nachalo, SravnenieData.Ravno);
+            decimal bruto = schet.SumaSumator(sumBruto, 1, korekcii, nachalo, SravnenieData.ravno);
+            decimal bruto3 = schet.SumaSumator(sumBruto3, 3, korekcii, nachalo, SravnenieData.ravno);
             // In this report the sumDop total counts toward z_bruto along with bruto3.
-            decimal dop = schet.SumaSumator(sumDop, -1000, korekcii, nachalo, SravnenieData.Ravno);
+            decimal dop = schet.SumaSumator(sumDop, -1000, korekcii, nachalo, SravnenieData.ravno);
             danni.z_bruto += bruto - avans;
             danni.z_bruto += bruto3 + dop;
 
             avans = schet.OsD(avans);
             for (int r = 0; r < sumRlVariant.pera.Count; r++)
             {
-                if (sumRlVariant.pera[r].tipPero == TIP_PERO.Tip97 && schet.pera[sumRlVariant.pera[r].kodPero, false] is not null)
+                if (sumRlVariant.pera[r].tipPero == TIP_PERO.t97_OsVn_TYPE && schet.pera[sumRlVariant.pera[r].kodPero, false] is not null)
                 {
                     Tip97 pero97 = (Tip97)schet.pera[sumRlVariant.pera[r].kodPero, false];
-                    // Only OtOsnova pera are split between the advance and the rest; Suma pera go
+                    // Only pera on the FRZ base are split between the advance and the rest; the other variants go
                     // wholly to z_daljimi_rl.
-                    if (pero97.variant == VidOsD.OtOsnova)
+                    if (pero97.variant == VidOsD.FRZ)
                     {
                         decimal daljimi = avans * pero97.procent / 100m;
                         danni.a_daljimi += daljimi;
                         danni.z_daljimi_rl += pero97.zakraglenaSumaPero - daljimi;
-                        korekcia = schet.KorekciiPoKod(pero97.kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                        korekcia = schet.KorekciiPoKod(pero97.kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                         if (korekcii)
                         {
                             danni.z_daljimi_rl += korekcia;
@@ -1023,10 +1023,10 @@ public class FrmReviziqK10 : Form
                             danni.z_daljimi_rl += korekciaOt;
                         }
                     }
-                    else if (pero97.variant == VidOsD.Suma)
+                    else
                     {
                         danni.z_daljimi_rl += pero97.zakraglenaSumaPero;
-                        korekcia = schet.KorekciiPoKod(pero97.kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                        korekcia = schet.KorekciiPoKod(pero97.kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                         if (korekcii)
                         {
                             danni.z_daljimi_rl += korekcia;
@@ -1038,19 +1038,19 @@ public class FrmReviziqK10 : Form
                     }
                 }
             }
-            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_rl += schet.SumaSumator(sumRl, sumRl.kod, korekcii, nachalo, SravnenieData.ravno);
 
             for (int s = 0; s < sumSlVariant.pera.Count; s++)
             {
-                if (sumSlVariant.pera[s].tipPero == TIP_PERO.Tip64 && schet.pera[sumSlVariant.pera[s].kodPero, false] is not null)
+                if (sumSlVariant.pera[s].tipPero == TIP_PERO.t64_LO_TYPE && schet.pera[sumSlVariant.pera[s].kodPero, false] is not null)
                 {
                     Tip64 pero64 = (Tip64)schet.pera[sumSlVariant.pera[s].kodPero, false];
                     // For sl, both variants are added in full to z_daljimi_sl; nothing is split
                     // off for the advance.
-                    if (pero64.variant == VidOsD.OtOsnova)
+                    if (pero64.variant == VidOsD.FRZ)
                     {
                         danni.z_daljimi_sl += pero64.zakraglenaSumaPero;
-                        korekcia = schet.KorekciiPoKod(pero64.kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                        korekcia = schet.KorekciiPoKod(pero64.kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                         if (korekcii)
                         {
                             danni.z_daljimi_sl += korekcia;
@@ -1060,10 +1060,10 @@ public class FrmReviziqK10 : Form
                             danni.z_daljimi_sl += korekciaOt;
                         }
                     }
-                    else if (pero64.variant == VidOsD.Suma)
+                    else
                     {
                         danni.z_daljimi_sl += pero64.zakraglenaSumaPero;
-                        korekcia = schet.KorekciiPoKod(pero64.kodPero, false, nachalo, SravnenieData.Ravno, ref korekciaOt);
+                        korekcia = schet.KorekciiPoKod(pero64.kodPero, false, nachalo, SravnenieData.ravno, out korekciaOt);
                         if (korekcii)
                         {
                             danni.z_daljimi_sl += korekcia;
@@ -1075,7 +1075,7 @@ public class FrmReviziqK10 : Form
                     }
                 }
             }
-            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.Ravno);
+            danni.z_daljimi_sl += schet.SumaSumator(sumSl, sumSl.kod, korekcii, nachalo, SravnenieData.ravno);
         }
 
         lock (spisakDanni)

@@ -29,22 +29,22 @@ namespace Zaplati.Spravki {
     private void FrmSchetShemi_Load(object sender, EventArgs e) {
       SchetovodnaShema.PopalniSpisak(lbShemi.Items);
       // Only protocols for registered modules are offered, and the combo sorts them.
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.ASWin) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.AsWin99) > 0) {
         cbProtokol.Items.Add("AsWin99");
       }
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.SUN) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.SUN) > 0) {
         cbProtokol.Items.Add("SUN");
       }
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.AC2007) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.AC2007) > 0) {
         cbProtokol.Items.Add("АС2007");
       }
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.AJUR) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.Ажур) > 0) {
         cbProtokol.Items.Add("Ажур");
       }
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.Konto) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.Конто) > 0) {
         cbProtokol.Items.Add("Конто");
       }
-      if ((Global.registraciq.zapModuli & Registracia.ZapModuli.ASTRA) > 0) {
+      if ((Global.registraciq.zapModuli & ZaplatiModuli.Астра_Стандарт) > 0) {
         cbProtokol.Items.Add("Астра Стандарт");
       }
     }
@@ -339,7 +339,7 @@ namespace Zaplati.Spravki {
       SchShablon shablon = (SchShablon) param[0];
       // A template with no item, no totals group and no contribution kind yields 0 without loading
       // any employees.
-      if (shablon == null || shablon.pero == null && shablon.sumator == null && shablon.osd == SchShablon.OsD.Няма)
+      if (shablon == null || shablon.pero == null && shablon.sumator == null && shablon.osd == SchShablon.OsD.ОсД_без)
         return sumaShab;
 
       KadriPoRedCollection kadri = new KadriPoRedCollection(shablon.shablon, Global.rabMesec, true, 0);
@@ -354,9 +354,9 @@ namespace Zaplati.Spravki {
         }
         // The year filters are complementary. Before_1960 keeps birth years up to 1959, After_1959
         // keeps 1960 onward, and any other value keeps everyone.
-        if (shablon.rodeni == FilterRodeni.Преди_1960 && kadri[i].dataRajdane.Year > 1959)
+        if (shablon.rodeni == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
           continue;
-        if (shablon.rodeni == FilterRodeni.След_1959 && kadri[i].dataRajdane.Year < 1960)
+        if (shablon.rodeni == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
           continue;
         List<string> txtPoleta = new List<string>();
         txtPoleta.Add(shablon.shema.ToString());
@@ -381,7 +381,7 @@ namespace Zaplati.Spravki {
 
       if (shablon.sumator != null)
         return Math.Round((schet.SumaSumator(null, shablon.sumator.kod, true) * procent) / 100, 2, MidpointRounding.AwayFromZero);
-      if (shablon.osd == SchShablon.OsD.Няма) {
+      if (shablon.osd == SchShablon.OsD.ОсД_без) {
         decimal sumaPero, sumaKorekcii, dummy = 0;
         Pero pero = shablon.pero;
         if (schet.pera[pero.kodPero, pero.nachislenie] != null) {
@@ -392,27 +392,27 @@ namespace Zaplati.Spravki {
           // това би трябвало да е невъзможно
           sumaPero = 0;
         }
-        sumaKorekcii = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, ref dummy);
+        sumaKorekcii = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, out dummy);
         return Math.Round(((sumaPero + sumaKorekcii) * procent) / 100, 2, MidpointRounding.AwayFromZero);
       }
 
       decimal sumaOsD = 0;
       switch (shablon.osd) {
       case SchShablon.OsD.ОсД_Аванс:
-        sumaOsD = schet.OsD(schet.SumaPoTip(TIP_PERO.МъжеАванс));
+        sumaOsD = schet.OsD(schet.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
         break;
       case SchShablon.OsD.ОсД_ФРЗ:
-        sumaOsD = schet.SumaOsD(VidOsD.Rabotodatelen_FRZ, true);
+        sumaOsD = schet.SumaOsD(VidOsD.FRZ, true);
         break;
       case SchShablon.OsD.ОсД_Остатък_ФРЗ:
-        sumaOsD  = schet.SumaOsD(VidOsD.Rabotodatelen_FRZ, true);
-        sumaOsD -= schet.OsD(schet.SumaPoTip(TIP_PERO.МъжеАванс));
+        sumaOsD  = schet.SumaOsD(VidOsD.FRZ, true);
+        sumaOsD -= schet.OsD(schet.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
         break;
       case SchShablon.OsD.ОсД_Социални:
-        sumaOsD = schet.SumaOsD(VidOsD.Socialni_rabotodatelni, true);
+        sumaOsD = schet.SumaOsD(VidOsD.SocialniR, true);
         break;
       case SchShablon.OsD.ОсД_Здравно_осигуряване:
-        sumaOsD = schet.SumaOsD(VidOsD.Zdravni_rabotodatelni, true);
+        sumaOsD = schet.SumaOsD(VidOsD.OblagS, true);
         break;
       }
       return Math.Round((sumaOsD * procent) / 100, 2, MidpointRounding.AwayFromZero);
@@ -422,7 +422,7 @@ namespace Zaplati.Spravki {
       SchetovodnaCollection schetColl;
       // The user's report mode decides whether records come from declared data or from this
       // template's records for the working month.
-      if (Global.usrSettings.rejimSpravki == RejimSpravki.По_декларирани_данни) {
+      if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel) {
         schetColl = new SchetovodnaCollection(kpr.kadID, Global.rabMesec, false);
       } else {
         schetColl = new SchetovodnaCollection(kpr.kadSlNo, Global.rabMesec, shablon.shablon);
@@ -451,7 +451,7 @@ namespace Zaplati.Spravki {
         return Math.Round((schet.SumaSumator(null, shablon.sumator.kod, true) * procent) / 100, 2, MidpointRounding.AwayFromZero);
       // Reaching this branch needs a non-null item, because CalcSumaShab returns early when item,
       // totals group and contribution kind are all absent.
-      if (shablon.osd == SchShablon.OsD.Няма) {
+      if (shablon.osd == SchShablon.OsD.ОсД_без) {
         decimal sumaPero, sumaKorekcii, dummy = 0;
         Pero pero = shablon.pero;
         // The item is looked up first among accruals and then among absences. Corrections for the
@@ -464,29 +464,29 @@ namespace Zaplati.Spravki {
           // това би трябвало да е невъзможно
           sumaPero = 0;
         }
-        sumaKorekcii = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, ref dummy);
+        sumaKorekcii = schet.KorekciiPoKod(pero.kodPero, pero.nachislenie, out dummy);
         return Math.Round(((sumaPero + sumaKorekcii) * procent) / 100, 2, MidpointRounding.AwayFromZero);
       }
 
       decimal sumaOsD = 0;
       switch (shablon.osd) {
       case SchShablon.OsD.ОсД_Аванс:
-        sumaOsD = schet.OsD(schet.SumaPoTip(TIP_PERO.МъжеАванс));
+        sumaOsD = schet.OsD(schet.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
         break;
       case SchShablon.OsD.ОсД_ФРЗ:
-        sumaOsD = schet.SumaOsD(VidOsD.Rabotodatelen_FRZ, true);
+        sumaOsD = schet.SumaOsD(VidOsD.FRZ, true);
         break;
       // The remainder is the employer fund contribution minus the part already taken with the
       // advance.
       case SchShablon.OsD.ОсД_Остатък_ФРЗ:
-        sumaOsD  = schet.SumaOsD(VidOsD.Rabotodatelen_FRZ, true);
-        sumaOsD -= schet.OsD(schet.SumaPoTip(TIP_PERO.МъжеАванс));
+        sumaOsD  = schet.SumaOsD(VidOsD.FRZ, true);
+        sumaOsD -= schet.OsD(schet.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
         break;
       case SchShablon.OsD.ОсД_Социални:
-        sumaOsD = schet.SumaOsD(VidOsD.Socialni_rabotodatelni, true);
+        sumaOsD = schet.SumaOsD(VidOsD.SocialniR, true);
         break;
       case SchShablon.OsD.ОсД_Здравно_осигуряване:
-        sumaOsD = schet.SumaOsD(VidOsD.Zdravni_rabotodatelni, true);
+        sumaOsD = schet.SumaOsD(VidOsD.OblagS, true);
         break;
       }
       return Math.Round((sumaOsD * procent) / 100, 2, MidpointRounding.AwayFromZero);

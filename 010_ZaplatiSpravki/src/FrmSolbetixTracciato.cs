@@ -43,7 +43,7 @@ namespace Zaplati.Spravki
             foreach (LS_pole pole in polaKadri.KartonKadri())
             {
                 // Only fields without the Rejim_FrzMesec flag are offered in the combos.
-                if ((pole.flags & (int)LS_pole_flags.Rejim_FrzMesec) == 0) polaOstanali.Dobavi(pole);
+                if ((pole.flags & 4) == 0) polaOstanali.Dobavi(pole);
             }
             polaKadri.KartonPlatenOtpusk();
             polaOstanali.PopalniSpisak(cbImeLat.Items);
@@ -315,14 +315,14 @@ namespace Zaplati.Spravki
                             kadri[i].dataRajdane.ToString("yyyyMMdd"),
                             kad[0].naz.ToString("yyyyMMdd"),
                             kad[0].uvo == Konstanti.NullDateNazUvo ? "" : kad[0].uvo.ToString("yyyyMMdd"),
-                            kad[0].pol == (sbyte)TipKadri.PolEnum.Gender_Female ? "F" : "M",
+                            kad[0].pol == 2 ? "F" : "M",
                             (kad[0].obrazovanie.Contains("висше") || kad[0].obrazovanie.Contains("ВИСШЕ")) ? "04" : "03",
                             kad.LS[poleObrazovanie.kod, poleObrazovanie.karton].stoinosti[0]
                         );
                         swFile.Write("{0};{1};{2};{3};{4};{5};{6};",
                             podelenie.shifar, podelenie.ime, kad.LS[poleLCC.kod, poleLCC.karton].stoinosti[0],
                             "EST99", kad.LS[poleKategoriq.kod, poleKategoriq.karton].stoinosti[0], "",
-                            kad[0].osnovanieDogovor.osn == (byte)TipKadri.OsnovanieDogEnum.Osnovanie_Dog_Trud ? "D" : "I"
+                            kad[0].osnovanieDogovor.osn == 1 ? "D" : "I"
                         );
                         // Remaining leave is the sum of the three values from OstavastiDniMG plus
                         // the leave accrued so far this year but not used, never below zero. For
@@ -354,10 +354,10 @@ namespace Zaplati.Spravki
                         // Only type 97 entries of the default or Neoblagaemo variant add a
                         // percentage.
                         List<decimal> procPostoqnni = new List<decimal>();
-                        PeroCollection perPos = schet.pera.PeraPoTip(TIP_PERO.Pero_97_PostoqnariDobaviot);
+                        PeroCollection perPos = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
                         foreach (Tip97 poz in perPos)
                         {
-                            if (poz.variant == VidOsD.VidOs_Default || poz.variant == VidOsD.VidOs_Neoblagaemo)
+                            if (poz.variant == VidOsD.FRZ || poz.variant == VidOsD.FRZ_Soc)
                                 procPostoqnni.Add(poz.procent);
                         }
                         decimal osD = schet.OsD(schet.fFrzSuma - sumaSumator);
@@ -518,7 +518,7 @@ namespace Zaplati.Spravki
                             kad.trStajDni = staDni;
                             kad.trStajMes = staMes;
                             kad.trStajGod = staGod;
-                            Tip03 tStaj = (Tip03)schet.pera[TIP_PERO.Pero_03_SledStajDopValid];
+                            Tip03 tStaj = (Tip03)schet.pera[TIP_PERO.t03_CLAS_TYPE];
                             decimal PercStaj;
                             // With no type 03 entry, the seniority rate is zero.
                             if (tStaj != null)
@@ -538,10 +538,10 @@ namespace Zaplati.Spravki
                                 "", "", "", "", dneven2, "", "", ""
                             );
                             List<decimal> procPostoqnni = new List<decimal>();
-                            PeroCollection perPos = schet.pera.PeraPoTip(TIP_PERO.Pero_97_PostoqnariDobaviot);
+                            PeroCollection perPos = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
                             foreach (Tip97 poz in perPos)
                             {
-                                if (poz.variant == VidOsD.VidOs_Default || poz.variant == VidOsD.VidOs_Neoblagaemo)
+                                if (poz.variant == VidOsD.FRZ || poz.variant == VidOsD.FRZ_Soc)
                                     procPostoqnni.Add(poz.procent);
                             }
                             decimal osD1 = schet.OsD(zapStahProc);

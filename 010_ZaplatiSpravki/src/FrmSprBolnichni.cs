@@ -351,6 +351,7 @@ namespace Zaplati.Spravki
                     // the start. The "\f" written above starts each employee on a new printed
                     // page.
                     tplFile.file.BaseStream.Position = 0;
+                    tplFile.OtNachalo();
                     if (tplFile.KraiNaFile)
                     {
                         // Returning here still disposes the writer through using; bOK_Click then

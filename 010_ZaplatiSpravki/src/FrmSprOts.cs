@@ -62,7 +62,7 @@ namespace Zaplati.Spravki
         {
             clbOts.Items.Clear();
 
-            foreach (Pero pero in new PeroCollection(TipPeroCollection.perOtsaAll) )
+            foreach (Pero pero in new PeroCollection(TipPeroCollection.otsastviq) )
             {
                 clbOts.Items.Add( new ClbOtsItem(pero.kodPero , pero.imePero , pero.peroId));
             }

@@ -569,7 +569,7 @@ namespace Zaplati.Spravki
                                 }
                                 // The record source depends on rejimSpravki: by kadID in Oklad
                                 // mode, otherwise by kadSlNo within the chosen unit.
-                                SchetovodnaCollection colls = (Global.usrSettings.rejimSpravki == RejimSpravki.Oklad) ? new SchetovodnaCollection(kadris[i].kadID, mesec, false) : new SchetovodnaCollection(kadris[i].kadSlNo, mesec, nomenkNo);
+                                SchetovodnaCollection colls = (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel) ? new SchetovodnaCollection(kadris[i].kadID, mesec, false) : new SchetovodnaCollection(kadris[i].kadSlNo, mesec, nomenkNo);
                                 Schetovodna schetovodna = null;
                                 // With no record, the month is reported and skipped. The row is
                                 // still written from whatever other months yield.
@@ -620,7 +620,7 @@ namespace Zaplati.Spravki
                                 if ((mesec.Month != 12) || (date.Month != 12) || !schetovodna.schetovodni.promBazi.rzSlMesec)
                                 {
                                     bolnichni += sumi[mesec.Year][mesec.Month - 1].bazaBolnSuma;
-                                    PeroCollection peros = schetovodna.korekcii.PeraPoTip(TIP_PERO.DRUGI);
+                                    PeroCollection peros = schetovodna.korekcii.PeraPoTip(TIP_PERO.t99_CORDOP_TYPE);
                                     foreach (Tip99 tip in peros)
                                     {
                                         if (tip.korPero.oblagaema)
@@ -631,7 +631,7 @@ namespace Zaplati.Spravki
                                     decimal korekciq = 0M;
                                     // Summator 2 feeds the sick-leave base, and the amount
                                     // returned through korekciq is then subtracted.
-                                    bolnichni += schetovodna.KorekciiSumator(2, Konstanti.NullDate, ref korekciq);
+                                    bolnichni += schetovodna.KorekciiSumator(2, Konstanti.NullDate, out korekciq);
                                     bolnichni -= korekciq;
                                     // A code of 0 means that column stays zero.
                                     if (smrMaiki > 0)
@@ -654,7 +654,7 @@ namespace Zaplati.Spravki
                                         SchetovodnaCollection schetovodnaCollection = new SchetovodnaCollection(kadris[i].kadID, slMesec, false);
                                         if (schetovodnaCollection.Count != 0)
                                         {
-                                            PeroCollection korPera = schetovodnaCollection[0].korekcii.PeraPoTip(TIP_PERO.DRUGI);
+                                            PeroCollection korPera = schetovodnaCollection[0].korekcii.PeraPoTip(TIP_PERO.t99_CORDOP_TYPE);
                                             foreach (Tip99 pero in korPera)
                                             {
                                                 if (pero.korPero.oblagaema && (pero.mesec == mesec))
@@ -663,16 +663,16 @@ namespace Zaplati.Spravki
                                                 }
                                             }
                                             decimal korekciqSl = 0M;
-                                            bolnichni -= schetovodnaCollection[0].KorekciiSumator(2, mesec, ref korekciqSl);
+                                            bolnichni -= schetovodnaCollection[0].KorekciiSumator(2, mesec, out korekciqSl);
                                             bolnichni += korekciqSl;
                                             if (smrMaiki > 0)
                                             {
-                                                mesMaiki -= schetovodnaCollection[0].KorekciiSumator(smrMaiki, mesec, ref korekciqSl);
+                                                mesMaiki -= schetovodnaCollection[0].KorekciiSumator(smrMaiki, mesec, out korekciqSl);
                                                 mesMaiki += korekciqSl;
                                             }
                                             if (smrPomosti > 0)
                                             {
-                                                mesPomosti -= schetovodnaCollection[0].KorekciiSumator(smrPomosti, mesec, ref korekciqSl);
+                                                mesPomosti -= schetovodnaCollection[0].KorekciiSumator(smrPomosti, mesec, out korekciqSl);
                                                 mesPomosti += korekciqSl;
                                             }
                                         }

@@ -797,9 +797,9 @@ namespace Zaplati.Spravki
                 // base settings of the month.
                 danniMes.min_zap = schetovodna.schetovodni.promBazi.minZap;
 
-                int broiNeprisustvie = schetovodna.DniOtsastvaPoTip(TIP_PERO.BOLNICHEN_OBSHTO, true) +
-                    schetovodna.DniOtsastvaPoTip(TIP_PERO.BREMENNOST_I_ROJDENIE, true) +
-                    schetovodna.DniOtsastvaPoTip(TIP_PERO.BOLNICHEN_TRUDOVO, true);
+                int broiNeprisustvie = schetovodna.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, true) +
+                    schetovodna.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, true) +
+                    schetovodna.DniOtsastvaPoTip(TIP_PERO.t21_TZ_TYPE, true);
 
                 // Counted at the start of the month: hired before the 1st and not dismissed before
                 // the 1st.
@@ -847,8 +847,8 @@ namespace Zaplati.Spravki
                         }
 
                         if (((kadarCol[0].prodRabDen == kadarCol.palenRabDen) || (kadarCol.palenRabDen == 0)) &&
-                            (schetovodna.pera[TIP_PERO.OSNOVNA_ZAPLATA] != null) &&
-                            (((Tip01)schetovodna.pera[TIP_PERO.OSNOVNA_ZAPLATA]).osnovnaSuma == danniMes.min_zap))
+                            (schetovodna.pera[TIP_PERO.t01_OZ1_TYPE] != null) &&
+                            (((Tip01)schetovodna.pera[TIP_PERO.t01_OZ1_TYPE]).osnovnaSuma == danniMes.min_zap))
                         {
                             danniMes.kraiMesec[3, voTable]++;
                         }
@@ -864,7 +864,7 @@ namespace Zaplati.Spravki
                     // compensation on retirement. Otherwise they are skipped, as is anyone hired
                     // after the month or with no hire date.
                     if ((uvolnena < currMes) &&
-                        (kadarCol.GetDniOtsastviePoTip(TIP_PERO.OBESHTETENIE_PRI_PENSIONIARANE) == 0)
+                        (kadarCol.GetDniOtsastviePoTip(TIP_PERO.t39_C222A1_TYPE) == 0)
                         )
                     {
                         continue;
@@ -930,8 +930,8 @@ namespace Zaplati.Spravki
 
                     // Sick-leave and maternity days are taken out of the days-not-worked count
                     // because they are reported separately through broiNeprisustvie.
-                    neotr -= schetovodna.DniOtsastvaPoTip(TIP_PERO.BOLNICHEN_OBSHTO, true) +
-                        schetovodna.DniOtsastvaPoTip(TIP_PERO.BREMENNOST_I_ROJDENIE, true);
+                    neotr -= schetovodna.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, true) +
+                        schetovodna.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, true);
 
                     danniMes.otraboteniDni[0, voTable] += otrDni;
                     danniMes.otraboteniDni[1, voTable] += otrDniNepalno;
@@ -965,21 +965,21 @@ namespace Zaplati.Spravki
 
 
                 //neuraboteni dni
-                danniMes.neotraboteniDni[1, voTable] += schetovodna.DniOtsastvaPoTip(TIP_PERO.PLATEN_OTPUSK, true);
+                danniMes.neotraboteniDni[1, voTable] += schetovodna.DniOtsastvaPoTip(TIP_PERO.t11_REDOTP_TYPE, true);
 
 
                 //SUMI
                 // Osnovna zaplata
-                decimal nap = schetovodna.SumaPoTip(TIP_PERO.OSNOVNA_ZAPLATA) +
-                    schetovodna.SumaPoTip(TIP_PERO.FIKSIRANA_ZAPLATA) +
-                    schetovodna.SumaPoTip(TIP_PERO.ZA_IZPOLZVANE) +
-                    schetovodna.SumaPoTip(TIP_PERO.ZA_DOVERENA_ROB);
+                decimal nap = schetovodna.SumaPoTip(TIP_PERO.t01_OZ1_TYPE) +
+                    schetovodna.SumaPoTip(TIP_PERO.t02_OZ2_TYPE) +
+                    schetovodna.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP) +
+                    schetovodna.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP);
 
                 // Premii
                 decimal pre = schetovodna.SumaSumator(sumPremii, sumPremii.kod, false, true);
 
                 // Platen otpusk
-                decimal plo = schetovodna.SumaPoTip(TIP_PERO.PLATEN_OTPUSK);
+                decimal plo = schetovodna.SumaPoTip(TIP_PERO.t11_REDOTP_TYPE);
 
                 // Dopylnitelen vuznagrajdenia
                 decimal dov = schetovodna.SumaSumator(sumDoplDop, sumDoplDop.kod, false, true);
@@ -993,7 +993,7 @@ namespace Zaplati.Spravki
                 danniMes.dop_vazn[voTable] += dov;
 
                 // Izvunredno trudovo vazn.
-                danniMes.izv_trud[voTable] += schetovodna.SumaPoTip(TIP_PERO.ZA_IZVUNRED_SUMIR_CHASOVA);
+                danniMes.izv_trud[voTable] += schetovodna.SumaPoTip(TIP_PERO.t05_IZVTRUD_TYPE);
 
 
                 // Zaplati na jeni
@@ -1342,11 +1342,11 @@ namespace Zaplati.Spravki
                     // A record goes into naetiLica row 1 and the category rows when it has no
                     // sick, maternity or work-injury absence, or when its paid amount (summator 1
                     // minus daily compensation) is not zero.
-                    if (((kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.BOLNICHEN_OBSHTO] == null) &&
-                        (kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.BREMENNOST_I_ROJDENIE] == null) &&
-                        (kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.BOLNICHEN_TRUDOVO] == null)) ||
+                    if (((kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.t20_BOLN_TYPE] == null) &&
+                        (kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.t23_BREMIR_TYPE] == null) &&
+                        (kad.schet[kad[j].dataPromqna].otsastviq[TIP_PERO.t21_TZ_TYPE] == null)) ||
                         ((kad.schet[kad[j].dataPromqna].SumaSumator(null, 1, false, true) -
-                        kad.schet[kad[j].dataPromqna].SumaPoTip(TIP_PERO.DNEVNO_OBESHT, false)) != 0)
+                        kad.schet[kad[j].dataPromqna].SumaPoTip(TIP_PERO.t25_BOLNR_TYPE, false)) != 0)
                         )
                     {
                         danniMes.naetiLica[1, 0] += currOsobij;
@@ -1381,7 +1381,7 @@ namespace Zaplati.Spravki
                             // shares for all and for women.
                             danniMes.poKategorii[kad[j].kvGrupa.nom - 1, 2] +=
                                 (kad.schet[kad[j].dataPromqna].SumaSumator(null, 1, false, true) -
-                                kad.schet[kad[j].dataPromqna].SumaPoTip(TIP_PERO.DNEVNO_OBESHT, false));
+                                kad.schet[kad[j].dataPromqna].SumaPoTip(TIP_PERO.t25_BOLNR_TYPE, false));
                             danniMes.poKategorii[kad[j].kvGrupa.nom - 1, 0] += currOsobij;
 
                             if (kad[j].pol == 2)
@@ -1392,7 +1392,7 @@ namespace Zaplati.Spravki
                     }
                 }
 
-                decimal sumaNaeti = sc.SumaSumator(null, 1, false, true) - sc.SumaPoTip(TIP_PERO.DNEVNO_OBESHT, false);
+                decimal sumaNaeti = sc.SumaSumator(null, 1, false, true) - sc.SumaPoTip(TIP_PERO.t25_BOLNR_TYPE, false);
                 danniMes.naetiLica[0, 2] += sumaNaeti;
                 danniMes.naetiLica[0, 0] += sred;
                 if (kad[0].pol == 2)
@@ -1459,19 +1459,19 @@ namespace Zaplati.Spravki
                 }
 
 
-                danniMes.osn_zap += sc.SumaPoTip(TIP_PERO.OSNOVNA_ZAPLATA, false) +
-                    sc.SumaPoTip(TIP_PERO.FIKSIRANA_ZAPLATA, false) +
-                    sc.SumaPoTip(TIP_PERO.ZA_IZPOLZVANE, false) +
-                    sc.SumaPoTip(TIP_PERO.ZA_DOVERENA_ROB, false);
+                danniMes.osn_zap += sc.SumaPoTip(TIP_PERO.t01_OZ1_TYPE, false) +
+                    sc.SumaPoTip(TIP_PERO.t02_OZ2_TYPE, false) +
+                    sc.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP, false) +
+                    sc.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP, false);
                 danniMes.premii[0] += sc.SumaSumator(sumPremii, sumPremii.kod, false, true);
                 danniMes.osig += sc.SumaSumator(sumOsig, sumOsig.kod, false, false);
-                danniMes.platen_otp += sc.SumaPoTip(TIP_PERO.PLATEN_OTPUSK, false);
+                danniMes.platen_otp += sc.SumaPoTip(TIP_PERO.t11_REDOTP_TYPE, false);
                 danniMes.dop_vazn += sc.SumaSumator(sumDoplDop, sumDoplDop.kod, false, true);
 
                 danniMes.obezst[0] += sc.SumaSumator(sumObezst, sumObezst.kod, false, true);
                 // obezst[2] is always the retirement compensation, whatever summator is chosen for
                 // obezst[0].
-                danniMes.obezst[2] += sc.SumaPoTip(TIP_PERO.OBESHTETENIE_PRI_PENSIONIARANE, false);
+                danniMes.obezst[2] += sc.SumaPoTip(TIP_PERO.t39_C222A1_TYPE, false);
 
                 danniMes.soc += sc.SumaSumator(sumSoc, sumSoc.kod, false, true);
                 danniMes.soc_dod += sc.SumaSumator(null, -1002, false, true);

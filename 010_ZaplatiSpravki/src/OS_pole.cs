@@ -71,14 +71,14 @@ namespace Zaplati.Spravki
 			}
 		}
 		/// <summary>
-		/// Only sum, special-hours and special-days columns are totalled.
+		/// Only sum, decimal and integer columns are totalled.
 		/// </summary>
 		public bool sumira {
 			get {
 				switch (enTip){
-					case  TipDanni.Суми:
-	  				case  TipDanni.СпЧасове:
-	  				case  TipDanni.СпДни:
+					case  TipDanni.сума:
+	  				case  TipDanni.десетичен:
+	  				case  TipDanni.целочислен:
 			 			return true;
 				}
 				return false;
@@ -204,7 +204,7 @@ namespace Zaplati.Spravki
 					// Without a source field the value is parsed as a sum; a value that fails to
 					// parse keeps the old stored text rather than clearing it.
 					if (csIztochnik == null)
-						ok = TipDanniServiz.ParseStoinost(ref ss, TipDanni.Суми);
+						ok = TipDanniServiz.ParseStoinost(ref ss, TipDanni.сума);
 					else
 						ok = TipDanniServiz.ParseStoinost(ref ss, csIztochnik.tip);
 
@@ -214,7 +214,7 @@ namespace Zaplati.Spravki
 			}
 			get {
 				if (csIztochnik == null)
-					return TipDanniServiz.ParseStoinost(TipDanni.Суми, sSravnenieSt);
+					return TipDanniServiz.ParseStoinost(TipDanni.сума, sSravnenieSt);
 				return TipDanniServiz.ParseStoinost(csIztochnik.tip, sSravnenieSt);
 			}
 		}

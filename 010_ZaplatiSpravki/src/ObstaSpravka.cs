@@ -6,7 +6,7 @@ using System.Collections;
 using System.Data;
 using Zaplati.ZPGlobal;
 using Zaplati.ZPClasses;
-using Zaplati.ZPGlobal.Clipboard;
+using static Zaplati.ZPGlobal.Clipboard;
 
 namespace Zaplati.Spravki
 {

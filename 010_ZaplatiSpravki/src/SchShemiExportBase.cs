@@ -65,7 +65,7 @@ namespace Zaplati.Spravki
                 SchetovodnaCollection sk;
                 // With the individual filter the records are loaded by kadID; otherwise by staff
                 // number and sFN.
-                if (Global.usrSettings.rejimSpravki == RejimSpravki.IndividualenFilter)
+                if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel)
                 {
                     sk = new SchetovodnaCollection(kpk[i].kadID, Global.rabMesec, true);
                 }
@@ -121,14 +121,14 @@ namespace Zaplati.Spravki
                                     }
                                     // Birth-year split at 1960: PrediGodinaN keeps only people
                                     // born up to 1959, OtGodinaN only those born from 1960.
-                                    if (sh.rodeni == FilterRodeni.PrediGodinaN)
+                                    if (sh.rodeni == FilterRodeni.predi60)
                                     {
                                         if (kpk[i].dataRajdane.Year > 1959)
                                         {
                                             continue;
                                         }
                                     }
-                                    else if (sh.rodeni == FilterRodeni.OtGodinaN)
+                                    else if (sh.rodeni == FilterRodeni.sled59)
                                     {
                                         if (kpk[i].dataRajdane.Year < 1960)
                                         {

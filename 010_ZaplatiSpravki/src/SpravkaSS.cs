@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Zaplati.ZPGlobal;
-using Zaplati.ZPDAL;
 using Zaplati.ZPClasses;
 using Zaplati.Pechat;
 

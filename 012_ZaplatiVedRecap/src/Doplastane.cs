@@ -130,57 +130,57 @@ namespace Zaplati.VedRecap
 
 		    for(i = 0; i < nova.nachisleniq.Count; ++i)
 		    {
-				if(((Para)nova.nachisleniq[i]).sumira)
+				if(((VedPero)nova.nachisleniq[i]).sumira)
 				{
-					fSuma += ((Para)nova.nachisleniq[i]).suma;
+					fSuma += ((VedPero)nova.nachisleniq[i]).suma;
 				}
 		    }
 
 		    for(i = 0; i < nova.udrajki.Count; ++i)
 		    {
-  				if(((Para)nova.udrajki[i]).sumira)
+  				if(((VedPero)nova.udrajki[i]).sumira)
 				{
 					// A nonzero correction code (korKod) replaces kod when the deduction type is
 					// looked up.
-					Pero prsPero = (Pero)Pero.udrajki[(((Para)nova.udrajki[i]).korKod == 0)?((Para)nova.udrajki[i]).kod : ((Para)nova.udrajki[i]).korKod];
+					Pero prsPero = (Pero)Pero.udrajki[(((VedPero)nova.udrajki[i]).korKod == 0)?((VedPero)nova.udrajki[i]).kod : ((VedPero)nova.udrajki[i]).korKod];
 
 					// dopylnitelno otchisleniq
-					if(prsPero.tipPero == TIP_PERO.PDO || prsPero.tipPero == TIP_PERO.PDO10OSD)
+					if(prsPero.tipPero == TIP_PERO.t40_DOD_TYPE || prsPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 					{
-						fDod = Math.Round(fDod + ((Para)nova.udrajki[i]).suma, 2, MidpointRounding.AwayFromZero);
+						fDod = Math.Round(fDod + ((VedPero)nova.udrajki[i]).suma, 2, MidpointRounding.AwayFromZero);
 					}
 					else if(smrDoo.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fLO += ((Para)nova.udrajki[i]).suma;
+						fLO += ((VedPero)nova.udrajki[i]).suma;
 					}
 					else if(smrDzpo.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fDzpo += ((Para)nova.udrajki[i]).suma;
+						fDzpo += ((VedPero)nova.udrajki[i]).suma;
 					}
 					else if(smrSoc.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fLoSr += ((Para)nova.udrajki[i]).suma;
+						fLoSr += ((VedPero)nova.udrajki[i]).suma;
 					}
 					else if(smrZoSoc.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fZoSr += ((Para)nova.udrajki[i]).suma;
+						fZoSr += ((VedPero)nova.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.ZO)
+					else if(prsPero.tipPero == TIP_PERO.t47_ZO_TYPE)
 					{
-						fZO += ((Para)nova.udrajki[i]).suma;
+						fZO += ((VedPero)nova.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.PCHV)
+					else if(prsPero.tipPero == TIP_PERO.t60_PROFS_TYPE)
 					{
-						fProfChlVnos += ((Para)nova.udrajki[i]).suma;
+						fProfChlVnos += ((VedPero)nova.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.JE) // 49
+					else if(prsPero.tipPero == TIP_PERO.t49_BEZKP_TYPE) // 49
 					{
 					}
 					else
 					{
 						// A deduction that matches no bucket lowers the gross sum instead, and its
 						// sign is flipped for the old sheet.
-						fSuma -= ((Para)nova.udrajki[i]).suma;
+						fSuma -= ((VedPero)nova.udrajki[i]).suma;
 					}
 				}
 		    }
@@ -189,53 +189,53 @@ namespace Zaplati.VedRecap
 		
 		    for(i = 0; i < stara.nachisleniq.Count; ++i)
 		    {
-				if(((Para)stara.nachisleniq[i]).sumira)
+				if(((VedPero)stara.nachisleniq[i]).sumira)
 				{
-					fSuma -= ((Para)stara.nachisleniq[i]).suma;
+					fSuma -= ((VedPero)stara.nachisleniq[i]).suma;
 				}
 		    }
 
 		    for(i = 0; i < stara.udrajki.Count; ++i)
 		    {
-  				if(((Para)stara.udrajki[i]).sumira)
+  				if(((VedPero)stara.udrajki[i]).sumira)
 				{
-					Pero prsPero = (Pero)Pero.udrajki[(((Para)stara.udrajki[i]).korKod == 0)?((Para)stara.udrajki[i]).kod : ((Para)stara.udrajki[i]).korKod];
+					Pero prsPero = (Pero)Pero.udrajki[(((VedPero)stara.udrajki[i]).korKod == 0)?((VedPero)stara.udrajki[i]).kod : ((VedPero)stara.udrajki[i]).korKod];
 
 					// dopylnitelno otchisleniq
-					if(prsPero.tipPero == TIP_PERO.PDO || prsPero.tipPero == TIP_PERO.PDO10OSD)
+					if(prsPero.tipPero == TIP_PERO.t40_DOD_TYPE || prsPero.tipPero == TIP_PERO.t41_DODI_TYPE)
 					{
-						fDod = Math.Round(fDod - ((Para)stara.udrajki[i]).suma, 2, MidpointRounding.AwayFromZero);
+						fDod = Math.Round(fDod - ((VedPero)stara.udrajki[i]).suma, 2, MidpointRounding.AwayFromZero);
 					}
 					else if(smrDoo.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fLO -= ((Para)stara.udrajki[i]).suma;
+						fLO -= ((VedPero)stara.udrajki[i]).suma;
 					}
 					else if(smrDzpo.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fDzpo -= ((Para)stara.udrajki[i]).suma;
+						fDzpo -= ((VedPero)stara.udrajki[i]).suma;
 					}
 					else if(smrSoc.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fLoSr -= ((Para)stara.udrajki[i]).suma;
+						fLoSr -= ((VedPero)stara.udrajki[i]).suma;
 					}
 					else if(smrZoSoc.SadarjaPero(prsPero.kodPero, prsPero.nachislenie))
 					{
-						fZoSr -= ((Para)stara.udrajki[i]).suma;
+						fZoSr -= ((VedPero)stara.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.ZO)
+					else if(prsPero.tipPero == TIP_PERO.t47_ZO_TYPE)
 					{
-						fZO -= ((Para)stara.udrajki[i]).suma;
+						fZO -= ((VedPero)stara.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.PCHV)
+					else if(prsPero.tipPero == TIP_PERO.t60_PROFS_TYPE)
 					{
-						fProfChlVnos -= ((Para)stara.udrajki[i]).suma;
+						fProfChlVnos -= ((VedPero)stara.udrajki[i]).suma;
 					}
-					else if(prsPero.tipPero == TIP_PERO.JE) // 49
+					else if(prsPero.tipPero == TIP_PERO.t49_BEZKP_TYPE) // 49
 					{
 					}
 					else
 					{
-						fSuma += ((Para)stara.udrajki[i]).suma;
+						fSuma += ((VedPero)stara.udrajki[i]).suma;
 					}
 				}
 		    }

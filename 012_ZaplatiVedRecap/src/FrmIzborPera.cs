@@ -117,7 +117,7 @@ namespace Zaplati.VedRecap
 
         private void FrmIzborPera_Load(object sender, EventArgs e)
         {
-            PeroCollection peraISD = new PeroCollection(TipPeroCollection.Vsichki);
+            PeroCollection peraISD = new PeroCollection(TipPeroCollection.vsichki);
             // Every item is offered except those of these three types.
             peraISD.IztriiPoTipPero(TIP_PERO.Bolnichen, TIP_PERO.ReversivnoBezNPR, TIP_PERO.ReversivnoSNPR);
 

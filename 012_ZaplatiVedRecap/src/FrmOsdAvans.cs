@@ -102,7 +102,7 @@ namespace Zaplati.VedRecap
             //
             PeroCollection peroCollection = new PeroCollection();
             // The combo offers only items of type Avans.
-            peroCollection.DobaviPoTipPero(new TIP_PERO[] { TIP_PERO.Avans });
+            peroCollection.DobaviPoTipPero(new TIP_PERO[] { TIP_PERO.t42_AVANS_TYPE });
             peroCollection.PopalniSpisak(cbAvansi.Items);
         }
 
@@ -239,7 +239,7 @@ namespace Zaplati.VedRecap
                 // on the form.
                 if (avansi.Count == 0)
                 {
-                    d = schetovodna.OsD(schetovodna.SumaPoTip(TIP_PERO.Avans));
+                    d = schetovodna.OsD(schetovodna.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
                 }
                 else
                 {

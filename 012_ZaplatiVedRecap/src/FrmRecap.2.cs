@@ -52,11 +52,11 @@ namespace Zaplati.VedRecap
             // if the run is later aborted.
             nstr.Zapazvane();
 
-            FilterRodeni fR = FilterRodeni.Vsichki;
+            FilterRodeni fR = FilterRodeni.bezuslovno;
             if (rbPredi60.Checked)
-                fR = FilterRodeni.Predi60;
+                fR = FilterRodeni.predi60;
             else if (rbSled59.Checked)
-                fR = FilterRodeni.Sled59;
+                fR = FilterRodeni.sled59;
 
             DateTime otM = Global.rabMesec;
             DateTime otd;
@@ -211,7 +211,7 @@ namespace Zaplati.VedRecap
                         // Only the first paragraph gets the header flag. vsTotalDL is passed by
                         // reference so every paragraph adds to the headcount printed at the end.
                         for (int r = 0; r < obstiParag.Count; r++)
-                            sw.Write(obstiParag[r].Izvejdane(ckbParAvans.Checked, ckbOsd.Checked, ckbNuleviRedove.Checked, (r == 0), Razredka, ref vsTotalDL));
+                            sw.Write(obstiParag[r].Izvejdane(ckbParAvans.Checked, ckbOsd.Checked, ckbNuleviRedove.Checked, (r == 0), Razredka, out vsTotalDL));
 
                         sw.Write(DanniRab.DlLicaText(vsTotalDL));
                     }
@@ -274,9 +274,9 @@ namespace Zaplati.VedRecap
                             lPl.Add(pl);
                         }
 
-                        // The last argument turns on the second BISERA format only when that
-                        // module bit is set in the registration.
-                        FrmPlatejnoReport frep = new FrmPlatejnoReport(lPl, "Платежни по параграфи", ((Global.registraciq.zapModuli & (ulong)Moduli.Bisera2) != 0));
+                        // The last argument allows printing and export only when the payment
+                        // orders module bit is set in the registration.
+                        FrmPlatejnoReport frep = new FrmPlatejnoReport(lPl, "Платежни по параграфи", ((Global.registraciq.zapModuli & ZaplatiModuli.Платежни_от_параграфи) != 0));
                         frep.MdiParent = base.Owner;
                         frep.Show();
                     }
@@ -470,13 +470,12 @@ namespace Zaplati.VedRecap
                             // Before printing, the SOC_ZKPO row with key (21, 0) in each category
                             // gets the percentage as its value instead of a difference, since
                             // subtracting two equal percentages would print zero. The percentage
-                            // is multiplied by 100 after the int cast, so e.g. 0.4 becomes 0, not
-                            // 40.
-                            foreach (String rek in globDif.kategorii)
+                            // is kept in hundredths, so e.g. 0.4 becomes 40.
+                            foreach (int rek in globDif.kategorii)
                             {
                                 RekaptDanni rD = globDif[RekElementi.SOC_ZKPO, rek, new RekaptDanniKliuch(21, 0)];
                                 if (rD != null)
-                                    rD.stoinost = (int)new PromBazi(globDif.rabMesec).procentZKPO * 100;
+                                    rD.stoinost = (int)Math.Round(new PromBazi(globDif.rabMesec).procentZKPO * 100);
                             }
 
 

@@ -89,8 +89,8 @@ namespace Zaplati.VedRecap
                                   : "; Родени след 1959г.)"))
                             + "\r\n\r\n" + podzv);
 
-                    // sysdan is passed by ref through every paragraph, so it accumulates across
-                    // them. Only p == 0 marks the first paragraph, which lets Izvejdane treat the
+                    // sysdan is set through out by every paragraph and keeps the last one's
+                    // width. Only p == 0 marks the first paragraph, which lets Izvejdane treat the
                     // first block differently.
                     for (int p = 0; p < lstParag.Count; p++)
                         wr.Write(lstParag[p].Izvejdane(
@@ -98,7 +98,7 @@ namespace Zaplati.VedRecap
                             ckbOsd.Checked,
                             ckbNuleviRedove.Checked, p == 0,
                             razredka,
-                            ref sysdan));
+                            out sysdan));
 
                     // sysdan has been filled by the paragraph loop above and is printed once,
                     // after all paragraphs.
@@ -174,14 +174,13 @@ namespace Zaplati.VedRecap
                         wr.WriteLine(podzv);
 
                         // The SOC_ZKPO entry under key (21, 0) holds the rate rather than an
-                        // amount, and it is reset here before printing. The cast applies to
-                        // procentZKPO before the multiplication, so the fraction is truncated
-                        // first. For example, 0.7 becomes 0 and then 0 * 100 = 0.
+                        // amount, and it is reset here before printing, in hundredths of a
+                        // percent. For example, 0.7 becomes 70.
                         for (int i = 0; i < obsta.kategorii.Count; i++)
                         {
                             RekaptDanni zkpo = obsta[RekElementi.SOC_ZKPO, obsta.kategorii[i], new RekaptDanniKliuch(21, 0)];
                             if (zkpo != null)
-                                zkpo.stoinost = (int) new PromBazi(obsta.rabMesec).procentZKPO * 100;
+                                zkpo.stoinost = (int) Math.Round(new PromBazi(obsta.rabMesec).procentZKPO * 100);
                         }
 
                         // RekaptString returns sysdan through its out parameter, and DlLicaText on
@@ -219,7 +218,7 @@ namespace Zaplati.VedRecap
                         {
                             RekaptDanni zkpo = obsta[RekElementi.SOC_ZKPO, obsta.kategorii[i], new RekaptDanniKliuch(21, 0)];
                             if (zkpo != null)
-                                zkpo.stoinost = (int) new PromBazi(obsta.rabMesec).procentZKPO * 100;
+                                zkpo.stoinost = (int) Math.Round(new PromBazi(obsta.rabMesec).procentZKPO * 100);
                         }
 
                         wr.Write(obsta.RekaptString(ckbKatPers.Checked, ckbOsd.Checked, 
@@ -307,7 +306,7 @@ namespace Zaplati.VedRecap
             if (!rbMesec.Checked)
                 return;
 
-            FilterRodeni eFiltur = FilterRodeni.samoVsichki;
+            FilterRodeni eFiltur = FilterRodeni.bezuslovno;
             if (rbPredi60.Checked)
                 eFiltur = FilterRodeni.predi60;
             if (rbSled59.Checked)
@@ -401,7 +400,7 @@ namespace Zaplati.VedRecap
             {
                 RekaptDanni zkpo = globalRekap[RekElementi.SOC_ZKPO, globalRekap.kategorii[s], new RekaptDanniKliuch(21, 0)];
                 if (zkpo != null)
-                    zkpo.stoinost = (int) new PromBazi(globalRekap.rabMesec).procentZKPO * 100;
+                    zkpo.stoinost = (int) Math.Round(new PromBazi(globalRekap.rabMesec).procentZKPO * 100);
             }
             // The database is updated only for a full recapitulation, not one filtered by selected
             // items.
@@ -411,7 +410,7 @@ namespace Zaplati.VedRecap
             // Overpaid records are rewritten only for full, unfiltered runs with corrections. The
             // old records are deleted first, so a rerun for the same month does not duplicate
             // them.
-            if (ckbKor.Checked && eFiltur == FilterRodeni.samoVsichki && !ckbPoPera.Checked)
+            if (ckbKor.Checked && eFiltur == FilterRodeni.bezuslovno && !ckbPoPera.Checked)
             {
                 Minus.IztriiMinusi(eZveno.Text, Global.rabMesec);
                 for (s = 0; s < nadvzeti.Count; s++)
@@ -460,7 +459,7 @@ namespace Zaplati.VedRecap
                 );
 
             int[] izklParagrafi = null, oblParagrafi = null;
-            LS_pole.KodoveLSPO(stMesec.Year, ref izklParagrafi, ref oblParagrafi);
+            LS_pole.KodoveLSPO(stMesec.Year, out izklParagrafi, out oblParagrafi);
 
             decimal dopSIPP = 0;
             int ik;
@@ -474,7 +473,7 @@ namespace Zaplati.VedRecap
 
                 // With a birth filter, an employee with no birth date is reported and skipped. The
                 // 1960 boundary puts 1960 itself in the "after 1959" group.
-                if (eFiltur != FilterRodeni.samoVsichki)
+                if (eFiltur != FilterRodeni.bezuslovno)
                 {
                     if (kadri[ik].dataRajdane == Konstanti.NullDate)
                     {
@@ -533,7 +532,7 @@ namespace Zaplati.VedRecap
                             {
                                 switch (schet.korekcii[i].tipPero)
                                 {
-                                    case TIP_PERO.godKorekcBL:
+                                    case TIP_PERO.t98_CORRECT_TYPE:
                                         Tip98 T98 = (Tip98) schet.korekcii[i];
                                         // continue skips the removal only. A correction is kept
                                         // when the item it corrects is selected.
@@ -541,7 +540,7 @@ namespace Zaplati.VedRecap
                                             continue;
                                         schet.korekcii.RemoveAt(i--);
                                         break;
-                                    case TIP_PERO.korekcBL:
+                                    case TIP_PERO.t99_CORDOP_TYPE:
                                         Tip99 T99 = (Tip99) schet.korekcii[i];
                                         if (listPera.SadarjaPero(T99.korPero))
                                             continue;
@@ -578,9 +577,9 @@ namespace Zaplati.VedRecap
                             sumOS += schet.SumaOsD(VidOsD.DrugoG, false);
                             
                             decimal sumSIPP = schet.SumaPoTip(TIP_PERO.zaplashtaneSIPP);
-                            // dopSIPP is passed by ref and keeps accumulating across all
-                            // employees.
-                            decimal korSIPP = schet.KorekciiPoTip(TIP_PERO.zaplashtaneSIPP, ref dopSIPP);
+                            // dopSIPP receives this employee's Tip98 part of the SIPP corrections;
+                            // it is not used further.
+                            decimal korSIPP = schet.KorekciiPoTip(TIP_PERO.zaplashtaneSIPP, out dopSIPP);
                             if (vkliucheniKorekcii) sumSIPP += korSIPP;
                             
                             // nadvzeti is locked because it is shared with the form. An excess of

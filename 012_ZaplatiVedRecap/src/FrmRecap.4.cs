@@ -22,7 +22,7 @@ namespace Zaplati.VedRecap
             for (int i = 0; i < sumFrz.pera.Count; i++)
                 if (!sumFrz.pera[i].IsKorekciq())
                 {
-                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sumFrz.pera[i].peroId);
+                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sumFrz.pera[i].peroId, 0);
                     RekaptDanni rd = null;
 
                     Pero p = schet.pera[sumFrz.pera[i].kodPero, sumFrz.pera[i].nachislenie];
@@ -39,15 +39,15 @@ namespace Zaplati.VedRecap
                     // A NullDate korMesec means corrections from the current month; any other date
                     // limits them to that month and year.
                     if (korMesec == Konstanti.NullDate)
-                        korPl = schet.KorekciiPoKod(sumFrz.pera[i].kodPero, sumFrz.pera[i].nachislenie, ref korFrz);
+                        korPl = schet.KorekciiPoKod(sumFrz.pera[i].kodPero, sumFrz.pera[i].nachislenie, out korFrz);
                     else
                         korPl = schet.KorekciiPoKod(sumFrz.pera[i].kodPero, sumFrz.pera[i].nachislenie, korMesec,
-                            SravnenieData.MesecGodina, ref korFrz);
+                            SravnenieData.ravno, out korFrz);
 
                     // With no base item, the entry holds only the correction, so a correction-only
                     // item still reaches the recapitulation and the totals.
                     if (rd == null)
-                        rd = new RekaptDanni(bKorekcii ? korPl : korFrz);
+                        rd = new RekaptDanni(bKorekcii ? korPl : korFrz, 0);
                     else
                         rd.suma += bKorekcii ? korPl : korFrz;
 
@@ -68,31 +68,31 @@ namespace Zaplati.VedRecap
             // Totals share one key per element, 1 here, so each further employee in the same
             // category adds to the existing entry instead of making a new one.
             if (rekap[RekElementi.FRZ_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.FRZ_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(1), new RekaptDanni(frzVsichko));
+                rekap[RekElementi.FRZ_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(1, 0), new RekaptDanni(frzVsichko, 0));
             else
-                rekap[RekElementi.FRZ_Vsichko, kgp_nom, new RekaptDanniKliuch(1)].suma += frzVsichko;
+                rekap[RekElementi.FRZ_Vsichko, kgp_nom, new RekaptDanniKliuch(1, 0)].suma += frzVsichko;
             // Only employees whose first ownerKad record has pol equal to 2 add to the women's
             // total.
             if (schet.ownerKad[0].pol == 2)
             {
                 if (rekap[RekElementi.FRZ_Vsichko_jeni, kgp_nom].Count == 0)
-                    rekap[RekElementi.FRZ_Vsichko_jeni, kgp_nom].Add(new RekaptDanniKliuch(2), new RekaptDanni(frzVsichko));
+                    rekap[RekElementi.FRZ_Vsichko_jeni, kgp_nom].Add(new RekaptDanniKliuch(2, 0), new RekaptDanni(frzVsichko, 0));
                 else
-                    rekap[RekElementi.FRZ_Vsichko_jeni, kgp_nom, new RekaptDanniKliuch(2)].suma += frzVsichko;
+                    rekap[RekElementi.FRZ_Vsichko_jeni, kgp_nom, new RekaptDanniKliuch(2, 0)].suma += frzVsichko;
             }
 
             // NACH_Vsichko is a grand total under key 23 that FRZ, KT222 and DOO all add to, so
             // these methods must not reset it.
             if (rekap[RekElementi.NACH_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23), new RekaptDanni(frzVsichko));
+                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23, 0), new RekaptDanni(frzVsichko, 0));
             else
-                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23)].suma += frzVsichko;
+                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23, 0)].suma += frzVsichko;
 
             // Totals per insurance category are keyed by the VO id in force at doData, so an
             // employee is counted in one insurance category only.
-            RekaptDanniKliuch rck222 = new RekaptDanniKliuch(schet.ownerKad[schet.doData].VO.id);
+            RekaptDanniKliuch rck222 = new RekaptDanniKliuch(schet.ownerKad[schet.doData].VO.id, 0);
             if (!rekap[RekElementi.FRZ_VOkod, kgp_nom].ContainsKey(rck222))
-                rekap[RekElementi.FRZ_VOkod, kgp_nom].Add(rck222, new RekaptDanni(frzVsichko));
+                rekap[RekElementi.FRZ_VOkod, kgp_nom].Add(rck222, new RekaptDanni(frzVsichko, 0));
             else
                 rekap[RekElementi.FRZ_VOkod, kgp_nom, rck222].suma += frzVsichko;
 
@@ -100,17 +100,17 @@ namespace Zaplati.VedRecap
 
             // The contribution items are shared by FRZ, KT222 and BOL; each method picks its own
             // through the variant field.
-            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.DOPISLENIE_OSN06_OSIG_TIP_97);
+            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
 
             decimal frzOsD = 0.0M;
 
             if (korMesec == Konstanti.NullDate)
                 frzOsD = schet.SumaOsD(VidOsD.FRZ, bKorekcii);
             else
-                frzOsD = schet.SumaOsD(VidOsD.FRZ, korMesec, SravnenieData.MesecGodina);
+                frzOsD = schet.SumaOsD(VidOsD.FRZ, korMesec, SravnenieData.ravno);
 
-            // korPlOsD is declared outside the loop and passed by ref to every KorekciiPoKod call,
-            // so each call receives the value left by the one before.
+            // korPlOsD is declared outside the loop; every KorekciiPoKod call sets it through out
+            // to that item's Tip98 correction part.
             decimal korPlOsD = 0.0M;
 
             for (int i = 0; i < tip97Col.Count; i++)
@@ -131,7 +131,7 @@ namespace Zaplati.VedRecap
 
                         // Records FRZ_OsD and FRZ_OsVn
                         if (!rekap[RekElementi.FRZ_OsD, kgp_nom].ContainsKey(rckOsD))
-                            rekap[RekElementi.FRZ_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(frzOsDm));
+                            rekap[RekElementi.FRZ_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(frzOsDm, 0));
                         else
                             rekap[RekElementi.FRZ_OsD, kgp_nom, rckOsD].suma += frzOsDm;
                     }
@@ -140,7 +140,7 @@ namespace Zaplati.VedRecap
                         // Items outside the -513 summator take the full contribution base from
                         // SumaOsD, uncapped.
                         if (!rekap[RekElementi.FRZ_OsD, kgp_nom].ContainsKey(rckOsD))
-                            rekap[RekElementi.FRZ_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(frzOsD));
+                            rekap[RekElementi.FRZ_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(frzOsD, 0));
                         else
                             rekap[RekElementi.FRZ_OsD, kgp_nom, rckOsD].suma += frzOsD;
                     }
@@ -148,14 +148,14 @@ namespace Zaplati.VedRecap
                     decimal korFrz = 0.0M;
 
                     if (korMesec == Konstanti.NullDate)
-                        korFrz = schet.KorekciiPoKod(p.kodPero, false, ref korPlOsD);
+                        korFrz = schet.KorekciiPoKod(p.kodPero, false, out korPlOsD);
                     else
-                        korFrz = schet.KorekciiPoKod(p.kodPero, false, korMesec, SravnenieData.MesecGodina, ref korPlOsD);
+                        korFrz = schet.KorekciiPoKod(p.kodPero, false, korMesec, SravnenieData.ravno, out korPlOsD);
 
                     // The employer-paid part is the rounded item amount plus its correction,
                     // chosen by bKorekcii.
                     if (!rekap[RekElementi.FRZ_OsVn, kgp_nom].ContainsKey(rckOsD))
-                        rekap[RekElementi.FRZ_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPlOsD)));
+                        rekap[RekElementi.FRZ_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPlOsD), 0));
                     else
                         rekap[RekElementi.FRZ_OsVn, kgp_nom, rckOsD].suma += p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPlOsD);
                 }
@@ -181,19 +181,19 @@ namespace Zaplati.VedRecap
                 RekaptDanniKliuch rckOsD = new RekaptDanniKliuch(p.pero12.peroId, p.procent);
 
                 if (!rekap[RekElementi.NCC19_OsD, kgp_nom].ContainsKey(rckOsD))
-                    rekap[RekElementi.NCC19_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(p.pero12.zakraglenaSumaPero));
+                    rekap[RekElementi.NCC19_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(p.pero12.zakraglenaSumaPero, 0));
                 else
                     rekap[RekElementi.NCC19_OsD, kgp_nom, rckOsD].suma += p.pero12.zakraglenaSumaPero;
 
                 decimal korFrz = 0.0M;
 
                 if (korMesec == Konstanti.NullDate)
-                    korFrz = schet.KorekciiPoKod(p.kodPero, false, ref korPl);
+                    korFrz = schet.KorekciiPoKod(p.kodPero, false, out korPl);
                 else
-                    korFrz = schet.KorekciiPoKod(p.kodPero, false, korMesec, SravnenieData.MesecGodina, ref korPl);
+                    korFrz = schet.KorekciiPoKod(p.kodPero, false, korMesec, SravnenieData.ravno, out korPl);
 
                 if (!rekap[RekElementi.NCC19_OsVn, kgp_nom].ContainsKey(rckOsD))
-                    rekap[RekElementi.NCC19_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPl)));
+                    rekap[RekElementi.NCC19_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPl), 0));
                 else
                     rekap[RekElementi.NCC19_OsVn, kgp_nom, rckOsD].suma += p.zakraglenaSumaPero + (bKorekcii ? korFrz : korPl);
             }
@@ -213,7 +213,7 @@ namespace Zaplati.VedRecap
             for (int i = 0; i < sum222.pera.Count; i++)
                 if (!sum222.pera[i].IsKorekciq())
                 {
-                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sum222.pera[i].peroId);
+                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sum222.pera[i].peroId, 0);
                     RekaptDanni rd = null;
                     if (schet.pera[sum222.pera[i].kodPero, sum222.pera[i].nachislenie] != null)
                         rd = new RekaptDanni(schet.pera[sum222.pera[i].kodPero, sum222.pera[i].nachislenie].zakraglenaSumaPero,
@@ -226,13 +226,13 @@ namespace Zaplati.VedRecap
                     decimal korPl = 0;
 
                     if (korMesec == Konstanti.NullDate)
-                        korPl = schet.KorekciiPoKod(sum222.pera[i].kodPero, sum222.pera[i].nachislenie, ref korKT222);
+                        korPl = schet.KorekciiPoKod(sum222.pera[i].kodPero, sum222.pera[i].nachislenie, out korKT222);
                     else
                         korPl = schet.KorekciiPoKod(sum222.pera[i].kodPero, sum222.pera[i].nachislenie, korMesec,
-                            SravnenieData.MesecGodina, ref korKT222);
+                            SravnenieData.ravno, out korKT222);
 
                     if (rd == null)
-                        rd = new RekaptDanni(bKorekcii ? korPl : korKT222);
+                        rd = new RekaptDanni(bKorekcii ? korPl : korKT222, 0);
                     else
                         rd.suma += bKorekcii ? korPl : korKT222;
 
@@ -251,49 +251,49 @@ namespace Zaplati.VedRecap
 
             // All KT222 totals share key 7, so repeated calls for the same category add up.
             if (rekap[RekElementi.KT222_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.KT222_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(7), new RekaptDanni(kt222Vsichko));
+                rekap[RekElementi.KT222_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(7, 0), new RekaptDanni(kt222Vsichko, 0));
             else
-                rekap[RekElementi.KT222_Vsichko, kgp_nom, new RekaptDanniKliuch(7)].suma += kt222Vsichko;
+                rekap[RekElementi.KT222_Vsichko, kgp_nom, new RekaptDanniKliuch(7, 0)].suma += kt222Vsichko;
 
             if (rekap[RekElementi.NACH_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23), new RekaptDanni(kt222Vsichko));
+                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23, 0), new RekaptDanni(kt222Vsichko, 0));
             else
-                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23)].suma += kt222Vsichko;
+                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23, 0)].suma += kt222Vsichko;
 
             #region KT222_OsD + KT222_OsVn
-            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.DOPISLENIE_OSN06_OSIG_TIP_97);
+            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
 
             decimal kt222OsD = 0.0M;
 
             if (korMesec == Konstanti.NullDate)
-                kt222OsD = schet.SumaOsD(VidOsD.KT222, bKorekcii);
+                kt222OsD = schet.SumaOsD(VidOsD.chl222, bKorekcii);
             else
-                kt222OsD = schet.SumaOsD(VidOsD.KT222, korMesec, SravnenieData.MesecGodina);
+                kt222OsD = schet.SumaOsD(VidOsD.chl222, korMesec, SravnenieData.ravno);
 
             decimal korPlOsD = 0.0M;
 
             for (int i = 0; i < tip97Col.Count; i++)
             {
                 Tip97 t97 = (Tip97)tip97Col[i];
-                if (t97.variant == VidOsD.KT222)
+                if (t97.variant == VidOsD.chl222)
                 {
                     RekaptDanniKliuch rckOsD = new RekaptDanniKliuch(t97.peroId, t97.procent);
 
                     // Records KT222_OsD and KT222_OsVn
                     if (!rekap[RekElementi.KT222_OsD, kgp_nom].ContainsKey(rckOsD))
-                        rekap[RekElementi.KT222_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(kt222OsD));
+                        rekap[RekElementi.KT222_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(kt222OsD, 0));
                     else
                         rekap[RekElementi.KT222_OsD, kgp_nom, rckOsD].suma += kt222OsD;
 
                     decimal korKT222 = 0.0M;
 
                     if (korMesec == Konstanti.NullDate)
-                        korKT222 = schet.KorekciiPoKod(t97.kodPero, false, ref korPlOsD);
+                        korKT222 = schet.KorekciiPoKod(t97.kodPero, false, out korPlOsD);
                     else
-                        korKT222 = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.MesecGodina, ref korPlOsD);
+                        korKT222 = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out korPlOsD);
 
                     if (!rekap[RekElementi.KT222_OsVn, kgp_nom].ContainsKey(rckOsD))
-                        rekap[RekElementi.KT222_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korKT222 : korPlOsD)));
+                        rekap[RekElementi.KT222_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korKT222 : korPlOsD), 0));
                     else
                         rekap[RekElementi.KT222_OsVn, kgp_nom, rckOsD].suma += t97.zakraglenaSumaPero + (bKorekcii ? korKT222 : korPlOsD);
                 }
@@ -314,7 +314,7 @@ namespace Zaplati.VedRecap
             for (int i = 0; i < sumDOO.pera.Count; i++)
                 if (!sumDOO.pera[i].IsKorekciq())
                 {
-                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sumDOO.pera[i].peroId);
+                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sumDOO.pera[i].peroId, 0);
                     RekaptDanni rd = null;
                     if (schet.pera[sumDOO.pera[i].kodPero, sumDOO.pera[i].nachislenie] != null)
                         rd = new RekaptDanni(Math.Round(schet.pera[sumDOO.pera[i].kodPero, sumDOO.pera[i].nachislenie].sumaPero, 2, MidpointRounding.AwayFromZero),
@@ -328,13 +328,13 @@ namespace Zaplati.VedRecap
 
                     if (korMesec == Konstanti.NullDate)
                         korPl = schet.KorekciiPoKod(sumDOO.pera[i].kodPero, sumDOO.pera[i].nachislenie,
-                            ref korKT222);
+                            out korKT222);
                     else
                         korPl = schet.KorekciiPoKod(sumDOO.pera[i].kodPero, sumDOO.pera[i].nachislenie, korMesec,
-                            SravnenieData.MesecGodina, ref korKT222);
+                            SravnenieData.ravno, out korKT222);
 
                     if (rd == null)
-                        rd = new RekaptDanni(bKorekcii ? korPl : korKT222);
+                        rd = new RekaptDanni(bKorekcii ? korPl : korKT222, 0);
                     else
                         rd.suma += bKorekcii ? korPl : korKT222;
 
@@ -350,14 +350,14 @@ namespace Zaplati.VedRecap
                 }
 
             if (rekap[RekElementi.DOO_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.DOO_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(11), new RekaptDanni(doo));
+                rekap[RekElementi.DOO_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(11, 0), new RekaptDanni(doo, 0));
             else
-                rekap[RekElementi.DOO_Vsichko, kgp_nom, new RekaptDanniKliuch(11)].suma += doo;
+                rekap[RekElementi.DOO_Vsichko, kgp_nom, new RekaptDanniKliuch(11, 0)].suma += doo;
 
             if (rekap[RekElementi.NACH_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23), new RekaptDanni(doo));
+                rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(23, 0), new RekaptDanni(doo, 0));
             else
-                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23)].suma += doo;
+                rekap[RekElementi.NACH_Vsichko, kgp_nom, new RekaptDanniKliuch(23, 0)].suma += doo;
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Zaplati.VedRecap
             for (int i = 0; i < sum.pera.Count; i++)
                 if (!sum.pera[i].IsKorekciq())
                 {
-                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sum.pera[i].peroId);
+                    RekaptDanniKliuch rck = new RekaptDanniKliuch(sum.pera[i].peroId, 0);
                     RekaptDanni rd = null;
                     if (schet.pera[sum.pera[i].kodPero, sum.pera[i].nachislenie] != null)
                         rd = new RekaptDanni(schet.pera[sum.pera[i].kodPero, sum.pera[i].nachislenie].zakraglenaSumaPero,
@@ -386,13 +386,13 @@ namespace Zaplati.VedRecap
                     decimal korPl = 0;
 
                     if (korMesec == Konstanti.NullDate)
-                        korPl = schet.KorekciiPoKod(sum.pera[i].kodPero, sum.pera[i].nachislenie, ref korBOL);
+                        korPl = schet.KorekciiPoKod(sum.pera[i].kodPero, sum.pera[i].nachislenie, out korBOL);
                     else
                         korPl = schet.KorekciiPoKod(sum.pera[i].kodPero, sum.pera[i].nachislenie, korMesec,
-                            SravnenieData.MesecGodina, ref korBOL);
+                            SravnenieData.ravno, out korBOL);
 
                     if (rd == null)
-                        rd = new RekaptDanni(bKorekcii ? korPl : korBOL);
+                        rd = new RekaptDanni(bKorekcii ? korPl : korBOL, 0);
                     else
                         rd.suma += bKorekcii ? korPl : korBOL;
 
@@ -403,19 +403,19 @@ namespace Zaplati.VedRecap
 
             // The sickness total is kept under key 12 and is not added to NACH_Vsichko.
             if (rekap[RekElementi.BOL_Vsichko, kgp_nom].Count == 0)
-                rekap[RekElementi.BOL_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(12), new RekaptDanni(bolVsichko));
+                rekap[RekElementi.BOL_Vsichko, kgp_nom].Add(new RekaptDanniKliuch(12, 0), new RekaptDanni(bolVsichko, 0));
             else
-                rekap[RekElementi.BOL_Vsichko, kgp_nom, new RekaptDanniKliuch(12)].suma += bolVsichko;
+                rekap[RekElementi.BOL_Vsichko, kgp_nom, new RekaptDanniKliuch(12, 0)].suma += bolVsichko;
 
             #region BOL_OsD + BOL_OsVn
-            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.DOPISLENIE_OSN06_OSIG_TIP_97);
+            PeroCollection tip97Col = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
 
             decimal bolOsD = 0.0M;
 
             if (korMesec == Konstanti.NullDate)
-                bolOsD = schet.SumaOsD(VidOsD.BOL, bKorekcii);
+                bolOsD = schet.SumaOsD(VidOsD.Bolnichni, bKorekcii);
             else
-                bolOsD = schet.SumaOsD(VidOsD.BOL, korMesec, SravnenieData.MesecGodina);
+                bolOsD = schet.SumaOsD(VidOsD.Bolnichni, korMesec, SravnenieData.ravno);
 
             decimal korPlOsD = 0.0M;
 
@@ -423,25 +423,25 @@ namespace Zaplati.VedRecap
             {
                 Tip97 t97 = (Tip97)tip97Col[i];
 
-                if (t97.variant == VidOsD.BOL)
+                if (t97.variant == VidOsD.Bolnichni)
                 {
                     RekaptDanniKliuch rckOsD = new RekaptDanniKliuch(t97.peroId, t97.procent);
 
                     // Records BOL_OsD and BOL_OsVn
                     if (!rekap[RekElementi.BOL_OsD, kgp_nom].ContainsKey(rckOsD))
-                        rekap[RekElementi.BOL_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(bolOsD));
+                        rekap[RekElementi.BOL_OsD, kgp_nom].Add(rckOsD, new RekaptDanni(bolOsD, 0));
                     else
                         rekap[RekElementi.BOL_OsD, kgp_nom, rckOsD].suma += bolOsD;
 
                     decimal korBOL = 0.0M;
 
                     if (korMesec == Konstanti.NullDate)
-                        korBOL = schet.KorekciiPoKod(t97.kodPero, false, ref korPlOsD);
+                        korBOL = schet.KorekciiPoKod(t97.kodPero, false, out korPlOsD);
                     else
-                        korBOL = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.MesecGodina, ref korPlOsD);
+                        korBOL = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out korPlOsD);
 
                     if (!rekap[RekElementi.BOL_OsVn, kgp_nom].ContainsKey(rckOsD))
-                        rekap[RekElementi.BOL_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korBOL : korPlOsD)));
+                        rekap[RekElementi.BOL_OsVn, kgp_nom].Add(rckOsD, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korBOL : korPlOsD), 0));
                     else
                         rekap[RekElementi.BOL_OsVn, kgp_nom, rckOsD].suma += t97.zakraglenaSumaPero + (bKorekcii ? korBOL : korPlOsD);
                 }

@@ -9,9 +9,8 @@ using SqlServerLib;
 using Microsoft.Office.Interop.Excel;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
-using Zaplati.Platejni;
+using Platejni;
 using Zaplati.Pechat;
-using Zaplati.Controls;
 
 namespace Zaplati.VedRecap
 {
@@ -26,7 +25,7 @@ namespace Zaplati.VedRecap
         {
             // The list is built once and scanned once per variant. Each item is counted only in
             // the block whose variant it matches.
-            PeroCollection peraZo = schet.pera.PeraPoTip(TIP_PERO.OSIGURITELEN);
+            PeroCollection peraZo = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
             decimal oz;
             // NullDate means no single correction month was chosen, and bKorekcii decides whether
             // corrections are included. Otherwise only corrections of korMesec count, and
@@ -35,7 +34,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Zdp_oz, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Zdp_oz, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Zdp_oz, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -57,9 +56,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
                     
                     // The contribution is the rounded item amount. When bKorekcii is true, the
                     // item's corrections are added to it. If bKorekcii is false, korIOst is
@@ -77,7 +76,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.NeZdp_oz, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.NeZdp_oz, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.NeZdp_oz, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -92,9 +91,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
                     
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -106,7 +105,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Oz_Ogn_Ppf, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Oz_Ogn_Ppf, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Oz_Ogn_Ppf, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -121,9 +120,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -135,7 +134,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Dzpb, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Dzpb, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Dzpb, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -150,9 +149,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -164,7 +163,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Dzpb2, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Dzpb2, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Dzpb2, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -179,9 +178,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -192,7 +191,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Dzpb3, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Dzpb3, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Dzpb3, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -207,9 +206,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -221,7 +220,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Zpbb, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Zpbb, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Zpbb, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -236,9 +235,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -250,7 +249,7 @@ namespace Zaplati.VedRecap
             if (korMesec == Konstanti.NullDate)
                 oz = schet.SumaOsD(VidOsD.Zpr, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Zpr, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.Zpr, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
@@ -265,9 +264,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -284,8 +283,8 @@ namespace Zaplati.VedRecap
             // The social insurance summator lists the items that make up the social benefit
             // amounts. sumZKPO is built for the given month only to test which of those items fall
             // under it.
-            Sumator sumSoc = schet.schetovodni.sumatoriOsd[Konstanti.SocOsiguriavaneSumator];
-            Sumator sumZKPO = new Sumator(Konstanti.OsitZKPO, true, mesec);
+            Sumator sumSoc = schet.schetovodni.sumatoriOsd[3];
+            Sumator sumZKPO = new Sumator(-1002, true, mesec);
 
             // Both totals are counted only from items that passed the sumira check. The totals go
             // into one fixed key per table, which is created on first use and added to afterwards.
@@ -315,7 +314,7 @@ namespace Zaplati.VedRecap
                     if (korMesec == Konstanti.NullDate)
                         korSocOs = schet.KorekciiPoKod(sumSoc.pera[i].kodPero, sumSoc.pera[i].nachislenie, out doShowKor);
                     else
-                        korSocOs = schet.KorekciiPoKod(sumSoc.pera[i].kodPero, sumSoc.pera[i].nachislenie, korMesec, SravnenieData.SamoMesec, out doShowKor);
+                        korSocOs = schet.KorekciiPoKod(sumSoc.pera[i].kodPero, sumSoc.pera[i].nachislenie, korMesec, SravnenieData.ravno, out doShowKor);
 
                     // An item with no record in pera or otsastviq still gets an entry built from
                     // its corrections alone. Its days are then zero. When bKorekcii is false,
@@ -352,46 +351,46 @@ namespace Zaplati.VedRecap
             // ZKPO с нулеви стойности
             if (rekap[RekElementi.SOC_ZKPO, kgp_nom].Count == 0)
                 rekap[RekElementi.SOC_ZKPO, kgp_nom].Add(
-                    new RekaptDanniKliuch(Konstanti.OsitZKPO, 0),
+                    new RekaptDanniKliuch(21, 0),
                     new RekaptDanni(dSocOsZKPO, 0));
             else
                 rekap[RekElementi.SOC_ZKPO, kgp_nom, 
-                    new RekaptDanniKliuch(Konstanti.OsitZKPO, 0)].suma += dSocOsZKPO;
+                    new RekaptDanniKliuch(21, 0)].suma += dSocOsZKPO;
 
             // ако няма нищо в БД, ще трябва да добавим
             // SOC_Vsichko с нулеви стойности
             if (rekap[RekElementi.SOC_Vsichko, kgp_nom].Count == 0)
                 rekap[RekElementi.SOC_Vsichko, kgp_nom].Add(
-                    new RekaptDanniKliuch(Konstanti.OsitSumThis, 0),
+                    new RekaptDanniKliuch(18, 0),
                     new RekaptDanni(dSocOsTotal, 0));
             else
                 rekap[RekElementi.SOC_Vsichko, kgp_nom,
-                    new RekaptDanniKliuch(Konstanti.OsitSumThis, 0)].suma += dSocOsTotal;
+                    new RekaptDanniKliuch(18, 0)].suma += dSocOsTotal;
 
 
             // ако няма нищо в БД, ще трябва да добавим
             // NACH_Vsichko с нулеви стойности
             if (rekap[RekElementi.NACH_Vsichko, kgp_nom].Count == 0)
                 rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(
-                    new RekaptDanniKliuch(Konstanti.NachThis, 0),
+                    new RekaptDanniKliuch(23, 0),
                     new RekaptDanni(dSocOsTotal, 0));
             else
                 rekap[RekElementi.NACH_Vsichko, kgp_nom,
-                    new RekaptDanniKliuch(Konstanti.NachThis, 0)].suma += dSocOsTotal;
+                    new RekaptDanniKliuch(23, 0)].suma += dSocOsTotal;
 
 
-            PeroCollection peraOsd = schet.pera.PeraPoTip(TIP_PERO.OSIGURITELEN);
+            PeroCollection peraOsd = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
             decimal sov;
             if (korMesec == Konstanti.NullDate)
-                sov = schet.SumaOsD(VidOsD.Soc_Zsov, bKorekcii);
+                sov = schet.SumaOsD(VidOsD.SocialniR, bKorekcii);
             else
-                sov = schet.SumaOsD(VidOsD.Soc_Zsov, korMesec, SravnenieData.SamoMesec);
+                sov = schet.SumaOsD(VidOsD.SocialniR, korMesec, SravnenieData.ravno);
             // The recipient's and insurer's base and contribution for the Soc_Zsov variant follow
             // the same rules as in ZoSumi. The base sov is added under every matching key.
             for (int i = 0; i < peraOsd.Count; i++)
             {
                 Tip97 t97 = (Tip97)peraOsd[i];
-                if (t97.variant == VidOsD.Soc_Zsov)
+                if (t97.variant == VidOsD.SocialniR)
                 {
                     RekaptDanniKliuch RDK = new RekaptDanniKliuch(t97.peroId, t97.procent);
                     if (!rekap[RekElementi.SOC_OsD, kgp_nom].ContainsKey(RDK))
@@ -401,9 +400,9 @@ namespace Zaplati.VedRecap
 
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst = schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.SOC_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.SOC_OsVn, kgp_nom].Add(RDK, 
@@ -419,19 +418,19 @@ namespace Zaplati.VedRecap
         /// </summary>
         private void FrzZo_SocSumi(Rekapt rekap, Schetovodna schet, int kgp_nom, DateTime mesec, Boolean bKorekcii, DateTime korMesec)
         {
-            PeroCollection peraZo = schet.pera.PeraPoTip(TIP_PERO.OSIGURITELEN);
+            PeroCollection peraZo = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
             decimal frzSocSum;
             if (korMesec == Konstanti.NullDate)
-                frzSocSum = schet.SumaOsD(VidOsD.Frz_Zso_Ssov, bKorekcii);
+                frzSocSum = schet.SumaOsD(VidOsD.FRZ_Soc, bKorekcii);
             else
-                frzSocSum = schet.SumaOsD(VidOsD.Frz_Zso_Ssov, korMesec, SravnenieData.SamoMesec);
+                frzSocSum = schet.SumaOsD(VidOsD.FRZ_Soc, korMesec, SravnenieData.ravno);
 
             // The salary fund with social variant fills FRZ_Soc_OsD and FRZ_Soc_OsVn. The next
             // loop does the same for Ztd_ZSov into the ZO_Soc tables.
             for (int i = 0; i < peraZo.Count; i++)
             {
                 Tip97 t97 = (Tip97)peraZo[i];
-                if (t97.variant == VidOsD.Frz_Zso_Ssov)
+                if (t97.variant == VidOsD.FRZ_Soc)
                 {
                     RekaptDanniKliuch RDK = new RekaptDanniKliuch(t97.peroId, t97.procent);
                     if (!rekap[RekElementi.FRZ_Soc_OsD, kgp_nom].ContainsKey(RDK))
@@ -441,9 +440,9 @@ namespace Zaplati.VedRecap
 
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
                                             
                     if (!rekap[RekElementi.FRZ_Soc_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.FRZ_Soc_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -454,17 +453,17 @@ namespace Zaplati.VedRecap
 
             // The list is rebuilt here before the second variant, so its contents are the same as
             // in the first loop.
-            peraZo = schet.pera.PeraPoTip(TIP_PERO.OSIGURITELEN);
+            peraZo = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
             decimal oz;
             if (korMesec == Konstanti.NullDate)
-                oz = schet.SumaOsD(VidOsD.Ztd_ZSov, bKorekcii);
+                oz = schet.SumaOsD(VidOsD.ZO_Soc, bKorekcii);
             else
-                oz = schet.SumaOsD(VidOsD.Ztd_ZSov, korMesec, SravnenieData.SamoMesec);
+                oz = schet.SumaOsD(VidOsD.ZO_Soc, korMesec, SravnenieData.ravno);
 
             for (int i = 0; i < peraZo.Count; i++)
             {
                 Tip97 t97 = (Tip97)peraZo[i];
-                if (t97.variant == VidOsD.Ztd_ZSov)
+                if (t97.variant == VidOsD.ZO_Soc)
                 {
                     RekaptDanniKliuch RDK = new RekaptDanniKliuch(t97.peroId, t97.procent);
                     if (!rekap[RekElementi.ZO_Soc_OsD, kgp_nom].ContainsKey(RDK))
@@ -474,9 +473,9 @@ namespace Zaplati.VedRecap
                     
                     decimal korIOst = 0;
                     if (korMesec == Konstanti.NullDate)
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, out _);
                     else
-                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.SamoMesec);
+                        korIOst=schet.KorekciiPoKod(t97.kodPero, false, korMesec, SravnenieData.ravno, out _);
 
                     if (!rekap[RekElementi.ZO_Soc_OsVn, kgp_nom].ContainsKey(RDK))
                         rekap[RekElementi.ZO_Soc_OsVn, kgp_nom].Add(RDK, new RekaptDanni(t97.zakraglenaSumaPero + (bKorekcii ? korIOst : 0), 0));
@@ -499,10 +498,10 @@ namespace Zaplati.VedRecap
             PeroCollection peraNach = schet.pera.NachUdr(true);
             peraNach.Dobavi(schet.otsastviq);
 
-            Sumator sumOsd = schet.schetovodni.sumatoriOsd[Konstanti.OsiguriavaneSumator];
+            Sumator sumOsd = schet.schetovodni.sumatoriOsd[1];
             Sumator sumZO = new Sumator(Konstanti.OsZOSumator, true, mesec);
             Sumator sumFZSoc = schet.schetovodni.sumatoriOsd[Konstanti.FZSocSumator];
-            Sumator sumSoc = schet.schetovodni.sumatoriOsd[Konstanti.SocOsiguriavaneSumator];
+            Sumator sumSoc = schet.schetovodni.sumatoriOsd[3];
             
             for (int i = 0; i < peraNach.Count; i++)
             {
@@ -524,7 +523,7 @@ namespace Zaplati.VedRecap
                     if (korMesec == Konstanti.NullDate)
                         korDrugNach=schet.KorekciiPoKod(peraNach[i].kodPero, peraNach[i].nachislenie, out doShowKor);
                     else
-                        korDrugNach = schet.KorekciiPoKod(peraNach[i].kodPero, peraNach[i].nachislenie, korMesec, SravnenieData.SamoMesec, out doShowKor);
+                        korDrugNach = schet.KorekciiPoKod(peraNach[i].kodPero, peraNach[i].nachislenie, korMesec, SravnenieData.ravno, out doShowKor);
                     
                     // With bKorekcii false, only doShowKor is added instead of the whole
                     // correction amount.
@@ -551,7 +550,7 @@ namespace Zaplati.VedRecap
              {
                  // Correction records that are not NACHISLENIE are treated as Tip98. Any other
                  // type here would fail the cast.
-                 if (peraNach[i].tipPero == TIP_PERO.NACHISLENIE)
+                 if (peraNach[i].tipPero == TIP_PERO.t99_CORDOP_TYPE)
                  {
                      Tip99 t99 = (Tip99)peraNach[i];
                      // Only corrections whose corrected item has no record in pera or otsastviq
@@ -607,11 +606,11 @@ namespace Zaplati.VedRecap
             // NACH_Vsichko с нулеви стойности
             if (rekap[RekElementi.NACH_Vsichko, kgp_nom].Count == 0)
                 rekap[RekElementi.NACH_Vsichko, kgp_nom].Add(
-                    new RekaptDanniKliuch(Konstanti.NachThis, 0),
+                    new RekaptDanniKliuch(23, 0),
                     new RekaptDanni(nachThis, 0));
             else
                 rekap[RekElementi.NACH_Vsichko, kgp_nom,
-                    new RekaptDanniKliuch(Konstanti.NachThis, 0)].suma += nachThis;
+                    new RekaptDanniKliuch(23, 0)].suma += nachThis;
         }
 
         #endregion

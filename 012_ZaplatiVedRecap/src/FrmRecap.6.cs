@@ -5,8 +5,7 @@ using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 using System.ComponentModel;
 using SqlServerLib;
-using SqlServerLib.Platejni;
-using Platejni_vedomost;
+using Platejni;
 using Pechat;
 using Sdelno;
 
@@ -23,7 +22,7 @@ namespace Zaplati.VedRecap
             decimal norm=0, korNorm = 0;
             foreach (Pero p in cUdr)
             {
-                if (p.sumira || p.tipPero == TIP_PERO.TIP_55)
+                if (p.sumira || p.tipPero == TIP_PERO.t55_PZ_TYPE)
                 {
                     rdKey = new RekaptDanniKliuch(p.peroId, 0);
                     // The amount is rounded to 2 places away from zero: 12.345 becomes 12.35.
@@ -34,17 +33,17 @@ namespace Zaplati.VedRecap
                     // corrections matching korMesec by year and month count.
                     if (korMesec == Konstanti.NullDate)
                     {
-                        korNorm = schet.KorekciiPoKod(p.kodPero, p.nachislenie, ref norm);
+                        korNorm = schet.KorekciiPoKod(p.kodPero, p.nachislenie, out norm);
                     }
                     else
                     {
-                        korNorm = schet.KorekciiPoKod(p.kodPero, p.nachislenie, korMesec, SravnenieData.Po_godina_mesec, ref norm);
+                        korNorm = schet.KorekciiPoKod(p.kodPero, p.nachislenie, korMesec, SravnenieData.ravno, out norm);
                     }
-                    // KorekciiPoKod returns one amount and sets norm through ref. bKorekcii
+                    // KorekciiPoKod returns one amount and sets norm through out. bKorekcii
                     // decides which of the two is added.
                     rdVal.suma += bKorekcii ? korNorm : norm;
 
-                    if (p.tipPero == TIP_PERO.TIP_55 && ((Tip55)p).otRabotodatel)
+                    if (p.tipPero == TIP_PERO.t55_PZ_TYPE && ((Tip55)p).otRabotodatel)
                     {
                         // The first occurrence of a key is added and later ones are summed in.
                         // Totals therefore build up across every employee and period sharing
@@ -113,14 +112,14 @@ namespace Zaplati.VedRecap
                 // A TIP_99 or TIP_98 correction whose corrected pero also exists in schet.pera is
                 // skipped. Only corrections with no matching pero in this period are recorded
                 // here.
-                if (p.tipPero==TIP_PERO.TIP_99 && schet.pera[((Tip99)p).korPero.kodPero, false] != null)
+                if (p.tipPero==TIP_PERO.t99_CORDOP_TYPE && schet.pera[((Tip99)p).korPero.kodPero, false] != null)
                     continue;
-                if (p.tipPero == TIP_PERO.TIP_98 && schet.pera[((Tip98)p).korPero.kodPero, false] != null)
+                if (p.tipPero == TIP_PERO.t98_CORRECT_TYPE && schet.pera[((Tip98)p).korPero.kodPero, false] != null)
                     continue;
 
                 // Anything that is not TIP_99 is cast to Tip98. Any other type reaching that cast
                 // throws InvalidCastException.
-                if (p.tipPero==TIP_PERO.TIP_99)
+                if (p.tipPero==TIP_PERO.t99_CORDOP_TYPE)
                 {
                     Tip99 p99;
                     p99 = (Tip99)p;
@@ -147,12 +146,12 @@ namespace Zaplati.VedRecap
                         // positive percent. The percent is part of the key, so each rate gets its
                         // own row. Other VidOsD values are dropped, and none of these entries
                         // count toward stojnost.
-                        if (p99.korPero.tipPero == TIP_PERO.TIP_97 && p99.pero97Procent>0)
+                        if (p99.korPero.tipPero == TIP_PERO.t97_OsVn_TYPE && p99.pero97Procent>0)
                         {
                             rdKey = new RekaptDanniKliuch(p99.korPero.peroId, (decimal)p99.pero97Procent);
                             switch (p99.pero97OsD)
                             {
-                                case VidOsD.FrzOsVnaseniOsiguriteli:
+                                case VidOsD.FRZ:
                                     if (!rekap[RekElementi.FRZ_OsVn, kgp_nom].ContainsKey(rdKey))
                                     {
                                         rekap[RekElementi.FRZ_OsVn, kgp_nom].Add(rdKey, rdVal);
@@ -162,7 +161,7 @@ namespace Zaplati.VedRecap
                                         rekap[RekElementi.FRZ_OsVn, kgp_nom, rdKey] += rdVal;
                                     }
                                     break;
-                                case VidOsD.SocOsVnaseni:
+                                case VidOsD.SocialniR:
                                     if (!rekap[RekElementi.SOC_OsVn, kgp_nom].ContainsKey(rdKey))
                                     {
                                         rekap[RekElementi.SOC_OsVn, kgp_nom].Add(rdKey, rdVal);
@@ -172,7 +171,7 @@ namespace Zaplati.VedRecap
                                         rekap[RekElementi.SOC_OsVn, kgp_nom, rdKey] += rdVal;
                                     }
                                     break;
-                                case VidOsD.KTZPBP:
+                                case VidOsD.chl222:
                                     if (!rekap[RekElementi.KT222_OsVn, kgp_nom].ContainsKey(rdKey))
                                     {
                                         rekap[RekElementi.KT222_OsVn, kgp_nom].Add(rdKey, rdVal);
@@ -489,7 +488,7 @@ namespace Zaplati.VedRecap
                             // Birth-year filtering runs only when the selected filter or the
                             // paragraph's own filter is not Vsichki. An employee born in 1965 is
                             // skipped for a Rodeni_slg_60 paragraph even when Vsichki is selected.
-                            if (rodeni != FilterRodeni.Vsichki || par.rodeni != FilterRodeni.Vsichki)
+                            if (rodeni != FilterRodeni.bezuslovno || par.rodeni != FilterRodeni.bezuslovno)
                             {
                                 // Without a birth date the year tests below cannot be applied, so
                                 // the employee is skipped with a warning.
@@ -498,19 +497,19 @@ namespace Zaplati.VedRecap
                                     MessageBox.Show("Невалидна дата на раждане, служителят " + listKad[j] + ", сл.№ " + listKad[j].kadSlNo + ", ЕГН " + listKad[j].EGN + " се пропуска!", sExc, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     continue;
                                 }
-                                if (rodeni == FilterRodeni.Rodeni_slg_60 && (listKad[j].dataRajdane.Year >= 1960 || par.rodeni != FilterRodeni.Rodeni_slg_60))
+                                if (rodeni == FilterRodeni.predi60 && (listKad[j].dataRajdane.Year >= 1960 || par.rodeni != FilterRodeni.predi60))
                                 {
                                     continue;
                                 }
-                                if (rodeni == FilterRodeni.Rodeni_sled_60 && (listKad[j].dataRajdane.Year < 1960 || par.rodeni != FilterRodeni.Rodeni_sled_60))
+                                if (rodeni == FilterRodeni.sled59 && (listKad[j].dataRajdane.Year < 1960 || par.rodeni != FilterRodeni.sled59))
                                 {
                                     continue;
                                 }
-                                if (listKad[j].dataRajdane.Year >= 1960 && par.rodeni == FilterRodeni.Rodeni_slg_60)
+                                if (listKad[j].dataRajdane.Year >= 1960 && par.rodeni == FilterRodeni.predi60)
                                 {
                                     continue;
                                 }
-                                if (listKad[j].dataRajdane.Year < 1960 && par.rodeni == FilterRodeni.Rodeni_sled_60)
+                                if (listKad[j].dataRajdane.Year < 1960 && par.rodeni == FilterRodeni.sled59)
                                 {
                                     continue;
                                 }
@@ -518,7 +517,7 @@ namespace Zaplati.VedRecap
                             int[] otMesec = null, doMesec = null;
                             // KadKSO fills one entry per period of the month in otMesec and
                             // doMesec.
-                            Kadar.KadKSO(listKad[j].kadID, mesec, ref otMesec, ref doMesec);
+                            Kadar.KadKSO(listKad[j].kadID, mesec, out otMesec, out doMesec);
 
                             for (int k = 0; k < otMesec.Length; k++)
                             {
@@ -533,7 +532,7 @@ namespace Zaplati.VedRecap
                                     worker.ReportProgress((int)((float)(j + 1) / (float)listKad.Count * 100), proci);
                                     Application.DoEvents();
                                     SchetovodnaCollection schetovodni;
-                                    if (Global.usrSettings.rejimSpravki == RejimSpravki.Nov)
+                                    if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel)
                                     {
                                         schetovodni = new SchetovodnaCollection(listKad[j].kadID, mesec, false);
                                     }
@@ -552,7 +551,7 @@ namespace Zaplati.VedRecap
                                         schetovodni[sh].otsastviq.Clear();
                                             for (int h = 0; h < schetovodni[sh].pera.Count; h++)
                                             {
-                                                if (!peraOsnovni.SadarjaPero(schetovodni[sh].pera[h]) && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_MaternitetBezOsiguriavanePoSt6 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_97 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_40 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_47 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_41 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_43 && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_96)
+                                                if (!peraOsnovni.SadarjaPero(schetovodni[sh].pera[h]) && schetovodni[sh].pera[h].tipPero != TIP_PERO.TIP_MaternitetBezOsiguriavanePoSt6 && schetovodni[sh].pera[h].tipPero != TIP_PERO.t97_OsVn_TYPE && schetovodni[sh].pera[h].tipPero != TIP_PERO.t40_DOD_TYPE && schetovodni[sh].pera[h].tipPero != TIP_PERO.t47_ZO_TYPE && schetovodni[sh].pera[h].tipPero != TIP_PERO.t41_DODI_TYPE && schetovodni[sh].pera[h].tipPero != TIP_PERO.t43_AVANSDOM_TYPE && schetovodni[sh].pera[h].tipPero != TIP_PERO.t96_OsD_TYPE)
                                                 {
                                                     schetovodni[sh].pera.RemoveAt(h--);
                                                 }

@@ -12,32 +12,6 @@ namespace Zaplati.VedRecap
 /// </summary>
 	public partial class FrmRecap : System.Windows.Forms.Form
 	{
-		private System.ComponentModel.IContainer components;
-		private System.Windows.Forms.TextBox eZveno;
-		private System.Windows.Forms.Button bZatvori;
-		private System.Windows.Forms.Button bOK;
-		private System.Windows.Forms.Button bDobavi;
-		private System.Windows.Forms.RadioButton rbPeriod;
-		private System.Windows.Forms.RadioButton rbKor;
-		private System.Windows.Forms.RadioButton rbDif;
-		private System.Windows.Forms.RadioButton rbMesec;
-		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.CheckBox ckbKor;
-		private System.Windows.Forms.TextBox eZaMes;
-		private System.Windows.Forms.TextBox eDoMes;
-		private System.Windows.Forms.TextBox eOtMes;
-		private System.Windows.Forms.CheckBox ckbOsd;
-		private System.Windows.Forms.CheckBox ckbNuleviRedove;
-		private System.Windows.Forms.CheckBox ckbKatPers;
-		private System.Windows.Forms.RadioButton rbSled59;
-		private System.Windows.Forms.RadioButton rbPredi60;
-		private System.Windows.Forms.TextBox eRazredka;
-		private System.Windows.Forms.RadioButton rbVsichki;
-		private System.Windows.Forms.Button bIzberiParag;
-		private System.Windows.Forms.CheckBox ckbSledvastMes;
-		private System.Windows.Forms.CheckBox ckbParAvans;
-		private System.Windows.Forms.CheckBox ckbParag;
-		private System.Windows.Forms.CheckBox ckbNCC19;
 /// <summary>
 /// Данни за рекапитулацията
 /// </summary>
@@ -47,24 +21,10 @@ namespace Zaplati.VedRecap
 		List<string> lstParImena = new List<string>();
 		List<Paragraf> obstiParag = new List<Paragraf>();
 		NastroikiRecap nstr = new NastroikiRecap();
-		private System.Windows.Forms.HelpProvider hlpRecap;
-		private System.Windows.Forms.Button bHelp;
-		private System.Windows.Forms.CheckBox ckbPoPera;
-		private System.Windows.Forms.Button bIzberiPera;
 		PeroCollection peraRecap = new PeroCollection();
-		private System.Windows.Forms.CheckBox ckbIzvPoPera;
-		private System.Windows.Forms.CheckBox ckbPoPodeleniq;
-		private System.Windows.Forms.Button bIzberiPod;
-		private System.Windows.Forms.RadioButton rbPodOtdelni;
-		private System.Windows.Forms.RadioButton rbPodObsta;
-		private System.Windows.Forms.TextBox ePodeleniq;
 		List<string> lstPodeleniq = new List<string>();
 		Dictionary<string, Rekapt> dicPodRekapt = new Dictionary<string, Rekapt>();
 		Dictionary<string, List<Paragraf>> dicPodParag = new Dictionary<string, List<Paragraf>>();
-        private System.Windows.Forms.CheckBox ckbRezervaPO;
-        private System.Windows.Forms.CheckBox ckbPlatejni;
-        private System.Windows.Forms.Button bDanniPlatejno;
-        private ToolTip ttRecap;
         DateTime otd, dod, korMesec;
 
 		public FrmRecap()

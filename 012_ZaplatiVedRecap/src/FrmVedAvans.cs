@@ -114,7 +114,7 @@ namespace Zaplati.VedRecap
 
         private void FrmVedAvans_Load(object sender, EventArgs e)
         {
-            new PeroCollection(TipPeroCollection.VSICHKI).PeraPoTip(TIP_PERO._42)
+            new PeroCollection(TipPeroCollection.vsichki).PeraPoTip(TIP_PERO.t42_AVANS_TYPE)
                 .PopalniSpisak(this.cbAvans.Items);
             // FindString matches the first item whose text starts with the saved code. If nothing
             // matches, the first item is used.

@@ -679,7 +679,7 @@ namespace Zaplati.VedRecap
         {
             this.ckbRabotodatel.Enabled = this.rbPalna.Checked || this.rbFishove.Checked || this.rbPodrobna.Checked;
             this.ckbKasovo.Enabled = this.ckbIzplateni.Enabled = this.ckbNachisleni.Enabled = this.rbPalna.Checked || this.rbFishove.Checked || this.rbKratka.Checked;
-            this.ckbEmail.Enabled = this.rbFishove.Checked && (Global.registraciq.zapModuli & ZAP_MODULES.Email_Slip) > 0;
+            this.ckbEmail.Enabled = this.rbFishove.Checked && (Global.registraciq.zapModuli & ZaplatiModuli.Експорт_фишове) > 0;
             this.rbChetene.Enabled = this.rbSmqtane.Enabled = this.rbPalna.Checked || this.rbFishove.Checked || this.rbKratka.Checked;
             this.ckbPokajiStaj.Enabled = this.rbFishove.Checked;
             // Switching the report type puts back the last payment date; a top-up defaults to
@@ -751,7 +751,7 @@ namespace Zaplati.VedRecap
                 PeroCollection kasovi = new PeroCollection();
                 foreach (KeyValuePair<int, Pero> kvp in Pero.udrajki)
                 {
-                    if (kvp.Value.tipPero == TIP_PERO._49_ZabKartaUdr) kasovi.Dobavi(kvp.Value);
+                    if (kvp.Value.tipPero == TIP_PERO.t49_BEZKP_TYPE) kasovi.Dobavi(kvp.Value);
                 }
                 if (kasovi.Count > 0)
                 {
@@ -898,7 +898,7 @@ namespace Zaplati.VedRecap
                     {
                         kc = new KadarCollection(((KadriPoRedCollection)param[0])[i].kadID, (DateTime)param[3]);
                         SchetovodnaCollection sc;
-                        if (Global.usrSettings.rejimSpravki == RejimSpravki.Standarten) sc = kc.schet;
+                        if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel) sc = kc.schet;
                         else sc = new SchetovodnaCollection(((KadriPoRedCollection)param[0])[i].kadSlNo, data, (string)param[6]);
                         // The period runs from day 1 to the last day of the month, e.g. 1 to 29
                         // for February 2024.
@@ -909,7 +909,7 @@ namespace Zaplati.VedRecap
                             zapisvane = false;
                         // Skipping here, before No is incremented, keeps row numbers consecutive.
                         // In cash mode, employees with a type 49 deduction are not printed.
-                        if (kasovo && schet.pera[TIP_PERO._49_ZabKartaUdr] != null)
+                        if (kasovo && schet.pera[TIP_PERO.t49_BEZKP_TYPE] != null)
                             continue;
                     }
                     switch ((int)param[2])
@@ -1108,13 +1108,13 @@ namespace Zaplati.VedRecap
                                 No++;
                                 // The contract salary comes from the last account record, and a
                                 // type 01 code wins over type 02.
-                                if (kc.schet[kc.schet.Count - 1].pera[TIP_PERO._01_DogovorenF] == null && kc.schet[kc.schet.Count - 1].pera[TIP_PERO._02_DogovorenS] == null)
+                                if (kc.schet[kc.schet.Count - 1].pera[TIP_PERO.t01_OZ1_TYPE] == null && kc.schet[kc.schet.Count - 1].pera[TIP_PERO.t02_OZ2_TYPE] == null)
                                 {
                                     MessageBox.Show("Няма код от тип 1 или 2 за 'Основна заплата'", "Ведомост 'Договорна заплата'", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     continue;
                                 }
-                                Tip01 t1 = (Tip01)kc.schet[kc.schet.Count - 1].pera[TIP_PERO._01_DogovorenF];
-                                if (t1 == null) t1 = (Tip01)kc.schet[kc.schet.Count - 1].pera[TIP_PERO._02_DogovorenS];
+                                Tip01 t1 = (Tip01)kc.schet[kc.schet.Count - 1].pera[TIP_PERO.t01_OZ1_TYPE];
+                                if (t1 == null) t1 = (Tip01)kc.schet[kc.schet.Count - 1].pera[TIP_PERO.t02_OZ2_TYPE];
                                 if (this.red + (int)param[5] + 1 > this.redove_str)
                                 {
                                     write.WriteLine("\x000C");
@@ -1403,11 +1403,11 @@ namespace Zaplati.VedRecap
                 Pero p = new Pero(ved.nachisleniq[i].kod, ved.nachisleniq[i].nachislenie);
                 if (p.peroId > 0)
                 {
-                    if (p.tipPero == TIP_PERO._01_DogovorenF ||
-                        p.tipPero == TIP_PERO._02_DogovorenS ||
-                        p.tipPero == TIP_PERO._36_RabotnoVreme ||
-                        p.tipPero == TIP_PERO._37_VremeSEl ||
-                        p.tipPero == TIP_PERO._10_VozProc)
+                    if (p.tipPero == TIP_PERO.t01_OZ1_TYPE ||
+                        p.tipPero == TIP_PERO.t02_OZ2_TYPE ||
+                        p.tipPero == TIP_PERO.t36_ZARCHAS_TYPE ||
+                        p.tipPero == TIP_PERO.t37_ZARDNI_TYPE ||
+                        p.tipPero == TIP_PERO.t10_ZAR_TYPE)
                         Trudovo += ved.nachisleniq[i].suma;
                 }
             }
@@ -1567,7 +1567,7 @@ namespace Zaplati.VedRecap
             #endregion
 
             // The table gets one row per type 97 code in the account.
-            PeroCollection lstPur = schet.pera.PeraPoTip(TIP_PERO._97_PurvonachalenUrejd);
+            PeroCollection lstPur = schet.pera.PeraPoTip(TIP_PERO.t97_OsVn_TYPE);
             decimal kor = 0;
             for (int i = 0; i < lstPur.Count; i++)
             {
@@ -1580,7 +1580,7 @@ namespace Zaplati.VedRecap
                 {
                     sumaNap = schet.SumaOsD(t97.variant, true) - schet.SumaOsD(t97.variant, false);
                     sumaA = schet.SumaSumator(schet.schetovodni.sumatoriOsd[1], 1, true) - schet.SumaSumator(schet.schetovodni.sumatoriOsd[1], 1, false);
-                    sumaVn = schet.KorekciiPoKod(t97.kodPero, t97.nachislenie, ref kor);
+                    sumaVn = schet.KorekciiPoKod(t97.kodPero, t97.nachislenie, out kor);
                     // The past-months amount leaves out kor, which is printed in the current
                     // month's column.
                     sumaVn = sumaVn - kor;
@@ -1595,7 +1595,7 @@ namespace Zaplati.VedRecap
                 else
                 {
                     sumaNap = schet.SumaOsD(t97.variant, true) - schet.SumaOsD(t97.variant, false);
-                    sumaVn = schet.KorekciiPoKod(t97.kodPero, t97.nachislenie, ref kor);
+                    sumaVn = schet.KorekciiPoKod(t97.kodPero, t97.nachislenie, out kor);
                     sumaVn = sumaVn - kor;
                     vnoski += "\r\n| " + string.Format("{0,-23}:{1,6:F3}% {2,9:F2} {3,9:F2} {4,9:F2} | {5,9:F2} {6,9:F2} |",
                         t97.imePero, t97.procent, t97.osigDohod, t97.zakraglenaSumaPero, kor, sumaNap, sumaVn);
@@ -1692,17 +1692,17 @@ namespace Zaplati.VedRecap
                 KadarCollection k = new KadarCollection(kc[i].kadID, (DateTime)param[2]);
                 Schetovodna s = k.schet[k.schet.Count - 1].SazdaiPeriod(1, DateTime.DaysInMonth(k.schet.rabMesec.Year, k.schet.rabMesec.Month));
                 if (k.IsUvo() && s.sumaNachisleniq == 0 && s.sumaUdrajki == 0 && s.otsastviq.Count == 0) continue;
-                if (kasovo && s.pera[TIP_PERO._49_ZabKartaUdr] != null) continue;
+                if (kasovo && s.pera[TIP_PERO.t49_BEZKP_TYPE] != null) continue;
 
                 dicSchet.Add(kc[i].kadID, s);
                 foreach (Pero p in s.pera)
                 {
                     switch (p.tipPero)
                     {
-                        case TIP_PERO._96_Informativno:
+                        case TIP_PERO.t96_OsD_TYPE:
                             if (p.zakraglenaSumaPero != 0 && !lstInf.Contains(p.kodPero)) lstInf.Add(p.kodPero);
                             break;
-                        case TIP_PERO._97_PurvonachalenUrejd:
+                        case TIP_PERO.t97_OsVn_TYPE:
                             // Type 97 codes become deduction columns only when employer
                             // contributions were asked for.
                             if (rabotodatel && p.zakraglenaSumaPero != 0 && !lstUdr.Contains(p.kodPero)) lstUdr.Add(p.kodPero);
@@ -1726,13 +1726,13 @@ namespace Zaplati.VedRecap
                     // otherwise. An entry of any other type makes the cast throw. Corrections add
                     // their code whatever their amount, and a type 97 correction adds its code
                     // even when employer contributions are off.
-                    Pero korPero = korekciq.tipPero == TIP_PERO._99_KorekciqMinal ? ((Tip99)korekciq).korPero : ((Tip98)korekciq).korPero;
+                    Pero korPero = korekciq.tipPero == TIP_PERO.t99_CORDOP_TYPE ? ((Tip99)korekciq).korPero : ((Tip98)korekciq).korPero;
                     switch (korPero.tipPero)
                     {
-                        case TIP_PERO._96_Informativno:
+                        case TIP_PERO.t96_OsD_TYPE:
                             if (!lstInf.Contains(korPero.kodPero)) lstInf.Add(korPero.kodPero);
                             break;
-                        case TIP_PERO._97_PurvonachalenUrejd:
+                        case TIP_PERO.t97_OsVn_TYPE:
                             if (!lstUdr.Contains(korPero.kodPero)) lstUdr.Add(korPero.kodPero);
                             break;
                         default:
@@ -1815,9 +1815,9 @@ namespace Zaplati.VedRecap
                 int otrDni = KadarCollection.GetOtrDni(kc[i].kadID, s.otDen, s.doData.Day, data);
                 otrDniObsto += otrDni;
                 Kletka(worksheet, trow, kolona++).Value2 = otrDni;
-                if (s.pera[TIP_PERO._01_DogovorenF] != null)
+                if (s.pera[TIP_PERO.t01_OZ1_TYPE] != null)
                 {
-                    Tip01 t1 = (Tip01)s.pera[TIP_PERO._01_DogovorenF];
+                    Tip01 t1 = (Tip01)s.pera[TIP_PERO.t01_OZ1_TYPE];
                     // A changed amount above zero replaces the base contract amount. Only a type
                     // 01 code is shown in this column.
                     decimal dogovorna = t1.izmenenaSuma > 0 ? t1.izmenenaSuma : t1.osnovnaSuma;
@@ -1830,7 +1830,7 @@ namespace Zaplati.VedRecap
                 {
                     int kod = lstNach[j];
                     Pero p = s.pera[kod, true];
-                    decimal korekciq = s.KorekciiPoKod(kod, true, ref kor);
+                    decimal korekciq = s.KorekciiPoKod(kod, true, out kor);
                     if (p != null)
                     {
                         decimal suma = p.zakraglenaSumaPero + korekciq;
@@ -1867,7 +1867,7 @@ namespace Zaplati.VedRecap
                 for (int j = 0; j < lstInf.Count; j++)
                 {
                     Pero p = s.pera[lstInf[j], true];
-                    decimal korekciq = s.KorekciiPoKod(lstInf[j], true, ref kor);
+                    decimal korekciq = s.KorekciiPoKod(lstInf[j], true, out kor);
                     decimal suma = p != null ? p.zakraglenaSumaPero + korekciq : korekciq;
                     Kletka(worksheet, trow, kolona++).Value2 = suma;
                     DobaviSuma(sumiNach, lstInf[j], suma);
@@ -1875,7 +1875,7 @@ namespace Zaplati.VedRecap
                 for (int j = 0; j < lstUdr.Count; j++)
                 {
                     Pero p = s.pera[lstUdr[j], false];
-                    decimal korekciq = s.KorekciiPoKod(lstUdr[j], false, ref kor);
+                    decimal korekciq = s.KorekciiPoKod(lstUdr[j], false, out kor);
                     decimal suma = p != null ? p.zakraglenaSumaPero + korekciq : korekciq;
                     DobaviSuma(sumiUdr, lstUdr[j], suma);
                     Kletka(worksheet, trow, kolona++).Value2 = suma;

@@ -93,8 +93,8 @@ namespace Zaplati.VedRecap
 
                 // A summary built with either value of the boolean flag is enough. Closing stops
                 // only when both lookups return no record (recID < 1).
-                if (new Rekapt("",Global.rabMesec,true,FilterRodeni.Vsi,0,false).recID < 1
-                    && new Rekapt("",Global.rabMesec,false,FilterRodeni.Vsi,0,false).recID < 1)
+                if (new Rekapt("",Global.rabMesec,true,FilterRodeni.bezuslovno,0,false).recID < 1
+                    && new Rekapt("",Global.rabMesec,false,FilterRodeni.bezuslovno,0,false).recID < 1)
                 {
                     MessageBox.Show("Не е направена обща рекапитулация!\nПреди да приключите месеца трябва да направите обща рекапитулация!",
                         txt,
@@ -164,9 +164,9 @@ namespace Zaplati.VedRecap
                     // With a class-bonus item present, the percentage for the kind of service it
                     // names is compared with the percentage already on the item. Only an increase
                     // is recorded.
-                    if (schet.pera[TIP_PERO.tt3] != null) //има промяна на стадия
+                    if (schet.pera[TIP_PERO.t03_CLAS_TYPE] != null) //има промяна на стадия
                     {
-                        Tip03 pero = (Tip03)schet.pera[TIP_PERO.tt3];
+                        Tip03 pero = (Tip03)schet.pera[TIP_PERO.t03_CLAS_TYPE];
                         decimal stajMes = 0;
                         if (pero.vid_staj == 0)
                             stajMes = (decimal)(kads[i].trStajGod + kads[i].trStajMes / 12 + kads[i].trStajDni / 365);
@@ -201,15 +201,15 @@ namespace Zaplati.VedRecap
                                 stariProcenti.Add(i, procentPred);
                             }
                     }
-                    if (schet.otsastviq[TIP_PERO.tt23] != null) //болнични
+                    if (schet.otsastviq[TIP_PERO.t23_BREMIR_TYPE] != null) //болнични
                     {
-                        Tip23 t23 = (Tip23)schet.otsastviq[TIP_PERO.tt23];
+                        Tip23 t23 = (Tip23)schet.otsastviq[TIP_PERO.t23_BREMIR_TYPE];
                         for (int j = 0; j < t23.otsastviq.Count; j++)
                         {
-                            // Normal and other kinds of absence are skipped. Only maternity and
+                            // The fathers' kinds of leave are skipped. Only maternity and
                             // pregnancy leave are listed, and only when they end within the next
                             // month.
-                            if (t23.otsastviq[j].vidBrem == VidBremennost.bNorm || t23.otsastviq[j].vidBrem == VidBremennost.bDrugo)
+                            if (t23.otsastviq[j].vidBrem == VidBremennost.basta15dni || t23.otsastviq[j].vidBrem == VidBremennost.basta410dni)
                                 continue;
                             if (t23.otsastviq[j].doData.Month == Global.tekMesec.AddMonths(1).Month
                                 && t23.otsastviq[j].doData.Year == Global.tekMesec.AddMonths(1).Year)
@@ -217,14 +217,14 @@ namespace Zaplati.VedRecap
                                     ++maikiBr,
                                     Global.kadList[i].kadSlNo,
                                     Global.kadList[i].ime,
-                                    (t23.otsastviq[j].vidBrem == VidBremennost.bMajki) ? t23.otsastviq[j].doData.ToString("dd-MM-yyyyг.") : "      -     ",
-                                    (t23.otsastviq[j].vidBrem == VidBremennost.bBremennost) ? t23.otsastviq[j].doData.ToString("dd-MM-yyyyг.") : "      -     "
+                                    (t23.otsastviq[j].vidBrem == VidBremennost.do410dni) ? t23.otsastviq[j].doData.ToString("dd-MM-yyyyг.") : "      -     ",
+                                    (t23.otsastviq[j].vidBrem == VidBremennost.do135dni) ? t23.otsastviq[j].doData.ToString("dd-MM-yyyyг.") : "      -     "
                                     )); 
                         }
                     }
-                    if (schet.otsastviq[TIP_PERO.tt20] != null) //неплатени отпуски
+                    if (schet.otsastviq[TIP_PERO.t20_BOLN_TYPE] != null) //неплатени отпуски
                     {
-                        Tip20 t20 = (Tip20)schet.otsastviq[TIP_PERO.tt20];
+                        Tip20 t20 = (Tip20)schet.otsastviq[TIP_PERO.t20_BOLN_TYPE];
                         for (int j = 0; j < t20.otsastviq.Count; j++)
                         {
                             // Unlike the list above, this one matches any end month from the next
@@ -395,8 +395,8 @@ namespace Zaplati.VedRecap
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
                         kads[i].schet[0].ZapisPrikliuchena(transB);
                         // The closed record is saved first. Then it is copied forward, and
-                        // novaSchet is passed by ref across all staff.
-                        kads[i].schet[0].KopiraiSlMesec(transB, ref novaSchet);
+                        // novaSchet receives the copy through out.
+                        kads[i].schet[0].KopiraiSlMesec(transB, out novaSchet);
 
                         s[2] = "Стари суми";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
@@ -598,8 +598,8 @@ namespace Zaplati.VedRecap
                     Vedomost pop = Vedomost.PopalvaneVedomost(sl[i], schet, Konstanti.NullDate, Global.rabMesec, false);
                     List<VedPero> korekcii = new List<VedPero>();
                     for (int j = 0; j < pop.nachisleniq.Count; j++ )
-                        if (pop.nachisleniq[j].tip != TIP_PERO.tt99
-                            && pop.nachisleniq[j].tip != TIP_PERO.tt98
+                        if (pop.nachisleniq[j].tip != TIP_PERO.t99_CORDOP_TYPE
+                            && pop.nachisleniq[j].tip != TIP_PERO.t98_CORRECT_TYPE
                             && pop.nachisleniq[j].tip != 0)
                             if (!korekcii.Contains(pop.nachisleniq[j]))
                                 korekcii.Add(pop.nachisleniq[j]);
@@ -608,8 +608,8 @@ namespace Zaplati.VedRecap
                     // An item that appears only in the stored payslip becomes a negative
                     // correction. For example, a stored 100 with no recalculated item gives -100.
                     for (int j = 0; j < tek.nachisleniq.Count; j++)
-                        if (tek.nachisleniq[j].tip != TIP_PERO.tt99
-                            && tek.nachisleniq[j].tip != TIP_PERO.tt98
+                        if (tek.nachisleniq[j].tip != TIP_PERO.t99_CORDOP_TYPE
+                            && tek.nachisleniq[j].tip != TIP_PERO.t98_CORRECT_TYPE
                             && tek.nachisleniq[j].tip != 0)
                             if (!korekcii.Contains(tek.nachisleniq[j]))
                             {
@@ -624,16 +624,16 @@ namespace Zaplati.VedRecap
                     // recalculated.
                     List<VedPero> udrajki = new List<VedPero>();
                     for (int j = 0; j < pop.udrajki.Count; j++)
-                        if (pop.udrajki[j].tip != TIP_PERO.tt99
-                            && pop.udrajki[j].tip != TIP_PERO.tt98
+                        if (pop.udrajki[j].tip != TIP_PERO.t99_CORDOP_TYPE
+                            && pop.udrajki[j].tip != TIP_PERO.t98_CORRECT_TYPE
                             && pop.udrajki[j].tip != 0)
                             if (!udrajki.Contains(pop.udrajki[j]))
                                 udrajki.Add(pop.udrajki[j]);
                             else
                                 udrajki[udrajki.IndexOf(pop.udrajki[j])].suma += pop.udrajki[j].suma;
                     for (int j = 0; j < tek.udrajki.Count; j++)
-                        if (tek.udrajki[j].tip != TIP_PERO.tt99
-                            && tek.udrajki[j].tip != TIP_PERO.tt98
+                        if (tek.udrajki[j].tip != TIP_PERO.t99_CORDOP_TYPE
+                            && tek.udrajki[j].tip != TIP_PERO.t98_CORRECT_TYPE
                             && tek.udrajki[j].tip != 0)
                             if (!udrajki.Contains(tek.udrajki[j]))
                             {
@@ -646,7 +646,7 @@ namespace Zaplati.VedRecap
                     
                     try
                     {
-                        int id99 = Pero.PeroIDPoTip(TIP_PERO.tt99);
+                        int id99 = Pero.PeroIDPoTip(TIP_PERO.t99_CORDOP_TYPE);
                         for (int j = 0; j < korekcii.Count; j++)
                         {
                             // Corrections are attached to the first accounting record of the
@@ -678,7 +678,7 @@ namespace Zaplati.VedRecap
                                 continue;
                             Tip99 tKor = new Tip99(id99, psch[0]);
                             tKor.korPero = Pero.udrajki[udrajki[j].kod];
-                            if (tKor.korPero.tipPero == TIP_PERO.tt97)
+                            if (tKor.korPero.tipPero == TIP_PERO.t97_OsVn_TYPE)
                             {
                                 tKor.pero97OsD = (VidOsD)udrajki[j].flag;
                                 // For a type 97 deduction, the last character of the data is
@@ -735,7 +735,7 @@ namespace Zaplati.VedRecap
                         kads[i].NovStajPComplete(transB);
 
                         s[2] = "Счетоводна информация";
-                        PeroCollection korekcii = schets[i].korekcii.PeraPoTip(TIP_PERO.tt99);
+                        PeroCollection korekcii = schets[i].korekcii.PeraPoTip(TIP_PERO.t99_CORDOP_TYPE);
                         foreach (Tip99 kor in korekcii)
                             if (Math.Abs(kor.suma) >= ((decimal)0.01d))
                             {

@@ -924,7 +924,7 @@ ved_rab_den = @rab_den where ved_id = @id";
 				(System.Collections.ICollection) schet.pera, false);
 			pecol.Dobavi((System.Collections.ICollection) schet.otsastviq);
 			pecol.Dobavi((System.Collections.ICollection) schet.korekcii);
-			pecol.Dobavi((System.Collections.ICollection) schet.osigNCC19.PeraPoTip(ZPClasses.TIP_PERO.TIP_12));
+			pecol.Dobavi((System.Collections.ICollection) schet.osigNCC19.PeraPoTip(ZPClasses.TIP_PERO.t12_CC19_TYPE));
 			// The sorted order of this collection is the order of the entries on the statement and
 			// the payslip.
 			pecol = pecol.SortiranPoSumiraKorekciiKod();
@@ -933,7 +933,7 @@ ved_rab_den = @rab_den where ved_id = @id";
 			ZPClasses.PeroCollection pecolUdr = pecol.NachUdr(true);
 
 			ZPClasses.Tip01 tip01 = (ZPClasses.Tip01) (
-				pecolUdr[ZPClasses.TIP_PERO.TIP_01] ?? pecolUdr[ZPClasses.TIP_PERO.TIP_02]);
+				pecolUdr[ZPClasses.TIP_PERO.t01_OZ1_TYPE] ?? pecolUdr[ZPClasses.TIP_PERO.t02_OZ2_TYPE]);
 			ved.osnovnaZaplata = tip01 == null ? 0 : tip01.osnovnaSuma;
 
 			int indNach = 0; // Коя пера да се добави
@@ -966,7 +966,7 @@ ved_rab_den = @rab_den where ved_id = @id";
 								otsastvie.danni[ni],
 								0,
 								otsastvie.tipPero,
-								ZPClasses.TIP_PERO.TIP_NULL,
+								ZPClasses.TIP_PERO.NESASTESTVUVAST_TIP,
 								-1));
 							ved.nachisleniq[ved.nachisleniq.Count - 1].sumira = pecolUdr[indNach].sumira;
 						}
@@ -979,10 +979,10 @@ ved_rab_den = @rab_den where ved_id = @id";
 					}
 					continue;
 				}
-				ZPClasses.TIP_PERO korPero = ZPClasses.TIP_PERO.TIP_NULL;
+				ZPClasses.TIP_PERO korPero = ZPClasses.TIP_PERO.NESASTESTVUVAST_TIP;
 				// Corrections of type TIP_99 and TIP_98 keep the code and type of the entry they
 				// correct. Other entries get code 0 and type 0.
-				if(pecolUdr[indNach].tipPero == ZPClasses.TIP_PERO.TIP_99)
+				if(pecolUdr[indNach].tipPero == ZPClasses.TIP_PERO.t99_CORDOP_TYPE)
 				{
 					korPero = ((ZPClasses.Tip99) pecolUdr[indNach]).korPero.tipPero;
 					ved.nachisleniq.Add(new VedPero(ved,
@@ -992,11 +992,11 @@ ved_rab_den = @rab_den where ved_id = @id";
 						pecolUdr[indNach].sumaPero,
 						pecolUdr[indNach].danni,
 						((ZPClasses.Tip99) pecolUdr[indNach]).korPero.kodPero,
-						Zaplati.ZPClasses.TIP_PERO.TIP_99,
+						Zaplati.ZPClasses.TIP_PERO.t99_CORDOP_TYPE,
 						korPero,
 						-1));
 				}
-				else if(pecolUdr[indNach].tipPero == ZPClasses.TIP_PERO.TIP_98)
+				else if(pecolUdr[indNach].tipPero == ZPClasses.TIP_PERO.t98_CORRECT_TYPE)
 				{
 					korPero = ((ZPClasses.Tip98) pecolUdr[indNach]).korPero.tipPero;
 					ved.nachisleniq.Add(new VedPero(ved,
@@ -1006,7 +1006,7 @@ ved_rab_den = @rab_den where ved_id = @id";
 						pecolUdr[indNach].sumaPero,
 						pecolUdr[indNach].danni,
 						((ZPClasses.Tip98) pecolUdr[indNach]).korPero.kodPero,
-						Zaplati.ZPClasses.TIP_PERO.TIP_98,
+						Zaplati.ZPClasses.TIP_PERO.t98_CORRECT_TYPE,
 						korPero,
 						-1));
 				}
@@ -1027,14 +1027,14 @@ ved_rab_den = @rab_den where ved_id = @id";
 				ved.nachisleniq[ved.nachisleniq.Count - 1].sumira = pecolUdr[indNach].sumira;
 				switch(pecolUdr[indNach].tipPero)
 				{
-					case ZPClasses.TIP_PERO.TIP_01:
-					case ZPClasses.TIP_PERO.TIP_02:
-					case ZPClasses.TIP_PERO.TIP_06:
-					case ZPClasses.TIP_PERO.TIP_08: // Болнични не се пишат в дановите накоя
-					case ZPClasses.TIP_PERO.TIP_18:
-					case ZPClasses.TIP_PERO.TIP_19:
-					case ZPClasses.TIP_PERO.TIP_30:
-					case ZPClasses.TIP_PERO.TIP_31:
+					case ZPClasses.TIP_PERO.t01_OZ1_TYPE:
+					case ZPClasses.TIP_PERO.t02_OZ2_TYPE:
+					case ZPClasses.TIP_PERO.t06_TIP6_TYPE:
+					case ZPClasses.TIP_PERO.t08_DMC_TYPE: // Болнични не се пишат в дановите накоя
+					case ZPClasses.TIP_PERO.t18_PREMIA_TYPE:
+					case ZPClasses.TIP_PERO.t19_TIP19_TYPE:
+					case ZPClasses.TIP_PERO.t30_TIP30_TYPE:
+					case ZPClasses.TIP_PERO.t31_TIP31_TYPE:
 						// For these types the data text is cleared, so it is neither printed nor
 						// stored.
 						ved.nachisleniq[ved.nachisleniq.Count - 1].danni = "";
@@ -1054,8 +1054,8 @@ ved_rab_den = @rab_den where ved_id = @id";
 					continue;
 				}
 
-				ZPClasses.TIP_PERO korPero = ZPClasses.TIP_PERO.TIP_NULL;
-				if(pecolNach[indUdr].tipPero == ZPClasses.TIP_PERO.TIP_99)
+				ZPClasses.TIP_PERO korPero = ZPClasses.TIP_PERO.NESASTESTVUVAST_TIP;
+				if(pecolNach[indUdr].tipPero == ZPClasses.TIP_PERO.t99_CORDOP_TYPE)
 				{
 					korPero = ((ZPClasses.Tip99) pecolNach[indUdr]).korPero.tipPero;
 					ved.udrajki.Add(new VedPero(ved,
@@ -1065,11 +1065,11 @@ ved_rab_den = @rab_den where ved_id = @id";
 						pecolNach[indUdr].sumaPero,
 						pecolNach[indUdr].danni,
 						((ZPClasses.Tip99) pecolNach[indUdr]).korPero.kodPero,
-						Zaplati.ZPClasses.TIP_PERO.TIP_99,
+						Zaplati.ZPClasses.TIP_PERO.t99_CORDOP_TYPE,
 						korPero,
 						-1));
 				}
-				else if(pecolNach[indUdr].tipPero == ZPClasses.TIP_PERO.TIP_98)
+				else if(pecolNach[indUdr].tipPero == ZPClasses.TIP_PERO.t98_CORRECT_TYPE)
 				{
 					korPero = ((ZPClasses.Tip98) pecolNach[indUdr]).korPero.tipPero;
 					ved.udrajki.Add(new VedPero(ved,
@@ -1079,7 +1079,7 @@ ved_rab_den = @rab_den where ved_id = @id";
 						pecolNach[indUdr].sumaPero,
 						pecolNach[indUdr].danni,
 						((ZPClasses.Tip98) pecolNach[indUdr]).korPero.kodPero,
-						Zaplati.ZPClasses.TIP_PERO.TIP_98,
+						Zaplati.ZPClasses.TIP_PERO.t98_CORRECT_TYPE,
 						korPero,
 						-1));
 				}
@@ -1101,15 +1101,15 @@ ved_rab_den = @rab_den where ved_id = @id";
 				ved.udrajki[ved.udrajki.Count - 1].sumira = pecolNach[indUdr].sumira;
 				switch(pecolNach[indUdr].tipPero)
 				{
-					case ZPClasses.TIP_PERO.TIP_55:
+					case ZPClasses.TIP_PERO.t55_PZ_TYPE:
 						ved.udrajki[ved.udrajki.Count - 1].otRabotodatel = ((ZPClasses.Tip55) pecolNach[indUdr]).otRabotodatel;
 						ved.udrajki[ved.udrajki.Count - 1].danni = "";
 						break;
-					case ZPClasses.TIP_PERO.TIP_42:
-					case ZPClasses.TIP_PERO.TIP_46:
+					case ZPClasses.TIP_PERO.t42_AVANS_TYPE:
+					case ZPClasses.TIP_PERO.t46_TIP46_TYPE:
 						ved.udrajki[ved.udrajki.Count - 1].danni = "";
 						break;
-					case ZPClasses.TIP_PERO.TIP_97:
+					case ZPClasses.TIP_PERO.t97_OsVn_TYPE:
 						// TIP_97 entries are always employer-paid and keep their variant in flag.
 						ved.udrajki[ved.udrajki.Count - 1].otRabotodatel = true;
 						ved.udrajki[ved.udrajki.Count - 1].flag = (int) ((ZPClasses.Tip97)pecolNach[indUdr]).variant;

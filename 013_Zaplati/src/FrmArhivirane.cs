@@ -181,7 +181,7 @@ namespace Zaplati {
 					string file;
 						if (rbArhiv.Checked) {
 							file = dir + "\\ZWinMainDB_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".bak";
-							srvLib.BackUpDB(Global.appSettings.dbServer, Global.userLogin, pass, "ZWinMainDB", new BackupDeviceItem(file, DeviceType.File));
+							srvLib.BackUpDB(Global.dbServer, Global.userLogin, pass, "ZWinMainDB", new BackupDeviceItem(file, DeviceType.File));
 						} else {
 							file = dir + "\\ZWinMain_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".sql";
 
@@ -213,7 +213,7 @@ namespace Zaplati {
 			string file;
 			if (rbArhiv.Checked) {
 				file = dir + "\\" + pIme + "_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".bak";
-				srvLib.BackUpDB(Global.appSettings.dbServer, Global.userLogin, pass, lstPredprDB[tekP - 1], new BackupDeviceItem(file, DeviceType.File));
+				srvLib.BackUpDB(Global.dbServer, Global.userLogin, pass, lstPredprDB[tekP - 1], new BackupDeviceItem(file, DeviceType.File));
 				// For .bak files the form is closed by back_Complete, not here. Only the modal
 				// script dialog path falls through to the close check below.
 				return;

@@ -45,24 +45,24 @@ namespace Zaplati
             // here.
             if (rbOsigAvansTek.Checked || rbOsigZap.Checked || rbOsigAvansSled.Checked)
             {
-                if ((Global.registraciq.zapModuli & ZPMod.ebank_osnovni_otcisleniq) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_ОББ) > 0)
                     cbBanka.Items.Add("ОББ");
-                if ((Global.registraciq.zapModuli & ZPMod.ebank_DSK) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_ДСК) > 0)
                     cbBanka.Items.Add("ДСК");
             }
             else
             {
-                if ((Global.registraciq.zapModuli & ZPMod.ebank_osnovni_otcisleniq) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_ОББ) > 0)
                     cbBanka.Items.Add("ОББ");
-                if ((Global.registraciq.zapModuli & ZPMod.epay_procredit_bank) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_ПроКредит) > 0)
                     cbBanka.Items.Add("ПРОКРЕДИТ БАНК");
-                if ((Global.registraciq.zapModuli & ZPMod.ebank_RBB) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_Райфайзен) > 0)
                     cbBanka.Items.Add("РАЙФАЙЗЕН БАНК");
-                if ((Global.registraciq.zapModuli & ZPMod.ebank_DSK) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_ДСК) > 0)
                     cbBanka.Items.Add("ДСК");
-                if ((Global.registraciq.zapModuli & ZPMod.epay_kredi_agrikol) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_Креди_Агрикол) > 0)
                     cbBanka.Items.Add("КРЕДИ АГРИКОЛ");
-                if ((Global.registraciq.zapModuli & ZPMod.epay_unikredit) > 0)
+                if ((Global.registraciq.zapModuli & ZaplatiModuli.е_Булбанк) > 0)
                     cbBanka.Items.Add("УниКредит Булбанк");
             }
             // The bank saved in the settings is restored when it is still available; otherwise the
@@ -608,13 +608,13 @@ namespace Zaplati
                 schet.SmetniSumi();
                 for (int j = 0; j < stoinosti.Count; j++)
                 {
-                    // Paragraphs are filtered by birth year: StaroVajdat applies only to people
-                    // born before 1960 and NovoVajdat only to those born in 1960 or later.
+                    // Paragraphs are filtered by birth year: predi60 applies only to people
+                    // born before 1960 and sled59 only to those born in 1960 or later.
                     if ((lstKadri[i].dataRajdane.Year >= 1960)
-                        && (stoinosti[j].rodeni == FilterRodeni.StaroVajdat))
+                        && (stoinosti[j].rodeni == FilterRodeni.predi60))
                         continue;
                     if ((lstKadri[i].dataRajdane.Year < 1960)
-                        && (stoinosti[j].rodeni == FilterRodeni.NovoVajdat))
+                        && (stoinosti[j].rodeni == FilterRodeni.sled59))
                         continue;
                     // rod == 2 takes every paragraph and adds the remainder, while the other
                     // values take only paragraphs that contain an advance and add the advance

@@ -220,10 +220,10 @@ namespace Zaplati
                 for (int i = 0; i < lstParagrafi.Count; i++)
                 {
                     // Each paragraph is limited to one birth group. People born in 1960 or later
-                    // skip the rodeni1959 paragraphs, and those born earlier skip the
-                    // rodeni1960nadolu ones.
-                    if (kadri[idxK].dataRajdane.Year >= 1960 && lstParagrafi[i].rodeni == FilterRodeni.rodeni1959 ||
-                        kadri[idxK].dataRajdane.Year < 1960 && lstParagrafi[i].rodeni == FilterRodeni.rodeni1960nadolu)
+                    // skip the predi60 paragraphs, and those born earlier skip the
+                    // sled59 ones.
+                    if (kadri[idxK].dataRajdane.Year >= 1960 && lstParagrafi[i].rodeni == FilterRodeni.predi60 ||
+                        kadri[idxK].dataRajdane.Year < 1960 && lstParagrafi[i].rodeni == FilterRodeni.sled59)
                         continue;
                     // Any kind other than 2 counts only paragraphs that contain an advance and
                     // adds their advance amount. Kind 2 adds the remainder of every paragraph.

@@ -818,14 +818,14 @@ namespace Zaplati
 			izbranoPlastane = rbZaplata;
 
 			// Зареждаме колекцията с пера
-			PeroCollection PeraSviSpis = new PeroCollection(TipPeroCollection.Spravki);
-			peraBezk = PeraSviSpis.PeraPoTip(TIP_PERO.DR_VAZNAGRAJDENIE, TIP_PERO.ZAPLATA);
+			PeroCollection PeraSviSpis = new PeroCollection(TipPeroCollection.vsichki);
+			peraBezk = PeraSviSpis.PeraPoTip(TIP_PERO.t49_BEZKP_TYPE, TIP_PERO.t45_UDRIBAN_TYPE);
 			// Попълваме спускашия се списък
 			cbKod.Items.Clear();
 			peraBezk.PopalniSpisak(cbKod.Items);
 			
-			peraAvans = PeraSviSpis.PeraPoTip(TIP_PERO.AVANS);
-			peraPrem = PeraSviSpis.PeraPoTip(TIP_PERO.PREMIA);
+			peraAvans = PeraSviSpis.PeraPoTip(TIP_PERO.t42_AVANS_TYPE);
+			peraPrem = PeraSviSpis.PeraPoTip(TIP_PERO.t18_PREMIA_TYPE);
 			
 			// Кодна страница под Windows
 			iEncCodePage = Encoding.GetEncoding(1251).CodePage;
@@ -863,77 +863,77 @@ namespace Zaplati
 
 			if (rbOsigAvansTek.Checked || rbOsigZap.Checked || rbOsigAvansSled.Checked)
 			{
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkBPB) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Пощенска) > 0)
 				{
 					cbBanka.Items.Add("БЪЛГАРСКА ПОЩЕНСКА БАНКА");
 				}
 			}
 			else
 			{
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkAlianz) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Алианц) > 0)
 				{
 					cbBanka.Items.Add("АЛИАНЦ БЪЛГАРИЯ");
 				}
 
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkOBB) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_ОББ) > 0)
 				{
 					cbBanka.Items.Add("ОББ");
 				}
 
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkDSK) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_ДСК) > 0)
 				{
 					cbBanka.Items.Add("ДСК");
 				}
 
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkDSKVanshni) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_ДСК_външни) > 0)
 				{
 					cbBanka.Items.Add("ДСК външни");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkCredit_Agr) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Креди_Агрикол) > 0)
 				{
 					cbBanka.Items.Add("КРЕДИ АГРИКОЛ");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkInvestbank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Инвестбанк) > 0)
 				{
 					cbBanka.Items.Add("Инвестбанк");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkKorporativnaTurgovska) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_КТБ) > 0)
 				{
 					cbBanka.Items.Add("КОРПОРАТИВНА ТЪРГОВСКА БАНКА");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkRaif) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Райфайзен) > 0)
 				{
 					cbBanka.Items.Add("РАЙФАЙЗЕН БАНК");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkSibank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_СИБанк) > 0)
 				{
 					cbBanka.Items.Add("СИБАНК");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkTokudaBank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Токуда) > 0)
 				{
 					cbBanka.Items.Add("ТОКУДА БАНК АД");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkCKB) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_ЦКБ) > 0)
 				{
 					cbBanka.Items.Add("ЦКБ");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkBPB) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Пощенска) > 0)
 				{
 					cbBanka.Items.Add("БЪЛГАРСКА ПОЩЕНСКА БАНКА");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkBulbank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Булбанк) > 0)
 				{
 					cbBanka.Items.Add("УниКредит Булбанк");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkObshtinska) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Общинска_Банка) > 0)
 				{
 					cbBanka.Items.Add("Общинска Банка");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkEkspresBank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_Експрес_Банк) > 0)
 				{
 					cbBanka.Items.Add("ЕКСПРЕС БАНК");
 				}
-				if ((Global.registraciq.zapModuli & ModuliDopalnitelni.BezkPyrvaInvestBank) > 0)
+				if ((Global.registraciq.zapModuli & ZaplatiModuli.Безкасово_ПИ_Банка) > 0)
 				{
 					cbBanka.Items.Add("ПЪРВА ИНВЕСТИЦИОННА БАНКА");
 				}
@@ -1704,11 +1704,11 @@ namespace Zaplati
 				Schetovodna sc = scCol[j];
 				sc.SmetniSumi();
 
-				Vid_t_zapisMesechna perK = sc.pera[pero_bezk.kodPero, false];
+				Pero perK = sc.pera[pero_bezk.kodPero, false];
 				if (perK == null) continue;
 
 				// Спомагателна сметка от пера 45 и 49
-				if (pero_bezk.tipPero == TIP_PERO.ZAPLATA)
+				if (pero_bezk.tipPero == TIP_PERO.t45_UDRIBAN_TYPE)
 				{
 					ZPClasses.Tip45 tip45 = perK as ZPClasses.Tip45;
 					iban_sl = tip45.IBAN;
@@ -1719,7 +1719,7 @@ namespace Zaplati
 						banka_sl = tip45.banka;
 				}
 
-				else if (pero_bezk.tipPero == TIP_PERO.DR_VAZNAGRAJDENIE)
+				else if (pero_bezk.tipPero == TIP_PERO.t49_BEZKP_TYPE)
 				{
 					ZPClasses.Tip49 tip49 = perK as ZPClasses.Tip49;
 					if (tip49.IBAN.Trim() != "")
@@ -1746,7 +1746,7 @@ namespace Zaplati
 					{
 						case "rbZaplata":
 							suma += perK.sumaPero;
-							suma += sc.KorekciiPoKod(pero_bezk.kodPero, false, ref korekcii);
+							suma += sc.KorekciiPoKod(pero_bezk.kodPero, false, out korekcii);
 							break;
 						case "rbAvansTekust":
 							ZPClasses.Tip42 peroA1 = sc.pera[peroAv.kodPero, false] as ZPClasses.Tip42;
@@ -1828,8 +1828,8 @@ namespace Zaplati
 				sc.SmetniSumi();
 
 				for (int j = 0; j < parList.Count; j++)
-					if ((kadri[i].dataRajdane.Year < 1960 || parList[j].rodeni != FilterRodeni.SladDekemvri1959)
-					    && (kadri[i].dataRajdane.Year >= 1960 || parList[j].rodeni != FilterRodeni.NaiMalkoOt1959)
+					if ((kadri[i].dataRajdane.Year < 1960 || parList[j].rodeni != FilterRodeni.predi60)
+					    && (kadri[i].dataRajdane.Year >= 1960 || parList[j].rodeni != FilterRodeni.sled59)
 					    && (TD_NAP == 2 || parList[j].SadarjaAvans()))
 				{
 					parList[j].SmetniParagraf(sc, TD_NAP == 1, true, sc.rabMesec);

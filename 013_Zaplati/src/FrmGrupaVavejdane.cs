@@ -78,9 +78,9 @@ namespace Zaplati {
             }
             // Unless one of these three pero types is in the collection, both filters fall back to
             // Безусловно.
-            if (clPera[ZPClasses.TIP_PERO.DaljiSchPenZDrJPers] == null && 
-                clPera[ZPClasses.TIP_PERO.OsigPenZpolovKUPO] == null && 
-                clPera[TIP_PERO.OsigOblBoln80procPenzPr25gKJPers] == null) {
+            if (clPera[ZPClasses.TIP_PERO.t97_OsVn_TYPE] == null && 
+                clPera[ZPClasses.TIP_PERO.t64_LO_TYPE] == null && 
+                clPera[TIP_PERO.t93_OsVn_NCC19] == null) {
                 this.cbSO.SelectedIndex = 0;
                 this.cbRodeni.SelectedIndex= 2;
             }
@@ -246,7 +246,7 @@ namespace Zaplati {
                         // it reports 33, 66 and 100.
                         worker.ReportProgress((int)(((float)(i + 1) / (float)kadri.Count) * 100f), kadri[i]);
 
-                        if (razobr != FilterRodeni.Безусловно) {
+                        if (razobr != FilterRodeni.bezuslovno) {
                             // 1753-01-01 is the SQL Server datetime minimum and marks a birth date
                             // that could not be determined. The user decides per employee whether
                             // to include them.
@@ -257,9 +257,9 @@ namespace Zaplati {
                             else {
                                 // Приди1960 skips anyone born from 1960 on; След1959 skips anyone
                                 // born up to 1959.
-                                if (razobr == FilterRodeni.Приди1960 && kadri[i].dataRajdane.Year > 1959)
+                                if (razobr == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
                                     continue;
-                                if (razobr == FilterRodeni.След1959 && kadri[i].dataRajdane.Year < 1960)
+                                if (razobr == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
                                     continue;
                             }
                         }
@@ -545,15 +545,15 @@ namespace Zaplati {
                         }
                         worker.ReportProgress((int)(((float)(i + 1) / (float)kadri.Count) * 100f), kadri[i]);
 
-                        if (razobr != FilterRodeni.Безусловно) {
+                        if (razobr != FilterRodeni.bezuslovno) {
                             if (kadri[i].dataRajdane == new DateTime(1753, 1, 1)) {
                                 if (MessageBox.Show("Невалидно егн, не може да се определи датата на раждане!\n Искате ли да добавите перата?", "Име: " + kadri[i].ime + ", сл. номер: " + kadri[i].kadSlNo, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                                     continue;
                             }
                             else {
-                                if (razobr == FilterRodeni.Приди1960 && kadri[i].dataRajdane.Year > 1959)
+                                if (razobr == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
                                     continue;
-                                if (razobr == FilterRodeni.След1959 && kadri[i].dataRajdane.Year < 1960)
+                                if (razobr == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
                                     continue;
                             }
                         }

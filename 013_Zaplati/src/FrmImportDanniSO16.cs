@@ -890,12 +890,12 @@ namespace Zaplati
         /// </summary>
         private void FrmImportDanniSO16_Load(object sender, System.EventArgs e)
         {
-            PeroCollection peraSO16 = new PeroCollection(TipPeroCollection.KrAll);
-            peraSO16.PeraPoTip(TIP_PERO.OsnZapZ).PopalniSpisak(cbOsnZap.Items);
-            peraSO16.PeraPoTip(TIP_PERO.DnevRab).PopalniSpisak(cbDnevni.Items);
-            peraSO16.PeraPoTip(TIP_PERO.NostnRab).PopalniSpisak(cbNostni.Items);
-            peraSO16.PeraPoTip(TIP_PERO.DopolnitelniNoKNNT).PopalniSpisak(cbPO.Items);
-            peraSO16.PeraPoTip(TIP_PERO.DopMesecni, TIP_PERO.DopZaVseM, TIP_PERO.GarDohod, TIP_PERO.GodIzplata).PopalniSpisak(cbNO.Items);
+            PeroCollection peraSO16 = new PeroCollection(TipPeroCollection.vsichki);
+            peraSO16.PeraPoTip(TIP_PERO.t01_OZ1_TYPE).PopalniSpisak(cbOsnZap.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t36_ZARCHAS_TYPE).PopalniSpisak(cbDnevni.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t51_NT51_TYPE).PopalniSpisak(cbNostni.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t11_REDOTP_TYPE).PopalniSpisak(cbPO.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t114_NPOL_TYPE, TIP_PERO.t115_NPOLTS_TYPE, TIP_PERO.t116_NPOR_TYPE, TIP_PERO.t117_NPORTS_TYPE).PopalniSpisak(cbNO.Items);
 
             cbOsnZap.SelectedIndex = cbOsnZap.FindStringExact(nastrGrafik.sPeroZap);
             cbDnevni.SelectedIndex = cbDnevni.FindStringExact(nastrGrafik.sPeroDnevna);
@@ -912,13 +912,13 @@ namespace Zaplati
             ckbFixDnevna.Checked = nastrGrafik.fixDnevna;
             ckbFixNostna.Checked = nastrGrafik.fixNostna;
             //
-            peraSO16.PeraPoTip(TIP_PERO.BrutNatTrud).PopalniSpisak(cbBonus.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t18_PREMIA_TYPE).PopalniSpisak(cbBonus.Items);
             // This list holds both KTU item types; the type picked here decides how ImportBtv
             // computes the stored value.
-            peraSO16.PeraPoTip(TIP_PERO.BruNatTrTipU1, TIP_PERO.BrutNatTrud).PopalniSpisak(cbKTU.Items);
-            peraSO16.PeraPoTip(TIP_PERO.OsnOsigR, TIP_PERO.DopOsigR, 
-                TIP_PERO.NPOsRJelMesec, TIP_PERO.NPOsRGodiz).PopalniSpisak(cbSoc.Items);
-            peraSO16.PeraPoTip(TIP_PERO.TrudPrestOtpr).PopalniSpisak(cbIT.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t38_KOROZ_TYPE, TIP_PERO.t18_PREMIA_TYPE).PopalniSpisak(cbKTU.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t70_NOFOOD_TYPE, TIP_PERO.t72_CBKO_TYPE, 
+                TIP_PERO.t90_VAUCHER_TYPE, TIP_PERO.t73_VAUCHER_DEN).PopalniSpisak(cbSoc.Items);
+            peraSO16.PeraPoTip(TIP_PERO.t05_IZVTRUD_TYPE).PopalniSpisak(cbIT.Items);
             cbBonus.SelectedIndex = cbBonus.FindStringExact(nastrBtv.sPeroBonus);
             cbKTU.SelectedIndex = cbKTU.FindStringExact(nastrBtv.sPeroKTU);
             cbSoc.SelectedIndex = cbSoc.FindStringExact(nastrBtv.sPeroSoc);
@@ -1798,30 +1798,30 @@ namespace Zaplati
                                 continue;
                             }
                             // The type of the chosen KTU item decides what is stored. For
-                            // BruNatTrTipU1 it is a coefficient relative to a base item. For any
+                            // the t38 type it is a coefficient relative to a base item. For any
                             // other type it is the raw difference frz.
-                            if (peroKTU.tipPero == TIP_PERO.BruNatTrTipU1)
+                            if (peroKTU.tipPero == TIP_PERO.t38_KOROZ_TYPE)
                             {
-                                // The base item is searched in a fixed order: DnevRab,
-                                // MesechnoRazhetno, OsnovnoVB, OsnZapZ, then OsnZapI, and the
+                                // The base item is searched in a fixed order: t36,
+                                // t37, t10, t01, then t02, and the
                                 // first one present is used. Changing the order changes which
                                 // amount the coefficient is measured against.
-                                Pero peroPoHispolz = schObsD.pera[TIP_PERO.DnevRab];
+                                Pero peroPoHispolz = schObsD.pera[TIP_PERO.t36_ZARCHAS_TYPE];
                                 if (peroPoHispolz == null)
                                 {
-                                    peroPoHispolz = schObsD.pera[TIP_PERO.MesechnoRazhetno];
+                                    peroPoHispolz = schObsD.pera[TIP_PERO.t37_ZARDNI_TYPE];
                                 }
                                 if (peroPoHispolz == null)
                                 {
-                                    peroPoHispolz = schObsD.pera[TIP_PERO.OsnovnoVB];
+                                    peroPoHispolz = schObsD.pera[TIP_PERO.t10_ZAR_TYPE];
                                 }
                                 if (peroPoHispolz == null)
                                 {
-                                    peroPoHispolz = schObsD.pera[TIP_PERO.OsnZapZ];
+                                    peroPoHispolz = schObsD.pera[TIP_PERO.t01_OZ1_TYPE];
                                 }
                                 if (peroPoHispolz == null)
                                 {
-                                    peroPoHispolz = schObsD.pera[TIP_PERO.OsnZapI];
+                                    peroPoHispolz = schObsD.pera[TIP_PERO.t02_OZ2_TYPE];
                                 }
                                 if (peroPoHispolz == null)
                                 {

@@ -69,7 +69,7 @@ namespace Zaplati
                 return;
             }
             // Изтриване на БД
-            Server oServer = new Server(new ServerConnection(ZPGlobal.Global.appSettings.dbServer, ZPGlobal.Global.userLogin, this.eParola.Text));
+            Server oServer = new Server(new ServerConnection(ZPGlobal.Global.dbServer, ZPGlobal.Global.userLogin, this.eParola.Text));
             try
             {
                 // A wrong password in eParola fails here and is reported by the catch.

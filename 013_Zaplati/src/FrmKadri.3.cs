@@ -621,7 +621,7 @@ namespace Zaplati
                 {
                     Global.kad.nuCollection.ZapaziDB(sqlTran);
                     DateTime startPeriod = Konstanti.NullDate, endPeriod = Konstanti.NullDate;
-                    Global.kad.GetKadrovaPeriod(sqlTran, ref startPeriod, ref endPeriod);
+                    Global.kad.GetKadrovaPeriod(sqlTran, out startPeriod, out endPeriod);
                     // The period end is pushed to the end of its month, so 14.03 becomes 31.03,
                     // before OtrDni and the kadri periods are recalculated.
                     endPeriod = new DateTime(endPeriod.Year, endPeriod.Month, DateTime.DaysInMonth(endPeriod.Year, endPeriod.Month));

@@ -15,6 +15,14 @@ namespace Zaplati
         private string eObstinaTmp = "";
         private string eNasmTmp = "";
         int lastKadIx = -1;
+        // записът, който формата редактира (копие), и датата на промяна, която е показана
+        private Kadar fKad;
+        private DateTime cDataPromqna;
+        private DateTime lastDataPromqna;
+        private Grafik grafik;
+        private System.Drawing.Color bNovDefaultColor;
+        // текстовете, заредени в полетата (за сравнение при промяна)
+        private string sSlNo, sAdres, sPK, sAdresChujb, sEGN, sLKN, sOTVasn, sObrazovanie, sLKOt, sEmail, sProekt, sIBAN, sNoiIBAN, sBic, sDogN, sDopSporazN, sZapN, sOsStajGod, sOsStajMes, sOsStajDen, sOsStajChas, sTrStajKlasGod, sTrStajKlasMes, sTrStajKlasDen, sTrStajSysGod, sTrStajSysMes, sTrStajSysDen, sTrStajPredprGod, sTrStajPredprMes, sTrStajPredprDen, sTrStajPMes, sOsStajPMes, sRabDen, sPalenRabDen;
 
         // Constructor
         public FrmKadri()

@@ -209,7 +209,7 @@ namespace Zaplati
             if (vseKorekciq == false)
             {
                 KlasStaj ks = new KlasStaj(stajD, katI, procentD, Zaplati.ZPGlobal.Global.rabMesec);
-                if (ks.DobaviDB())
+                if (ks.DobaviDB(null))
                 {
                     Zaplati.ZPClasses.Schetovodna.ResetSmqtaneSchet(-1, Zaplati.ZPGlobal.Global.rabMesec);
                     if (lstKlasove.Items["nad" + stajD.ToString()] != null)
@@ -239,7 +239,7 @@ namespace Zaplati
 
                 KlasStaj ks = new KlasStaj(stajD, katI, Zaplati.ZPGlobal.Global.rabMesec);
                 ks.procent = procentD;
-                if (ks.ObnoviDB())
+                if (ks.ObnoviDB(null))
                 {
                     Zaplati.ZPClasses.Schetovodna.ResetSmqtaneSchet(-1, Zaplati.ZPGlobal.Global.rabMesec);
                     // On this path both the years and the category came from the lists built with

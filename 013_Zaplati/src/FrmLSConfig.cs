@@ -538,7 +538,7 @@ namespace Zaplati
 		private void FrmLSConfig_Load(object sender, EventArgs e)
 		{
 			tarseneIx = -1;
-			tekDanni = LKartoni.v_kartona;
+			tekDanni = LKartoni.Kadri;
 			bKadri.FlatStyle = FlatStyle.Flat;
             bSchet.FlatStyle = bStariSumi.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
 		    // Everything is loaded first, then the current section is split off and removed from
@@ -728,9 +728,9 @@ namespace Zaplati
 						this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			FrmIzborPole clIzborPole = new FrmIzborPole(new GrupiDanni[9] {GrupiDanni.slKadri, GrupiDanni.kadri,
-								GrupiDanni.trudStaj, GrupiDanni.oschOsig, GrupiDanni.schet, GrupiDanni.oschNO,
-								GrupiDanni.starSumi, GrupiDanni.oschKD, GrupiDanni.osigOsvob});
+			FrmIzborPole clIzborPole = new FrmIzborPole(new GrupiDanni[9] {GrupiDanni.Кадрова_информация, GrupiDanni.Счетоводна_информация,
+								GrupiDanni.Начисления, GrupiDanni.Удръжки, GrupiDanni.Отсъствия, GrupiDanni.Суматори,
+								GrupiDanni.Стари_суми, GrupiDanni.Личен_състав, GrupiDanni.Платен_отпуск});
 			if (clIzborPole.ShowDialog(this) == DialogResult.OK)
 			{
 				PoleIztochnik[] polIzbrani = clIzborPole.IzbraniPoleta(null, null);
@@ -823,7 +823,7 @@ namespace Zaplati
 				MessageBox.Show(this, "Въвели сте невалиден или съществуващ код!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			FrmIzborPole clIzborPole = new FrmIzborPole(new GrupiDanni[1] { GrupiDanni.slKadri });
+			FrmIzborPole clIzborPole = new FrmIzborPole(new GrupiDanni[1] { GrupiDanni.Личен_състав });
 			if (clIzborPole.ShowDialog(this) == DialogResult.OK)
 			{
 				PoleIztochnik[] polIzbrani = clIzborPole.IzbraniPoleta(null, null);
@@ -870,9 +870,9 @@ namespace Zaplati
 
 		private void bKadri_Click(object sender, EventArgs e)
 		{
-			if (tekDanni == LKartoni.v_kartona)
+			if (tekDanni == LKartoni.Kadri)
 				return;
-			tekDanni = LKartoni.v_kartona;
+			tekDanni = LKartoni.Kadri;
 			bKadri.FlatStyle = FlatStyle.Flat;
 			bSchet.FlatStyle = bStariSumi.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
 			eKod.Text = eIme.Text = "";
@@ -890,9 +890,9 @@ namespace Zaplati
 
 		private void bSchet_Click(object sender, EventArgs e)
 		{
-			if (tekDanni == LKartoni.schetoVod)
+			if (tekDanni == LKartoni.Schetovodna)
 				return;
-			tekDanni = LKartoni.schetoVod;
+			tekDanni = LKartoni.Schetovodna;
             bKadri.FlatStyle = bStariSumi.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
 			bSchet.FlatStyle = FlatStyle.Flat;
 			eKod.Text = eIme.Text = "";
@@ -908,9 +908,9 @@ namespace Zaplati
 
 		private void bStariSumi_Click(object sender, EventArgs e)
 		{
-			if (tekDanni == LKartoni.starSumi)
+			if (tekDanni == LKartoni.StariSumi)
 				return;
-			tekDanni = LKartoni.starSumi;
+			tekDanni = LKartoni.StariSumi;
 			bKadri.FlatStyle = bSchet.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
 			bStariSumi.FlatStyle = FlatStyle.Flat;
 			eKod.Text = eIme.Text = "";
@@ -926,9 +926,9 @@ namespace Zaplati
 
 		private void bPO_Click(object sender, EventArgs e)
 		{
-			if (tekDanni == LKartoni.pdnOsig)
+			if (tekDanni == LKartoni.PlatenOtpusk)
 				return;
-			tekDanni = LKartoni.pdnOsig;
+			tekDanni = LKartoni.PlatenOtpusk;
 			bKadri.FlatStyle = bSchet.FlatStyle = bStariSumi.FlatStyle = FlatStyle.Popup;
 			bPO.FlatStyle = FlatStyle.Flat;
 			eKod.Text = eIme.Text = "";

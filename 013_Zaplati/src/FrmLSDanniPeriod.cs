@@ -59,25 +59,25 @@ namespace Zaplati
                         case 24: cmd.CommandText = string.Format(s, "k_proekt"); break;
                         case 25: break;
                         case 26: break;
-                        // tdKadrova joins the lookup table to show a name instead of the stored
+                        // A text field joins the lookup table to show a name instead of the stored
                         // code. The NKID and NKPD joins also match nk_godina to the change year,
                         // so each date takes the name valid in that year.
-                        case 30: if (lsPole.iztochnik.tip == TipDanni.tdKadrova)
+                        case 30: if (lsPole.iztochnik.tip == TipDanni.текст)
                                         cmd.CommandText = "select k_data_promqna, nkid_ime from kadri k, nkid " +
                                     " where k.nkid_kod = nkid.nkid_kod and year(k_data_promqna) = nk_godina and kad_id = @kadId";
                                  else cmd.CommandText = string.Format(s, "nkid_kod"); break;
-                        case 31: if (lsPole.iztochnik.tip == TipDanni.tdKadrova)
+                        case 31: if (lsPole.iztochnik.tip == TipDanni.текст)
                                         cmd.CommandText = "select k_data_promqna, nkpd_ime from kadri k, nkpd " +
                                     " where k.nkpd_kod = nkpd.nkpd_kod and year(k_data_promqna) = nk_godina and kad_id = @kadId";
                                  else cmd.CommandText = string.Format(s, "nkpd_kod"); break;
-                        case 32: if (lsPole.iztochnik.tip == TipDanni.tdKadrova)
+                        case 32: if (lsPole.iztochnik.tip == TipDanni.текст)
                                         cmd.CommandText = "select k_data_promqna, kv_grupa_ime from kadri k, kv_grupa kv " +
                                     " where k.kv_grupa_nom = kv.kv_grupa_nom and kad_id = @kadId";
                                  else cmd.CommandText = string.Format(s, "kv_grupa_nom"); break;
                         case 33: cmd.CommandText = string.Format(s, "k_prabd"); break;
                         case 34: cmd.CommandText = string.Format(s, "k_palenrd"); break;
                         case 36: cmd.CommandText = string.Format(s, "vo_id"); break;
-                        case 39: if (lsPole.iztochnik.tip == TipDanni.tdKadrova)
+                        case 39: if (lsPole.iztochnik.tip == TipDanni.текст)
                                         cmd.CommandText = "select k_data_promqna, dog_osn_text from kadri k, dog_osn d " +
                                     " where k.k_osn_dog = d.dog_osn and kad_id = @kadId";
                                  else cmd.CommandText = string.Format(s, "k_osn_dog"); break;
@@ -113,7 +113,7 @@ namespace Zaplati
                     // A NULL date fails this cast and ends up in the error box below. Rows added
                     // before it stay in the list.
                     string sd = ((DateTime)rdr[0]).ToString("dd.MM.yyyy");
-                    TipDanniServiz.ParseStoinost(ref sd, TipDanni.tdTime);
+                    TipDanniServiz.ParseStoinost(ref sd, TipDanni.дата);
                     if (bFirst || s != stPrev) lstDanni.Items.Add(new ListViewItem(new string[] { sd, s }));
                     bFirst = false;
                     stPrev = s;

@@ -341,17 +341,17 @@ namespace Zaplati
                         // добавя rtf кодовете
                         switch (pole.tip)
                         {
-                            case TipDanni.sLong: // датите
+                            case TipDanni.дата: // датите
                                 // Only the listed Cyrillic letters become RTF hex escapes. All
                                 // other characters of these values are written as they are.
                                 string txtTemp = pole.stoinosti[l - 1].Replace("г", @"\'e3");
                                 poleMaketRez += txtTemp;
                                 break;
-                            case TipDanni.sInt: // numeric
-                            case TipDanni.sString: // text
+                            case TipDanni.целочислен: // numeric
+                            case TipDanni.текст: // text
                                 poleMaketRez += RTFCyrKamHex(pole.stoinosti[l - 1]);
                                 break;
-                            case TipDanni.sDouble: // сумите
+                            case TipDanni.стаж: // стажовете
                                 string txtTemp2 = pole.stoinosti[l - 1];
                                 txtTemp2 = txtTemp2.Replace("г", @"\'e3");
                                 txtTemp2 = txtTemp2.Replace("м", @"\'ec");

@@ -37,7 +37,7 @@ namespace Zaplati
         private Button bStariSumi;
         private Button bSchet;
         private Button bKadri;
-        private LKartoni danni = LKartoni.kadri;
+        private LKartoni danni = LKartoni.Kadri;
         /// <summary>
         /// This is the column index of the cell being edited. The value index is redIx - 2.
         /// </summary>
@@ -155,25 +155,25 @@ namespace Zaplati
             Text += string.Concat("№", Global.kad[0].slNo, " ", Global.kad[0].ime);
             switch (danni)
             {
-                case LKartoni.kadri:
+                case LKartoni.Kadri:
                     {
                         Text += "- Кадър ";
                         bKadri.FlatStyle = FlatStyle.Flat;
                         break;
                     }
-                case LKartoni.schet:
+                case LKartoni.Schetovodna:
                     {
                         Text += "- Счетоводна ";
                         bSchet.FlatStyle = FlatStyle.Flat;
                         break;
                     }
-                case LKartoni.staroSalVs:
+                case LKartoni.StariSumi:
                     {
                         Text += " - Стари суми ";
                         bStariSumi.FlatStyle = FlatStyle.Flat;
                         break;
                     }
-                case LKartoni.PoOtpusk:
+                case LKartoni.PlatenOtpusk:
                     {
                         Text += " - Платен отпуск ";
                         bPO.FlatStyle = FlatStyle.Flat;
@@ -189,7 +189,7 @@ namespace Zaplati
             lstPoleta.Columns.Add("columnIme", "Наименование", 130, HorizontalAlignment.Center, -1);
             switch (danni)
             {
-                case LKartoni.kadri:
+                case LKartoni.Kadri:
                     {
                         // Staff columns are added from the last Global.kad entry down to the
                         // first, while accounting columns follow Global.kad.schet in its own
@@ -201,7 +201,7 @@ namespace Zaplati
                         }
                         break;
                     }
-                case LKartoni.schet:
+                case LKartoni.Schetovodna:
                     {
                         for (int i = 0; i < Global.kad.schet.Count; i++)
                         {
@@ -210,8 +210,8 @@ namespace Zaplati
                         }
                         break;
                     }
-                case LKartoni.staroSalVs:
-                case LKartoni.PoOtpusk:
+                case LKartoni.StariSumi:
+                case LKartoni.PlatenOtpusk:
                     {
                         lstPoleta.Columns.Add("columnDanni0", "Данни", 120, HorizontalAlignment.Right, -1);
                         break;
@@ -499,7 +499,7 @@ namespace Zaplati
 
         private void bKadri_Click(object sender, EventArgs e)
         {
-            danni = LKartoni.kadri;
+            danni = LKartoni.Kadri;
             bKadri.FlatStyle = FlatStyle.Flat;
             bStariSumi.FlatStyle = bSchet.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
             ZarediDanni();
@@ -507,7 +507,7 @@ namespace Zaplati
 
         private void bSchet_Click(object sender, EventArgs e)
         {
-            danni = LKartoni.schet;
+            danni = LKartoni.Schetovodna;
             bSchet.FlatStyle = FlatStyle.Flat;
             bKadri.FlatStyle = bStariSumi.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
             ZarediDanni();
@@ -515,7 +515,7 @@ namespace Zaplati
 
         private void bStariSumi_Click(object sender, EventArgs e)
         {
-            danni = LKartoni.staroSalVs;
+            danni = LKartoni.StariSumi;
             bStariSumi.FlatStyle = FlatStyle.Flat;
             bKadri.FlatStyle = bSchet.FlatStyle = bPO.FlatStyle = FlatStyle.Popup;
             ZarediDanni();
@@ -523,7 +523,7 @@ namespace Zaplati
 
         private void bPO_Click(object sender, EventArgs e)
         {
-            danni = LKartoni.PoOtpusk;
+            danni = LKartoni.PlatenOtpusk;
             bPO.FlatStyle = FlatStyle.Flat;
             bKadri.FlatStyle = bSchet.FlatStyle = bStariSumi.FlatStyle = FlatStyle.Popup;
             ZarediDanni();

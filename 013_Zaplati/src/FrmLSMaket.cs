@@ -108,11 +108,11 @@ namespace Zaplati
                 // Pero.nachisleniq is left out of the combo box.
                 switch (pr.Value.tipPero)
                 {
-                    case TIP_PERO.DRUGI_VIDOVE_DOHODI:
-                    case TIP_PERO.OSOBEN_DANU4EN_DOHOD:            
-                    case TIP_PERO.SOCIALNI_USLUGI_NE_PODLEJAT:
-                    case TIP_PERO.SOCIALNI_USLUGI_PODLEJAT:
-                    case TIP_PERO.VNOSKI:
+                    case TIP_PERO.t06_TIP6_TYPE:
+                    case TIP_PERO.t71_TIP71_TYPE:            
+                    case TIP_PERO.t90_VAUCHER_TYPE:
+                    case TIP_PERO.t70_NOFOOD_TYPE:
+                    case TIP_PERO.t72_CBKO_TYPE:
                         tscbKodove.Items.Add(pr.Value);
                         break;
                 }
@@ -120,7 +120,7 @@ namespace Zaplati
             tscbKodove.SelectedIndexChanged += new System.EventHandler(this.tscbKodove_SelectedIndexChanged);
             tsmKodDanni.Click += new System.EventHandler(this.tsmZapOtp_Click);
 
-            this.enTipDok = TipDokument.Maket;
+            this.enTipDok = TipDokument.TD_LSMAKET;
             this.fileName = fn;
         }
 
@@ -172,11 +172,11 @@ namespace Zaplati
                 {
                     switch (pr.Value.tipPero)
                     {
-                        case TIP_PERO.DRUGI_VIDOVE_DOHODI:
-                        case TIP_PERO.OSOBEN_DANU4EN_DOHOD:
-                        case TIP_PERO.SOCIALNI_USLUGI_NE_PODLEJAT:
-                        case TIP_PERO.SOCIALNI_USLUGI_PODLEJAT:
-                        case TIP_PERO.VNOSKI:
+                        case TIP_PERO.t06_TIP6_TYPE:
+                        case TIP_PERO.t71_TIP71_TYPE:
+                        case TIP_PERO.t90_VAUCHER_TYPE:
+                        case TIP_PERO.t70_NOFOOD_TYPE:
+                        case TIP_PERO.t72_CBKO_TYPE:
                             tscbKodove.Items.Add(pr.Value);
                             break;
                     }
@@ -186,9 +186,9 @@ namespace Zaplati
             }
 
             if (dokument)
-                this.enTipDok = TipDokument.Maket_Dokument;
+                this.enTipDok = TipDokument.TD_LSDOKUMENT;
             else
-                this.enTipDok = TipDokument.Maket;
+                this.enTipDok = TipDokument.TD_LSMAKET;
             
             this.fileName = fn;
         }

@@ -167,7 +167,7 @@ namespace Zaplati
 
 			this.cbPero.Items.Clear();
 			PeroCollection per = new PeroCollection();
-			per.DobaviPoTipPero( TIP_PERO.kratki );
+			per.DobaviPoTipPero( TIP_PERO.t13_NIPO_TYPE );
 			per.PopalniSpisak( this.cbPero.Items );
 		}
 

@@ -512,13 +512,13 @@ namespace Zaplati
             else
             {
                 this.Text = eParIme.Text = par.ime;
-                if (par.rodeni == FilterRodeni.Bezysl)
+                if (par.rodeni == FilterRodeni.bezuslovno)
                     rbBezuslovno.Checked = true;
                 else
-                    if (par.rodeni == FilterRodeni.Predi59)
+                    if (par.rodeni == FilterRodeni.predi60)
                         rbPredi60.Checked = true;
                     else
-                        if (par.rodeni == FilterRodeni.Sled59)
+                        if (par.rodeni == FilterRodeni.sled59)
                             rbSled59.Checked = true;
                 eDopInfo.Text = par.info;
                 eDopIme.Text = par.dopIme;
@@ -584,13 +584,13 @@ namespace Zaplati
         private void rbPredi60_CheckedChanged(object sender, System.EventArgs e)
         {
             if (rbBezuslovno.Checked)
-                par.rodeni = FilterRodeni.Bezysl;
+                par.rodeni = FilterRodeni.bezuslovno;
             else
                 if (rbPredi60.Checked)
-                    par.rodeni = FilterRodeni.Predi59;
+                    par.rodeni = FilterRodeni.predi60;
                 else
                     if (rbSled59.Checked)
-                        par.rodeni = FilterRodeni.Sled59;
+                        par.rodeni = FilterRodeni.sled59;
             Promqna(true);
         }
 

@@ -94,10 +94,10 @@ namespace Zaplati
             // Renaming is done by deleting the record and adding it again under the new name; if
             // the delete fails, nothing is added.
             if (bPromqnaOidIme)
-                if (oid.IztriiDB())
+                if (oid.IztriiDB(null))
                 {
                     oid.ime = eOidIme.Text;
-                    if (oid.DobaviDB())
+                    if (oid.DobaviDB(null))
                         bPromqnaOidIme = false;
                 }
 
@@ -120,12 +120,12 @@ namespace Zaplati
                     eKvGrupaIme.Text = kv.ime;
 
                     prag = new OsPrag(kv.nom, oid.kod, minOsd, new DateTime(Global.rabMesec.Year, 1, 1));
-                    prag.DobaviDB();
+                    prag.DobaviDB(null);
                 }
                 else
                 {
                     prag.min_osd = minOsd;
-                    prag.ObnoviDB();
+                    prag.ObnoviDB(null);
                 }
                 Schetovodna.ResetSmqtaneSchet(-1, Global.rabMesec);
             }

@@ -574,7 +574,7 @@ namespace Zaplati
     {
       cbOtsastviq.Items.Clear();
 
-      PeroCollection nachisl = new PeroCollection( TipPeroCollection.tipOtsastvie );
+      PeroCollection nachisl = new PeroCollection( TipPeroCollection.otsastviq );
 
 			nachisl.PopalniSpisak( cbOtsastviq.Items );
     }
@@ -752,7 +752,7 @@ namespace Zaplati
 			// Sick-leave types tip20 and tip23 need a Prinositel entered first.
 			if ( Prinositel.BroiPrinositeli() < 1 )
 			{
-				if ( pero.tipPero == TIP_PERO.tip20 || pero.tipPero == TIP_PERO.tip23 )
+				if ( pero.tipPero == TIP_PERO.t20_BOLN_TYPE || pero.tipPero == TIP_PERO.t23_BREMIR_TYPE )
 				{
 					MessageBox.Show( this, "За да въвеждате болнични първо въведете необходимата информация в Параметри->Данни работодател->Приносител.", "Няма въведен приносител!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation );
 					return;
@@ -792,11 +792,11 @@ namespace Zaplati
 					Predishen = i;
 				}
 
-			if ( pero.tipPero == TIP_PERO.tip22 || pero.tipPero == TIP_PERO.tip24 || pero.tipPero == TIP_PERO.tip28 )
+			if ( pero.tipPero == TIP_PERO.t22_GLD23G_TYPE || pero.tipPero == TIP_PERO.t24_GLD2G_TYPE || pero.tipPero == TIP_PERO.t28_ABSINFO_TYPE )
 			{
 				DanniOtsastvie danni = new DanniOtsastvie( Konstanti.NullDate, dtpOt.Value, dtpDo.Value );
 
-				if ( pero.tipPero == TIP_PERO.tip24 )
+				if ( pero.tipPero == TIP_PERO.t24_GLD2G_TYPE )
 				{
 					danni.dnevnikZapis.tipDokument = new TipDokument( 2 ); // 2 - Служебна бележка за отсъствия
 					Otsastvie otsastvie = new Tip24( pero.peroId, kad.schet[0] );
@@ -838,8 +838,8 @@ namespace Zaplati
 					}
 				}
 			}
-			else if(pero.tipPero == TIP_PERO.tip20 || pero.tipPero == TIP_PERO.tip21 || pero.tipPero == TIP_PERO.tip23 ||
-				pero.tipPero == TIP_PERO.tip25 || pero.tipPero == TIP_PERO.tip26 || pero.tipPero == TIP_PERO.tip27)
+			else if(pero.tipPero == TIP_PERO.t20_BOLN_TYPE || pero.tipPero == TIP_PERO.t21_TZ_TYPE || pero.tipPero == TIP_PERO.t23_BREMIR_TYPE ||
+				pero.tipPero == TIP_PERO.t25_BOLNR_TYPE || pero.tipPero == TIP_PERO.t26_BOLN26_TYPE || pero.tipPero == TIP_PERO.t27_BOLN27_TYPE)
 			{
 				// A sickness starting on day 1 may continue from last month. If last month's
 				// record of the same pero has date1 on or after that month's last day, it becomes
@@ -880,7 +880,7 @@ namespace Zaplati
 				danniOts.dnevnikZapis.prilKodove = "18;";
 
 				Tip20 otsastvie;
-				if (pero.tipPero == TIP_PERO.tip23)
+				if (pero.tipPero == TIP_PERO.t23_BREMIR_TYPE)
 					otsastvie = new Tip23(pero.peroId, kad.schet[0]);
 				else
 					otsastvie = new Tip20(pero.peroId, kad.schet[0]);
@@ -1110,7 +1110,7 @@ namespace Zaplati
 				else
 					return;
 			}
-      else if(pero.tipPero == TIP_PERO.tip11)
+      else if(pero.tipPero == TIP_PERO.t11_REDOTP_TYPE)
 			{
 				DanniOtsastvie danniMG = new DanniOtsastvie( new DateTime( 1753, 1, 1 ), dtpOt.Value, dtpDo.Value );
 				// A continuation carries izpolzvaDniMG, indexirane and minGodina over; a new
@@ -1165,8 +1165,8 @@ namespace Zaplati
 				else
 					return;
 			}
-      else if (pero.tipPero == TIP_PERO.tip114 || pero.tipPero == TIP_PERO.tip115 ||
-        pero.tipPero == TIP_PERO.tip116 || pero.tipPero == TIP_PERO.tip117)
+      else if (pero.tipPero == TIP_PERO.t114_NPOL_TYPE || pero.tipPero == TIP_PERO.t115_NPOLTS_TYPE ||
+        pero.tipPero == TIP_PERO.t116_NPOR_TYPE || pero.tipPero == TIP_PERO.t117_NPORTS_TYPE)
       {
         DanniOtsastvie danni = new DanniOtsastvie(Konstanti.NullDate, dtpOt.Value, dtpDo.Value);
 
@@ -1192,7 +1192,7 @@ namespace Zaplati
           arrOtsKod.Insert(pos, kodPero);
         }
       }
-			else if (pero.tipPero == TIP_PERO.tip39)
+			else if (pero.tipPero == TIP_PERO.t39_C222A1_TYPE)
       {
         DanniOtsastvie danniNplOtp = new DanniOtsastvie(Konstanti.NullDate, dtpOt.Value, dtpDo.Value);
         Otsastvie otsastvie = new Tip39(pero.peroId, kad.schet[0]);
@@ -1250,11 +1250,11 @@ namespace Zaplati
 			// These checks run after saving and only warn; they never undo the entry.
 			switch ( pero.tipPero )
 			{
-				case TIP_PERO.tip25:
+				case TIP_PERO.t25_BOLNR_TYPE:
           if (Global.rabMesec.Year < 2009)
           {
-            obshtoDni = (int)kad.stariSumi.ObstoNazad(StariSumiPole.B, Global.rabMesec, Global.rabMesec.Month);
-            obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.tip25);
+            obshtoDni = (int)kad.stariSumi.ObstoNazad(StariSumiPole.bolnichniRablDni, Global.rabMesec, Global.rabMesec.Month);
+            obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.t25_BOLNR_TYPE);
             if (obshtoDni > 15)
             {
               MessageBox.Show(this, "Болничните за сметка на работодателя надхвърлят " + 15 + " дни - " + obshtoDni.ToString() + " дни!",
@@ -1262,19 +1262,19 @@ namespace Zaplati
             }
           }
 					break;
-        case TIP_PERO.tip115:
-        case TIP_PERO.tip117:
-          // Previous months' NplSted total plus this month's tip115 and tip117 days.
-          obshtoDni = (int)kad.stariSumi.ObstoNazad(StariSumiPole.NplSted, Global.rabMesec.AddMonths(-1), Global.rabMesec.Month - 1);
-          obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.tip117);
-          obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.tip115);
+        case TIP_PERO.t115_NPOLTS_TYPE:
+        case TIP_PERO.t117_NPORTS_TYPE:
+          // Previous months' neplatenDni total plus this month's tip115 and tip117 days.
+          obshtoDni = (int)kad.stariSumi.ObstoNazad(StariSumiPole.neplatenDni, Global.rabMesec.AddMonths(-1), Global.rabMesec.Month - 1);
+          obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.t117_NPORTS_TYPE);
+          obshtoDni += kad.GetDniOtsastviePoTip(TIP_PERO.t115_NPOLTS_TYPE);
           if (obshtoDni > 30)
           {
             MessageBox.Show(this, "Неплатеният отпуск с тр. стаж надхвърля " + 30 + " дни - " + obshtoDni.ToString() + " дни!",
               Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
           }
           break;
-        case TIP_PERO.tip23:
+        case TIP_PERO.t23_BREMIR_TYPE:
 				{
 					// Reads the last tip23 period from kad, which ZarediDanni has just reloaded
 					// from the saved data.
@@ -1285,21 +1285,21 @@ namespace Zaplati
           obshtoDni = (dtpDo.Value - danni.nachaloParvBoln).Days + 1;
           switch (danni.vidBrem)
           {
-            case VidBremennost.Observ:
+            case VidBremennost.do135dni:
               if (obshtoDni > 135)
               {
                 MessageBox.Show("Отпускът по майчинство надхвърля " + 135 + " дни - " + obshtoDni.ToString() + "!",
                                 Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               }
               break;
-            case VidBremennost.Blizn:
+            case VidBremennost.do410dni:
               if (obshtoDni > 410)
               {
                 MessageBox.Show("Отпускът по майчинство надхвърля " + 410 + " дни - " + obshtoDni.ToString() + "!",
                                 Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               }
               break;
-            case VidBremennost.RagDeteBolnDetegledane:
+            case VidBremennost.basta15dni:
               if (obshtoDni > 15)
               {
                 MessageBox.Show("Отпускът за раждане на дете надхвърля " + 15 + " дни - " + obshtoDni.ToString() + "!",
@@ -1344,66 +1344,66 @@ namespace Zaplati
 				Otsastvie otsastvie = null;
 				switch ( pero.tipPero )
 				{
-					case TIP_PERO.tip11:
+					case TIP_PERO.t11_REDOTP_TYPE:
 						otsastvie = new Tip11( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip114:
+					case TIP_PERO.t114_NPOL_TYPE:
 						otsastvie = new Tip114(pero.peroId, kad.schet[0]);
 						break;
-					case TIP_PERO.tip115:
+					case TIP_PERO.t115_NPOLTS_TYPE:
 						otsastvie = new Tip115(pero.peroId, kad.schet[0]);
 						break;
-					case TIP_PERO.tip116:
+					case TIP_PERO.t116_NPOR_TYPE:
 						otsastvie = new Tip116(pero.peroId, kad.schet[0]);
 						break;
-					case TIP_PERO.tip117:
+					case TIP_PERO.t117_NPORTS_TYPE:
 						otsastvie = new Tip117(pero.peroId, kad.schet[0]);
 						break;
-					case TIP_PERO.tip20:
+					case TIP_PERO.t20_BOLN_TYPE:
 						otsastvie = new Tip20( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip21:
+					case TIP_PERO.t21_TZ_TYPE:
 						otsastvie = new Tip21( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip22:
+					case TIP_PERO.t22_GLD23G_TYPE:
 						otsastvie = new Tip22( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip23:
+					case TIP_PERO.t23_BREMIR_TYPE:
 						otsastvie = new Tip23( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip24:
+					case TIP_PERO.t24_GLD2G_TYPE:
 						otsastvie = new Tip24( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip25:
+					case TIP_PERO.t25_BOLNR_TYPE:
 						otsastvie = new Tip25( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip26:
+					case TIP_PERO.t26_BOLN26_TYPE:
 						otsastvie = new Tip26( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip27:
+					case TIP_PERO.t27_BOLN27_TYPE:
 						otsastvie = new Tip27( pero.peroId, kad.schet[0] );
 						break;
-					case TIP_PERO.tip28:
+					case TIP_PERO.t28_ABSINFO_TYPE:
 						otsastvie = new Tip28( pero.peroId, kad.schet[0] );
 						break;
-          case TIP_PERO.tip39:
+          case TIP_PERO.t39_C222A1_TYPE:
             otsastvie = new Tip39(pero.peroId, kad.schet[0]);
             break;
-          case TIP_PERO.tip12:
+          case TIP_PERO.t12_CC19_TYPE:
             break;
-          case TIP_PERO.tip13:
+          case TIP_PERO.t13_NIPO_TYPE:
             break;
-          case TIP_PERO.tip14:
+          case (TIP_PERO)14:
             break;
-          case TIP_PERO.tip15:
+          case (TIP_PERO)15:
             break;
-          case TIP_PERO.tip16:
+          case TIP_PERO.t16_COMPRO_TYPE:
             break;
-          case TIP_PERO.tip17:
+          case (TIP_PERO)17:
             break;
-          case TIP_PERO.tip18:
+          case TIP_PERO.t18_PREMIA_TYPE:
             break;
-          case TIP_PERO.tip19:
+          case TIP_PERO.t19_TIP19_TYPE:
             break;
 				}
 
@@ -1595,11 +1595,11 @@ namespace Zaplati
 
 				switch (Pero.nachisleniq[arrOtsKod[lbOtsastviq.SelectedIndices[i]]].tipPero)
 				{
-					case TIP_PERO.tip11:
-					case TIP_PERO.tip114:
-					case TIP_PERO.tip115:
-					case TIP_PERO.tip116:
-					case TIP_PERO.tip117:
+					case TIP_PERO.t11_REDOTP_TYPE:
+					case TIP_PERO.t114_NPOL_TYPE:
+					case TIP_PERO.t115_NPOLTS_TYPE:
+					case TIP_PERO.t116_NPOR_TYPE:
+					case TIP_PERO.t117_NPORTS_TYPE:
 						bZapoved.Enabled = ((long)Global.registraciq.zapModuli & 2L) > 0L;
 						break;
 					default:

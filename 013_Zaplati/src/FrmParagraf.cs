@@ -213,7 +213,7 @@ namespace Zaplati
         {
             bPromqnaParag = false;
             par = null;
-            var pc = new PeroCollection(TipPeroCollection.dlujeni);
+            var pc = new PeroCollection(TipPeroCollection.vsichki);
             // peraCB and cbPera.Items must stay in the same order, because bDobaviPero_Click looks
             // items up in peraCB by the combo's index.
             peraCB = new PeroCollection(pc.PeraPoTip((TIP_PERO)20, (TIP_PERO)21, (TIP_PERO)22, (TIP_PERO)23, (TIP_PERO)24,
@@ -236,10 +236,10 @@ namespace Zaplati
                 case FilterRodeni.bezuslovno:
                     lDopInfo.Text += "Безусловно;";
                     break;
-                case FilterRodeni.nekasniedbr:
+                case FilterRodeni.predi60:
                     lDopInfo.Text += "Преди 1960;";
                     break;
-                case FilterRodeni.obrsnekas:
+                case FilterRodeni.sled59:
                     lDopInfo.Text += "След 1959;";
                     break;
             }

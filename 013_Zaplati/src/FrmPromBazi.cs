@@ -98,13 +98,13 @@ namespace Zaplati
             }
 
             PeroCollection sluj = new PeroCollection();
-            sluj.DobaviPoTipPero(TIP_PERO.TIP_PERO_PLASHTANE_PO_JALBA,
-                                                TIP_PERO.TIP_PERO_EKIPNO,
-                                                TIP_PERO.TIP_PERO_PRIETOST,
-                                                TIP_PERO.TIP_PERO_AKORD,
-                                                TIP_PERO.TIP_PERO_NATURALNO,
-                                                TIP_PERO.TIP_PERO_BOLNICHNO_ZA_SMETKA_NA_RAB_DAVATEL,
-                                                TIP_PERO.TIP_PERO_FIKSIRANO_ZA_NA_RAB_DAVATEL);
+            sluj.DobaviPoTipPero(TIP_PERO.t16_COMPRO_TYPE,
+                                                TIP_PERO.t09_TIP9_TYPE,
+                                                TIP_PERO.t08_DMC_TYPE,
+                                                TIP_PERO.t19_TIP19_TYPE,
+                                                TIP_PERO.t90_VAUCHER_TYPE,
+                                                TIP_PERO.t25_BOLNR_TYPE,
+                                                TIP_PERO.t06_TIP6_TYPE);
 
             // The lists are cleared first because FrmPromBazi_Load also runs again on reloads.
             cbNachSluj.Items.Clear();
@@ -113,8 +113,8 @@ namespace Zaplati
             sluj.PopalniSpisakUdr(cbUdrSluj.Items);
 
             PeroCollection rab = new PeroCollection();
-            rab.DobaviPoTipPero(TIP_PERO.TIP_PERO_FIKSIRANO_ZA_NA_RAB_DAVATEL,
-                TIP_PERO.TIP_PERO_BOLNICHNO_PLASHTANE_NA_PFZ);
+            rab.DobaviPoTipPero(TIP_PERO.t06_TIP6_TYPE,
+                TIP_PERO.t20_BOLN_TYPE);
 
             // cbNachRab is disabled in the designer, so no new employer accruals can be picked
             // from this list even though it is filled.
@@ -123,7 +123,7 @@ namespace Zaplati
             cbUdrRab.Items.Clear();
             rab.PopalniSpisakUdr(cbUdrRab.Items);
 
-            PeroCollection rekapt = new PeroCollection(TipPeroCollection.SaoRekaptitulacia);
+            PeroCollection rekapt = new PeroCollection(TipPeroCollection.vsichki);
 
             cbNachRekapt.Items.Clear();
             cbUdrRekapt.Items.Clear();

@@ -242,7 +242,7 @@ namespace Zaplati
                 // Items of these two types exist on both sides with the same code, so the matching
                 // deduction is deleted first. If its database delete fails, the earning is kept
                 // too.
-                if ((delp.tipPero == TIP_PERO.PoslNagrZaplata) || (delp.tipPero == TIP_PERO.PoslOsigOtRabOtr))
+                if ((delp.tipPero == TIP_PERO.t32_TIP32_TYPE) || (delp.tipPero == TIP_PERO.t33_TIP33_TYPE))
                 {
                     Pero udrana = peraUdr[delp.kodPero, false];
                     if (udrana != null)
@@ -338,8 +338,8 @@ namespace Zaplati
                 }
                 if (MessageBox.Show(this, string.Format("Сигурни ли сте, че искате да изтриете перото \"{0}\"?\n", peraUdr[lstUdr.SelectedIndex].palnoIme), "Разплащателни пера", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     return;
-                if ((delp.tipPero == TIP_PERO.PoslNagrZaplata) ||
-					    (delp.tipPero == TIP_PERO.PoslOsigOtRabOtr))
+                if ((delp.tipPero == TIP_PERO.t32_TIP32_TYPE) ||
+					    (delp.tipPero == TIP_PERO.t33_TIP33_TYPE))
                 {
                     // Mirror of the earnings delete: the matching earning with the same code goes
                     // first, and a failed delete keeps this deduction.
@@ -441,7 +441,7 @@ namespace Zaplati
                 }
                 // These types are stored as a pair with one code. The deduction half is written
                 // first and refused if a deduction already uses the code.
-                if (Pero.NachUdr(tipPero) == 3 || tipPero == TIP_PERO.NachSUdrajka)
+                if (Pero.NachUdr(tipPero) == 3 || tipPero == TIP_PERO.t93_OsVn_NCC19)
                 {
                     if (peraUdr[kodPero, false] != null)
                     {
@@ -521,9 +521,9 @@ namespace Zaplati
                     MessageBox.Show(this, "Несъществуващ тип!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
-                // NachBezOsig and NachNeoblagaemo are always offered as earnings, whatever NachUdr
+                // t19 and t73 are always offered as earnings, whatever NachUdr
                 // returns for them.
-                if (Pero.NachUdr(tipPero) == 1 || tipPero == TIP_PERO.NachBezOsig || tipPero == TIP_PERO.NachNeoblagaemo)
+                if (Pero.NachUdr(tipPero) == 1 || tipPero == TIP_PERO.t19_TIP19_TYPE || tipPero == TIP_PERO.t73_VAUCHER_DEN)
                 {
                     if (MessageBox.Show(this, "Този тип е за начисления!\nИскате ли да го добавите като начисление?", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {

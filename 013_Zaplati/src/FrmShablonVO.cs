@@ -535,12 +535,12 @@ namespace Zaplati
 
             cbNach.Items.Clear();
             cbUdr.Items.Clear();
-            PeroCollection pera = new PeroCollection(TipPeroCollection.Noi);
+            PeroCollection pera = new PeroCollection(TipPeroCollection.vsichki);
             //Само тези перата които могат да са в шаблон
             pera.IztriiPoTipPero(ZPGlobal.Konstanti.tipoveOtsastviq);
-            pera.IztriiPoTipPero(TIP_PERO.Personalen, TIP_PERO.Prihod_za_choveka,
-                TIP_PERO.Obshti_otcherteniq, TIP_PERO.Trudova_zaplata, 
-                TIP_PERO.Drugo, TIP_PERO.FZPB);
+            pera.IztriiPoTipPero(TIP_PERO.t96_OsD_TYPE, TIP_PERO.t40_DOD_TYPE,
+                TIP_PERO.t41_DODI_TYPE, TIP_PERO.t48_ADOD_TYPE, 
+                TIP_PERO.t98_CORRECT_TYPE, TIP_PERO.t99_CORDOP_TYPE);
             pera.PopalniSpisakNach(cbNach.Items); pera.PopalniSpisakUdr(cbUdr.Items);
 
             Shablon_VO.PopalniSpisak(lstShabloni.Items, Global.rabMesec);
@@ -572,7 +572,7 @@ namespace Zaplati
             int idx = lstShabloni.FindString(eIme.Text);
             if (idx < 0)
             {
-                Shablon_VO shablon = new Shablon_VO(eIme.Text, FilterRodeni.Bez_uslovie, new VOCollection(false), new PeroCollection(), Global.rabMesec);
+                Shablon_VO shablon = new Shablon_VO(eIme.Text, FilterRodeni.bezuslovno, new VOCollection(false), new PeroCollection(), Global.rabMesec);
                 // The template is written to the database before it is listed. If DobaviDB fails,
                 // nothing is added.
                 if (shablon.DobaviDB(null))
@@ -977,9 +977,9 @@ namespace Zaplati
             // and the items from the last schet entry. It saves at once, then redisplays the
             // template.
             if (koll.predi60)
-                tekShablon.rodeni = FilterRodeni.Predi_60;
+                tekShablon.rodeni = FilterRodeni.predi60;
             else
-                tekShablon.rodeni = FilterRodeni.Sled_59;
+                tekShablon.rodeni = FilterRodeni.sled59;
             tekShablon.vo.Clear();
             tekShablon.vo.Dobavi(koll[0].VO);
             tekShablon.pera.Clear();

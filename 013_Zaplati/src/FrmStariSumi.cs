@@ -926,7 +926,7 @@ namespace Zaplati {
             ssg.stariSumi = clSsc;
             // Totals are recomputed over the months up to the working month for the current year,
             // and over all 12 months otherwise.
-            ssg.SmetniObstRed(ZPClasses.StariSumiGodina.StariSumiPole.neto, vsGodini.Value == ZPGlobal.Global.rabMesec.Year ? ZPGlobal.Global.rabMesec.Month : 12);
+            ssg.SmetniObstRed(StariSumiPole.netnaSuma, vsGodini.Value == ZPGlobal.Global.rabMesec.Year ? ZPGlobal.Global.rabMesec.Month : 12);
             dgvSS.TopLeftHeaderCell.Value = vsGodini.Value.ToString();
             dgvSS.Rows[12].HeaderCell.Value = new DateTime(ssg.godina + 1, 1, 1).ToString("MM-yyyy");
             dgvSS.Invalidate();
@@ -1028,7 +1028,7 @@ namespace Zaplati {
 
         private void dgvSS_CellEndEdit(object sender, System.Windows.Forms.DataGridViewCellEventArgs e) {
             // Totals are recalculated after every edit so the "Общо:" row follows the changes.
-            ssg.SmetniObstRed(ZPClasses.StariSumiGodina.StariSumiPole.neto, vsGodini.Value == ZPGlobal.Global.rabMesec.Year ? ZPGlobal.Global.rabMesec.Month : 12);
+            ssg.SmetniObstRed(StariSumiPole.netnaSuma, vsGodini.Value == ZPGlobal.Global.rabMesec.Year ? ZPGlobal.Global.rabMesec.Month : 12);
             dgvSS.Invalidate();
         }
 

@@ -59,11 +59,11 @@ namespace Zaplati
 
             // Пълни списък с начисления
 			cbNach.Items.Clear();
-            new PeroCollection(TipPeroCollection.Nachislenie).PopalniSpisak(cbNach.Items);
+            new PeroCollection(TipPeroCollection.nachisleniq).PopalniSpisak(cbNach.Items);
 
             // Пълни списък с удръжки
 			cbUdr.Items.Clear();
-            new PeroCollection(TipPeroCollection.Otdravka).PopalniSpisak(cbUdr.Items);
+            new PeroCollection(TipPeroCollection.udrajki).PopalniSpisak(cbUdr.Items);
 
             // Пълни списъка със суматорите
             lstSumatori.Items.Clear();

@@ -22,11 +22,11 @@ namespace Zaplati
         {
             // Only these pero types are offered. DobaviPero reads pera[cbPero.SelectedIndex],
             // which relies on the combo items being in the same order as pera.
-            pera = new PeroCollection(TipPeroCollection.VanshniDanni).
-                PeraPoTip(new TIP_PERO[] { TIP_PERO.RABOTNI_DNI, TIP_PERO.REGULIRANI_VZSBO,
-                    TIP_PERO.REGULIRANI_MESEC_VNOS, TIP_PERO.VZSBO_MESEC, TIP_PERO.VZSBO_UVOLNENI, TIP_PERO.REGULIRANI_MESEC_REDOVEN,
-                    TIP_PERO.SUMA_VARHU_NOVI_DOGOVORI, TIP_PERO.SUMA_VARHU_BRUTO, TIP_PERO.ZADURZANIA_SUMA,
-                    TIP_PERO.PRETURVANE_SUMA });
+            pera = new PeroCollection(TipPeroCollection.vsichki).
+                PeraPoTip(new TIP_PERO[] { TIP_PERO.t05_IZVTRUD_TYPE, TIP_PERO.t06_TIP6_TYPE,
+                    TIP_PERO.t07_TIP7_TYPE, TIP_PERO.t10_ZAR_TYPE, TIP_PERO.t34_DETNADB_TYPE, TIP_PERO.t71_TIP71_TYPE,
+                    TIP_PERO.t42_AVANS_TYPE, TIP_PERO.t46_TIP46_TYPE, TIP_PERO.t55_PZ_TYPE,
+                    TIP_PERO.t49_BEZKP_TYPE });
 
             pera.PopalniSpisak(cbPero.Items);
         }
@@ -213,7 +213,7 @@ namespace Zaplati
 
             switch (pera[cbPero.SelectedIndex].tipPero)
             {
-                case TIP_PERO.RABOTNI_DNI:
+                case TIP_PERO.t05_IZVTRUD_TYPE:
                     int int1 = 0;
                     decimal double2 = 0;
 
@@ -250,7 +250,7 @@ namespace Zaplati
                             " and schet_id = " + schet_id.ToString();
                     cmd.ExecuteNonQuery();
                     break;
-                case TIP_PERO.VZSBO_UVOLNENI:
+                case TIP_PERO.t34_DETNADB_TYPE:
                     int int2;
                     // The line needs at least three fields. Field 1 goes to int1, and field 2 is
                     // reduced to a 0/1 flag in int2. For example, "123,5,7" stores int1 = 5 and
@@ -277,9 +277,9 @@ namespace Zaplati
                             ", " + ((int2 == 0) ? "0" : "1") + ")";
                     cmd.ExecuteNonQuery();
                     break;
-                case TIP_PERO.REGULIRANI_VZSBO:
-                case TIP_PERO.REGULIRANI_MESEC_VNOS:
-                case TIP_PERO.REGULIRANI_MESEC_REDOVEN:
+                case TIP_PERO.t06_TIP6_TYPE:
+                case TIP_PERO.t07_TIP7_TYPE:
+                case TIP_PERO.t71_TIP71_TYPE:
                     if (!decimal.TryParse(danni[1], out dZnak))
                         if (MessageBox.Show(this, red + "\n\nИскате ли да продължите?",
                             "Невалиден формат", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
@@ -301,7 +301,7 @@ namespace Zaplati
                         cmd.ExecuteNonQuery();
                     }
                     break;
-                case TIP_PERO.VZSBO_MESEC:
+                case TIP_PERO.t10_ZAR_TYPE:
                     // Field 1 is the monthly amount and field 2 is the day count. Both are
                     // required.
                     if (danni.Length < 3 || !decimal.TryParse(danni[1], out dZnak) ||
@@ -331,11 +331,10 @@ namespace Zaplati
                             return false;
                         }
                     break;
-                case TIP_PERO.SUMA_VARHU_NOVI_DOGOVORI:
+                case TIP_PERO.t42_AVANS_TYPE:
                     Tip42 tPero42 = new Tip42(pero.peroId, schet_id);
-                    // Parses directly into the Tip42 field, so a failed parse leaves that field at
-                    // whatever TryParse wrote.
-                    if (!decimal.TryParse(danni[1], out tPero42.sumaTekMesec))
+                    // A failed parse skips the line or stops the import; nothing is stored for it.
+                    if (!decimal.TryParse(danni[1], out dZnak))
                     {
                         if (MessageBox.Show(this, red + "\n\nИскате ли да продължите?",
                            "Невалиден формат", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
@@ -343,6 +342,7 @@ namespace Zaplati
                         else
                             return false;
                     }
+                    tPero42.sumaTekMesec = dZnak;
                     if (tPero42.schetovodna.pera.SadarjaPero(tPero42))
                     {
                         if (!tPero42.ObnoviDB(trans))
@@ -358,9 +358,9 @@ namespace Zaplati
                             return false;
                         }
                     break;
-                case TIP_PERO.SUMA_VARHU_BRUTO:
+                case TIP_PERO.t46_TIP46_TYPE:
                     Tip46 tPero46 = new Tip46(pero.peroId, schet_id);                    
-                    if (!decimal.TryParse(danni[1], out tPero46.suma))
+                    if (!decimal.TryParse(danni[1], out dZnak))
                     {
                         if (MessageBox.Show(this, red + "\n\nИскате ли да продължите?",
                            "Невалиден формат", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
@@ -368,6 +368,7 @@ namespace Zaplati
                         else
                             return false;
                     }
+                    tPero46.suma = dZnak;
                     if (tPero46.schetovodna.pera.SadarjaPero(tPero46))
                     {
                         if (!tPero46.ObnoviDB(trans))
@@ -383,8 +384,8 @@ namespace Zaplati
                             return false;
                         }
                     break;
-                case TIP_PERO.ZADURZANIA_SUMA:
-                case TIP_PERO.PRETURVANE_SUMA:
+                case TIP_PERO.t55_PZ_TYPE:
+                case TIP_PERO.t49_BEZKP_TYPE:
                     if (!decimal.TryParse(danni[1], out dZnak))
                     {
                         if (MessageBox.Show(this, red + "\n\nИскате ли да продължите?",

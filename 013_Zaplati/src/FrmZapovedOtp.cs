@@ -244,17 +244,17 @@ namespace Zaplati
 
                     switch (p.tip)
                     {
-                        case TipDanni.Data:
+                        case TipDanni.дата:
                             // The letter is written as the RTF hex escape of its windows-1251 code
                             // so it survives in the RTF output.
                             string pdBG = p.stoinosti[promNom - 1].Replace("г", "\\'e3");
                             sTekLS += pdBG;
                             break;
-                        case TipDanni.Real:
-                        case TipDanni.Cel:
+                        case TipDanni.десетичен:
+                        case TipDanni.целочислен:
                             sTekLS += FrmLSDokumenti.RTFCyrKamHex(p.stoinosti[promNom - 1]);
                             break;
-                        case TipDanni.DataDMG:
+                        case TipDanni.стаж:
                             string s = p.stoinosti[promNom - 1];
                             s = s.Replace("г", "\\'e3");
                             s = s.Replace("м", "\\'ec");

@@ -28,7 +28,7 @@ namespace Zaplati
         private void ObnovqvaneAdminMI_Click(object sender, System.EventArgs e)
         {
             // An unregistered installation is never allowed to reach the updater.
-            if (Global.registraciq.zapModuli == ZaplatiModuli.Nerabotewto)
+            if (Global.registraciq.zapModuli == (ZaplatiModuli)0)
             {
                 MessageBox.Show(this, "Не можете да обновите нерегистрирана версия!",
                     "Обновяване", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -66,7 +66,7 @@ namespace Zaplati
 
         private void LSMI_Konfig_Click(object sender, System.EventArgs e)
         {
-            new LSFaza.FrmLSConfig().ShowDialog(this);
+            new FrmLSConfig().ShowDialog(this);
         }
 
         /// <summary>
@@ -78,58 +78,58 @@ namespace Zaplati
             // Owned forms are matched by exact type and by their karton kind, so cards of other
             // kinds are left alone.
             foreach (Form item in this.OwnedForms)
-                if ((item.GetType() == typeof(LSFaza.FrmLSKarton)) && (((LSFaza.FrmLSKarton)item).karton == LSFaza.LKartoni.Kadroven))
+                if ((item.GetType() == typeof(FrmLSKarton)) && (((FrmLSKarton)item).karton == LKartoni.Kadri))
                 {
                     item.WindowState = FormWindowState.Normal;
                     item.BringToFront();
                     return;
                 }
 
-            (new LSFaza.FrmLSKarton(LSFaza.LKartoni.Kadroven)).Show(this);
+            (new FrmLSKarton(LKartoni.Kadri)).Show(this);
         }
 
         private void LSMI_SchetKarton_Click(object sender, System.EventArgs e)
         {
             foreach (Form item in this.OwnedForms)
-                if ((item.GetType() == typeof(LSFaza.FrmLSKarton)) && (((LSFaza.FrmLSKarton)item).karton == LSFaza.LKartoni.Schetovoden))
+                if ((item.GetType() == typeof(FrmLSKarton)) && (((FrmLSKarton)item).karton == LKartoni.Schetovodna))
                 {
                     item.WindowState = FormWindowState.Normal;
                     item.BringToFront();
                     return;
                 }
 
-            (new LSFaza.FrmLSKarton(LSFaza.LKartoni.Schetovoden)).Show(this);
+            (new FrmLSKarton(LKartoni.Schetovodna)).Show(this);
         }
 
         private void LSMI_SSKarton_Click(object sender, System.EventArgs e)
         {
             foreach (Form item in this.OwnedForms)
-                if ((item.GetType() == typeof(LSFaza.FrmLSKarton)) && (((LSFaza.FrmLSKarton)item).karton == LSFaza.LKartoni.SsDoc))
+                if ((item.GetType() == typeof(FrmLSKarton)) && (((FrmLSKarton)item).karton == LKartoni.StariSumi))
                 {
                     item.WindowState = FormWindowState.Normal;
                     item.BringToFront();
                     return;
                 }
 
-            (new LSFaza.FrmLSKarton(LSFaza.LKartoni.SsDoc)).Show(this);
+            (new FrmLSKarton(LKartoni.StariSumi)).Show(this);
         }
 
         private void LSMI_POKarton_Click(object sender, System.EventArgs e)
         {
             foreach (Form item in this.OwnedForms)
-                if ((item.GetType() == typeof(LSFaza.FrmLSKarton)) && (((LSFaza.FrmLSKarton)item).karton == LSFaza.LKartoni.POdoc))
+                if ((item.GetType() == typeof(FrmLSKarton)) && (((FrmLSKarton)item).karton == LKartoni.PlatenOtpusk))
                 {
                     item.WindowState = FormWindowState.Normal;
                     item.BringToFront();
                     return;
                 }
 
-            (new LSFaza.FrmLSKarton(LSFaza.LKartoni.POdoc)).Show(this);
+            (new FrmLSKarton(LKartoni.PlatenOtpusk)).Show(this);
         }
 
         private void LSMI_Nomenklaturi_Click(object sender, System.EventArgs e)
         {
-            new LSFaza.FrmLSNomenklaturi().ShowDialog(this);
+            new FrmLSNomenklaturi().ShowDialog(this);
         }
 
         private void LSMI_NovMaket_Click(object sender, System.EventArgs e)
@@ -163,7 +163,7 @@ namespace Zaplati
 
         private void LSMI_Dokumenti_Click(object sender, System.EventArgs e)
         {
-            new LSFaza.FrmLSDokumenti().ShowDialog(this);
+            new FrmLSDokumenti().ShowDialog(this);
         }
 
         private void LSMI_SprNaz_Click(object sender, System.EventArgs e)
@@ -178,7 +178,7 @@ namespace Zaplati
 
         private void LSMI_Statno_Click(object sender, System.EventArgs e)
         {
-            new LSFaza.FrmLSStatno().ShowDialog(this);
+            new FrmLSStatno().ShowDialog(this);
         }
 
         private void LSMI_NOMGSchet_Click(object sender, EventArgs e)

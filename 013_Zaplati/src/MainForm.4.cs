@@ -8,7 +8,6 @@ using System.Data;
 using System.IO;
 using System.Xml.XPath;
 using static Zaplati.ZPGlobal.Global;
-using static DBZaplatiCreate.DBCreateGrId;
 
 
 
@@ -112,13 +111,13 @@ namespace Zaplati
                             switch (rod)
                             {
                                 case 0:
-                                    sshab.rodeni = FilterRodeni.nerodeni;
+                                    sshab.rodeni = FilterRodeni.bezuslovno;
                                     break;
                                 case 1:
-                                    sshab.rodeni = FilterRodeni.predi_60;
+                                    sshab.rodeni = FilterRodeni.predi60;
                                     break;
                                 case 2:
-                                    sshab.rodeni = FilterRodeni.sled_59;
+                                    sshab.rodeni = FilterRodeni.sled59;
                                     break;
                             }
                             sshab.voKododove = "";
@@ -301,19 +300,19 @@ namespace Zaplati
                         "d-MM-yyyy",
                         "dd-M-yyyy",
                         "d-M-yyyy"}, null, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
-                    // An unrecognised rodeni value falls back to nerodeni, the same as
+                    // An unrecognised rodeni value falls back to bezuslovno, the same as
                     // "bezuslovno".
-                    FilterRodeni filterRodeni = FilterRodeni.nerodeni;
+                    FilterRodeni filterRodeni = FilterRodeni.bezuslovno;
                     switch (rodeni)
                     {
                         case "bezuslovno":
-                            filterRodeni = FilterRodeni.nerodeni;
+                            filterRodeni = FilterRodeni.bezuslovno;
                             break;
                         case "predi60":
-                            filterRodeni = FilterRodeni.predi_60;
+                            filterRodeni = FilterRodeni.predi60;
                             break;
                         case "sled59":
-                            filterRodeni = FilterRodeni.sled_59;
+                            filterRodeni = FilterRodeni.sled59;
                             break;
                     }
 
@@ -353,30 +352,30 @@ select ident_current('rekapitulacii')"
                     // found in neither dictionary therefore drops that row without a message.
                     switch (rekElemZap)
                     {
-                        case VedRecap.RekElementi.SUMA_BRUTO:
-                        case VedRecap.RekElementi.SUMA_OSN_PL_NAU:
-                        case VedRecap.RekElementi.SUMA_OSN_MED:
-                        case VedRecap.RekElementi.SUMA_ZASTR_RABOT:
-                        case VedRecap.RekElementi.SUMA_OT:
-                        case VedRecap.RekElementi.SUMA_NO:
-                        case VedRecap.RekElementi.SUMA_DRUGO:
-                        case VedRecap.RekElementi.SUMA_OS_PRI_RAZVALQNE:
-                        case VedRecap.RekElementi.SUMA_OS_PRI_NESPAZVANE:
-                        case VedRecap.RekElementi.SUMA_OS_PRI_ROJD:
-                        case VedRecap.RekElementi.SUMA_OS_RISK:
-                        case VedRecap.RekElementi.SUMA_OS_USILEN:
-                        case VedRecap.RekElementi.SUMA_DOHOD:
+                        case VedRecap.RekElementi.FRZ_Vsichko:
+                        case VedRecap.RekElementi.FRZ_OsD:
+                        case VedRecap.RekElementi.ZO_OsD:
+                        case VedRecap.RekElementi.DOO_Vsichko:
+                        case VedRecap.RekElementi.BOL_Vsichko:
+                        case VedRecap.RekElementi.KT222_Vsichko:
+                        case VedRecap.RekElementi.NACH_Vsichko:
+                        case VedRecap.RekElementi.SOC_Vsichko:
+                        case VedRecap.RekElementi.UDR_Vsichko:
+                        case VedRecap.RekElementi.UDRRAB_Vsichko:
+                        case VedRecap.RekElementi.FRZ_Vsichko_jeni:
+                        case VedRecap.RekElementi.Chisto:
+                        case VedRecap.RekElementi.SOC_ZKPO:
                             peroIdZap = (int)rekElemZap;
                             break;
-                        case VedRecap.RekElementi.PROCENT_MESEC:
-                        case VedRecap.RekElementi.PROCENT_KGP:
+                        case VedRecap.RekElementi.SSS:
+                        case VedRecap.RekElementi.SSS_maiki:
                             peroIdZap = (int)rekElemZap;
                             // For percentage elements the stored percentage is the pero_kod value.
                             // The procent read from the file is overwritten.
                             procent = peroKod;
                             break;
-                        case VedRecap.RekElementi.DNI_MESEC:
-                        case VedRecap.RekElementi.DNI_KGP:
+                        case VedRecap.RekElementi.OtrDni:
+                        case VedRecap.RekElementi.BroiKad:
                             peroIdZap = (int)rekElemZap;
                             // For day elements the file carries the day count in suma. It is
                             // truncated into dni and the amount is zeroed, e.g. suma 21.6 gives
@@ -384,7 +383,7 @@ select ident_current('rekapitulacii')"
                             dni = (int)suma;
                             suma = 0;
                             break;
-                        case VedRecap.RekElementi.PERO:
+                        case VedRecap.RekElementi.UDR:
                             // PERO looks in deductions first, while the default branch looks in
                             // accruals first. A code present in both gets a different pero id
                             // depending on the element.

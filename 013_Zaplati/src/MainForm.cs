@@ -228,6 +228,7 @@ namespace Zaplati
             Thread.CurrentThread.CurrentUICulture.NumberFormat.PercentDecimalSeparator = ".";
             Thread.CurrentThread.CurrentUICulture.NumberFormat.PercentGroupSeparator = "";
 
+            ZapisStanciq();
 
             Global.usrSettings = new ZPUsrSettings(false, Global.userLogin);
             // Runs in the constructor, before MainForm_Load reads the working month. It gets
@@ -425,6 +426,8 @@ namespace Zaplati
             DostapAdminMI.Visible = Global.prava.administrator;
             SeparatorPrAdminMI.Visible = Global.prava.administrator;
 
+            ZabraniMenutaReg();
+
             // Must run before the next line. SSOtvarqne copies StariSumiFMI.Enabled, which this
             // call may have just turned off.
             ZabraniMenutaPrava();
@@ -511,12 +514,12 @@ namespace Zaplati
         private void ZabraniMenutaReg()
         {
             // забрана на менютата според регистрацията
-            if ((Global.registraciq.zapModuli & CZapModuli.cmZpKadri) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Заплати) == 0)
             {
                 // Disabling the parent item makes its whole submenu unreachable.
                 this.SchetFMI.Enabled = false;      // за цялото меню
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmNomenklaturi) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Личен_състав) == 0)
             {
                 this.LSMI_Konfig.Enabled = false;
                 this.LSMI_Karton.Enabled = false;
@@ -527,57 +530,57 @@ namespace Zaplati
                 this.LSMI_SprNaz.Enabled = false;
                 this.LSMI_NOMGSchet.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmStatno) == 0)      // за цялото меню
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Щатно_разписание) == 0)      // за цялото меню
             {
                 this.LSMI_Statno.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmSdelno) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Сделно) == 0)
             {
                 this.SdelnoMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmParichkiServiz) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Параграфи) == 0)
             {
                 this.ParServMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmShemiNaOsiguryavaneto) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Счетоводни_схеми) == 0)
             {
                 this.SchShemiSMI.Enabled = false;
             }
             // The UP module covers three separate items, so all three are disabled together.
-            if ((Global.registraciq.zapModuli & CZapModuli.cmUP) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.УП2_УП3_БТ) == 0)
             {
                 this.UP2SMI.Enabled = false;
                 this.UP3SMI.Enabled = false;
                 this.BiuroTrudSMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmStatistikari) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Статистика) == 0)
             {
                 this.StatSMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmForma76) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Форма_76) == 0)
             {
                 this.forma76SMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmDanScpravki) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Данъчни_справки) == 0)
             {
                 this.DanSprSMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmPOP) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.НОИ_ПОП) == 0)
             {
                 this.POPNOISMI.Enabled = false;
                 this.DnevnikNOISMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmD1) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.НАП_Декларации) == 0)
             {
                 this.D1NOISMI.Enabled = false;
                 this.D6NOISMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmTraditeli) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.НАП_уведомления) == 0)
             {
                 this.chl123TrDSMI.Enabled = false;
                 this.chl62TrDSMI.Enabled = false;
             }
-            if ((Global.registraciq.zapModuli & CZapModuli.cmVanshen) == 0)
+            if ((Global.registraciq.zapModuli & ZaplatiModuli.Външни_данни) == 0)
             {
                 this.VanshniParMI.Enabled = false;
             }

@@ -782,7 +782,7 @@ namespace Zaplati
 
 		public void PopalniCB()
 		{
-			PeroCollection pc = new PeroCollection(TipPeroCollection.Vsichki);
+			PeroCollection pc = new PeroCollection(TipPeroCollection.vsichki);
 			this.cbNach.BeginUpdate();
 			this.cbUdr.BeginUpdate();
 
@@ -964,7 +964,7 @@ namespace Zaplati
 			// other filters.
 			if(rbNCC19.Checked)
 			{
-				pc = schet.pera.PeraPoTip(TIP_PERO.NCC19);
+				pc = schet.pera.PeraPoTip(TIP_PERO.t12_CC19_TYPE);
 				pc.Dobavi(this.schet.osigNCC19);
 			}
 			else
@@ -1122,8 +1122,8 @@ namespace Zaplati
 			if(pero.IsDOD())
 			{
 				// A period may hold only one income tax item of the three kinds.
-				if( schet.pera[TIP_PERO.DOD_Trud] != null || schet.pera[TIP_PERO.DOD_pensia] != null ||
-					schet.pera[TIP_PERO.DOD_Izplata] != null)
+				if( schet.pera[TIP_PERO.t40_DOD_TYPE] != null || schet.pera[TIP_PERO.t41_DODI_TYPE] != null ||
+					schet.pera[TIP_PERO.t48_ADOD_TYPE] != null)
 				{
 					MessageBox.Show(this, "Вече имате въведено перо за данък общ доход!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
@@ -1145,7 +1145,7 @@ namespace Zaplati
 							if(i!=schet.ixClSchetovodna && Global.kad.schet[i].pera[pero.kodPero, pero.nachislenie]==null)
 							{
 								pero.schetovodna = Global.kad.schet[i];
-								pero.DobaviDB();
+								pero.DobaviDB(null);
 								Global.kad.schet[i].pera.Dobavi(pero);
 							}
 						}
@@ -1153,8 +1153,8 @@ namespace Zaplati
 				}
 			}
 
-			if(add && pero.tipPero!=TIP_PERO.Korekciq99 && pero.tipPero!=TIP_PERO.Korekciq98)		schet.pera.Dobavi(pero);
-			else if(pero.tipPero==TIP_PERO.Korekciq99 || pero.tipPero==TIP_PERO.Korekciq98)		this.schet.korekcii.Dobavi(pero);
+			if(add && pero.tipPero!=TIP_PERO.t99_CORDOP_TYPE && pero.tipPero!=TIP_PERO.t98_CORRECT_TYPE)		schet.pera.Dobavi(pero);
+			else if(pero.tipPero==TIP_PERO.t99_CORDOP_TYPE || pero.tipPero==TIP_PERO.t98_CORRECT_TYPE)		this.schet.korekcii.Dobavi(pero);
 
 			this.schet.SmetniSumi();
 			PokajiPera();
@@ -1304,13 +1304,13 @@ namespace Zaplati
 						Global.appSettings.configuration.AppSettings.Settings[ZPAppSettings.AppOpcii.ZapazvaneIstoriq.ToString()].Value == "False")
 					{
 						os.otsastviq.RemoveAt(ix);
-						schet.otsastviq[sp.pero.kodPero, lb==lbNach].ObnoviDB();
+						schet.otsastviq[sp.pero.kodPero, lb==lbNach].ObnoviDB(null);
 					}
 					else
 					{
-						os.IztriiDB();
+						os.IztriiDB(null);
 						os.otsastviq.RemoveAt(ix);
-						os.DobaviDB();
+						os.DobaviDB(null);
 					}
 
 					schet.otsastviq = schet.otsastviq;
@@ -1328,11 +1328,11 @@ namespace Zaplati
 					{
 						Pero kor = sp.pero;
 
-						if(kor.IztriiDB())
+						if(kor.IztriiDB(null))
 						{
 							schet.korekcii.IztriiPoStoinost(kor);
 
-							if(kor.tipPero==TIP_PERO.Korekciq99)
+							if(kor.tipPero==TIP_PERO.t99_CORDOP_TYPE)
 							{
 								// A correction of a kind 3 item also has a twin with the opposite
 								// korNach, which is removed the same way.
@@ -1342,7 +1342,7 @@ namespace Zaplati
 									schet.korekcii.IztriiPoStoinost(kor);
 								}
 							}
-							else if((kor.tipPero==TIP_PERO.Korekciq98))
+							else if((kor.tipPero==TIP_PERO.t98_CORRECT_TYPE))
 							{
 								if(Pero.NachUdr(((Tip98)kor).korPero.tipPero)==3)
 								{
@@ -1356,7 +1356,7 @@ namespace Zaplati
 					{
 						// Items leave memory only when the database delete succeeds, so the two
 						// stay in step.
-						if( schet.pera.SadarjaPero(sp.pero) && sp.pero.IztriiDB())
+						if( schet.pera.SadarjaPero(sp.pero) && sp.pero.IztriiDB(null))
 						{
 							// Items of kind 3 live on both sides; flipping nachislenie removes the
 							// twin entry on the other side as well.
@@ -1382,7 +1382,7 @@ namespace Zaplati
 										{
 											if(Global.kad.schet[j].pera[sp.pero.kodPero, sp.pero.nachislenie]!=null)
 											{
-												if(Global.kad.schet[j].pera[sp.pero.kodPero, sp.pero.nachislenie].IztriiDB())
+												if(Global.kad.schet[j].pera[sp.pero.kodPero, sp.pero.nachislenie].IztriiDB(null))
 													Global.kad.schet[j].pera.IztriiPoStoinost(sp.pero);
 											}
 										}
@@ -1395,7 +1395,7 @@ namespace Zaplati
                             // amount; an open FrmNadvzetiSumi is redrawn to show it.
                             if (!sp.pero.nachislenie && sp.pero.kodPero == new FrmNadvzetiSumi.NastroikiMinusi().kodPero && MessageBox.Show(this, "Искате ли да изтриете съответстваща надвзета сума ако има такава?", "Изтриване на възстановен минус", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
-                                new Minus((int)Global.kad.kadID, Global.rabMesec, sp.pero.sumaPero, Minus.TipMinus.ot_zaplati, "").IztriiDB();
+                                new Minus((int)Global.kad.kadID, Global.rabMesec, sp.pero.sumaPero, Minus.TipMinus.VazstanovenaSumaVed, "").IztriiDB();
                                 if (Application.OpenForms["FrmNadvzetiSumi"] != null)
                                     Application.OpenForms["FrmNadvzetiSumi"].Refresh();
                             }
@@ -1409,7 +1409,7 @@ namespace Zaplati
 				if(MessageBox.Show(this, "Изтрихте всички пера за този период от счетоводната информация.\nИскате ли да изтриете периода?",
 					this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
-					if(schet.IztriiPromenena())
+					if(schet.IztriiPromenena(null))
 					{
 						int i = cbPeriod.SelectedIndex - 1;
 						cbPeriod.Items.RemoveAt(cbPeriod.SelectedIndex);
@@ -1791,10 +1791,10 @@ namespace Zaplati
 
 			// Predi60 templates are meant for people born before 1960 and Sled60 for those born in
 			// 1960 or later; a mismatch asks before going on.
-			if( (rojden.Year > 1959 && shablon.rodeni == FilterRodeni.Predi60) ||
-				(rojden.Year < 1960 && shablon.rodeni == FilterRodeni.Sled60))
+			if( (rojden.Year > 1959 && shablon.rodeni == FilterRodeni.predi60) ||
+				(rojden.Year < 1960 && shablon.rodeni == FilterRodeni.sled59))
 				if(MessageBox.Show(this, "Избраният шаблон е за родени " + (
-                    shablon.rodeni==FilterRodeni.Predi60 ? "преди 1960г.!" : "след 1959г.!") + " Сигурни ли сте, че искате да добавите перата от този шаблон?",
+                    shablon.rodeni==FilterRodeni.predi60 ? "преди 1960г.!" : "след 1959г.!") + " Сигурни ли сте, че искате да добавите перата от този шаблон?",
             		    this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 				return;
 
@@ -1813,7 +1813,7 @@ namespace Zaplati
 						case DialogResult.Yes:
 							schet.pera[pc_temp[i].kodPero, pc_temp[i].nachislenie] = pc_temp[i];
 							pc_temp[i].schetovodna = this.schet;
-							pc_temp[i].ObnoviDB();
+							pc_temp[i].ObnoviDB(null);
 							break;
 					}
 				}
@@ -1821,7 +1821,7 @@ namespace Zaplati
 				{
 					pc_temp[i].schetovodna = this.schet;
 					// A new item joins the period only if the database insert succeeds.
-					if(pc_temp[i].DobaviDB())
+					if(pc_temp[i].DobaviDB(null))
 						schet.pera.Dobavi(pc_temp[i]);
 				}
 			}
@@ -1834,9 +1834,9 @@ namespace Zaplati
 			VOCollection voc = new VOCollection(false);
 			voc.Dobavi(vo);
 
-			Shablon_VO shablon = new Shablon_VO(imeShablon, predi60 ? FilterRodeni.Predi60 : FilterRodeni.Sled60, voc, pera, Global.rabMesec);
+			Shablon_VO shablon = new Shablon_VO(imeShablon, predi60 ? FilterRodeni.predi60 : FilterRodeni.sled59, voc, pera, Global.rabMesec);
 
-			shablon.DobaviDB();
+			shablon.DobaviDB(null);
 		}
 
 		private void FrmSchetovodna_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)

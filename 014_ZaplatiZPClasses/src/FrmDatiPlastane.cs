@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using Zaplati.ZPGlobal;
-using cKalendar;
 
 
 namespace Zaplati.ZPClasses {

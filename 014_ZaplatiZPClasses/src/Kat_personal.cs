@@ -61,6 +61,12 @@ namespace Zaplati.ZPClasses
 
         }
 
+        public Kat_personal(Kat_personal kp)
+        {
+            iNom = kp.iNom;
+            sIme = kp.sIme;
+        }
+
         public Kat_personal(int Nom, string Ime)
         {
             iNom = Nom;
@@ -92,6 +98,29 @@ namespace Zaplati.ZPClasses
             {
                 sIme = value;
             }
+        }
+
+        /// <summary>
+        /// Група на категорията: кодът ѝ е първата буква от наименованието (напр. "А. Ръководители").
+        /// </summary>
+        public class Grupa
+        {
+            private string sGrKod;
+
+            public Grupa(string grKod)
+            {
+                sGrKod = grKod;
+            }
+
+            public string grKod
+            {
+                get { return sGrKod; }
+            }
+        }
+
+        public Grupa grupa
+        {
+            get { return new Grupa(String.IsNullOrEmpty(sIme) ? "" : sIme.Substring(0, 1)); }
         }
 
         /// <summary>
@@ -184,6 +213,43 @@ namespace Zaplati.ZPClasses
         public override int GetHashCode()
         {
             return iNom;
+        }
+
+        /// <summary>
+        /// Adds the category with its number and name.
+        /// </summary>
+        public bool DobaviDB(SqlTransaction trans)
+        {
+            SqlCommand sqlComm = new SqlCommand();
+
+            sqlComm.CommandText = "insert into kat_personal (kgp_nom, kgp_ime) values (@nom, @ime)";
+            sqlComm.Parameters.AddWithValue("@nom", iNom);
+            sqlComm.Parameters.AddWithValue("@ime", sIme ?? "");
+            if (trans == null)
+                sqlComm.Connection = new SqlConnection(Global.strPredprConn);
+            else
+            {
+                sqlComm.Transaction = trans;
+                sqlComm.Connection = trans.Connection;
+            }
+            try
+            {
+                if (sqlComm.Connection.State == ConnectionState.Closed)
+                    sqlComm.Connection.Open();
+                sqlComm.ExecuteNonQuery();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message, "Kat_personal::DobaviDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            finally
+            {
+                if (trans == null)
+                    sqlComm.Connection.Close();
+            }
+
+            return true;
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data;
-using custKalendarLib;
 
 namespace Zaplati.ZPClasses
 {
@@ -382,7 +381,7 @@ namespace Zaplati.ZPClasses
                 }
             }
 
-            decimal fSumaZaAv = schet.SumaOsD(VidOsD.FRZ);
+            decimal fSumaZaAv = schet.SumaOsD(VidOsD.FRZ, bKor);
 
             // If the advance is more than the FRZ base it is capped only when that base is already
             // at the account's maximum; otherwise the user is warned and the larger advance is
@@ -482,7 +481,7 @@ namespace Zaplati.ZPClasses
                         // income totaliser value, for example income 1200 against an OsD base of
                         // 1500 gives 1200.
                         if (schet.schetovodni.sumatoriOsd[(int)sumKod.s_netoSuma].pera.SadarjaPero(objPero))
-                            fStoinost = Math.Min(schet.SumaSumator(schet.schetovodni.sumatoriOsd[(int)VidOsD.Doxod], 1, bKor, otKorMesec, SravnenieData.predi, true), schet.SumaOsD((VidOsD)varOsD, otKorMesec, SravnenieData.predi));
+                            fStoinost = Math.Min(schet.SumaSumator(schet.schetovodni.sumatoriOsd[1], 1, bKor, otKorMesec, SravnenieData.predi, true), schet.SumaOsD((VidOsD)varOsD, otKorMesec, SravnenieData.predi));
                         else
                             fStoinost = schet.SumaOsD((VidOsD)varOsD, otKorMesec, SravnenieData.predi);
                         if (lstVidOsd[varOsD][0].Count == 0)

@@ -6,11 +6,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPKadri;
 using Zaplati;
 using Pechat;
-using Lbr.Gragni;
-using Abstracto;
 
 namespace Zaplati.ZPClasses
 {

@@ -1177,7 +1177,7 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public virtual void ZarediSchetovodna(Int32 schetID)
         {
-            csSchet = new Schetovodna(schetID);
+            csSchet = new Schetovodna(schetID, (KadarCollection)null);
             if( csSchet.schetID > 0 ) ZarediDanniSchet();
             bSmetnataSuma = csSchet.prikliucheniSumi;
             
@@ -1188,7 +1188,7 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public virtual void ZarediSchetovodna(Int32 schetID, SqlConnection conn)
         {
-            csSchet = new Schetovodna(schetID);
+            csSchet = new Schetovodna(schetID, (KadarCollection)null);
             if (csSchet.schetID > 0) ZarediDanniSchet(conn);
         }
 

@@ -234,7 +234,7 @@ namespace Zaplati.ZPClasses
 			return pc;
 		}
 
-		public PeroCollection PeraPoTip(TIP_PERO[] tipove)
+		public PeroCollection PeraPoTip(params TIP_PERO[] tipove)
 		{
 			PeroCollection pc = new PeroCollection();
 			System.Collections.Generic.List<TIP_PERO> l = new System.Collections.Generic.List<TIP_PERO>(tipove);
@@ -266,7 +266,7 @@ namespace Zaplati.ZPClasses
 					spisakNach.Add(ie.Current);
 		}
 
-		public void DobaviPoTipPero(TIP_PERO[] tipove)
+		public void DobaviPoTipPero(params TIP_PERO[] tipove)
 		{
 			SqlConnection predprConn = new SqlConnection(Global.strPredprConn);
 			SqlCommand selCmd = new SqlCommand();
@@ -320,7 +320,7 @@ namespace Zaplati.ZPClasses
 			reader.Close();
 		}
 
-		public void IztriiPoTipPero(TIP_PERO[] tipove)
+		public void IztriiPoTipPero(params TIP_PERO[] tipove)
 		{
 			System.Collections.Generic.List<TIP_PERO> l = new System.Collections.Generic.List<TIP_PERO>(tipove);
 			// i-- after RemoveAt makes the next pass look at the item that moved into the removed

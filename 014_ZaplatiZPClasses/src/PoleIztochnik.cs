@@ -857,6 +857,44 @@ namespace Zaplati.ZPClasses
         }
 
         /// <summary>
+        /// Renames the entry with this code and change date.
+        /// </summary>
+        public bool ObnoviDB(SqlTransaction trans)
+        {
+            SqlCommand myCommand = new SqlCommand();
+            if (trans == null)
+                myCommand.Connection = new SqlConnection(ZPGlobal.Global.strPredprConn);
+            else
+            {
+                myCommand.Transaction = trans;
+                myCommand.Connection = trans.Connection;
+            }
+            myCommand.CommandText = "update oid set oid_ime = @ime where oid_kod = @kod and oid_data_promqna = @data";
+            myCommand.Parameters.AddWithValue("@ime", sIme ?? "");
+            myCommand.Parameters.AddWithValue("@kod", iKod);
+            myCommand.Parameters.AddWithValue("@data", dData_promqna);
+
+            try
+            {
+                if (myCommand.Connection.State == ConnectionState.Closed)
+                    myCommand.Connection.Open();
+
+                myCommand.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Oid::ObnoviDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            finally
+            {
+                if (trans == null)
+                    myCommand.Connection.Close();
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Removes only the row matching code, date and name exactly. No match is not an error and
         /// still returns true.
         /// </summary>

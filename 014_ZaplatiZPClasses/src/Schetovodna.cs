@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 using Zaplati.ZPGlobal;
-using custKalendarLib;
 using Pechat;
 
 namespace Zaplati.ZPClasses
@@ -1638,7 +1637,7 @@ namespace Zaplati.ZPClasses
                     Tip99 PeroC = (Tip99)clKorekcii[i];
                     if (PeroC.korPero.kodPero == prkod 
                         && ((PeroC.mesec == korMesec && sr == SravnenieData.ravno)
-                        || (PeroC.mesec < korMesec && sr == SravnenieData.pred)
+                        || (PeroC.mesec < korMesec && sr == SravnenieData.predi)
                         || (PeroC.mesec > korMesec && sr == SravnenieData.sled)))
                     {
                         suma += PeroC.sumaPero;
@@ -1646,6 +1645,11 @@ namespace Zaplati.ZPClasses
                 }
             }
             return Math.Round(suma, 2, MidpointRounding.AwayFromZero);
+        }
+        /// <summary>Смята суми по суматорни колекции с корекциите, както ги показва суматорът</summary>
+        public decimal SumaSumator(Sumator sum, int skod)
+        {
+            return SumaSumator(sum, skod, true);
         }
         /// <summary>Смята суми по суматорни колекции</summary>
         /// <param name="sum">Суматорна колекция</param>
@@ -2143,7 +2147,7 @@ namespace Zaplati.ZPClasses
                     if (((Tip99)clKorekcii[i]).korPero.kodPero == kod && ((Tip99)clKorekcii[i]).korPero.nachislenie == nach
                         && (otMes == ((Tip99)clKorekcii[i]).mesec && sr == SravnenieData.ravno
                             || otMes < ((Tip99)clKorekcii[i]).mesec && sr == SravnenieData.sled
-                            || otMes > ((Tip99)clKorekcii[i]).mesec && sr == SravnenieData.pred
+                            || otMes > ((Tip99)clKorekcii[i]).mesec && sr == SravnenieData.predi
                             ))
                     {
                         suma += sm;

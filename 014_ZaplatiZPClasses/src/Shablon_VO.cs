@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace Zaplati.ZPClasses
 {
     using Zaplati.ZPGlobal;
-    using Zaplati.ZPGlobal.Clipboard;
+    using static Zaplati.ZPGlobal.Clipboard;
     /// <summary>
     /// A named template that pairs kinds of insured persons with pay items for one working month.
     /// </summary>

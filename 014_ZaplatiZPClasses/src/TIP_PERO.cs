@@ -84,9 +84,37 @@ namespace Zaplati.ZPClasses
 	    t90_VAUCHER_TYPE                           =90,
 	    t96_OsD_TYPE                               =96,
         /// <summary>
-        /// 98 and 99 are the highest values in the enum.
+        /// 98 and 99 are the highest type numbers stored in pera.pero_tip.
         /// </summary>
         t98_CORRECT_TYPE	                       =98,
-        t99_CORDOP_TYPE	                           =99
+        t99_CORDOP_TYPE	                           =99,
+        /// <summary>
+        /// Types named by the payroll and recapitulation code (012) with no stored type number:
+        /// 1001 and up lie outside every pero_tip in use, so no stored item has these types.
+        /// </summary>
+        Glavnici                                   =1001,
+        SocZadyljitelno                            =1002,
+        VnesiNaNoviKrediti                         =1003,
+        VyvediOtNoviKrediti                        =1004,
+        OstavqsteSumiPoAnalitichniPerosalneSumi    =1005,
+        Bolnichen                                  =1006,
+        ReversivnoBezNPR                           =1007,
+        ReversivnoSNPR                             =1008,
+        PERO_UDRAGENO_VZEMANE                      =1009,
+        KorekciaOsD                                =1010,
+        foniWDPs                                   =1011,
+        saraziPD                                   =1012,
+        plashtane                                  =1013,
+        plashtaneDobr                              =1014,
+        izplashtane                                =1015,
+        izplashtaneDobr                            =1016,
+        danachnaKrPr                               =1017,
+        zaplashtaneSIPP                            =1018,
+        Mat_30dni                                  =1019,
+        Mat_45dni                                  =1020,
+        Mat_395dni                                 =1021,
+        Otsastvie                                  =1022,
+        Otsastvie_vtoriZaeti                       =1023,
+        TIP_MaternitetBezOsiguriavanePoSt6         =1024
     }
 }

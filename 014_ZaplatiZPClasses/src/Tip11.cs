@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
 using Microsoft.VisualBasic;
-using custKalendarLib;
 using Pechat;
 
 namespace Zaplati.ZPClasses

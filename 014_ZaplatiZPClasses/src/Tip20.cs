@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using Microsoft.VisualBasic;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPClasses.ZPKDV;
 
 namespace Zaplati.ZPClasses
 {

@@ -2,8 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPTools;
-using Zaplati.Kalendar;
 
 namespace Zaplati.ZPClasses
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPLogic;
 
 namespace Zaplati.ZPClasses
 {

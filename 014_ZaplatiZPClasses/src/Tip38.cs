@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPLogic;
 
 namespace Zaplati.ZPClasses
 {

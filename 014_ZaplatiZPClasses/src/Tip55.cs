@@ -37,7 +37,7 @@ namespace Zaplati.ZPClasses
         // Parameterless form used for a new item: manual amount of zero, not computed.
         public Tip55() 
         {
-            enTipPero = Pero.TIP_PERO.t55_PZ_TYPE;
+            enTipPero = TIP_PERO.t55_PZ_TYPE;
             fSuma = 0;
             bSmqtaneSuma = false;
         }

@@ -21,7 +21,7 @@ namespace Zaplati.ZPClasses
         // Percent applied to the insurable-income base chosen by enVariant. Both are stored in
         // double1 and int1, the variant as its integer value.
         protected decimal fProcent;
-        protected Pero.VidOsD enVariant;
+        protected VidOsD enVariant;
 
         public Tip64(int pero_id, int schet_id)
             : base(pero_id)
@@ -38,9 +38,9 @@ namespace Zaplati.ZPClasses
         // A new item starts at zero percent on the FRZ base.
         public Tip64()
         {
-            enTipPero = Pero.TIP_PERO.t64_LO_TYPE;
+            enTipPero = TIP_PERO.t64_LO_TYPE;
             fProcent = 0;
-            enVariant = Pero.VidOsD.FRZ;
+            enVariant = VidOsD.FRZ;
         }
 
         public decimal procent
@@ -49,7 +49,7 @@ namespace Zaplati.ZPClasses
             set { fProcent = value; }
         }
 
-        public Pero.VidOsD variant
+        public VidOsD variant
         {
             get { return enVariant; }
             set { enVariant = value; }
@@ -226,16 +226,16 @@ namespace Zaplati.ZPClasses
             // A copy of the shared list is edited so that removing entries leaves Pero.lstOsD
             // unchanged.
             Dictionary<VidOsD, string> osds = Kopirane<Dictionary<VidOsD, string>>.Kopirai(Pero.lstOsD);           
-            osds.Remove(Pero.VidOsD.Neplaten);
-            osds.Remove(Pero.VidOsD.Obezsteteniq);
-            osds.Remove(Pero.VidOsD.OblagS);
+            osds.Remove(VidOsD.Neplaten);
+            osds.Remove(VidOsD.Obezsteteniq);
+            osds.Remove(VidOsD.OblagS);
             // The extra removals apply only when the type code is t60, which the constructors
             // never set on this class; a subclass could set it.
             if (enTipPero == TIP_PERO.t60_PROFS_TYPE)
             {
-                osds.Remove(Pero.VidOsD.NeplatenLichno);
-                osds.Remove(Pero.VidOsD.chl222);
-                osds.Remove(Pero.VidOsD.SocialniR);
+                osds.Remove(VidOsD.NeplatenLichno);
+                osds.Remove(VidOsD.chl222);
+                osds.Remove(VidOsD.SocialniR);
             }
 
             comboBox2.DataSource = new BindingSource(osds, null);
@@ -271,7 +271,7 @@ namespace Zaplati.ZPClasses
                 return;
             }
 
-            this.enVariant = (Pero.VidOsD)comboBox2.SelectedValue;
+            this.enVariant = (VidOsD)comboBox2.SelectedValue;
             this.fProcent = base_parsed;
 
             if (this.csSchet == null) return;

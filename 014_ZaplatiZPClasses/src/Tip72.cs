@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPTools;
 
 namespace Zaplati.ZPClasses
 {

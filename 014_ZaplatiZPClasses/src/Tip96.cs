@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaplati.ZPGlobal;
-using Zaplati.ZPODM;
 using System.Windows.Forms;
 using System.Resources;
 using System.Data.SqlClient;

@@ -9,7 +9,7 @@ namespace Zaplati.ZPClasses
     public class LSNomStoinosti : OperaciiDB
     {
         int iLsndID;
-        Zaplati.ZPClasses.TipDanni eTipDanni;
+        Zaplati.TipDanni eTipDanni;
         string sIme;
         public Hashtable stoinosti;
 
@@ -72,7 +72,7 @@ namespace Zaplati.ZPClasses
             get {return iLsndID;}
         }
         
-        public Zaplati.ZPClasses.TipDanni tipDanni
+        public Zaplati.TipDanni tipDanni
         {
             get {return eTipDanni;}
             set {eTipDanni = value;}
@@ -100,9 +100,9 @@ namespace Zaplati.ZPClasses
                 // so any member past 8 can never be set through this string.
                 for (int i = 0; i < 9; i++)
                 {
-                    if (((Zaplati.ZPClasses.TipDanni)i).ToString() == value)
+                    if (((Zaplati.TipDanni)i).ToString() == value)
                     {
-                        eTipDanni = (Zaplati.ZPClasses.TipDanni)i;
+                        eTipDanni = (Zaplati.TipDanni)i;
                         break;
                     }
                 }

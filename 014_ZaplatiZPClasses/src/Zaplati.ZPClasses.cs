@@ -6,9 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
-using custKalendarLib;
-using Zaplati.Pechat3;
-using Advances;
 
 namespace Zaplati.ZPClasses
 {

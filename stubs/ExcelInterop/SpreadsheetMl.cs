@@ -31,34 +31,34 @@ namespace Microsoft.Office.Interop.Excel
             {
                 w.WriteStartDocument();
                 w.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-                w.WriteStartElement("Workbook", Ss);
+                w.WriteStartElement("", "Workbook", Ss);
                 w.WriteAttributeString("xmlns", "ss", null, Ss);
-                w.WriteStartElement("Styles", Ss);
+                w.WriteStartElement("", "Styles", Ss);
                 foreach (KeyValuePair<string, string> st in styles)
                 {
-                    w.WriteStartElement("Style", Ss);
-                    w.WriteAttributeString("ID", Ss, st.Value);
-                    w.WriteStartElement("NumberFormat", Ss);
-                    w.WriteAttributeString("Format", Ss, st.Key);
+                    w.WriteStartElement("", "Style", Ss);
+                    w.WriteAttributeString("ss", "ID", Ss, st.Value);
+                    w.WriteStartElement("", "NumberFormat", Ss);
+                    w.WriteAttributeString("ss", "Format", Ss, st.Key);
                     w.WriteEndElement();
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
                 foreach (Worksheet ws in book.Worksheets)
                 {
-                    w.WriteStartElement("Worksheet", Ss);
-                    w.WriteAttributeString("Name", Ss, ws.Name);
-                    w.WriteStartElement("Table", Ss);
+                    w.WriteStartElement("", "Worksheet", Ss);
+                    w.WriteAttributeString("ss", "Name", Ss, ws.Name);
+                    w.WriteStartElement("", "Table", Ss);
                     SortedSet<int> cols = new SortedSet<int>(ws.columnFormats.Keys);
                     cols.UnionWith(ws.columnWidths.Keys);
                     foreach (int col in cols)
                     {
-                        w.WriteStartElement("Column", Ss);
-                        w.WriteAttributeString("Index", Ss, col.ToString(CultureInfo.InvariantCulture));
+                        w.WriteStartElement("", "Column", Ss);
+                        w.WriteAttributeString("ss", "Index", Ss, col.ToString(CultureInfo.InvariantCulture));
                         string f;
-                        if (ws.columnFormats.TryGetValue(col, out f)) w.WriteAttributeString("StyleID", Ss, StyleId(styles, f));
+                        if (ws.columnFormats.TryGetValue(col, out f)) w.WriteAttributeString("ss", "StyleID", Ss, StyleId(styles, f));
                         double width;
-                        if (ws.columnWidths.TryGetValue(col, out width)) w.WriteAttributeString("Width", Ss, width.ToString(CultureInfo.InvariantCulture));
+                        if (ws.columnWidths.TryGetValue(col, out width)) w.WriteAttributeString("ss", "Width", Ss, width.ToString(CultureInfo.InvariantCulture));
                         w.WriteEndElement();
                     }
                     int openRow = 0;
@@ -70,31 +70,37 @@ namespace Microsoft.Office.Interop.Excel
                         if (r != openRow)
                         {
                             if (openRow != 0) w.WriteEndElement();
-                            w.WriteStartElement("Row", Ss);
-                            w.WriteAttributeString("Index", Ss, r.ToString(CultureInfo.InvariantCulture));
+                            w.WriteStartElement("", "Row", Ss);
+                            w.WriteAttributeString("ss", "Index", Ss, r.ToString(CultureInfo.InvariantCulture));
                             openRow = r;
                         }
-                        w.WriteStartElement("Cell", Ss);
-                        w.WriteAttributeString("Index", Ss, c.ToString(CultureInfo.InvariantCulture));
-                        if (kv.Value.NumberFormat != null) w.WriteAttributeString("StyleID", Ss, StyleId(styles, kv.Value.NumberFormat));
+                        w.WriteStartElement("", "Cell", Ss);
+                        w.WriteAttributeString("ss", "Index", Ss, c.ToString(CultureInfo.InvariantCulture));
+                        if (kv.Value.NumberFormat != null) w.WriteAttributeString("ss", "StyleID", Ss, StyleId(styles, kv.Value.NumberFormat));
                         object v = kv.Value.Value;
                         if (v != null)
                         {
-                            w.WriteStartElement("Data", Ss);
+                            w.WriteStartElement("", "Data", Ss);
                             if (v is double)
                             {
-                                w.WriteAttributeString("Type", Ss, "Number");
+                                w.WriteAttributeString("ss", "Type", Ss, "Number");
                                 w.WriteString(((double)v).ToString("R", CultureInfo.InvariantCulture));
                             }
                             else if (v is bool)
                             {
-                                w.WriteAttributeString("Type", Ss, "Boolean");
+                                w.WriteAttributeString("ss", "Type", Ss, "Boolean");
                                 w.WriteString((bool)v ? "1" : "0");
                             }
                             else
                             {
-                                w.WriteAttributeString("Type", Ss, "String");
-                                w.WriteString((string)v);
+                                w.WriteAttributeString("ss", "Type", Ss, "String");
+                                // Line breaks as Excel writes them, &#10;.
+                                string[] lines = ((string)v).Split('\n');
+                                for (int i = 0; i < lines.Length; i++)
+                                {
+                                    if (i > 0) w.WriteCharEntity('\n');
+                                    w.WriteString(lines[i]);
+                                }
                             }
                             w.WriteEndElement();
                         }

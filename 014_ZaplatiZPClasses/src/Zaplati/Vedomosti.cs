@@ -31,7 +31,19 @@ namespace Zaplati
         /// <summary>
         /// MAX equals the count of groups, 10, and can size arrays indexed by this enum.
         /// </summary>
-        MAX
+        MAX,
+        /// <summary>
+        /// Groups that FrmVedLS leaves out of FrmIzborPole; they lie past MAX, so FrmIzborPole
+        /// (groups 0 to 9) never shows them and no field belongs to them.
+        /// </summary>
+        LS_Osig = MAX + 1,
+        LS_Ud,
+        Reg,
+        Lichen,
+        Drugi,
+        Var,
+        DrZap,
+        DrUd
     }
 
     public enum TipPeroCollection
@@ -56,10 +68,15 @@ namespace Zaplati
         chl222,
         FRZ_Soc,
         /// <summary>
-        /// Avans jumps to 9, leaving 5 to 8 unused, so the members after it run from 10 to 15 and
-        /// MAX is 16, not a count.
+        /// 5 to 8 are the kinds that Paragraf keeps apart: income, health insurance, unpaid and
+        /// other. Avans (Aq) is 9, the members after it run from 10 to 15 and MAX is 16.
         /// </summary>
+        Doxod = 5,
+        ZO,
+        Neopl,
+        Drug,
         Avans = 9,
+        Aq = Avans,
         OblagS,
         Obezsteteniq,
         Neplaten,
@@ -67,9 +84,38 @@ namespace Zaplati
         NeplatenLichno,
         ZO_Soc,
         /// <summary>
-        /// MAX is one past the last value, so an array sized by it has unused slots 5 to 8.
+        /// MAX is one past the last stored value; Tip99 uses it for "no variant".
         /// </summary>
-        MAX
+        MAX,
+        /// <summary>
+        /// Variants named by the recapitulation and ОсД 'Аванс' code (012) that no item can be
+        /// given (Pero.lstOsD offers none of them): past MAX, so no stored Tip96/Tip97 variant
+        /// matches them and Tip96 yields 0 for them.
+        /// </summary>
+        Zdp_oz = MAX + 1,
+        NeZdp_oz,
+        Oz_Ogn_Ppf,
+        Dzpb,
+        Dzpb2,
+        Dzpb3,
+        Zpbb,
+        Zpr,
+        PenOS,
+        DopOS,
+        ZdraveOS,
+        TrudMs,
+        Drugo,
+        DrugoG,
+        Vsichko,
+        F
+    }
+
+    /// <summary>
+    /// Кодове на служебните суматори в SchetovodnaCollection.sumatoriOsd.
+    /// </summary>
+    public enum sumKod
+    {
+        s_netoSuma = -513
     }
 
     public enum VidBremennost

@@ -134,7 +134,7 @@ namespace Zaplati.ZPGlobal
         public static string predpriqtieALIAS;
         public static ZPClasses.Prava prava;
         public static ZPClasses.Registraciq registraciq;
-        public static ZPAppSettings appSettings;
+        public static ZPAppSettings appSettings = new ZPAppSettings();
         public static ZPUsrSettings usrSettings;
         public static string dbServer;
         public static string tekushtPotrebitel;

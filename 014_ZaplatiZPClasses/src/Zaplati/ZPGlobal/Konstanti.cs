@@ -61,6 +61,17 @@ namespace Zaplati.ZPGlobal
         public const int dniBremRajdaneGlDete = 410;
         public const int dniBastaRajdaneDete = 15;
         public const int dniSledUvolnenie = 75;
+
+        /// <summary>
+        /// Employer summator "Здравно осигуряване": FrmPromBazi numbers the employer summators
+        /// -500 - index, and it is the ninth (index 8).
+        /// </summary>
+        public const int OsZOSumator = -508;
+        /// <summary>
+        /// Key in SchetovodnaCollection.sumatoriOsd for the ФРЗ + social expenses base: the
+        /// system summator ФРЗ (1); social expenses (3) are checked beside it.
+        /// </summary>
+        public const int FZSocSumator = 1;
     }
 
 }

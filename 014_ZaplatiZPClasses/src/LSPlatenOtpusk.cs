@@ -1,0 +1,79 @@
+using System;
+
+namespace Zaplati.ZPClasses
+{
+    /// <summary>
+    /// Платеният отпуск на служителя за година: полагаем (полето от личния състав с източник
+    /// LSPlatenOtpusk, индекс 1, за годината), използван (дните платен отпуск в старите суми за
+    /// месеците на годината) и остатък. Полета по индекс: 0 - година, 1 - полагаем, 2 -
+    /// използван, 3 - остатък.
+    /// </summary>
+    public class LSPlatenOtpusk
+    {
+        private int iGodina;
+        private int iPolagast;
+        private int iIzpolzvan;
+
+        public LSPlatenOtpusk(KadarCollection kc, int godina)
+        {
+            iGodina = godina;
+            if (kc == null)
+                return;
+
+            LS_poleCollection ls = kc.LS;
+            for (int i = 0; i < ls.Count; i++)
+            {
+                PoleIztochnik pi = ls[i].iztochnik;
+                if (pi != null && pi.klas == "LSPlatenOtpusk" && pi.poleIx == 1 && pi.poGodina == godina)
+                {
+                    string[] st = ls[i].stoinosti;
+                    if (st != null && st.Length > 0)
+                        int.TryParse(st[st.Length - 1], out iPolagast);
+                    break;
+                }
+            }
+
+            StariSumiGodina ssg = kc.stariSumi[godina];
+            if (ssg != null)
+            {
+                for (int m = 0; m < 12; m++)
+                    iIzpolzvan += ssg[m].plOtpDni;
+            }
+        }
+
+        public int godina
+        {
+            get { return iGodina; }
+        }
+
+        public int polagast
+        {
+            get { return iPolagast; }
+        }
+
+        public int izpolzvan
+        {
+            get { return iIzpolzvan; }
+        }
+
+        public int ostatak
+        {
+            get { return iPolagast - iIzpolzvan; }
+        }
+
+        public object this[int index, TipDanni tip]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return iGodina;
+                    case 1: return iPolagast;
+                    case 2: return iIzpolzvan;
+                    case 3: return ostatak;
+                    default: return 0;
+                }
+            }
+        }
+    }
+}

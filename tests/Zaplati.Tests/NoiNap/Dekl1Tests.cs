@@ -1,0 +1,75 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Xunit;
+using Zaplati.NoiNap;
+using Zaplati.ZPClasses;
+using Zaplati.ZPGlobal;
+
+namespace Zaplati.Tests.NoiNap
+{
+    public class Dekl1Tests : IClassFixture<NoiNapFirma>, IDisposable
+    {
+        readonly NoiNapFirma db;
+        readonly string dir;
+        readonly string oldDir;
+
+        public Dekl1Tests(NoiNapFirma db)
+        {
+            this.db = db;
+            Global.strPredprConn = Global.strMainConn = NoiNapFirma.ConnStr(db.Ime);
+            Global.rabMesec = Global.tekMesec = new DateTime(2024, 3, 1);
+            CultureInfo bg = new CultureInfo("bg-BG");
+            bg.NumberFormat.NumberDecimalSeparator = ".";
+            bg.NumberFormat.NumberGroupSeparator = "";
+            Thread.CurrentThread.CurrentCulture = bg;
+            oldDir = Environment.CurrentDirectory;
+            dir = Path.Combine(Path.GetTempPath(), "noinap1" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(dir);
+            Environment.CurrentDirectory = dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = oldDir;
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void AnEmployeeOfTheUnitGetsOneRecordInTheFileAndTheReport()
+        {
+            const int kadId = 5101;
+            // March 2024: rest days on the weekends, worked otherwise.
+            string otrd = "*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;";
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
+                "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
+                "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
+                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, @p1, '7701', 'Мария Иванова Петрова', '8501010000', 0, " +
+                "'1753-01-01', '1753-01-01', 2, 0, 0, 8, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', '1753-01-01', " +
+                "'1753-01-01', 0, 0, 0, 0, 0, 0, 5, 0, 0, 1, 12, 10, @p2)", kadId, new DateTime(2024, 3, 1), otrd);
+            db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, @p1, @p2)",
+                kadId, new DateTime(2020, 1, 1), new DateTime(9998, 12, 31));
+            db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@p0, @p1, @p2, 0, 0)",
+                kadId, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+
+            // "Добави" for the unit 7701, regular data: the records are written by the background job
+            // that FrmInfoEkran runs.
+            FrmNapDekl1 frm = new FrmNapDekl1();
+            ((System.Windows.Forms.RadioButton)frm.Controls.Find("rbZveno", true)[0]).Checked = true;
+            frm.Controls.Find("eZveno", true)[0].Text = "7701";
+            typeof(FrmNapDekl1).GetMethod("bDobavi_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(frm, new object[] { frm, EventArgs.Empty });
+            Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
+
+            string[] redove = File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251));
+            Assert.Single(redove);
+            Assert.StartsWith("\"121212121\",\"8501010000\",0,\"ПЕТРОВА\",\"МИ\",03,2024,0,1,8,", redove[0]);
+            string spravka = File.ReadAllText("nois.ref", Encoding.GetEncoding(1251));
+            Assert.Contains("* 7701", spravka);
+            Assert.Contains("|03.2024|     21|       0|", spravka);
+        }
+    }
+}

@@ -1,0 +1,193 @@
+using System;
+using System.Data.SqlClient;
+using Xunit;
+using Zaplati.Tests.ZPClasses;
+using Zaplati.VedRecap;
+using Zaplati.ZPClasses;
+
+namespace Zaplati.Tests.VedRecap
+{
+    /// <summary>
+    /// Payroll sheets (Vedomost), top-ups (Doplastane), recapitulations (Rekapt) and overpaid sums (Minus) of
+    /// part 012, on a company database made by the project's own script on the SQL Server stand-in
+    /// (fixture FirmaDB of the ZPClasses tests).
+    /// </summary>
+    public class VedRecapTests : IClassFixture<FirmaDB>
+    {
+        readonly FirmaDB db;
+        static readonly DateTime Mesec = new DateTime(2024, 3, 1);
+
+        public VedRecapTests(FirmaDB db)
+        {
+            this.db = db;
+            if (Broi("select count(*) from kat_personal") == 0)
+            {
+                db.Exec("insert into kat_personal (kgp_nom, kgp_ime) values (1, N'Работници')");
+                db.Exec("insert into kat_personal (kgp_nom, kgp_ime) values (2, N'Служители')");
+                string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, 1, 0, 0, 0, 0, 0)";
+                db.Exec(pero, "Основна заплата", (int)TIP_PERO.t10_ZAR_TYPE, 101, 1);
+                db.Exec(pero, "Премия", (int)TIP_PERO.t18_PREMIA_TYPE, 102, 1);
+                db.Exec(pero, "Аванс", (int)TIP_PERO.t42_AVANS_TYPE, 501, 0);
+                db.Exec(pero, "Осиг. вноски работодател", (int)TIP_PERO.t97_OsVn_TYPE, 502, 0);
+                db.Exec(pero, "ДОД", (int)TIP_PERO.t40_DOD_TYPE, 503, 0);
+                db.Exec(pero, "Профсъюзен внос", (int)TIP_PERO.t60_PROFS_TYPE, 504, 0);
+            }
+            Pero.InitNachUdr();
+        }
+
+        static Vedomost Ved(int kadID, DateTime plastane, decimal zaplata, decimal avans, decimal dod, decimal vnos)
+        {
+            Vedomost ved = new Vedomost();
+            ved.kadID = kadID;
+            ved.rabMesec = Mesec;
+            ved.plastane = plastane;
+            ved.osigStaj = ved.trudovStaj = ved.dlajnost = ved.rabDen = "";
+            ved.nachisleniq.Add(new VedPero(ved, 101, "Основна заплата", true, zaplata, "", 0, TIP_PERO.t10_ZAR_TYPE, 0, -1) { sumira = true });
+            ved.udrajki.Add(new VedPero(ved, 501, "Аванс", false, avans, "", 0, TIP_PERO.t42_AVANS_TYPE, 0, 0) { sumira = true });
+            ved.udrajki.Add(new VedPero(ved, 503, "ДОД", false, dod, "", 0, TIP_PERO.t40_DOD_TYPE, 0, 0) { sumira = true });
+            ved.udrajki.Add(new VedPero(ved, 504, "Профсъюзен внос", false, vnos, "", 0, TIP_PERO.t60_PROFS_TYPE, 0, 0) { sumira = true });
+            return ved;
+        }
+
+        int Broi(string sql, params object[] param)
+        {
+            using (SqlConnection conn = new SqlConnection(FirmaDB.ConnStr(db.Ime)))
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                for (int i = 0; i < param.Length; i++) cmd.Parameters.AddWithValue("@p" + i, param[i]);
+                conn.Open();
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void PayrollSheetReadBackCountsOnlySummedLinesInItsTotals()
+        {
+            Vedomost ved = new Vedomost();
+            ved.kadID = 903;
+            ved.rabMesec = Mesec;
+            ved.plastane = new DateTime(2024, 4, 10);
+            ved.osigStaj = ved.trudovStaj = "05г.03м.07д.";
+            ved.dlajnost = "Счетоводител";
+            ved.rabDen = "21.00/21.00";
+            ved.otraboteniDni = 21;
+            ved.nachisleniq.Add(new VedPero(ved, 101, "Основна заплата", true, 1500m, "21 дни", 0, TIP_PERO.t10_ZAR_TYPE, 0, -1) { sumira = true });
+            ved.nachisleniq.Add(new VedPero(ved, 102, "Премия", true, 200m, "", 0, TIP_PERO.t18_PREMIA_TYPE, 0, -1));
+            ved.udrajki.Add(new VedPero(ved, 501, "Аванс", false, 400m, "", 0, TIP_PERO.t42_AVANS_TYPE, 0, 0) { sumira = true });
+            ved.udrajki.Add(new VedPero(ved, 502, "Осиг. вноски работодател", false, 300m, "", 0, TIP_PERO.t97_OsVn_TYPE, 0, 0) { otRabotodatel = true });
+            Assert.True(ved.DobaviDB(null));
+
+            Vedomost procetena = new Vedomost(903, Mesec);
+
+            Assert.Equal(ved.vedID, procetena.vedID);
+            Assert.Equal(2, procetena.nachisleniq.Count);
+            Assert.Equal(2, procetena.udrajki.Count);
+            // The unsummed bonus and the employer-paid contributions stay out of the employee's totals.
+            Assert.Equal(1500m, procetena.obstoNachisleniq);
+            Assert.Equal(400m, procetena.obstoUdrajki);
+            VedPero rabotodatel = procetena.udrajki.Find(p => p.kod == 502);
+            Assert.True(rabotodatel.otRabotodatel);
+            Assert.False(rabotodatel.sumira);
+            Assert.False(procetena.nachisleniq.Find(p => p.kod == 102).sumira);
+            Assert.Equal("Счетоводител", procetena.dlajnost);
+        }
+
+        [Fact]
+        public void TopUpIsTheLaterSheetOfTheMonthLessTheEarlierOne()
+        {
+            Doplastane.InitSumatori(Mesec);
+            Vedomost stara = Ved(904, new DateTime(2024, 4, 10), 1000m, 400m, 100m, 10m);
+            Vedomost nova = Ved(904, new DateTime(2024, 4, 20), 1200m, 400m, 120m, 12m);
+            Assert.True(stara.DobaviDB(null));
+            Assert.True(nova.DobaviDB(null));
+
+            // As the Доплащания form compares them: the later sheet of the month against the earlier one.
+            Doplastane dop = new Doplastane(new Vedomost(904, Mesec), stara);
+
+            // The advance is on both sheets and cancels out; tax and union dues go to their own columns.
+            Assert.Equal(200m, dop.suma);
+            Assert.Equal(20m, dop.dod);
+            Assert.Equal(2m, dop.profChlenskiVnos);
+            Assert.Equal(178m, dop.chistaSuma);
+            Assert.Equal(nova.vedID, dop.novaVedID);
+            Assert.Equal(stara.vedID, dop.staraVedID);
+            Assert.Equal(nova.plastane, dop.dataDoplastane);
+        }
+
+        [Fact]
+        public void StoredRecapIsReadBackUnderItsOwnKeyFieldsOnly()
+        {
+            Rekapt rek = new Rekapt("01", Mesec, true, FilterRodeni.bezuslovno, 0, false);
+            Assert.Equal(-1, rek.recID);
+            rek[RekElementi.FRZ, 1].Add(new RekaptDanniKliuch(5, 0), new RekaptDanni(1234.56m, 21));
+            rek[RekElementi.SOC_ZKPO, 2].Add(new RekaptDanniKliuch(21, 0), new RekaptDanni(10.25m, 70));
+
+            Assert.True(rek.DobaviDB(null));
+            Assert.True(rek.recID > 0);
+
+            Rekapt procetena = new Rekapt("01", Mesec, true, FilterRodeni.bezuslovno, 0, true);
+            Assert.Equal(rek.recID, procetena.recID);
+            RekaptDanni frz = procetena[RekElementi.FRZ, 1, new RekaptDanniKliuch(5, 0)];
+            Assert.Equal(1234.56m, frz.suma);
+            Assert.Equal(21, frz.stoinost);
+            Assert.Equal(70, procetena[RekElementi.SOC_ZKPO, 2, new RekaptDanniKliuch(21, 0)].stoinost);
+            Assert.Null(procetena[RekElementi.FRZ, 2, new RekaptDanniKliuch(5, 0)]);
+
+            // The same unit and month without corrections, or another birth filter, is another recap.
+            Assert.Equal(-1, new Rekapt("01", Mesec, false, FilterRodeni.bezuslovno, 0, true).recID);
+            Assert.Equal(-1, new Rekapt("01", Mesec, true, FilterRodeni.predi60, 0, true).recID);
+        }
+
+        [Fact]
+        public void DifferentialRecapSubtractsRowsAndNegatesRowsOnlyTheOlderHas()
+        {
+            RekaptDanniKliuch k5 = new RekaptDanniKliuch(5, 0), k7 = new RekaptDanniKliuch(7, 0);
+            Rekapt tekast = new Rekapt();
+            tekast[RekElementi.FRZ, 1].Add(k5, new RekaptDanni(100m, 2));
+            Rekapt predishen = new Rekapt();
+            predishen[RekElementi.FRZ, 1].Add(k5, new RekaptDanni(30m, 1));
+            predishen[RekElementi.FRZ, 1].Add(k7, new RekaptDanni(50m, 2));
+
+            Rekapt razlika = tekast - predishen;
+
+            Assert.Equal(70m, razlika[RekElementi.FRZ, 1, k5].suma);
+            Assert.Equal(1, razlika[RekElementi.FRZ, 1, k5].stoinost);
+            Assert.Equal(-50m, razlika[RekElementi.FRZ, 1, k7].suma);
+            Assert.Equal(-2, razlika[RekElementi.FRZ, 1, k7].stoinost);
+            // Neither operand changes.
+            Assert.Equal(100m, tekast[RekElementi.FRZ, 1, k5].suma);
+            Assert.Equal(50m, predishen[RekElementi.FRZ, 1, k7].suma);
+            Assert.Null(tekast[RekElementi.FRZ, 1, k7]);
+        }
+
+        [Fact]
+        public void ElementNumbersOfTheOtherNumberingCloseTheirGaps()
+        {
+            Assert.Equal(RekElementi.FRZ_Vsichko_jeni, Rekapt.ZWRekElementToZaplati(2));
+            Assert.Equal(RekElementi.FRZ_VOkod, Rekapt.ZWRekElementToZaplati(4));
+            Assert.Equal(RekElementi.DOO_Vsichko, Rekapt.ZWRekElementToZaplati(13));
+            Assert.Equal(RekElementi.OtrDni, Rekapt.ZWRekElementToZaplati(30));
+            Assert.Equal(RekElementi.T55_RAB, Rekapt.ZWRekElementToZaplati(36));
+            Assert.Equal(RekElementi.PO_Ostatak, Rekapt.ZWRekElementToZaplati(39));
+        }
+
+        [Fact]
+        public void RecapOverpaidSumsOfAUnitAreReplacedButRecoveredSumsStay()
+        {
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno) values (@p0, @p1, @p2)", 901, new DateTime(2024, 1, 1), "07001");
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno) values (@p0, @p1, @p2)", 902, new DateTime(2024, 1, 1), "08001");
+
+            // What the recap saves for an employee whose deductions exceed the accruals.
+            Assert.True(new Minus(new NadvzetiSumi(901, "Иван Петров", "07001", -40m), Mesec).DobaviDB());
+            Assert.True(new Minus(901, Mesec, 15m, Minus.TipMinus.VazstanovenaSumaVed, "възст.").DobaviDB());
+            Assert.True(new Minus(902, Mesec, -25m, Minus.TipMinus.NadvzetaSuma, "").DobaviDB());
+            Assert.Equal(1, Broi("select count(*) from nadvzeti_sumi where kad_id = 901 and ns_tip = 0 and ns_suma = -40 and ns_belejki = ''"));
+
+            Assert.True(Minus.IztriiMinusi("07", Mesec));
+
+            Assert.Equal(0, Broi("select count(*) from nadvzeti_sumi where kad_id = 901 and ns_tip = 0"));
+            Assert.Equal(1, Broi("select count(*) from nadvzeti_sumi where kad_id = 901 and ns_tip = 1"));
+            Assert.Equal(1, Broi("select count(*) from nadvzeti_sumi where kad_id = 902 and ns_tip = 0"));
+        }
+    }
+}
