@@ -10,9 +10,9 @@ using System.Windows.Forms;
 using AppServiceUpdate;
 using SecurityLib;
 using Xunit;
-using Zaplati.Tests.Pechat;
+using Zaplati.Tests.PechatTests;
 
-namespace Zaplati.Tests.AppServiceUpdate
+namespace Zaplati.Tests.AppServiceUpdateTests
 {
     /// <summary>
     /// The updater as Zaplati starts it ("Zaplati 14.0.0.4 Демо <year>"), against an update folder

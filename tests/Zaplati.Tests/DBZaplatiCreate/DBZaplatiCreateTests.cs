@@ -8,9 +8,9 @@ using System.Text;
 using System.Windows.Forms;
 using DBZaplatiCreate;
 using Xunit;
-using Zaplati.Tests.SqlServerLib;
+using Zaplati.Tests.SqlServerLibTests;
 
-namespace Zaplati.Tests.DBZaplatiCreate
+namespace Zaplati.Tests.DBZaplatiCreateTests
 {
     public class DBZaplatiCreateTests : IDisposable
     {

@@ -9,9 +9,9 @@ using System.Windows.Forms;
 using EnumSqlServers;
 using Microsoft.SqlServer.Management.Smo;
 using Xunit;
-using Zaplati.Tests.SqlServerLib;
+using Zaplati.Tests.SqlServerLibTests;
 
-namespace Zaplati.Tests.EnumSqlServers
+namespace Zaplati.Tests.EnumSqlServersTests
 {
     public class EnumSqlServersTests
     {

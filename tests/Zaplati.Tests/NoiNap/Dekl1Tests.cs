@@ -9,7 +9,7 @@ using Zaplati.NoiNap;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.NoiNap
+namespace Zaplati.Tests.NoiNapTests
 {
     public class Dekl1Tests : IClassFixture<NoiNapFirma>, IDisposable
     {

@@ -13,7 +13,7 @@ using Xunit;
 using Zaplati.NoiNap;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.NoiNap
+namespace Zaplati.Tests.NoiNapTests
 {
     /// <summary>
     /// A company database made by the project's own script (DBZaplatiCreate's DBZaplati resource) on the

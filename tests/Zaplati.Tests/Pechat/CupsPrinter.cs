@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
-namespace Zaplati.Tests.Pechat
+namespace Zaplati.Tests.PechatTests
 {
     /// <summary>
     /// A printer for the printing tests: a CUPS scheduler of its own (Debian's cups-daemon) on a socket in a

@@ -12,7 +12,7 @@ using Xunit;
 using Zaplati.Pechat;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.Pechat
+namespace Zaplati.Tests.PechatTests
 {
     /// <summary>
     /// Documents opened in FrmDocument, previewed and printed the way its tool bar does it, with the CUPS printer

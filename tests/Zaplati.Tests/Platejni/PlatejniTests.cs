@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Platejni;
 using Xunit;
 
-namespace Zaplati.Tests.Platejni
+namespace Zaplati.Tests.PlatejniTests
 {
     public class PlatejniTests
     {

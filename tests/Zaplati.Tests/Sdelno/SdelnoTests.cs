@@ -8,7 +8,7 @@ using Xunit;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.Sdelno
+namespace Zaplati.Tests.SdelnoTests
 {
     /// <summary>
     /// A company database made by the project's own script (DBZaplatiCreate's DBZaplati resource) on the

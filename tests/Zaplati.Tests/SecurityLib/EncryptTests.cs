@@ -2,7 +2,7 @@ using System.Text;
 using SecurityLib;
 using Xunit;
 
-namespace Zaplati.Tests.SecurityLib
+namespace Zaplati.Tests.SecurityLibTests
 {
     public class EncryptTests
     {

@@ -11,11 +11,11 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zaplati.Spravki;
-using Zaplati.Tests.ZPClasses;
+using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.Spravki
+namespace Zaplati.Tests.SpravkiTests
 {
     /// <summary>
     /// Reports of the Справки menu (part 010) on a company database made by the project's own script on

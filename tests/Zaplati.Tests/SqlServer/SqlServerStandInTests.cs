@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Xunit;
 
-namespace Zaplati.Tests.SqlServer
+namespace Zaplati.Tests.SqlServerTests
 {
     /// <summary>
     /// The SQL Server stand-in (stubs/SqlServer) as the program reaches it: through System.Data.SqlClient.

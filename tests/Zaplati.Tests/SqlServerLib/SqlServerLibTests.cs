@@ -8,7 +8,7 @@ using Microsoft.SqlServer.Management.Smo;
 using SqlServerLib;
 using Xunit;
 
-namespace Zaplati.Tests.SqlServerLib
+namespace Zaplati.Tests.SqlServerLibTests
 {
     public class SqlServerLibTests
     {

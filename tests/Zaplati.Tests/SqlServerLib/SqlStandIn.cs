@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Security;
 using System.Windows.Forms;
 
-namespace Zaplati.Tests.SqlServerLib
+namespace Zaplati.Tests.SqlServerLibTests
 {
     /// <summary>The SQL Server stand-in started by scripts/test.sh (port and sa password from its variables).</summary>
     public static class SqlStandIn

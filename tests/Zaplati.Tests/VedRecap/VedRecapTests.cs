@@ -1,11 +1,11 @@
 using System;
 using System.Data.SqlClient;
 using Xunit;
-using Zaplati.Tests.ZPClasses;
+using Zaplati.Tests.ZPClassesTests;
 using Zaplati.VedRecap;
 using Zaplati.ZPClasses;
 
-namespace Zaplati.Tests.VedRecap
+namespace Zaplati.Tests.VedRecapTests
 {
     /// <summary>
     /// Payroll sheets (Vedomost), top-ups (Doplastane), recapitulations (Rekapt) and overpaid sums (Minus) of

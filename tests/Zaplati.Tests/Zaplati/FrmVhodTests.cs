@@ -6,10 +6,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using DBZaplatiCreate;
 using Xunit;
-using Zaplati.Tests.SqlServerLib;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.ZPGlobal;
 
-namespace Zaplati.Tests.Zaplati
+namespace Zaplati.Tests.ZaplatiTests
 {
     /// <summary>
     /// The login form: DBZaplatiCreate makes the companies of a login on the SQL Server stand-in,

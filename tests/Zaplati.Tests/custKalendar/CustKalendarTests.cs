@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using custKalendar;
 using Xunit;
 
-namespace Zaplati.Tests.custKalendarControls
+namespace Zaplati.Tests.custKalendarTests
 {
     public class CustKalendarTests
     {
