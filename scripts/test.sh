@@ -7,7 +7,7 @@ dotnet build -nologo Zaplati.sln
 start_xvfb
 start_sqlserver
 set +e
-dotnet test --no-build -nologo Zaplati.sln 2>&1 | tee "$ROOT/.test.log"
+timeout 45m dotnet test --no-build -nologo --blame-hang-timeout 5m --blame-hang-dump-type none Zaplati.sln 2>&1 | tee "$ROOT/.test.log"
 rc=${PIPESTATUS[0]}
 set -e
 passed=$(grep -oE "Passed: +[0-9]+" "$ROOT/.test.log" | awk '{s+=$2} END {print s+0}')

@@ -44,10 +44,10 @@ namespace Sdelno
             cmd.Connection = cnn;
 
             if (kod)
-                cmd.CommandText = "select op_id, op_kod, op_operaciq, op_razcenka, op_norma, op_mqrka, vop_id " +
+                cmd.CommandText = "select op_id, op_kod, op_operaciq, op_razcenka as razcenka, op_norma, op_mqrka, vop_id " +
                                   "from sdelno_operacii where op_kod = " + id;
             else
-                cmd.CommandText = "select op_id, op_kod, op_operaciq, op_razcenka, op_norma, op_mqrka, vop_id " +
+                cmd.CommandText = "select op_id, op_kod, op_operaciq, op_razcenka as razcenka, op_norma, op_mqrka, vop_id " +
                                     "from sdelno_operacii where op_id = " + id;
 
             try
@@ -80,7 +80,7 @@ namespace Sdelno
         {
             iID = (int)rdr["op_id"]; iKod = (int)rdr["op_kod"];
             sOperaciq = rdr["op_operaciq"].ToString(); sMqrka = rdr["op_mqrka"].ToString();
-            fRazcenka = (decimal)rdr["op_razcenka"]; fNorma = (decimal)rdr["op_norma"];
+            fRazcenka = (decimal)rdr["razcenka"]; fNorma = (decimal)rdr["op_norma"];
 
             if (rdr.IsDBNull(rdr.GetOrdinal("vop_id")))
                 csVidOp = new VidOperaciq("");
