@@ -19,6 +19,8 @@ need_packages() {
   command -v mono >/dev/null || missing+=(mono-complete)
   [ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/libgdiplus.so.0 ] || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || missing+=(libgdiplus)
   command -v Xvfb >/dev/null || missing+=(xvfb)
+  command -v gcc >/dev/null || missing+=(gcc)
+  [ -x /usr/sbin/cupsd ] || missing+=(cups-daemon)
   if [ ${#missing[@]} -gt 0 ]; then
     echo "installing ${missing[*]}"
     apt-get update -qq

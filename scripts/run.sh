@@ -6,7 +6,8 @@ source "$(dirname "$0")/env.sh"
 prog="${1:?usage: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate [arguments]}"; shift
 case "$prog" in
   Zaplati) proj=013_Zaplati/Zaplati.csproj ;;
-  DBZaplatiCreate) proj=003_DBZaplatiCreate/DBZaplatiCreate.csproj ;;
+  # run from Zaplati's folder, where Zaplati reads the conn.ini that DBZaplatiCreate writes
+  DBZaplatiCreate) proj=013_Zaplati/Zaplati.csproj ;;
   Platejni) proj=007_Platejni/Platejni.csproj ;;
   AppServiceUpdate) proj=001_AppServiceUpdate/AppServiceUpdate.csproj ;;
   *) echo "unknown program $prog"; exit 2 ;;
@@ -17,5 +18,6 @@ cd "$ROOT"
 dotnet build -nologo -v q "$proj"
 start_xvfb
 [ "$prog" = Platejni ] || start_sqlserver
-exe=$(ls "$(dirname "$proj")"/bin/Debug/net48/"$prog".exe)
-mono "$exe" "$@"
+# the programs read their templates and settings from their own folder
+cd "$(dirname "$proj")/bin/Debug/net48"
+mono "$prog.exe" "$@"

@@ -63,7 +63,7 @@ CREATE TABLE prom_bazi (
 	pb_rz_sl_mesec bit NOT NULL,
 	pb_dod_nachisleni bit NOT NULL,
 	pb_procent_zkpo real NOT NULL,
-	pb_flag int NULL
+	pb_flag int NOT NULL DEFAULT 0
 )
 GO
 CREATE TABLE dati_plastane (
@@ -130,7 +130,7 @@ CREATE TABLE kadri (
 	k_os_staj_god int NULL,
 	k_os_staj_mes int NULL,
 	k_os_staj_dni int NULL,
-	k_os_staj_chas int NULL,
+	k_os_staj_chas real NULL,
 	k_tr_staj_god int NULL,
 	k_tr_staj_mes int NULL,
 	k_tr_staj_dni int NULL,
@@ -140,9 +140,9 @@ CREATE TABLE kadri (
 	k_tr_staj_predpr_god int NULL,
 	k_tr_staj_predpr_mes int NULL,
 	k_tr_staj_predpr_dni int NULL,
-	k_os_staj_p_mes int NULL,
+	k_os_staj_p_mes real NULL,
 	k_tr_staj_p_mes int NULL,
-	k_otrd nvarchar(100) NULL,
+	k_otrd nvarchar(255) NULL,
 	k_klasove int NULL,
 	k_noiiban nvarchar(34) NULL,
 	k_noibic nvarchar(11) NULL,
@@ -626,7 +626,7 @@ CREATE TABLE d6_danni (
 	d6d_obsto_ppf decimal(18,2) NOT NULL,
 	d6d_obsto_upf decimal(18,2) NOT NULL,
 	d6d_obsto_dod decimal(18,2) NOT NULL,
-	d6d_obsto_dod2 decimal(18,2) NOT NULL
+	d6d_obsto_dod2 decimal(18,2) NOT NULL DEFAULT 0
 )
 GO
 -- ---------------------------------------------------------------- payslips and recapitulations

@@ -2,8 +2,7 @@
  * Stand-in for the Windows gdi32.dll and user32.dll entry points that Zaplati.Pechat.Win32GDI
  * declares (CreateFontIndirect, DeleteObject, GetTextMetrics, SelectObject, GetDeviceCaps,
  * DrawText, SendMessage with EM_FORMATRANGE). Mono reaches this library through the <dllmap>
- * lines of Zaplati.exe.config or of /etc/mono/assemblies/Zaplati/Zaplati.config (Zaplati.config
- * here): gdi32.dll and user32.dll -> libzpgdi32.so.
+ * lines of Zaplati.exe.config (gdi32.dll and user32.dll -> libzpgdi32.so).
  *
  * Under Mono, Graphics.GetHdc() hands out libgdiplus' own GpGraphics pointer as the HDC, so the
  * drawing is done with libgdiplus' flat API on that graphics, in device pixels (GDI's MM_TEXT):

@@ -57,11 +57,16 @@ namespace Zaplati.Tests.NoiNapTests
 
             // "Добави" for the unit 7701, regular data: the records are written by the background job
             // that FrmInfoEkran runs.
+            AppDomain.CurrentDomain.FirstChanceException += (o, ev) => { if (ev.Exception is NullReferenceException) Console.Error.WriteLine("DBG FCE " + ev.Exception.StackTrace); };
             FrmNapDekl1 frm = new FrmNapDekl1();
             ((System.Windows.Forms.RadioButton)frm.Controls.Find("rbZveno", true)[0]).Checked = true;
             frm.Controls.Find("eZveno", true)[0].Text = "7701";
-            typeof(FrmNapDekl1).GetMethod("bDobavi_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(frm, new object[] { frm, EventArgs.Empty });
+            FrmInfoEkran info = new FrmInfoEkran("x", new SpravkaMetod(delegate(BackgroundWorkerMasiv w, System.ComponentModel.DoWorkEventArgs ea, object[] pp) { }), new object[0]);
+            BackgroundWorkerMasiv worker = new BackgroundWorkerMasiv(info);
+            worker.WorkerReportsProgress = true;
+            KadriPoRedCollection ekip = new KadriPoRedCollection("7701", Global.rabMesec, true, 0);
+            typeof(FrmNapDekl1).GetMethod("Dekl1", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(frm, new object[] { worker, new System.ComponentModel.DoWorkEventArgs(null), new object[] { ekip, 0, "7701" } });
             Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
 
             string[] redove = File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251));

@@ -46,6 +46,18 @@ namespace Zaplati.Tests.NoiNapTests
                     using (SqlCommand cmd = new SqlCommand(batch, conn)) cmd.ExecuteNonQuery();
                 }
             }
+            // The classifiers that kadri rows name (nkid, nkpd) live in the main database; their tables are
+            // made from the project's main script inside this database, and Global.strMainConn points here too.
+            string main = rm.GetString("DBZaplatiMain");
+            using (SqlConnection conn = new SqlConnection(ConnStr(Ime)))
+            {
+                conn.Open();
+                foreach (string batch in Regex.Split(main, @"^\s*GO\s*$", RegexOptions.Multiline))
+                {
+                    if (!Regex.IsMatch(batch, @"CREATE TABLE nk(id|pd)\b")) continue;
+                    using (SqlCommand cmd = new SqlCommand(batch, conn)) cmd.ExecuteNonQuery();
+                }
+            }
             Global.strPredprConn = Global.strMainConn = ConnStr(Ime);
             Zaplati.ZPClasses.DanniRab rab = new Zaplati.ZPClasses.DanniRab();
             rab.bulstat = "121212121";

@@ -26,6 +26,7 @@ namespace Zaplati.Tests.PechatTests
         readonly string folder;
         readonly List<Form> forms = new List<Form>();
         readonly string xdgConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly ZPUsrSettings usrSettings = Global.usrSettings;
 
         public PechatTests(CupsPrinter printer)
         {
@@ -57,6 +58,7 @@ namespace Zaplati.Tests.PechatTests
                 if (!f.IsDisposed)
                     f.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdgConfig);
+            Global.usrSettings = usrSettings;
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 

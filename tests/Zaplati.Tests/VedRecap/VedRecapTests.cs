@@ -1,9 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Threading;
 using Xunit;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.VedRecap;
 using Zaplati.ZPClasses;
+using Zaplati.ZPGlobal;
 
 namespace Zaplati.Tests.VedRecapTests
 {
@@ -188,6 +196,98 @@ namespace Zaplati.Tests.VedRecapTests
             Assert.Equal(0, Broi("select count(*) from nadvzeti_sumi where kad_id = 901 and ns_tip = 0"));
             Assert.Equal(1, Broi("select count(*) from nadvzeti_sumi where kad_id = 901 and ns_tip = 1"));
             Assert.Equal(1, Broi("select count(*) from nadvzeti_sumi where kad_id = 902 and ns_tip = 0"));
+        }
+
+        [Fact]
+        public void OtherAccrualsOfTheRecapLeaveOutThoseOfTheEmployersHealthInsuranceSummator()
+        {
+            Global.rabMesec = Global.tekMesec = Mesec;
+            // The employer summator "Здравно осигуряване" of the month, as FrmPromBazi saves it, holds the salary.
+            PeroCollection zoPera = new PeroCollection();
+            zoPera.Dobavi(new Pero(101, true));
+            Assert.True(new Sumator(-508, "Здравно осигуряване", Mesec, 0, 0, zoPera).DobaviDB(null));
+
+            Schetovodna schet = new Schetovodna();
+            schet.schetovodni = new SchetovodnaCollection(-1, Mesec, false);
+            foreach (object[] p in new[] { new object[] { 101, 1000m }, new object[] { 102, 200m } })
+            {
+                Pero pero = new Pero((int)p[0], true);
+                pero.schetovodna = schet;
+                pero.sumira = true;     // pero_fl_sum of both rows, as the accounting record loads them
+                pero.sumaPero = (decimal)p[1];
+                pero.smetnataSuma = true;
+                schet.pera.Dobavi(pero);
+            }
+
+            // The recap worker's step for one accounting record; it reads nothing of the form itself.
+            object frm = FormatterServices.GetUninitializedObject(typeof(FrmRecap));
+            GC.SuppressFinalize(frm);
+            Rekapt rek = new Rekapt();
+            typeof(FrmRecap).GetMethod("DrugiNachSumi", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm,
+                new object[] { rek, schet, 1, Mesec, true, Konstanti.NullDate });
+
+            Assert.Single(rek[RekElementi.NACH_Drugi, 1]);
+            Assert.Equal(200m, rek[RekElementi.NACH_Drugi, 1, new RekaptDanniKliuch(new Pero(102, true).peroId, 0)].suma);
+        }
+
+        [Fact]
+        public void OsdAvansReportFillsTheTemplatesTablesForEachInsuredKind()
+        {
+            Global.rabMesec = Global.tekMesec = Mesec;
+            db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (1, N'Работници и служители')");
+            db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (12, N'Членове на кооперации')");
+
+            // The template of the report (012_ZaplatiVedRecap/tpl), found from this source file's folder upwards.
+            string tpl = null;
+            for (DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(IzvorenFail())); tpl == null && d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "012_ZaplatiVedRecap", "tpl", "OsDAvans.tpl")))
+                    tpl = Path.Combine(d.FullName, "012_ZaplatiVedRecap", "tpl", "OsDAvans.tpl");
+            string papka = Path.Combine(Path.GetTempPath(), "osdavans" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(papka);
+            File.Copy(tpl, Path.Combine(papka, "OsDAvans.tpl"));
+            string predi = Environment.CurrentDirectory;
+            CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
+            // The culture MainForm sets for the whole program.
+            CultureInfo bg = new CultureInfo("bg-BG");
+            bg.NumberFormat.NumberDecimalSeparator = ".";
+            Thread.CurrentThread.CurrentCulture = bg;
+            Environment.CurrentDirectory = papka;
+            try
+            {
+                using (FrmOsdAvans f = new FrmOsdAvans())
+                {
+                    // What the worker gathered: ОсД of employees born before 1960 / after 1959, ЗО, ГВРС per kind.
+                    object danni = typeof(FrmOsdAvans).GetField("danniOsd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                    Dictionary<int, decimal[]> so = (Dictionary<int, decimal[]>)danni.GetType().GetField("dicSO").GetValue(danni);
+                    Dictionary<int, decimal> gv = (Dictionary<int, decimal>)danni.GetType().GetField("dicGV").GetValue(danni);
+                    so.Add(1, new decimal[] { 400m, 1100.50m });
+                    so.Add(12, new decimal[] { 0m, 300m });
+                    gv.Add(1, 1500.50m);
+                    gv.Add(12, 0m);
+                    danni.GetType().GetField("sumaZO").SetValue(danni, 1800.50m);
+
+                    Assert.True((bool)typeof(FrmOsdAvans).GetMethod("Zapis", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, null));
+                }
+                string ref_ = File.ReadAllText("OsDAvans.ref", Encoding.GetEncoding(1251));
+                Assert.Contains("ОсД 'Аванс' за месец", ref_);
+                Assert.Matches(@"(?m)^ +1 \| +400\.00 \| +1100\.50 \| Работници и служители\r?$", ref_);
+                Assert.Matches(@"(?m)^ +12 \| +0\.00 \| +300\.00 \| Членове на кооперации\r?$", ref_);
+                Assert.Matches(@"(?m)^ Общо\| +400\.00 \| +1400\.50 \|", ref_);
+                Assert.Contains("Осигурителен доход за ЗО: 1800.50", ref_);
+                Assert.Matches(@"(?m)^ +1 \| +1500\.50 \| Работници и служители\r?$", ref_);
+                Assert.Matches(@"(?m)^ Общо\| +1500\.50 \|", ref_);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = predi;
+                Thread.CurrentThread.CurrentCulture = kultura;
+                try { Directory.Delete(papka, true); } catch (IOException) { }
+            }
+        }
+
+        static string IzvorenFail([System.Runtime.CompilerServices.CallerFilePath] string izvor = "")
+        {
+            return izvor;
         }
     }
 }
