@@ -38,35 +38,55 @@ namespace Zaplati.Tests.NoiNapTests
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
 
-        [Fact]
-        public void AnEmployeeOfTheUnitGetsOneRecordInTheFileAndTheReport()
+        /// <summary>
+        /// One employee of unit slNo, appointed for all of March 2024 with worked weekdays, and that
+        /// month's accounting record and base values.
+        /// </summary>
+        void Sluzitel(int kadId, string slNo)
         {
-            const int kadId = 5101;
             // March 2024: rest days on the weekends, worked otherwise.
             string otrd = "*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;";
             db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
                 "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
                 "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
-                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, @p1, '7701', 'Мария Иванова Петрова', '8501010000', 0, " +
+                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, @p1, @p3, 'Мария Иванова Петрова', '8501010000', 0, " +
                 "'1753-01-01', '1753-01-01', 2, 0, 0, 8, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', '1753-01-01', " +
-                "'1753-01-01', 0, 0, 0, 0, 0, 0, 5, 0, 0, 1, 12, 10, @p2)", kadId, new DateTime(2024, 3, 1), otrd);
+                "'1753-01-01', 0, 0, 0, 0, 0, 0, 5, 0, 0, 1, 12, 10, @p2)", kadId, new DateTime(2024, 3, 1), otrd, slNo);
+            db.Exec("delete from vid_osiguren where vo_id = 1");
+            db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (1, @p0)", "Работници и служители по трудово правоотношение");
             db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, @p1, @p2)",
                 kadId, new DateTime(2020, 1, 1), new DateTime(9998, 12, 31));
             db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@p0, @p1, @p2, 0, 0)",
                 kadId, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
 
-            // "Добави" for the unit 7701, regular data: the records are written by the background job
-            // that FrmInfoEkran runs.
-            AppDomain.CurrentDomain.FirstChanceException += (o, ev) => { if (ev.Exception is NullReferenceException) Console.Error.WriteLine("DBG FCE " + ev.Exception.StackTrace); };
+            // The month's base values, as MainForm loads them for the working month.
+            PromBazi pb = new PromBazi();
+            pb.rabMesec = Global.rabMesec;
+            pb.minZap = 933m;
+            pb.maxOsd = 3750m;
+            Assert.True(pb.ObnoviDB((System.Data.SqlClient.SqlTransaction)null));
+            Global.promBaziRMesec = new PromBazi(Global.rabMesec);
+        }
+
+        static FrmNapDekl1 Dobavi(string zveno, int vidDanni)
+        {
             FrmNapDekl1 frm = new FrmNapDekl1();
             ((System.Windows.Forms.RadioButton)frm.Controls.Find("rbZveno", true)[0]).Checked = true;
-            frm.Controls.Find("eZveno", true)[0].Text = "7701";
-            FrmInfoEkran info = new FrmInfoEkran("x", new SpravkaMetod(delegate(BackgroundWorkerMasiv w, System.ComponentModel.DoWorkEventArgs ea, object[] pp) { }), new object[0]);
-            BackgroundWorkerMasiv worker = new BackgroundWorkerMasiv(info);
-            worker.WorkerReportsProgress = true;
-            KadriPoRedCollection ekip = new KadriPoRedCollection("7701", Global.rabMesec, true, 0);
-            typeof(FrmNapDekl1).GetMethod("Dekl1", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(frm, new object[] { worker, new System.ComponentModel.DoWorkEventArgs(null), new object[] { ekip, 0, "7701" } });
+            frm.Controls.Find("eZveno", true)[0].Text = zveno;
+            ((System.Windows.Forms.ComboBox)frm.Controls.Find("cbVidDanni", true)[0]).SelectedIndex = vidDanni;
+            typeof(FrmNapDekl1).GetMethod("bDobavi_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(frm, new object[] { frm, EventArgs.Empty });
+            return frm;
+        }
+
+        [Fact]
+        public void AnEmployeeOfTheUnitGetsOneRecordInTheFileAndTheReport()
+        {
+            Sluzitel(5101, "7701");
+
+            // "Добави" for the unit 7701, regular data: the records are written by the background job
+            // that FrmInfoEkran runs.
+            FrmNapDekl1 frm = Dobavi("7701", 0);
             Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
 
             string[] redove = File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251));
@@ -75,6 +95,20 @@ namespace Zaplati.Tests.NoiNapTests
             string spravka = File.ReadAllText("nois.ref", Encoding.GetEncoding(1251));
             Assert.Contains("* 7701", spravka);
             Assert.Contains("|03.2024|     21|       0|", spravka);
+        }
+
+        [Fact]
+        public void ADeletionRecordCarriesCode8AndNoSums()
+        {
+            Sluzitel(5102, "7702");
+            FrmNapDekl1 frm = Dobavi("7702", 3);
+            Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
+
+            string[] redove = File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251));
+            Assert.Single(redove);
+            Assert.StartsWith("\"121212121\",\"8501010000\",0,\"ПЕТРОВА\",\"МИ\",03,2024,8,1,8,", redove[0]);
+            Assert.EndsWith(",0.00,0.00,0.00,0.00,0.00,0.00,0.00,0.00,0.00,0.00", redove[0]);
+            Assert.Contains("З 7702", File.ReadAllText("nois.ref", Encoding.GetEncoding(1251)));
         }
     }
 }
