@@ -19,16 +19,9 @@ namespace Zaplati.Spravki
     public partial class FrmObstiSpravki : Form
     {
         private const string sRefOS = "obsti.ref";
-        private readonly bool bObsti;
-
-        public FrmObstiSpravki() : this(true)
-        {
-        }
-
-        protected FrmObstiSpravki(bool obsti)
+        public FrmObstiSpravki()
         {
             InitializeComponent();
-            bObsti = obsti;
         }
 
         private ObstaSpravka tekSpravka
@@ -38,7 +31,7 @@ namespace Zaplati.Spravki
 
         private void FrmObstiSpravki_Load(object sender, EventArgs e)
         {
-            ObstaSpravka.PopalniSpisak(lbSpravki.Items, bObsti);
+            ObstaSpravka.PopalniSpisak(lbSpravki.Items, true);
             if (lbSpravki.Items.Count > 0)
                 lbSpravki.SelectedIndex = 0;
         }
@@ -64,7 +57,7 @@ namespace Zaplati.Spravki
                 return;
             ObstaSpravka os = new ObstaSpravka();
             os.ime = eIme.Text.Trim();
-            os.lsSpravka = !bObsti;
+            os.lsSpravka = false;
             if (os.DobaviDB())
                 lbSpravki.SelectedIndex = lbSpravki.Items.Add(os);
         }
