@@ -243,6 +243,9 @@ CREATE TABLE kat_personal (
 	kgp_ime nvarchar(100) NOT NULL
 )
 GO
+-- the twelve categories exist from the start; FrmKatPers only renames them
+INSERT INTO kat_personal (kgp_nom, kgp_ime) VALUES (1, N''), (2, N''), (3, N''), (4, N''), (5, N''), (6, N''), (7, N''), (8, N''), (9, N''), (10, N''), (11, N''), (12, N'')
+GO
 CREATE TABLE kv_grupa (
 	kv_grupa_nom int NOT NULL PRIMARY KEY,
 	kv_grupa_ime nvarchar(100) NOT NULL

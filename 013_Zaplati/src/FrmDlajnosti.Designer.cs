@@ -60,7 +60,6 @@ namespace Zaplati
             this.lstDlaj.TabIndex = 0;
             this.lstDlaj.UseCompatibleStateImageBehavior = false;
             this.lstDlaj.View = System.Windows.Forms.View.Details;
-            this.lstDlaj.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(this.lstDlaj_ColumnWidthChanged);
             this.lstDlaj.SelectedIndexChanged += new System.EventHandler(this.lstDlaj_SelectedIndexChanged);
             this.lstDlaj.DoubleClick += new System.EventHandler(this.lstDlaj_DoubleClick);
             this.lstDlaj.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.lstDlaj_KeyPress);
@@ -74,6 +73,8 @@ namespace Zaplati
             // 
             this.cKgp_nom.Text = "Кат. персонал";
             this.cKgp_nom.Width = 121;
+            // Subscribed after the column widths are set, so that setting them does not call the handler before the editors exist.
+            this.lstDlaj.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(this.lstDlaj_ColumnWidthChanged);
             // 
             // popMenu
             // 

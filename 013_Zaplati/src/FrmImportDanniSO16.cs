@@ -1204,7 +1204,7 @@ namespace Zaplati
             Application xls = new Application();
             // The workbook is opened read-only, without updating links or adding it to the
             // recent-files list. The sheet is then looked up by the name picked in the form.
-            Workbook book = (Workbook)(xls.Workbooks.Open(ofdExcel.FileName, 0, true, 5, "", "", 
+            Workbook book = (Workbook)(xls.Workbooks.Open((string)param[0], 0, true, 5, "", "", 
                 true, XlPlatform.xlWindows, "", false, false, 
                 0, false, 1, 0));           
             Worksheet sheet = (Worksheet)book.Worksheets[workSheet];
@@ -1616,7 +1616,7 @@ namespace Zaplati
                     // Excel is opened inside the try, so a file or sheet that cannot be opened is
                     // reported by the same error message.
                     Application xls = new Application();
-                    Workbook book = (Workbook)(xls.Workbooks.Open(ofdExcel.FileName, 0, true, 5, "", "",
+                    Workbook book = (Workbook)(xls.Workbooks.Open((string)param[0], 0, true, 5, "", "",
                         true, XlPlatform.xlWindows, "", false, false, 0, false, 1, 0));
                     Worksheet sheet = (Worksheet)book.Worksheets[workSheet];
                     con.Open();

@@ -1558,7 +1558,7 @@ namespace Zaplati.ZPClasses
         /// <returns></returns>
         public override bool Equals(Object obj)
         {
-            if (obj == null || obj == DBNull.Value) return false;
+            if (!(obj is Pero)) return false;
 
             Pero pero = (Pero)obj;
             return enTipPero == pero.enTipPero && iKodPero == pero.iKodPero && bNach == pero.bNach;

@@ -87,7 +87,8 @@ namespace Zaplati.Tests.ExcelTests
             {
                 using (FrmImportDanniSO16 frm = new FrmImportDanniSO16())
                 {
-                    ((OpenFileDialog)typeof(FrmImportDanniSO16).GetField("ofdExcel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm)).FileName = file;
+                    // The dialog last browsed another file (the schedule page shares it); the import reads its own path.
+                    ((OpenFileDialog)typeof(FrmImportDanniSO16).GetField("ofdExcel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm)).FileName = file + ".grafik.xls";
                     BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
                     object[] param = { file, "Заплати", bonus, soc, Zaplati.ZPClasses.Pero.ClasPoTip(TIP_PERO.t18_PREMIA_TYPE, ktu), "B", "C", "E", 2, 3, "A", praznik, "D" };
                     // Messages the import shows (none expected for the cells) are answered OK.
