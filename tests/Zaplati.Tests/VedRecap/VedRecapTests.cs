@@ -28,10 +28,10 @@ namespace Zaplati.Tests.VedRecapTests
         public VedRecapTests(FirmaDB db)
         {
             this.db = db;
-            if (Broi("select count(*) from kat_personal") == 0)
+            if (Broi("select count(*) from pera") == 0)
             {
-                db.Exec("insert into kat_personal (kgp_nom, kgp_ime) values (1, N'Работници')");
-                db.Exec("insert into kat_personal (kgp_nom, kgp_ime) values (2, N'Служители')");
+                db.Exec("update kat_personal set kgp_ime = N'Работници' where kgp_nom = 1");
+                db.Exec("update kat_personal set kgp_ime = N'Служители' where kgp_nom = 2");
                 string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, 1, 0, 0, 0, 0, 0)";
                 db.Exec(pero, "Основна заплата", (int)TIP_PERO.t10_ZAR_TYPE, 101, 1);
                 db.Exec(pero, "Премия", (int)TIP_PERO.t18_PREMIA_TYPE, 102, 1);
