@@ -1,11 +1,10 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
-using Zaplati.ZPGlobal;
+// the form helpers (private field, handler call) of the updater tests
+using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
 
 namespace Zaplati.Tests.ZaplatiTests
 {
@@ -21,36 +20,26 @@ namespace Zaplati.Tests.ZaplatiTests
             this.db = db;
         }
 
-        static T Pole<T>(object frm, string ime)
-        {
-            return (T)frm.GetType().GetField(ime, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm);
-        }
-
-        static void Pusni(object frm, string metod)
-        {
-            frm.GetType().GetMethod(metod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { frm, EventArgs.Empty });
-        }
-
         // Категории персонал, then Длъжности: a category is named, and a position is saved under it.
         [Fact]
         public void PositionIsSavedUnderTheCategoryNamedForIt()
         {
             using (FrmKatPers frm = new FrmKatPers())
             {
-                Pusni(frm, "FrmKatPers_Load");
-                Pole<TextBox>(frm, "eKod").Text = "03";
-                Pole<TextBox>(frm, "eIme").Text = "Специалисти";
-                Pusni(frm, "bZapazi_Click");
+                Forms.Click(frm, "FrmKatPers_Load");
+                Forms.Field<TextBox>(frm, "eKod").Text = "03";
+                Forms.Field<TextBox>(frm, "eIme").Text = "Специалисти";
+                Forms.Click(frm, "bZapazi_Click");
             }
             using (FrmDlajnosti frm = new FrmDlajnosti(true, ""))
             {
-                Pusni(frm, "FrmDlajnosti_Load");
-                ComboBox cbKat = Pole<ComboBox>(frm, "cbKat");
+                Forms.Click(frm, "FrmDlajnosti_Load");
+                ComboBox cbKat = Forms.Field<ComboBox>(frm, "cbKat");
                 // Only named categories are offered.
                 Assert.Equal(new[] { "03. Специалисти" }, cbKat.Items.Cast<object>().Select(k => k.ToString()).ToArray());
-                Pole<TextBox>(frm, "eIme").Text = "Програмист";
+                Forms.Field<TextBox>(frm, "eIme").Text = "Програмист";
                 cbKat.SelectedIndex = 0;
-                Pusni(frm, "bZapazi_Click");
+                Forms.Click(frm, "bZapazi_Click");
             }
             // The row is there under category 3: touching it by name and category changes one row.
             Assert.Equal(1, db.Exec("update dlajnosti set dl_ime = dl_ime where dl_ime = @p0 and kgp_nom = 3", "Програмист"));
@@ -65,12 +54,12 @@ namespace Zaplati.Tests.ZaplatiTests
             Pero.InitNachUdr();
             using (FrmRazpPera frm = new FrmRazpPera())
             {
-                Pusni(frm, "FrmRazpPera_Load");
-                Pole<TextBox>(frm, "eKodNach").Text = "2";
-                Pole<TextBox>(frm, "eTipNach").Text = ((int)TIP_PERO.t18_PREMIA_TYPE).ToString();
-                Pole<TextBox>(frm, "eImeNach").Text = "Бонус";
-                Pusni(frm, "bZapazi_Click");
-                Assert.Equal(2, Pole<ListBox>(frm, "lstNach").Items.Count);
+                Forms.Click(frm, "FrmRazpPera_Load");
+                Forms.Field<TextBox>(frm, "eKodNach").Text = "2";
+                Forms.Field<TextBox>(frm, "eTipNach").Text = ((int)TIP_PERO.t18_PREMIA_TYPE).ToString();
+                Forms.Field<TextBox>(frm, "eImeNach").Text = "Бонус";
+                Forms.Click(frm, "bZapazi_Click");
+                Assert.Equal(2, Forms.Field<ListBox>(frm, "lstNach").Items.Count);
             }
             Assert.Equal(1, db.Exec("update pera set pero_ime = pero_ime where pero_kod = 2 and pero_tip = @p0", (int)TIP_PERO.t18_PREMIA_TYPE));
         }
