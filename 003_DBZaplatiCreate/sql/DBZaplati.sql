@@ -840,7 +840,7 @@ CREATE PROCEDURE sp_InsertSchetovodna
 	@do_data datetime,
 	@kad_id int,
 	@flag int,
-	@sbor_sch int
+	@sbor_sch int = 0
 AS
 	insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@kad_id, @rab_mesec, @do_data, @flag, @sbor_sch)
 	set @schet_id = SCOPE_IDENTITY()
@@ -852,7 +852,7 @@ CREATE PROCEDURE sp_InsertOtsastvie
 	@parv datetime,
 	@nach datetime,
 	@krai datetime,
-	@int1 int
+	@int1 int = NULL
 AS
 	insert into schet_pera (pero_id, schet_id, date1, date2, date3, int1) values (@pero_id, @schet_id, @parv, @nach, @krai, @int1)
 	set @id = SCOPE_IDENTITY()
@@ -962,6 +962,7 @@ CREATE PROCEDURE sp_InsertDnevnik
 	@dataOsSt6 datetime,
 	@dataOsSt12 datetime,
 	@prinID int,
+	@pril15Flags int,
 	@belejki nvarchar(max)
 AS
 	insert into dnevnik (kad_id, dn_vhno, dn_mesec, dn_data_zapis, dn_ots_id, dn_bln, dn_blgodina, dn_blseriq, td_tip,
@@ -971,7 +972,7 @@ AS
 	values (@kad_id, @vhno, @mesec, @dataZapis, @ots_id, @bln, @godina, @seriq, @tip,
 		@kodove, @broi_kod, @samoPril, @dataBoln, @invOtData, @invZapN, @invZapData, @srednoVazn,
 		@broiPravootn, @poredenN, @dataPrekratqvane, @dataPrekasvane, @dataOsSt6, @dataOsSt12,
-		0, @prinID, @belejki)
+		@pril15Flags, @prinID, @belejki)
 	set @id = SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE sp_InsertSumator
