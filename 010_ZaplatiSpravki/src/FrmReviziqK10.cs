@@ -619,7 +619,7 @@ public class FrmReviziqK10 : Form
     }
 
     [RazdelqneSpravka]
-    private void SpravkaDoo(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
+    private void SpravkaDoo(BackgroundWorkerMasiv worker, DoWorkEventArgs e, object[] param)
     {
         KadriPoRedCollection kadri = (KadriPoRedCollection)param[0];
         Sumator sumAvans = (Sumator)param[1];
@@ -758,7 +758,7 @@ public class FrmReviziqK10 : Form
     }
 
     [RazdelqneSpravka]
-    private void SpravkaZo(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
+    private void SpravkaZo(BackgroundWorkerMasiv worker, DoWorkEventArgs e, object[] param)
     {
         KadriPoRedCollection kadri = (KadriPoRedCollection)param[0];
         Sumator sumAvans = (Sumator)param[1];
@@ -913,7 +913,7 @@ public class FrmReviziqK10 : Form
     }
 
     [RazdelqneSpravka]
-    private void SpravkaDzpo(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
+    private void SpravkaDzpo(BackgroundWorkerMasiv worker, DoWorkEventArgs e, object[] param)
     {
         KadriPoRedCollection kadri = (KadriPoRedCollection)param[0];
         Sumator sumAvans = (Sumator)param[1];

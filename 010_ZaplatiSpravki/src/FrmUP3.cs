@@ -490,7 +490,7 @@ namespace Zaplati.Spravki
 			this.Close();
 		}
 
-		private void Zapis(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
+		private void Zapis(BackgroundWorkerMasiv worker, DoWorkEventArgs e, object[] param)
 		{
 			TplFile oFile = new TplFile( sTpl );
 			if ( oFile.KraiNaFile )

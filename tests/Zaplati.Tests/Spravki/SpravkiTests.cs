@@ -14,6 +14,9 @@ using Zaplati.Spravki;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
+// the form helpers (private field, handler call) of the updater tests
+using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
+using Dialogs = Zaplati.Tests.SqlServerLibTests.Dialogs;
 
 namespace Zaplati.Tests.SpravkiTests
 {
@@ -25,17 +28,53 @@ namespace Zaplati.Tests.SpravkiTests
     {
         readonly FirmaDB db;
         readonly CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
+        readonly string predi = Environment.CurrentDirectory;
+        readonly string xdgConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly ZPUsrSettings usrSettings = Global.usrSettings;
+        // The test's own folder: its reports, templates and user settings (ApplicationData is XDG_CONFIG_HOME under Mono).
+        readonly string papka = Path.Combine(Path.GetTempPath(), "spravki" + Guid.NewGuid().ToString("N"));
 
         public SpravkiTests(FirmaDB db)
         {
             this.db = db;
             Global.strPredprConn = Global.strMainConn = FirmaDB.ConnStr(db.Ime);
             Global.rabMesec = Global.tekMesec = new DateTime(2024, 3, 1);
+            Directory.CreateDirectory(papka);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(papka, "config"));
+            Global.usrSettings = new ZPUsrSettings(false, "spravki");
         }
 
         public void Dispose()
         {
             Thread.CurrentThread.CurrentCulture = kultura;
+            Environment.CurrentDirectory = predi;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdgConfig);
+            Global.usrSettings = usrSettings;
+            foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                if (f is Zaplati.Pechat.FrmDocument) f.Dispose();
+            try { Directory.Delete(papka, true); } catch (IOException) { }
+        }
+
+        // The report's templates are copied into the test's folder, which becomes the current one.
+        void VPapka(params string[] shabloni)
+        {
+            foreach (string t in shabloni)
+                File.Copy(Path.Combine(Shabloni(), t), Path.Combine(papka, t));
+            Environment.CurrentDirectory = papka;
+        }
+
+        // An employee's record for the month, appointed since 2020, with the day marks of March 2024
+        // (worked every working day; the 1st is a Friday, "-" marks the weekends).
+        void Sluzitel(int kadId, string slNo, string ime, int dlId)
+        {
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
+                "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
+                "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
+                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, '2024-03-01', @p1, @p2, " +
+                "'8501010000', 0, '1753-01-01', '1753-01-01', 2, 0, 0, 8, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', " +
+                "'1753-01-01', '1753-01-01', 0, 0, 0, @p3, 0, 0, 0, 0, 0, 1, 12, 10, @p4)",
+                kadId, slNo, ime, dlId, "*;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 4)));
+            db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, '2020-01-01', '9998-12-31')", kadId);
         }
 
         // The culture MainForm sets for the program: bg-BG with '.' as the decimal separator.
@@ -239,31 +278,124 @@ namespace Zaplati.Tests.SpravkiTests
             db.Exec(ss, 1, 1000m, 100m, 5m, 32m, 22m, 84.10m);
             db.Exec(ss, 2, 1200m, 120m, 0m, 38.40m, 26.40m, 101.52m);
 
-            string papka = Path.Combine(Path.GetTempPath(), "spravki" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(papka);
-            File.Copy(Path.Combine(Shabloni(), "notedod.tpl"), Path.Combine(papka, "notedod.tpl"));
-            string predi = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = papka;
+            VPapka("notedod.tpl");
+            using (FrmDanSpravka f = new FrmDanSpravka())
+            {
+                BackgroundWorker w = new BackgroundWorker { WorkerReportsProgress = true };
+                object[] param = { new KadriPoRedCollection("7701", Global.rabMesec, true, 0), new DateTime(2024, 1, 1),
+                    new DateTime(2024, 2, 1), null, 1, "7701" };
+                typeof(FrmDanSpravka).GetMethod("Belejka", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(f, new object[] { w, new DoWorkEventArgs(null), param });
+            }
+            string bel = File.ReadAllText("dod.ref", Encoding.GetEncoding(1251));
+            Assert.Contains("Иван Иванов", bel);
+            Assert.Contains("за 01.2024", bel);
+            Assert.Matches(@"1\. Облагаем доход \.+ +2200\.00", bel);
+            Assert.Matches(@"2\. Задължителни осигурителни вноски[^\r\n]+ +343\.80", bel);
+            Assert.Matches(@"11\. Удържан данък \.+ +185\.62", bel);
+        }
+
+        // Удостоверение образец УП3: OK runs the report's job (bound to FrmInfoEkran by its name) and
+        // writes the employee's service in the period, one row per position.
+        [Fact]
+        public void UP3CertificateShowsTheEmployeesServiceInThePeriod()
+        {
+            KulturaNaPrograma();
+            db.Exec("insert into dlajnosti (dl_ime, kgp_nom) values (N'Счетоводител', 1)");
+            Sluzitel(911, "9101", "Мария Иванова Петрова", Convert.ToInt32(Stoinost("select dl_id from dlajnosti where dl_ime = N'Счетоводител'")));
+            VPapka("UP3.tpl");
+            using (FrmUP3 f = new FrmUP3())
+            {
+                f.Controls.Find("eSlNo", true)[0].Text = "9101";
+                f.Controls.Find("eOtData", true)[0].Text = "01-03-2024";
+                f.Controls.Find("eDoData", true)[0].Text = "31-03-2024";
+                ((RadioButton)f.Controls.Find("rbRabDni", true)[0]).Checked = true;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            string up3 = File.ReadAllText("UP3.ref", Encoding.GetEncoding(1251));
+            Assert.Contains("Мария Иванова Петрова, ЕГН 8501010000", up3);
+            Assert.Matches(@"  1 \| Счетоводител +\| 01-03-2024г\. +\| 31-03-2024г\. +\| +0 \| +1 \| +0 \|", up3);
+        }
+
+        // Образец К-10 for НЗОК: OK runs the month's job (bound to FrmInfoEkran by its name); the row
+        // holds the unit's gross and the health contributions due by the employer and the employee.
+        [Fact]
+        public void K10RevisionShowsTheMonthsGrossAndHealthContributions()
+        {
+            KulturaNaPrograma();
+            Sluzitel(912, "9201", "Петър Колев", 0);
+            db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (912, '2024-03-01', '2024-03-31', 0, 0)");
+            // The items with the flags Разплащателни пера gives them; on the record: pay 1000.00, the
+            // employee's 3.2 % and the employer's 4.8 % (variant 10, health insurance).
+            string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
+                "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, 1, 0); " +
+                "insert into schet_pera (schet_id, pero_id, double1, double2, int1) select schet_id, scope_identity(), @p8, 0, @p9 " +
+                "from schetovodna where kad_id = 912";
+            db.Exec(pero, "Основна заплата", (int)TIP_PERO.t01_OZ1_TYPE, 901, 1, 1, 1, 1, 0, 1000m, 0);
+            db.Exec(pero, "ЗО лично", (int)TIP_PERO.t47_ZO_TYPE, 947, 0, 1, 0, 0, 1, 3.2m, 0);
+            db.Exec(pero, "ЗО работодател", (int)TIP_PERO.t97_OsVn_TYPE, 998, 0, 0, 0, 0, 0, 4.8m, 10);
+            // The gross (1) and the employer's health insurance (-508) summators of the month.
+            string sumator = "insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, '2024-03-01', 0, 0); " +
+                "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p2";
+            db.Exec(sumator, 1, "ФРЗ", 901);
+            db.Exec(sumator, -508, "Здравно осигуряване", 998);
+            PromBazi pb = new PromBazi();
+            pb.rabMesec = Global.rabMesec;
+            pb.minZap = 933m;
+            pb.maxOsd = 3750m;
+            Assert.True(pb.ObnoviDB((SqlTransaction)null));
+            Global.promBaziRMesec = new PromBazi(Global.rabMesec);
+            Pero.InitNachUdr();
+            VPapka("srevk10.tpl");
+            using (FrmReviziqK10 f = new FrmReviziqK10())
+            {
+                Forms.Click(f, "FrmReviziqK10_Load");
+                f.Controls.Find("eZveno", true)[0].Text = "92";
+                f.Controls.Find("eOt", true)[0].Text = "03-24";
+                f.Controls.Find("eDo", true)[0].Text = "03-24";
+                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            string k10 = File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251));
+            Assert.Matches(@" 03-2024 +\| +1000\.00 \|[^\r\n]+\| +1000\.00 \| +\| +48\.00 \| +32\.00 \|", k10);
+        }
+
+        // Помощи за деца: the summator codes saved by OK are shown when the form is opened in a later
+        // session, also when a session in between read them and then saved another setting (as the
+        // report's document saves its font).
+        [Fact]
+        public void ChildAllowanceSummatorsAreShownAgainInALaterSession()
+        {
+            KulturaNaPrograma();
+            using (FrmSprVaznagrajdeniq f = new FrmSprVaznagrajdeniq())
+            {
+                f.Controls.Find("eOt", true)[0].Text = "01-24";
+                f.Controls.Find("eDo", true)[0].Text = "03-24";
+                f.Controls.Find("eSumMaiki", true)[0].Text = "5";
+                f.Controls.Find("eSumPomosti", true)[0].Text = "6";
+                f.Controls.Find("eZveno", true)[0].Text = "99";
+                // The settings are saved before the unit is looked up.
+                Assert.Contains(Dialogs.Closing(() => Forms.Click(f, "bOK_Click")), m => m.Contains("Не съществува такова звено!"));
+            }
+            Global.usrSettings = new ZPUsrSettings(false, "spravki");
+            new FrmSprVaznagrajdeniq().Dispose();
+            Global.usrSettings.docFont = "DejaVu Sans Mono";
+
+            Global.usrSettings = new ZPUsrSettings(false, "spravki");
+            KadarCollection kad = Global.kad;
+            Global.kad = new KadarCollection(-1L, Global.rabMesec);
             try
             {
-                using (FrmDanSpravka f = new FrmDanSpravka())
+                using (FrmSprVaznagrajdeniq f = new FrmSprVaznagrajdeniq())
                 {
-                    BackgroundWorker w = new BackgroundWorker { WorkerReportsProgress = true };
-                    object[] param = { new KadriPoRedCollection("7701", Global.rabMesec, true, 0), new DateTime(2024, 1, 1),
-                        new DateTime(2024, 2, 1), null, 1, "7701" };
-                    typeof(FrmDanSpravka).GetMethod("Belejka", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(f, new object[] { w, new DoWorkEventArgs(null), param });
+                    Forms.Click(f, "FrmSprVaznagrajdeniq_Load");
+                    Assert.Equal("5", f.Controls.Find("eSumMaiki", true)[0].Text);
+                    Assert.Equal("6", f.Controls.Find("eSumPomosti", true)[0].Text);
                 }
-                string bel = File.ReadAllText("dod.ref", Encoding.GetEncoding(1251));
-                Assert.Contains("Иван Иванов", bel);
-                Assert.Contains("за 01.2024", bel);
-                Assert.Matches(@"1\. Облагаем доход \.+ +2200\.00", bel);
-                Assert.Matches(@"2\. Задължителни осигурителни вноски[^\r\n]+ +343\.80", bel);
-                Assert.Matches(@"11\. Удържан данък \.+ +185\.62", bel);
             }
             finally
             {
-                Environment.CurrentDirectory = predi;
+                Global.kad = kad;
             }
         }
 
