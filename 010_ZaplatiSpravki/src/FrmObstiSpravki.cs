@@ -180,6 +180,8 @@ namespace Zaplati.Spravki
             for (int i = 0; i < kadri.Count; i++)
             {
                 KadarCollection kc = new KadarCollection(kadri[i].kadID, mesec);
+                for (int s = 0; s < kc.schet.Count; s++)
+                    kc.schet[s].SmetniSumi();
                 Dictionary<OS_pole, object> stoinosti = new Dictionary<OS_pole, object>();
                 bool goden = true;
                 foreach (OS_pole pole in os.poleta)

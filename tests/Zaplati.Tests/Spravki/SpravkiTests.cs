@@ -77,6 +77,34 @@ namespace Zaplati.Tests.SpravkiTests
             db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, '2020-01-01', '9998-12-31')", kadId);
         }
 
+        // A summator of March 2024 with one item, named by its code.
+        const string Sumator = "begin insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, '2024-03-01', 0, 0); " +
+            "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p2 end";
+
+        // The employee's accounting record for March 2024 with the items (and their flags) as
+        // Разплащателни пера and Счетоводна информация store them: pay 1000.00, the employee's health
+        // insurance of 3.2 % and the employer's of 4.8 % (variant 10); the month's base values.
+        void Zaplata(int kadId)
+        {
+            db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@p0, '2024-03-01', '2024-03-31', 0, 0)", kadId);
+            string pero = "if not exists (select * from pera where pero_kod = @p2) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, " +
+                "@p4, @p5, @p6, @p7, 1, 0); insert into schet_pera (schet_id, pero_id, double1, double2, int1) select schet_id, " +
+                "(select pero_id from pera where pero_kod = @p2), @p8, 0, @p9 from schetovodna where kad_id = @p10";
+            db.Exec(pero, "Основна заплата", (int)TIP_PERO.t01_OZ1_TYPE, 901, 1, 1, 1, 1, 0, 1000m, 0, kadId);
+            db.Exec(pero, "ЗО лично", (int)TIP_PERO.t47_ZO_TYPE, 947, 0, 1, 0, 0, 1, 3.2m, 0, kadId);
+            db.Exec(pero, "ЗО работодател", (int)TIP_PERO.t97_OsVn_TYPE, 998, 0, 0, 0, 0, 0, 4.8m, 10, kadId);
+            // The gross, the system summator ФРЗ (1) that Променливи бази names.
+            db.Exec("if not exists (select * from sumatori where sum_kod = 1) " + Sumator, 1, "ФРЗ", 901);
+            PromBazi pb = new PromBazi();
+            pb.rabMesec = Global.rabMesec;
+            pb.minZap = 933m;
+            pb.maxOsd = 3750m;
+            Assert.True(pb.ObnoviDB((SqlTransaction)null));
+            Global.promBaziRMesec = new PromBazi(Global.rabMesec);
+            Pero.InitNachUdr();
+        }
+
         // The culture MainForm sets for the program: bg-BG with '.' as the decimal separator.
         static void KulturaNaPrograma()
         {
@@ -249,6 +277,28 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.EndsWith("2250.50", redove[redove.Length - 1].TrimEnd());
         }
 
+        // Общи справки, "Справка": a column of an item that the month's computation fills (the
+        // employee's health insurance) shows the computed amount.
+        [Fact]
+        public void GeneralReportShowsTheMonthsComputedDeduction()
+        {
+            KulturaNaPrograma();
+            Sluzitel(913, "9301", "Анна Стоева", 0);
+            Zaplata(913);
+            ObstaSpravka os = new ObstaSpravka();
+            os.ime = "Здравно осигуряване";
+            Assert.True(os.DobaviDB());
+            // As the field chooser makes it: the item's class, its id and the index of "Сума за месеца".
+            PoleIztochnik zo = new PoleIztochnik("Tip47", Convert.ToInt64(Stoinost("select pero_id from pera where pero_kod = 947")), 2, TipDanni.сума, 0);
+            Assert.True(zo.DobaviDB(null));
+            os.poleta.Add(new OS_pole { nomer = 1, zaglavie = "ЗО", shirina = 10, tip = TipDanni.сума, iztochnik = zo });
+            Assert.True(os.ObnoviPoletaDB());
+
+            StringWriter sw = new StringWriter();
+            FrmObstiSpravki.Izgotvi(new ObstaSpravka(os.osID), new KadriPoRedCollection("93", Global.rabMesec, true, 0), Global.rabMesec, sw);
+            Assert.EndsWith(" 32.00", sw.ToString().TrimEnd().Split('\n')[4].TrimEnd());
+        }
+
         // The templates of part 010's reports (010_ZaplatiSpravki/tpl), found from this source file's folder upwards.
         static string Shabloni([System.Runtime.CompilerServices.CallerFilePath] string izvor = "")
         {
@@ -324,28 +374,9 @@ namespace Zaplati.Tests.SpravkiTests
         {
             KulturaNaPrograma();
             Sluzitel(912, "9201", "Петър Колев", 0);
-            db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (912, '2024-03-01', '2024-03-31', 0, 0)");
-            // The items with the flags Разплащателни пера gives them; on the record: pay 1000.00, the
-            // employee's 3.2 % and the employer's 4.8 % (variant 10, health insurance).
-            string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
-                "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, 1, 0); " +
-                "insert into schet_pera (schet_id, pero_id, double1, double2, int1) select schet_id, scope_identity(), @p8, 0, @p9 " +
-                "from schetovodna where kad_id = 912";
-            db.Exec(pero, "Основна заплата", (int)TIP_PERO.t01_OZ1_TYPE, 901, 1, 1, 1, 1, 0, 1000m, 0);
-            db.Exec(pero, "ЗО лично", (int)TIP_PERO.t47_ZO_TYPE, 947, 0, 1, 0, 0, 1, 3.2m, 0);
-            db.Exec(pero, "ЗО работодател", (int)TIP_PERO.t97_OsVn_TYPE, 998, 0, 0, 0, 0, 0, 4.8m, 10);
-            // The gross (1) and the employer's health insurance (-508) summators of the month.
-            string sumator = "insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, '2024-03-01', 0, 0); " +
-                "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p2";
-            db.Exec(sumator, 1, "ФРЗ", 901);
-            db.Exec(sumator, -508, "Здравно осигуряване", 998);
-            PromBazi pb = new PromBazi();
-            pb.rabMesec = Global.rabMesec;
-            pb.minZap = 933m;
-            pb.maxOsd = 3750m;
-            Assert.True(pb.ObnoviDB((SqlTransaction)null));
-            Global.promBaziRMesec = new PromBazi(Global.rabMesec);
-            Pero.InitNachUdr();
+            Zaplata(912);
+            // The employer's health insurance summator (-508) of the month.
+            db.Exec(Sumator, -508, "Здравно осигуряване", 998);
             VPapka("srevk10.tpl");
             using (FrmReviziqK10 f = new FrmReviziqK10())
             {
