@@ -327,7 +327,16 @@ namespace Zaplati.ZPClasses
             get
             {
                 if (clStariSumi == null)
+                {
                     clStariSumi = new StariSumiCollection(this);
+                    // Служител без записани стари суми (нов): текущата и миналата година в паметта;
+                    // записват се със служителя (FrmKadri) или при обновяването им.
+                    if (clStariSumi.Count == 0)
+                    {
+                        clStariSumi = new StariSumiCollection();
+                        clStariSumi.kad = this;
+                    }
+                }
                 return clStariSumi;
             }
             set { clStariSumi = value; }
@@ -834,8 +843,9 @@ namespace Zaplati.ZPClasses
         #region Нов месец и стаж
         /// <summary>
         /// Копие за следващия месец: един запис (последният от месеца) от първо число, същите
-        /// бележки и периоди, и стажове, увеличени със стажа, придобит през този месец
-        /// (IncStaj); записват се с NovStajPComplete.
+        /// бележки и периоди, счетоводната информация на този месец (приключването я прехвърля
+        /// оттам), и стажове, увеличени със стажа, придобит през този месец (IncStaj); записват
+        /// се с NovStajPComplete.
         /// </summary>
         public KadarCollection KopiraiSlMesec()
         {
@@ -855,6 +865,7 @@ namespace Zaplati.ZPClasses
             kc.sBelejki = sBelejki;
             kc.clNazUvo = clNazUvo.Clone();
             kc.csGrafik = csGrafik;
+            kc.clSchet = schet;
 
             // Стажът за месеца се смята по отработените дни на този месец.
             float chas;

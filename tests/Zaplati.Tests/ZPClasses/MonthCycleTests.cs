@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SqlClient;
+using Xunit;
+using Zaplati.VedRecap;
+using Zaplati.ZPClasses;
+using Zaplati.ZPGlobal;
+using Zaplati.Tests.SqlServerLibTests;
+
+namespace Zaplati.Tests.ZPClassesTests
+{
+    /// <summary>
+    /// The month's cycle of a new company (its own FirmaDB): employees saved as Кадри saves a new one, their
+    /// salary and insurance on the month's accounting record, then Приключване на месеца.
+    /// </summary>
+    public class MonthCycleTests : IClassFixture<FirmaDB>
+    {
+        readonly FirmaDB db;
+        static readonly DateTime Dekemvri = new DateTime(2026, 12, 1);
+
+        public MonthCycleTests(FirmaDB db)
+        {
+            this.db = db;
+            Global.strPredprConn = Global.strMainConn = FirmaDB.ConnStr(db.Ime);
+            Global.rabMesec = Global.tekMesec = Dekemvri;
+        }
+
+        /// <summary>
+        /// Pay items (salary, tax, personal insurance), their employee summators, the month's bases and tax
+        /// table, and a position, as Сервиз and Параметри store them.
+        /// </summary>
+        internal static void Nomenklaturi(FirmaDB db, DateTime mes)
+        {
+            const string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
+                "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p2, @p3, 1, 0, @p4, 0, 0, 0)";
+            db.Exec(pero, "Основна заплата", (int)TIP_PERO.t01_OZ1_TYPE, 1, 1, 1);
+            db.Exec(pero, "ДОД", (int)TIP_PERO.t40_DOD_TYPE, 40, 0, 0);
+            db.Exec(pero, "ЗО лично", (int)TIP_PERO.t47_ZO_TYPE, 47, 0, 0);
+            db.Exec(pero, "ДОО лично", (int)TIP_PERO.t64_LO_TYPE, 64, 0, 0);
+            db.Exec(pero, "ДЗПО лично", (int)TIP_PERO.t64_LO_TYPE, 65, 0, 0);
+            const string sumator = "insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, @p2, 0, 0); " +
+                "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p3 and pero_fl_nach = 0";
+            db.Exec(sumator, -103, "Лично осигуряване ДОО", mes, 64);
+            db.Exec(sumator, -106, "Лично ДЗПО", mes, 65);
+            db.Exec("insert into tablica_dod (td_rab_mesec, td_nad, td_procent) values (@p0, 0, 10)", mes);
+            db.Exec("insert into dlajnosti (dl_ime, kgp_nom) values (@p0, 1)", "Счетоводител");
+            PromBazi pb = new PromBazi();
+            pb.rabMesec = mes;
+            pb.minZap = 1213m;
+            pb.maxOsd = 4130m;
+            pb.srMesKoef5 = 21.75m;
+            Assert.True(pb.DobaviDB((SqlTransaction)null));
+            Pero.InitNachUdr();
+            Global.promBaziRMesec = new PromBazi(mes);
+        }
+
+        /// <summary>
+        /// A new employee as FrmKadri.SaveKad stores one (Global.CurrentKadIx -1), hired on the 1st of mes,
+        /// then the salary and the insurance items on the month's accounting record as Счетоводна
+        /// информация stores them. Returns the new kad_id.
+        /// </summary>
+        internal static int NovSlujitel(FirmaDB db, DateTime mes, string slNo, string ime, string egn, decimal zaplata)
+        {
+            KadarCollection k = new KadarCollection(-1, mes);
+            k.kadID = k[0].KadID = Kadar.GetNewKadID();
+            k[0].slNo = slNo;
+            k[0].ime = ime;
+            k[0].egn = egn;
+            k[0].dlajnost = new Dlajnost("Счетоводител");
+            k[0].VO = new Vid_osiguren(1);
+            k[0].osnTrudovoVazn = zaplata;
+            k[0].prodRabDen = 8;
+            k.palenRabDen = 8;
+            using (SqlConnection conn = new SqlConnection(Global.strPredprConn))
+            {
+                conn.Open();
+                SqlTransaction trn = conn.BeginTransaction("SaveKad");
+                Assert.True(k[0].DobaviDB(trn));
+                if (k.schet == null || k.schet.Count == 0)
+                {
+                    k.schet = new SchetovodnaCollection();
+                    k.schet.Dobavi(new Schetovodna(0, k));
+                }
+                Assert.True(k.schet[0].DobaviDB(trn));
+                if (k.stariSumi == null)
+                {
+                    k.stariSumi = new StariSumiCollection();
+                    k.stariSumi.kad = k;
+                }
+                Assert.True(k.stariSumi.DobaviDB(trn));
+                k.nuCollection = new NazUvoPeriodCollection();
+                k.nuCollection.Dobavi(new NazUvoPeriod(mes, Konstanti.EndDate));
+                k.nuCollection.kadID = k.kadID;
+                k.nuCollection.ZapaziDB(trn);
+                Assert.True(k.SetGrafik(new Grafik(mes), trn));
+                trn.Commit();
+            }
+            const string pero = "insert into schet_pera (schet_id, pero_id, double1, double2, int1) " +
+                "select s.schet_id, p.pero_id, @p1, 0, 0 from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = @p2";
+            db.Exec(pero, k.kadID, zaplata, 1);
+            db.Exec(pero, k.kadID, 0m, 40);
+            db.Exec(pero, k.kadID, 3.2m, 47);
+            db.Exec(pero, k.kadID, 6.58m, 64);
+            db.Exec(pero, k.kadID, 2.2m, 65);
+            return (int)k.kadID;
+        }
+
+        int Broi(string sql, params object[] param)
+        {
+            using (SqlConnection conn = new SqlConnection(FirmaDB.ConnStr(db.Ime)))
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                for (int i = 0; i < param.Length; i++) cmd.Parameters.AddWithValue("@p" + i, param[i]);
+                conn.Open();
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        // Кадри saves a new company's first two employees (the first gets kad_id 0) with their accounting
+        // record and this year's old sums; Приключване на месеца then closes December: the accounting moves
+        // to January, and Стари суми hold December and the new year.
+        [Fact]
+        public void NewEmployeesAreSavedAndTheirFirstMonthIsClosed()
+        {
+            Nomenklaturi(db, Dekemvri);
+            Assert.Equal(0, NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
+            Assert.Equal(1, NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
+            Assert.Equal(2, Broi("select count(*) from schetovodna where rab_mesec = @p0", Dekemvri));
+            Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2026"));
+
+            // What the month needs before it can be closed: the payroll accrued and the recapitulation made.
+            PromBazi pb = new PromBazi(Dekemvri);
+            pb.nachisleniZaplati = true;
+            Assert.True(pb.ObnoviDB((SqlTransaction)null));
+            Assert.True(new Rekapt("", Dekemvri, true, FilterRodeni.bezuslovno, 0, false).DobaviDB(null));
+            Global.kadList = new KadriPoRedCollection(Dekemvri);
+            Assert.Equal(new[] { 0, 1 }, new[] { Global.kadList[0].kadID, Global.kadList[1].kadID });
+
+            // The close holds a transaction on the company's database and one on the main database, which
+            // are two databases as the program has them (the stand-in lets one transaction a database).
+            bool zatvoren = false;
+            List<string> dialozi;
+            using (FirmaDB glavna = new FirmaDB())
+            {
+                Global.strPredprConn = FirmaDB.ConnStr(db.Ime);
+                dialozi = Dialogs.Closing(() => zatvoren = MCmplt.MonthComplete(new BackgroundWorker { WorkerReportsProgress = true },
+                    new DoWorkEventArgs(null)));
+            }
+
+            // Only the next month's calendar is shown, no error.
+            Assert.StartsWith("Календар", Assert.Single(dialozi));
+            Assert.True(zatvoren);
+            Assert.Equal(new DateTime(2027, 1, 1), Global.rabMesec);
+            Assert.Equal(2, Broi("select count(*) from schetovodna where rab_mesec = @p0", new DateTime(2027, 1, 1)));
+            Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 0 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 2500"));
+            Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 1 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 1800"));
+            Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2027"));
+        }
+    }
+}
