@@ -124,8 +124,13 @@ namespace Zaplati.Tests.ZPClassesTests
         public void NewEmployeesAreSavedAndTheirFirstMonthIsClosed()
         {
             Nomenklaturi(db, Dekemvri);
-            Assert.Equal(0, NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
-            Assert.Equal(1, NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
+            int[] kadIDs = new int[2];
+            Assert.Empty(Dialogs.Closing(() =>
+            {
+                kadIDs[0] = NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m);
+                kadIDs[1] = NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m);
+            }));
+            Assert.Equal(new[] { 0, 1 }, kadIDs);
             Assert.Equal(2, Broi("select count(*) from schetovodna where rab_mesec = @p0", Dekemvri));
             Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2026"));
 
