@@ -646,6 +646,11 @@ namespace Zaplati.ZPClasses
                     csUvoOsnovanie = new UvoOsn(int.Parse(dr["uvo_osn"].ToString()));
                     csVO = new Vid_osiguren(int.Parse(dr["vo_id"].ToString()));
                 }
+                else
+                {
+                    // No record on that date gives the same empty record (KadID -1) as an error.
+                    NewEmptyKad(ownerCol);
+                }
                 dr.Close();
             }
             catch (Exception ex)

@@ -155,6 +155,16 @@ namespace Zaplati.ZPClasses
             this[StariSumiPole.bazaPO_PMSuma] = schet.bpoPM;
             this[StariSumiPole.maximalenOsd] = schet.maxOsd;
             this[StariSumiPole.netnaSuma] = schet.sumaNachisleniq - schet.sumaUdrajki;
+            // Вноските на лицето и данъкът - по суматорите и типовете, както ги разпределя Doplastane.
+            this[StariSumiPole.lichnoOsigurqvane] = schet.SumaSumator(null, -103) + schet.SumaSumator(null, -104);
+            this[StariSumiPole.DZPO] = schet.SumaSumator(null, -106) + schet.SumaSumator(null, -107);
+            this[StariSumiPole.socialniRazhOsig] = schet.SumaSumator(null, -108);
+            this[StariSumiPole.zdravnoOsigurqvane] = schet.SumaPoTip(TIP_PERO.t47_ZO_TYPE) + schet.SumaSumator(null, -105);
+            this[StariSumiPole.dod] = schet.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + schet.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
+            decimal pens, jivot;
+            schet.T55ROS(out pens, out jivot);
+            this[StariSumiPole.DDPBO] = pens;
+            this[StariSumiPole.DDZOZJ] = jivot;
             if (oss > 0)
                 this[StariSumiPole.osigStajDni] = oss;
             PromBazi pb = (pbObnovqvane != null && pbObnovqvane.rabMesec == new DateTime(schet.rabMesec.Year, schet.rabMesec.Month, 1))

@@ -2,7 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
+using Zaplati.Spravki;
 using Zaplati.VedRecap;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
@@ -27,8 +34,9 @@ namespace Zaplati.Tests.ZPClassesTests
         }
 
         /// <summary>
-        /// Pay items (salary, tax, personal insurance), their employee summators, the month's bases and tax
-        /// table, and a position, as Сервиз and Параметри store them.
+        /// Pay items (salary, tax, personal insurance), the summators of the insurable income and of the
+        /// employee's insurance, the month's bases and tax table, a position and a kind of insured, as Сервиз
+        /// and Параметри store them.
         /// </summary>
         internal static void Nomenklaturi(FirmaDB db, DateTime mes)
         {
@@ -40,11 +48,13 @@ namespace Zaplati.Tests.ZPClassesTests
             db.Exec(pero, "ДОО лично", (int)TIP_PERO.t64_LO_TYPE, 64, 0, 0);
             db.Exec(pero, "ДЗПО лично", (int)TIP_PERO.t64_LO_TYPE, 65, 0, 0);
             const string sumator = "insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, @p2, 0, 0); " +
-                "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p3 and pero_fl_nach = 0";
+                "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p3";
+            db.Exec(sumator, 1, "ФРЗ", mes, 1);
             db.Exec(sumator, -103, "Лично осигуряване ДОО", mes, 64);
             db.Exec(sumator, -106, "Лично ДЗПО", mes, 65);
             db.Exec("insert into tablica_dod (td_rab_mesec, td_nad, td_procent) values (@p0, 0, 10)", mes);
             db.Exec("insert into dlajnosti (dl_ime, kgp_nom) values (@p0, 1)", "Счетоводител");
+            db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (1, @p0)", "Работници и служители по трудово правоотношение");
             PromBazi pb = new PromBazi();
             pb.rabMesec = mes;
             pb.minZap = 1213m;
@@ -161,6 +171,113 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 0 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 2500"));
             Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 1 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 1800"));
             Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2027"));
+        }
+    }
+
+    /// <summary>
+    /// Справки on the working month's payroll of two employees saved as Кадри saves new ones (November 2026,
+    /// a company database of its own): the reports recompute the month's old sums from its accounting.
+    /// </summary>
+    public class MonthReportTests : IClassFixture<FirmaDB>, IDisposable
+    {
+        static readonly DateTime Noemvri = new DateTime(2026, 11, 1);
+        readonly CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
+        readonly string predi = Environment.CurrentDirectory;
+        readonly string papka = Path.Combine(Path.GetTempPath(), "zpmesec" + Guid.NewGuid().ToString("N"));
+
+        public MonthReportTests(FirmaDB db)
+        {
+            Global.strPredprConn = Global.strMainConn = FirmaDB.ConnStr(db.Ime);
+            Global.rabMesec = Global.tekMesec = Noemvri;
+            if (new KadriPoRedCollection(Noemvri).Count == 0)
+            {
+                MonthCycleTests.Nomenklaturi(db, Noemvri);
+                Dialogs.Closing(() =>
+                {
+                    MonthCycleTests.NovSlujitel(db, Noemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m);
+                    MonthCycleTests.NovSlujitel(db, Noemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m);
+                });
+                db.Exec("insert into dati_plastane values (@p0, @p1, '1753-01-01')", Noemvri, new DateTime(2026, 11, 27));
+            }
+            Pero.InitNachUdr();
+            Global.promBaziRMesec = new PromBazi(Noemvri);
+            Global.usrSettings = new ZPUsrSettings(true, "");
+            // The culture MainForm sets: bg-BG with '.' as the decimal separator.
+            CultureInfo bg = new CultureInfo("bg-BG");
+            bg.NumberFormat.NumberDecimalSeparator = ".";
+            Thread.CurrentThread.CurrentCulture = bg;
+            // The reports read their template from, and write their file to, the current folder.
+            Directory.CreateDirectory(papka);
+            DirectoryInfo d = new DirectoryInfo(predi);
+            while (!Directory.Exists(Path.Combine(d.FullName, "010_ZaplatiSpravki")))
+                d = d.Parent;
+            foreach (string tpl in new[] { "notedod.tpl", "payhlp.tpl" })
+                File.Copy(Path.Combine(d.FullName, "010_ZaplatiSpravki", "tpl", tpl), Path.Combine(papka, tpl));
+            Environment.CurrentDirectory = papka;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = predi;
+            Thread.CurrentThread.CurrentCulture = kultura;
+            Directory.Delete(papka, true);
+        }
+
+        // The report's worker as FrmInfoEkran runs it; no message box may come up.
+        static string Spravka(Form f, string metod, string fail, params object[] param)
+        {
+            BackgroundWorker w = new BackgroundWorker { WorkerReportsProgress = true };
+            Assert.Empty(Dialogs.Closing(() => f.GetType().GetMethod(metod, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(f, new object[] { w, new DoWorkEventArgs(null), param })));
+            return File.ReadAllText(fail, Encoding.GetEncoding(1251));
+        }
+
+        // Данъчни справки, Служебна бележка "Само за месец": for the working month the lines hold its
+        // payroll (the old sums recomputed from the accounting record); for a month in which the employees
+        // have no personnel record yet the note is still written, with nothing on it.
+        [Fact]
+        public void TaxNoteForOneMonthHoldsTheMonthsPayroll()
+        {
+            KadriPoRedCollection kadri = new KadriPoRedCollection("", Noemvri, true, 0);
+            string bel;
+            using (FrmDanSpravka f = new FrmDanSpravka())
+                bel = Spravka(f, "Belejka", "dod.ref", kadri, Noemvri, Noemvri, null, 8, "");
+            string[] belejki = bel.Split('\f');
+            Assert.Equal(2, belejki.Length);
+            Assert.Contains("Иван Петров Иванов", belejki[0]);
+            Assert.Matches(@" 1\. Облагаем доход \.+ +2500\.00", belejki[0]);
+            // Personal insurance: 6.58% + 2.2% + 3.2% of 2500.
+            Assert.Matches(@" 2\. Задължителни осигурителни вноски[^\r\n]+ +299\.50", belejki[0]);
+            Assert.Matches(@"лично осигуряване \.+ +164\.50", belejki[0]);
+            Assert.Matches(@"ДЗПО \.+ +55\.00", belejki[0]);
+            Assert.Matches(@"здравно осигуряване \.+ +80\.00", belejki[0]);
+            // 10% of 2500 - 299.50.
+            Assert.Matches(@"11\. Удържан данък \.+ +220\.05", belejki[0]);
+            Assert.Matches(@" 1\. Облагаем доход \.+ +1800\.00", belejki[1]);
+            Assert.Matches(@"11\. Удържан данък \.+ +158\.44", belejki[1]);
+
+            DateTime oktomvri = new DateTime(2026, 10, 1);
+            using (FrmDanSpravka f = new FrmDanSpravka())
+                bel = Spravka(f, "Belejka", "dod.ref", kadri, oktomvri, oktomvri, null, 8, "");
+            Assert.Contains("за 10.2026", bel);
+            Assert.Matches(@"Мария Георгиева Димитрова(.|\n)+11\. Удържан данък \.+ +0\.00", bel);
+        }
+
+        // Помощи за деца: the month paid in November holds the taxable income of its payroll, and each
+        // employee's certificate totals his own months.
+        [Fact]
+        public void ChildBenefitCertificateTotalsEachEmployeesOwnIncome()
+        {
+            string udost;
+            using (FrmSprVaznagrajdeniq f = new FrmSprVaznagrajdeniq())
+                udost = Spravka(f, "SpravkaPomosti", "payhlp.ref", new KadriPoRedCollection("", Noemvri, true, 0),
+                    new DateTime(2026, 10, 1), Noemvri, 0, 0, "", false, 1m, "");
+            string[] udostoverenia = udost.Split('\f');
+            Assert.Equal(2, udostoverenia.Length);
+            Assert.Matches(@"11\.2026 \| +2500\.00 \|", udostoverenia[0]);
+            Assert.Matches(@"Всичко +\| +2500\.00 \|", udostoverenia[0]);
+            Assert.Matches(@"11\.2026 \| +1800\.00 \|", udostoverenia[1]);
+            Assert.Matches(@"Всичко +\| +1800\.00 \|", udostoverenia[1]);
         }
     }
 }
