@@ -222,16 +222,23 @@ end";
     public static string GetIDNumber(string firma)
     {
       String idnomer = "";
-      ConnectionOptions Conn = new ConnectionOptions();
-      ManagementScope CimWMI = new ManagementScope(@"ROOT\CIMV2", Conn);
-      CimWMI.Connect();
-      ObjectQuery CimQuery = new ObjectQuery("SELECT * FROM Win32_BaseBoard");
-      ManagementObjectSearcher CimQuerySsearcher = new ManagementObjectSearcher(CimWMI, CimQuery);
       String temp = "";
-      // If several baseboards are returned, the last serial wins.
-      foreach (ManagementObject mob in CimQuerySsearcher.Get())
+      try
       {
-        temp = mob["SerialNumber"].ToString();
+        ConnectionOptions Conn = new ConnectionOptions();
+        ManagementScope CimWMI = new ManagementScope(@"ROOT\CIMV2", Conn);
+        CimWMI.Connect();
+        ObjectQuery CimQuery = new ObjectQuery("SELECT * FROM Win32_BaseBoard");
+        ManagementObjectSearcher CimQuerySsearcher = new ManagementObjectSearcher(CimWMI, CimQuery);
+        // If several baseboards are returned, the last serial wins.
+        foreach (ManagementObject mob in CimQuerySsearcher.Get())
+        {
+          temp = mob["SerialNumber"].ToString();
+        }
+      }
+      catch (NotImplementedException)
+      {
+        // No WMI (Mono): no baseboard serial, as below.
       }
       // A serial shorter than five characters gives a fixed ID instead of a machine-bound one.
       if (temp.Length < 5)
