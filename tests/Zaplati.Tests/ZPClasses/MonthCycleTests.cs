@@ -116,17 +116,6 @@ namespace Zaplati.Tests.ZPClassesTests
             return (int)k.kadID;
         }
 
-        int Broi(string sql, params object[] param)
-        {
-            using (SqlConnection conn = new SqlConnection(FirmaDB.ConnStr(db.Ime)))
-            using (SqlCommand cmd = new SqlCommand(sql, conn))
-            {
-                for (int i = 0; i < param.Length; i++) cmd.Parameters.AddWithValue("@p" + i, param[i]);
-                conn.Open();
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
-        }
-
         // Кадри saves a new company's first two employees (the first gets kad_id 0) with their accounting
         // record and this year's old sums; Приключване на месеца then closes December: the accounting moves
         // to January, and Стари суми hold December and the new year.
@@ -141,8 +130,9 @@ namespace Zaplati.Tests.ZPClassesTests
                 kadIDs[1] = NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m);
             }));
             Assert.Equal(new[] { 0, 1 }, kadIDs);
-            Assert.Equal(2, Broi("select count(*) from schetovodna where rab_mesec = @p0", Dekemvri));
-            Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2026"));
+            // Touching the rows counts them: an accounting record each, and this year's old sums of each.
+            Assert.Equal(2, db.Exec("update schetovodna set flag = flag where rab_mesec = @p0", Dekemvri));
+            Assert.Equal(2, db.Exec("update stari_sumi set mesec = mesec where godina = 2026 and mesec = 1"));
 
             // What the month needs before it can be closed: the payroll accrued and the recapitulation made.
             PromBazi pb = new PromBazi(Dekemvri);
@@ -162,15 +152,16 @@ namespace Zaplati.Tests.ZPClassesTests
                 dialozi = Dialogs.Closing(() => zatvoren = MCmplt.MonthComplete(new BackgroundWorker { WorkerReportsProgress = true },
                     new DoWorkEventArgs(null)));
             }
+            Global.strMainConn = Global.strPredprConn;
 
             // Only the next month's calendar is shown, no error.
             Assert.StartsWith("Календар", Assert.Single(dialozi));
             Assert.True(zatvoren);
             Assert.Equal(new DateTime(2027, 1, 1), Global.rabMesec);
-            Assert.Equal(2, Broi("select count(*) from schetovodna where rab_mesec = @p0", new DateTime(2027, 1, 1)));
-            Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 0 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 2500"));
-            Assert.Equal(1, Broi("select count(*) from stari_sumi where kad_id = 1 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 1800"));
-            Assert.Equal(2, Broi("select count(distinct kad_id) from stari_sumi where godina = 2027"));
+            Assert.Equal(2, db.Exec("update schetovodna set flag = flag where rab_mesec = @p0", new DateTime(2027, 1, 1)));
+            Assert.Equal(1, db.Exec("update stari_sumi set mesec = mesec where kad_id = 0 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 2500"));
+            Assert.Equal(1, db.Exec("update stari_sumi set mesec = mesec where kad_id = 1 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 1800"));
+            Assert.Equal(2, db.Exec("update stari_sumi set mesec = mesec where godina = 2027 and mesec = 1"));
         }
     }
 
