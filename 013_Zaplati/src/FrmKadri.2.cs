@@ -723,6 +723,9 @@ namespace Zaplati
 
         private void FrmKadri_FormClosing(System.Object sender, FormClosingEventArgs e)
         {
+            // Mono validates every control before closing, and an empty date box fails its
+            // binding there; the checks below decide alone.
+            e.Cancel = false;
             // The form stays open while no employee is selected but employees exist. This covers
             // an unsaved new record, whose index is -1. With an empty kadList the form may close.
             if (ZPGlobal.Global.CurrentKadIx < 0 & ZPGlobal.Global.kadList.Count > 0)

@@ -456,14 +456,15 @@ namespace Zaplati
             base.Refresh();
             eNKID.AutoCompleteCustomSource = Global.nkidList;
             eNKPD.AutoCompleteCustomSource = Global.nkpdList;
-            // The selector is rebuilt on every refresh and every activation, so record changes
-            // made in other windows show up. This also re-runs FillForm and can repeat the missing
-            // hire date warning.
-            FillCbKadChanges();
+            // Reloads only while Global.bOpresniFormi is set: Mono also refreshes the form when a
+            // dialog closes, and a reload there would drop what was typed.
+            if (Global.bOpresniFormi) FillCbKadChanges();
         }
         private void FrmKadri_Activated(object sender, EventArgs e)
         {
-            FillCbKadChanges();
+            // Reloads only when another window changed the current employee or all forms are
+            // refreshed (Mono activates the form each time a dialog or message box closes).
+            if (Global.bOpresniFormi || fKad.KadID != Global.kad.kadID) FillCbKadChanges();
         }
     }
 }
