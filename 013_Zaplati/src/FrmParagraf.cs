@@ -374,12 +374,12 @@ namespace Zaplati
                 return;
             if (par.IztriiDB((SqlTransaction)null))
             {
+                // Without the guard, removing the item and clearing the selection would run the
+                // handler, which calls SelectedItem.ToString() on null.
+                bInit = true;
                 cbParag.Items.RemoveAt(cbParag.SelectedIndex);
                 lstParPera.Items.Clear();
                 par = null;
-                // Without the guard, clearing the selection would run the handler, which calls
-                // SelectedItem.ToString() on null.
-                bInit = true;
                 cbParag.SelectedIndex = -1;
                 bInit = false;
                 lDopInfo.Text = "";

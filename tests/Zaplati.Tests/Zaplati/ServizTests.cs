@@ -63,5 +63,24 @@ namespace Zaplati.Tests.ZaplatiTests
             }
             Assert.Equal(1, db.Exec("update pera set pero_ime = pero_ime where pero_kod = 2 and pero_tip = @p0", (int)TIP_PERO.t18_PREMIA_TYPE));
         }
+
+        // Параграфи: the paragraph picked in the list is deleted, from the list and from the month's paragraphs.
+        [Fact]
+        public void DeletedParagraphLeavesTheList()
+        {
+            Zaplati.ZPGlobal.Global.rabMesec = new System.DateTime(2024, 3, 1);
+            db.Exec("insert into paragrafi (par_ime, par_info, par_dop_ime, par_osn, par_dop_osn, par_rodeni, par_rab_mesec, par_bezkosig) " +
+                "values (N'ДОО', N'', N'', N'', N'', 0, @p0, 0)", Zaplati.ZPGlobal.Global.rabMesec);
+            using (FrmParagraf frm = new FrmParagraf())
+            {
+                frm.Show();
+                ComboBox cbParag = Forms.Field<ComboBox>(frm, "cbParag");
+                cbParag.SelectedIndex = cbParag.Items.IndexOf("ДОО");
+                Forms.Click(frm, "bParIztrii_Click");
+                Assert.Empty(cbParag.Items);
+                Assert.Equal(-1, cbParag.SelectedIndex);
+            }
+            Assert.Equal(0, db.Exec("update paragrafi set par_ime = par_ime"));
+        }
     }
 }
