@@ -243,7 +243,9 @@ namespace Zaplati
             using (var sr = new StreamReader(param[1] as string, Encoding.GetEncoding(1251)))
             {
                 // The first line is the RTF header and is written only once, before all employees.
-                maket_ruk = sr.ReadLine();
+                // The values are written as windows-1251 bytes, so the header names that code page
+                // (Mono's RichTextBox heads a template with 1252).
+                maket_ruk = sr.ReadLine().Replace(@"\ansicpg1252", @"\ansicpg1251");
                 maket_kod = sr.ReadToEnd();
                 // последната скоба '}' е на rtf кода
                 int x = maket_kod.LastIndexOf('}');
