@@ -981,8 +981,8 @@ namespace SqlServerStandIn
                 case ExistsPredicate ep: return "EXISTS " + Subquery(ep.Subquery.QueryExpression, out _);
                 case BooleanTernaryExpression bt:
                     {
-                        var t = TypeOf(bt.FirstExpression);
-                        string x = Expr(bt.FirstExpression);
+                        var t = Higher(Higher(TypeOf(bt.FirstExpression), TypeOf(bt.SecondExpression)), TypeOf(bt.ThirdExpression));
+                        string x = CoerceTo(bt.FirstExpression, t);
                         string lo = CoerceTo(bt.SecondExpression, t), hi = CoerceTo(bt.ThirdExpression, t);
                         return x + (bt.TernaryExpressionType == BooleanTernaryExpressionType.NotBetween ? " NOT BETWEEN " : " BETWEEN ") + lo + " AND " + hi;
                     }

@@ -3,7 +3,7 @@ namespace Zaplati.ZPGlobal
     public partial class AdmEdiniciArrays
     {
         /// <summary>
-        /// Static tables shared program-wide; null until something assigns them.
+        /// Static tables shared program-wide, filled by the static constructor in AdmEdiniciArrays.Data.cs.
         /// </summary>
         public static string[] oblastiArray;
         public static string[,] obstiniArray;

@@ -121,6 +121,8 @@ namespace Zaplati.Tests.SqlServerTests
             Exec("insert into oid values(3, '2024-12-01T00:00:00', N'трети')");
             Assert.Equal(2, (int)new SqlCommand("select count(*) from oid where oid_data_promqna > '01-31-2024'", conn).ExecuteScalar());
             Assert.Equal(2, (int)new SqlCommand("select oid_kod from oid where oid_data_promqna between '02-01-2024' and '11-30-2024'", conn).ExecuteScalar());
+            // the literal first, dates as the bounds: SQL Server converts the literal to the date side
+            Assert.Equal(2, (int)new SqlCommand("select count(*) from oid where '02-15-2024' between oid_data_promqna and '12-31-2024'", conn).ExecuteScalar());
             Assert.Equal(new DateTime(2024, 1, 31), (DateTime)new SqlCommand("select min(oid_data_promqna) from oid where not oid_data_promqna = '01-01-1753'", conn).ExecuteScalar());
         }
 
