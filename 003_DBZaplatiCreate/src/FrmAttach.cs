@@ -75,8 +75,6 @@ namespace DBZaplatiCreate
             this.Cursor = Cursors.WaitCursor;
             if (DobaviPredpriqtie() < 0)
             {
-                // bOK carries DialogResult.OK from the designer, so it must be reset to None here
-                // or the form would close on failure.
                 this.DialogResult = DialogResult.None;
             }
             else

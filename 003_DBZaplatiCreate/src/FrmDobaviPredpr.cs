@@ -108,8 +108,6 @@ namespace DBZaplatiCreate
             // password.
             sPassword = eParola.Text;
             this.Cursor = Cursors.WaitCursor;
-            // bDobavi has DialogResult.OK in the designer, so it is reset to None on failure to
-            // keep the dialog open.
             if (DobaviPredpriqtie(eBulstat.Text, ePredpr.Text, oidN, eOidIme.Text, dtpRabMesec.Value) < 0)
             {
                 DialogResult = DialogResult.None;
@@ -451,7 +449,6 @@ execute sp_executesql @cmd
             // bDobavi
             // 
             this.bDobavi.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.bDobavi.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.bDobavi.Location = new System.Drawing.Point(87, 177);
             this.bDobavi.Name = "bDobavi";
             this.bDobavi.Size = new System.Drawing.Size(75, 23);

@@ -123,7 +123,6 @@ namespace DBZaplatiCreate
             // bOK
             // 
             this.bOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.bOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.bOK.Location = new System.Drawing.Point(89, 277);
             this.bOK.Name = "bOK";
             this.bOK.Size = new System.Drawing.Size(75, 23);
@@ -208,7 +207,8 @@ namespace DBZaplatiCreate
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.bCancel;
-            this.ClientSize = new System.Drawing.Size(241, 296);
+            this.Text = "Избор на Sql Server";
+            this.ClientSize = new System.Drawing.Size(258, 309);
             this.ControlBox = false;
             this.Controls.Add(label6);
             this.Controls.Add(label5);
@@ -229,7 +229,6 @@ namespace DBZaplatiCreate
             this.MinimizeBox = false;
             this.Name = "FrmIzborServer";
             this.ShowIcon = false;
-            this.Text = "Избор на Sql Server";
             this.Load += new System.EventHandler(this.FrmIzborServer_Load);
             ((System.ComponentModel.ISupportInitialize)(this.errProv)).EndInit();
             this.ResumeLayout(false);

@@ -15,18 +15,22 @@ namespace DBZaplatiCreate
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            FrmIzborServer frmIS = new FrmIzborServer(Application.StartupPath);
-            if (frmIS.ShowDialog() != DialogResult.OK)
+            using (FrmIzborServer frmIS = new FrmIzborServer(Application.StartupPath))
             {
-                return;
-            }
-            if (args.Length > 0 && args[0] == "attach")
-            {
-                new FrmAttach(frmIS.izbranServer, frmIS.user, frmIS.pass).ShowDialog();
-            }
-            else
-            {
-                new FrmDobaviPredpr(frmIS.izbranServer, frmIS.user, frmIS.pass).ShowDialog();
+                if (frmIS.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                if (args.Length > 0 && args[0] == "attach")
+                {
+                    using (FrmAttach frmA = new FrmAttach(frmIS.izbranServer, frmIS.user, frmIS.pass))
+                        frmA.ShowDialog();
+                }
+                else
+                {
+                    using (FrmDobaviPredpr frmDP = new FrmDobaviPredpr(frmIS.izbranServer, frmIS.user, frmIS.pass))
+                        frmDP.ShowDialog();
+                }
             }
         }
     }

@@ -75,6 +75,28 @@ namespace Zaplati.Tests.DBZaplatiCreateTests
             return Dialogs.Closing(() => Handler(f, "bDobavi_Click"));
         }
 
+        // Shows the form as Program does (ShowDialog) and takes the user's steps on it, one a timer tick
+        // while it stays open; returns how many steps were taken before it closed.
+        private static int Steps(Form f, out DialogResult result, params Action[] steps)
+        {
+            int done = 0;
+            Exception failed = null;
+            Timer t = new Timer { Interval = 150 };
+            t.Tick += delegate
+            {
+                if (!f.Visible) return;
+                // A dialog that stays open after the last step is closed, so the test does not hang.
+                if (done == steps.Length) { f.Close(); return; }
+                try { steps[done++](); }
+                catch (Exception ex) { failed = ex; f.Close(); }
+            };
+            t.Start();
+            try { result = f.ShowDialog(); }
+            finally { t.Dispose(); }
+            if (failed != null) throw new Exception("step " + done + " failed", failed);
+            return done;
+        }
+
         private static FrmDobaviPredpr NovaForma()
         {
             FrmDobaviPredpr f = new FrmDobaviPredpr(SqlStandIn.Server, Login, Parola);
@@ -90,14 +112,27 @@ namespace Zaplati.Tests.DBZaplatiCreateTests
             FrmIzborServer f = new FrmIzborServer(dir);
             try
             {
-                Dialogs.Closing(() => f.Show());
-                Field<ComboBox>(f, "cbServers").Text = SqlStandIn.Server;
-                Field<TextBox>(f, "eUser").Text = Login;
-                Field<TextBox>(f, "ePass").Text = Parola;
-                Field<TextBox>(f, "eConfirm").Text = Parola;
-                Assert.Empty(Dialogs.Closing(() => Handler(f, "bOK_Click")));
+                // OK without a login is refused and the dialog stays open with what was typed.
+                string refused = null, server = null;
+                DialogResult result;
+                int steps = Steps(f, out result, () =>
+                {
+                    Field<ComboBox>(f, "cbServers").Text = SqlStandIn.Server;
+                    Field<TextBox>(f, "ePass").Text = Parola;
+                    Field<TextBox>(f, "eConfirm").Text = Parola;
+                    Field<Button>(f, "bOK").PerformClick();
+                }, () =>
+                {
+                    refused = Field<ErrorProvider>(f, "errProv").GetError(Field<TextBox>(f, "eUser"));
+                    server = Field<ComboBox>(f, "cbServers").Text;
+                    Field<TextBox>(f, "eUser").Text = Login;
+                    Field<Button>(f, "bOK").PerformClick();
+                });
 
-                Assert.Equal(DialogResult.OK, f.DialogResult);
+                Assert.Equal(2, steps);
+                Assert.Equal("Не сте въвели потребителско име!", refused);
+                Assert.Equal(SqlStandIn.Server, server);
+                Assert.Equal(DialogResult.OK, result);
                 Assert.Equal(new[] { SqlStandIn.Server }, File.ReadAllLines(Path.Combine(dir, "conn.ini"), Encoding.GetEncoding(1251)));
                 Assert.Equal(SqlStandIn.Server, f.izbranServer);
                 Assert.Equal(Login, f.user);
@@ -147,13 +182,34 @@ namespace Zaplati.Tests.DBZaplatiCreateTests
         [Fact]
         public void FirstCompanyCreatesTheMainAndTheCompanyDatabase()
         {
-            FrmDobaviPredpr f = NovaForma();
+            FrmDobaviPredpr f = new FrmDobaviPredpr(SqlStandIn.Server, Login, Parola);
             try
             {
-                List<string> shown = Dobavi(f, "121212121", "22", "София-град", "Фирма Първа", Parola, new DateTime(2026, 1, 1));
+                // "Добави" without a BULSTAT is refused and the dialog stays open with what was typed.
+                List<string> refused = null, shown = null;
+                string predpr = null;
+                DialogResult result;
+                int steps = Steps(f, out result, () =>
+                {
+                    Field<TextBox>(f, "eOIDNomer").Text = "22";
+                    Field<TextBox>(f, "eOidIme").Text = "София-град";
+                    Field<TextBox>(f, "ePredpr").Text = "Фирма Първа";
+                    Field<TextBox>(f, "eParola").Text = Parola;
+                    Field<DateTimePicker>(f, "dtpRabMesec").Value = new DateTime(2026, 1, 1);
+                    refused = Dialogs.Closing(() => Field<Button>(f, "bDobavi").PerformClick());
+                }, () =>
+                {
+                    predpr = Field<TextBox>(f, "ePredpr").Text;
+                    Field<TextBox>(f, "eBulstat").Text = "121212121";
+                    shown = Dialogs.Closing(() => Field<Button>(f, "bDobavi").PerformClick());
+                });
+
+                Assert.Equal(2, steps);
+                Assert.Contains("Не сте въвели булстата на новото предприятие!", refused.Single());
+                Assert.Equal("Фирма Първа", predpr);
                 Assert.Single(shown);
                 Assert.Contains("Предприятието 'Фирма Първа' е добавено!", shown[0]);
-                Assert.Equal(DialogResult.OK, f.DialogResult);
+                Assert.Equal(DialogResult.OK, result);
                 Assert.Equal("ZWinZP001", f.novaDB);
                 Assert.Equal("Фирма Първа", f.dobavenoPredpr);
 
@@ -230,16 +286,39 @@ namespace Zaplati.Tests.DBZaplatiCreateTests
             File.WriteAllBytes(Path.Combine(dir, "ZpAttachFirma_log.ldf"), new byte[0]);
             SqlStandIn.Exec("ZWinMainDB", "delete from predpriqtiq; delete from dostap");
 
+            // A file named after a database that is there already: the user stops at the question.
+            string taken = Path.Combine(dir, "ZWinMainDB.mdf");
+            File.WriteAllBytes(taken, new byte[0]);
+            File.WriteAllBytes(Path.Combine(dir, "ZWinMainDB_log.ldf"), new byte[0]);
+
             FrmAttach f = new FrmAttach(SqlStandIn.Server, Login, Parola);
             try
             {
-                Assert.Empty(Dialogs.Closing(() => f.Show()));
-                Field<TextBox>(f, "eFile").Text = mdf;
-                Assert.Empty(Dialogs.Closing(() => Handler(f, "bDobavi_Click")));
-                Assert.Equal(new object[] { mdf }, Field<ListBox>(f, "lbFailove").Items.Cast<object>().ToArray());
+                List<string> refused = null, shown = null;
+                object[] listed = null, kept = null;
+                DialogResult result;
+                int steps = Steps(f, out result, () =>
+                {
+                    Field<TextBox>(f, "eFile").Text = taken;
+                    Field<Button>(f, "bDobavi").PerformClick();
+                    Field<TextBox>(f, "eFile").Text = mdf;
+                    Field<Button>(f, "bDobavi").PerformClick();
+                    listed = Field<ListBox>(f, "lbFailove").Items.Cast<object>().ToArray();
+                    refused = Dialogs.Closing(() => Field<Button>(f, "bOK").PerformClick());
+                }, () =>
+                {
+                    kept = Field<ListBox>(f, "lbFailove").Items.Cast<object>().ToArray();
+                    Field<ListBox>(f, "lbFailove").SelectedIndex = 0;
+                    Field<Button>(f, "bIztrii").PerformClick();
+                    shown = Dialogs.Closing(() => Field<Button>(f, "bOK").PerformClick());
+                });
 
-                Assert.Empty(Dialogs.Closing(() => Handler(f, "bOK_Click")));
-                Assert.Equal(DialogResult.OK, f.DialogResult);
+                Assert.Equal(2, steps);
+                Assert.Equal(new object[] { taken, mdf }, listed);
+                Assert.Contains("Файлът " + taken + " вече присъства и ще бъде прескочен.", refused.Single());
+                Assert.Equal(listed, kept);
+                Assert.Empty(shown);
+                Assert.Equal(DialogResult.OK, result);
                 Assert.Equal("ZpAttachFirma", Scalar("ZWinMainDB", "select imeDB from predpriqtiq where predpriqtie = N'Фирма Архив'"));
                 Assert.Equal(1, Convert.ToInt32(Scalar("ZWinMainDB", "select count(*) from dostap where p_ime = '" + Login + "' and predpriqtie = N'Фирма Архив'")));
                 Assert.Equal("555555555", Scalar("ZpAttachFirma", "select bulstat from bulstat"));
