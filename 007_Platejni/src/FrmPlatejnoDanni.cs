@@ -759,6 +759,7 @@ namespace Platejni
 			// fields assigned above are already overwritten by then and the report does not open.
 			platejno.suma = decimal.Parse(eSuma.Text);
 			platejno.osnovanie = eOsnovanie.Text;
+			platejno.poqsneniq = ePoqsneniq.Text;
 			platejno.dataDokument = dtpDataDoc.Value;
 			platejno.periodOt = dtpPeriodOt.Value;
 			platejno.periodDo = dtpPeriodDo.Value;
@@ -778,6 +779,7 @@ namespace Platejni
 			platejno.nareditel = eNareditel.Text;
 			platejno.nareditelIBAN = eNarIBAN.Text;
 			platejno.nareditelBIC = eNarBIC.Text;
+			platejno.nomerDokument = eNomDoc.Text;
 			platejno.platejnaSistema = ePlSistema.Text;
 			platejno.vidPlastane = eVidPlastane.Text;
 			platejno.vidDokument = int.Parse(eVidDoc.Text);

@@ -1,10 +1,12 @@
 // Stands in for Microsoft.Reporting.WinForms.ReportViewer: a control that renders its LocalReport
 // on RefreshReport, one page per bound item, each text box as a label (named after the text box)
 // at its place on the page. The print and export buttons show as the code sets them: print sends
-// the pages to a printer, export saves them as PNG images.
+// the pages to a printer, scaled into the paper's margins, export saves them as PNG images; both
+// draw the text boxes themselves (Mono's DrawToBitmap leaves a panel's labels out).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
@@ -20,7 +22,7 @@ namespace Microsoft.Reporting.WinForms
         private readonly ToolStripButton bExport = new ToolStripButton("Export");
         private readonly ToolStripButton bRefresh = new ToolStripButton("Refresh");
         private readonly Panel pages = new Panel();
-        private readonly List<Panel> pagePanels = new List<Panel>();
+        private readonly List<RdlcPage> rendered = new List<RdlcPage>();
         private int printedPage;
 
         public ReportViewer()
@@ -60,7 +62,7 @@ namespace Microsoft.Reporting.WinForms
             pages.SuspendLayout();
             foreach (Control c in pages.Controls) c.Dispose();
             pages.Controls.Clear();
-            pagePanels.Clear();
+            rendered.Clear();
             try
             {
                 RdlcReport report = localReport.Render();
@@ -68,7 +70,7 @@ namespace Microsoft.Reporting.WinForms
                 foreach (RdlcPage page in report.Pages)
                 {
                     Panel p = new Panel();
-                    p.Name = "page" + (pagePanels.Count + 1);
+                    p.Name = "page" + (rendered.Count + 1);
                     p.BackColor = Color.White;
                     p.BorderStyle = BorderStyle.FixedSingle;
                     p.Location = new Point(10, y);
@@ -88,7 +90,7 @@ namespace Microsoft.Reporting.WinForms
                         p.Controls.Add(l);
                     }
                     pages.Controls.Add(p);
-                    pagePanels.Add(p);
+                    rendered.Add(page);
                     y += p.Height + 10;
                 }
             }
@@ -106,7 +108,7 @@ namespace Microsoft.Reporting.WinForms
 
         private void Print()
         {
-            if (pagePanels.Count == 0) return;
+            if (rendered.Count == 0) return;
             using (PrintDocument pd = new PrintDocument())
             using (PrintDialog dlg = new PrintDialog())
             {
@@ -116,9 +118,12 @@ namespace Microsoft.Reporting.WinForms
                 printedPage = 0;
                 pd.PrintPage += delegate (object s, PrintPageEventArgs e)
                 {
-                    using (Bitmap bmp = PageImage(pagePanels[printedPage]))
-                        e.Graphics.DrawImage(bmp, e.MarginBounds.Location);
-                    e.HasMorePages = ++printedPage < pagePanels.Count;
+                    // Drawn in points: Mono's PostScript graphics misplace and misscale text drawn in
+                    // the default hundredths of an inch.
+                    e.Graphics.PageUnit = GraphicsUnit.Point;
+                    Rectangle m = e.MarginBounds;
+                    DrawPage(e.Graphics, rendered[printedPage], new RectangleF(m.X * 0.72f, m.Y * 0.72f, m.Width * 0.72f, m.Height * 0.72f));
+                    e.HasMorePages = ++printedPage < rendered.Count;
                 };
                 pd.Print();
             }
@@ -126,26 +131,54 @@ namespace Microsoft.Reporting.WinForms
 
         private void Export()
         {
-            if (pagePanels.Count == 0) return;
+            if (rendered.Count == 0) return;
             using (SaveFileDialog dlg = new SaveFileDialog())
             {
                 dlg.Filter = "PNG|*.png";
                 if (dlg.ShowDialog(this) != DialogResult.OK) return;
-                for (int i = 0; i < pagePanels.Count; i++)
+                for (int i = 0; i < rendered.Count; i++)
                 {
                     string file = i == 0 ? dlg.FileName : Path.Combine(Path.GetDirectoryName(dlg.FileName),
                         Path.GetFileNameWithoutExtension(dlg.FileName) + "_" + (i + 1) + Path.GetExtension(dlg.FileName));
-                    using (Bitmap bmp = PageImage(pagePanels[i]))
+                    using (Bitmap bmp = PageImage(rendered[i]))
                         bmp.Save(file, ImageFormat.Png);
                 }
             }
         }
 
-        private static Bitmap PageImage(Panel page)
+        private static Bitmap PageImage(RdlcPage page)
         {
-            Bitmap bmp = new Bitmap(page.Width, page.Height);
-            page.DrawToBitmap(bmp, new Rectangle(0, 0, page.Width, page.Height));
+            Bitmap bmp = new Bitmap((int)Math.Ceiling(page.Size.Width), (int)Math.Ceiling(page.Size.Height));
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                DrawPage(g, page, new RectangleF(0, 0, bmp.Width, bmp.Height));
+            }
             return bmp;
+        }
+
+        /// <summary>Draws a page's text boxes as the labels show them, scaled to fit the area.</summary>
+        private static void DrawPage(Graphics g, RdlcPage page, RectangleF area)
+        {
+            float scale = Math.Min(area.Width / page.Size.Width, area.Height / page.Size.Height);
+            GraphicsState state = g.Save();
+            g.TranslateTransform(area.X, area.Y);
+            g.ScaleTransform(scale, scale);
+            foreach (RdlcBox box in page.Boxes)
+                using (Font font = new Font("Arial", box.FontSize * 96f / 72f, box.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.World))
+                using (StringFormat format = new StringFormat())
+                {
+                    format.Alignment = box.Align == "Right" ? StringAlignment.Far
+                        : box.Align == "Center" ? StringAlignment.Center : StringAlignment.Near;
+                    RectangleF text = box.Bounds;
+                    if (box.Border)
+                    {
+                        g.DrawRectangle(Pens.Black, text.X, text.Y, text.Width, text.Height);
+                        text.Inflate(-2, -2);
+                    }
+                    g.DrawString(box.Text, font, Brushes.Black, text, format);
+                }
+            g.Restore(state);
         }
     }
 }

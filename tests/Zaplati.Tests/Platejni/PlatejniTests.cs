@@ -1,16 +1,20 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Platejni;
 using Xunit;
+using Zaplati.Tests.PechatTests;
 
 namespace Zaplati.Tests.PlatejniTests
 {
     public class PlatejniTests
     {
         // The sample order Platejni's Program starts with.
-        private static Platejno Primer()
+        internal static Platejno Primer()
         {
             Platejno p = new Platejno();
             p.bankaIme = "Банка ДСК-ЕАД";
@@ -74,9 +78,11 @@ namespace Zaplati.Tests.PlatejniTests
                 Field<TextBox>(frm, "eOsnovanie").Text = "Данъци за м. 05.2013";
                 Field<RadioButton>(frm, "rbEgn").Checked = true;
                 Field<TextBox>(frm, "eBulstat").Text = "7501010010";
+                Field<TextBox>(frm, "eNomDoc").Text = "0042";
+                Field<TextBox>(frm, "ePoqsneniq").Text = "за април";
 
                 // "Печат" opens the preview modally; it is read and closed from a timer tick.
-                string shownSuma = null, shownIban = null, shownEgn = null;
+                string shownSuma = null, shownIban = null, shownEgn = null, shownNomDoc = null, shownPoqsneniq = null;
                 Timer t = new Timer();
                 t.Interval = 200;
                 t.Tick += delegate
@@ -87,6 +93,8 @@ namespace Zaplati.Tests.PlatejniTests
                     shownSuma = Shown(rep, "tb_suma");
                     shownIban = Shown(rep, "tb_poluchatelIBANIntervali");
                     shownEgn = Shown(rep, "tb_EGN");
+                    shownNomDoc = Shown(rep, "tb_nomerDokument");
+                    shownPoqsneniq = Shown(rep, "tb_poqsneniq");
                     rep.Close();
                 };
                 t.Start();
@@ -101,6 +109,8 @@ namespace Zaplati.Tests.PlatejniTests
                 Assert.Equal("1500.50", shownSuma);
                 Assert.Equal("B G 8 0 B N B G 9 6 6 1 1 0 2 0 3 4 5 6 7 8", shownIban);
                 Assert.Equal("7501010010", shownEgn);
+                Assert.Equal("0042", shownNomDoc);
+                Assert.Equal("за април", shownPoqsneniq);
             }
         }
 
@@ -134,6 +144,90 @@ namespace Zaplati.Tests.PlatejniTests
                 Assert.Equal(new[] { "324.65", "12.50" }, sumi.Select(c => c.Text).ToArray());
                 Assert.Equal("ТД на НАП Пловдив", rep.Controls.Find("tb_poluchatel", true)[1].Text);
                 Assert.Equal("  триста двадесет и четири лв. 65 ст.", rep.Controls.Find("tb_sumaSlovom", true)[0].Text);
+            }
+        }
+    }
+
+    /// <summary>The viewer's Print and Export, with the CUPS printer of <see cref="CupsPrinter"/>.</summary>
+    [Collection("Pechat")]
+    public class PlatejniPechatTests
+    {
+        readonly CupsPrinter printer;
+
+        public PlatejniPechatTests(CupsPrinter printer)
+        {
+            this.printer = printer;
+        }
+
+        /// <summary>Runs what the user does in the next modal dialog with this caption once it shows.</summary>
+        static void WhenShown(string caption, Action<Form> user)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f.Text == caption);
+                if (dlg == null) return;
+                timer.Stop();
+                timer.Dispose();
+                user(dlg);
+            };
+            timer.Start();
+        }
+
+        static int DarkPixels(Bitmap bmp, Rectangle r)
+        {
+            int n = 0;
+            for (int y = r.Top; y < r.Bottom; y++)
+                for (int x = r.Left; x < r.Right; x++)
+                    if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) n++;
+            return n;
+        }
+
+        [Fact]
+        public void PrintAndExportDrawTheOrderInsideThePage()
+        {
+            string png = Path.Combine(Path.GetTempPath(), "zaplati-platejno-" + Guid.NewGuid().ToString("N") + ".png");
+            using (FrmPlatejnoReport rep = new FrmPlatejnoReport(PlatejniTests.Primer(), "Печат платежно", true))
+            {
+                rep.Show();
+                Application.DoEvents();
+                ToolStrip bar = rep.Controls.Find("rvPlatejno", true)[0].Controls.OfType<ToolStrip>().Single();
+                Func<string, ToolStripItem> item = text => bar.Items.Cast<ToolStripItem>().Single(i => i.Text == text);
+
+                WhenShown("Print", dlg => ((Button)dlg.AcceptButton).PerformClick());
+                item("Print").PerformClick();
+                string ps = printer.TakePrinted();
+                string[] pages = Regex.Split(ps, @"^%%Page: ", RegexOptions.Multiline);
+                Assert.Equal(2, pages.Length);
+                Assert.Matches(@"\]\s*TJ|\)\s*Tj|>\s*Tj", pages[1]);
+                // A4 is 595 x 842 points; the order lies inside its one-inch margins.
+                Match box = Regex.Match(pages[1], @"%%PageBoundingBox: (\d+) (\d+) (\d+) (\d+)");
+                Assert.True(box.Success);
+                Assert.InRange(int.Parse(box.Groups[1].Value), 70, 100);
+                Assert.InRange(int.Parse(box.Groups[3].Value), 400, 525);
+                Assert.InRange(int.Parse(box.Groups[4].Value), 400, 772);
+
+                WhenShown("Save As", dlg =>
+                {
+                    dlg.Controls.OfType<ComboBox>().ElementAt(1).Text = png;
+                    ((Button)dlg.AcceptButton).PerformClick();
+                });
+                item("Export").PerformClick();
+                try
+                {
+                    using (Bitmap page = new Bitmap(png))
+                        // The amount and the recipient are drawn inside their boxes.
+                        foreach (string tb in new[] { "tb_suma", "tb_poluchatel" })
+                        {
+                            Rectangle r = rep.Controls.Find(tb, true)[0].Bounds;
+                            r.Inflate(-3, -3);
+                            Assert.True(DarkPixels(page, r) > 20, tb);
+                        }
+                }
+                finally
+                {
+                    File.Delete(png);
+                }
             }
         }
     }
