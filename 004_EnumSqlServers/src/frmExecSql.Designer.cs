@@ -247,7 +247,6 @@ namespace EnumSqlServers
 			server.ConnectionContext.Connect();
 			try
 			{
-		        server.Databases["master"].ExecuteNonQuery(sql);
 				// Execute script
 		        DataSet ds = server.Databases["master"].ExecuteWithResults(sql);
 

@@ -66,7 +66,7 @@ namespace Zaplati.Tests.EnumSqlServersTests
                     frmExecSql ex = Application.OpenForms.OfType<frmExecSql>().FirstOrDefault();
                     if (ex == null || !ex.Visible) return;
                     drive.Stop();
-                    Field<RichTextBox>(ex, "eSqlScript").Text = "use [" + db + "]\nselect ime from kadri order by id";
+                    Field<RichTextBox>(ex, "eSqlScript").Text = "use [" + db + "]\nupdate kadri set id = id + 1 where id = 2\nselect ime, id from kadri order by id";
                     execShown = Dialogs.Closing(() => Handler(ex, "bIzpalni_Click"));
                     FrmResultati res = ex.OwnedForms.OfType<FrmResultati>().FirstOrDefault();
                     if (res != null)
@@ -84,7 +84,8 @@ namespace Zaplati.Tests.EnumSqlServersTests
                 Assert.Single(execShown);
                 Assert.Contains("Изпълнението на скрипта приключи!", execShown[0]);
                 Assert.NotNull(result);
-                Assert.Equal(new[] { "Иван", "Мария" }, result.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+                // The script runs once: the update adds 1.
+                Assert.Equal(new[] { "Иван 1", "Мария 3" }, result.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).ToArray());
             }
             finally
             {
