@@ -66,7 +66,7 @@ namespace Zaplati.Tests.EnumSqlServersTests
                     frmExecSql ex = Application.OpenForms.OfType<frmExecSql>().FirstOrDefault();
                     if (ex == null || !ex.Visible) return;
                     drive.Stop();
-                    Field<RichTextBox>(ex, "eSqlScript").Text = "use [" + db + "]\nupdate kadri set id = id + 1 where id = 2\nselect ime, id from kadri order by id";
+                    Field<RichTextBox>(ex, "eSqlScript").Text = "use [" + db + "]\nupdate kadri set id = id + 1 where ime = N'Мария'\nselect ime, id from kadri order by id";
                     execShown = Dialogs.Closing(() => Handler(ex, "bIzpalni_Click"));
                     FrmResultati res = ex.OwnedForms.OfType<FrmResultati>().FirstOrDefault();
                     if (res != null)
