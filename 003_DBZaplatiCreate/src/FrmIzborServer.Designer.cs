@@ -207,6 +207,7 @@ namespace DBZaplatiCreate
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.bCancel;
+            // Before ClientSize: Mono fits the caption that Text brings into the size, not around the client area.
             this.Text = "Избор на Sql Server";
             this.ClientSize = new System.Drawing.Size(258, 309);
             this.ControlBox = false;
