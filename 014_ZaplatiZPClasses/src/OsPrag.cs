@@ -361,20 +361,16 @@ namespace Zaplati.ZPClasses
             SqlCommand comm = new SqlCommand {
                 Connection = conn
             };
-            // The month's bounds run from day 1 to the last day, which is 30 or 31 and 28 or 29 in
-            // February. Only the year and month of mes matter.
-            DateTime before = new DateTime(mes.Year, mes.Month, 1);
+            // The month's last day, which is 30 or 31 and 28 or 29 in February. Only the year and
+            // month of mes matter.
             DateTime after = new DateTime(mes.Year, mes.Month, DateTime.DaysInMonth(mes.Year, mes.Month));
             try
             {
                 conn.Open();
                 // For each qualification group this keeps only the row with the latest start date
-                // up to month end. The outer filter then drops that row unless it starts inside
-                // the month. A group whose current threshold began in an earlier month is
-                // therefore not listed.
-                comm.CommandText = "select kv_grupa_nom, oid_kod, prag_min_osd, prag_data_ot from pragove p where oid_kod = @oid and prag_data_ot between @before and @after and prag_data_ot in ( select max(p2.prag_data_ot) from pragove p2 where p2.oid_kod = p.oid_kod and p2.kv_grupa_nom = p.kv_grupa_nom and prag_data_ot <= @after)";
+                // up to month end, the threshold in force in the month.
+                comm.CommandText = "select kv_grupa_nom, oid_kod, prag_min_osd, prag_data_ot from pragove p where oid_kod = @oid and prag_data_ot in ( select max(p2.prag_data_ot) from pragove p2 where p2.oid_kod = p.oid_kod and p2.kv_grupa_nom = p.kv_grupa_nom and prag_data_ot <= @after)";
                 comm.Parameters.AddWithValue("@oid", oid_kod);
-                comm.Parameters.AddWithValue("@before", before);
                 comm.Parameters.AddWithValue("@after", after);
                 SqlDataReader rdr = comm.ExecuteReader();
                 while (rdr.Read())
