@@ -224,8 +224,17 @@ namespace Zaplati.Tests.AppServiceUpdateTests
             string dir = Path.Combine(AppServiceUpdateTests.ServiceFolder, "Zaplati", "2026", "14.0.0.5");
             Directory.CreateDirectory(Path.Combine(dir, "failove"));
             File.WriteAllText(Path.Combine(dir, "failove", "Zaplati.exe"), "exe 5");
-            // 100 lines of notes.
-            File.WriteAllLines(Path.Combine(dir, "promeni.txt"), Enumerable.Range(1, 100).Select(i => "Промяна " + i), Encoding.UTF8);
+            // Notes for two full pages less the version line, so that the two blank lines after them go to a
+            // third. A page holds as many lines of Courier New 12 as fit in the test printer's A4 within the
+            // default margins, and that depends on the font the machine gives for Courier New (51 lines of
+            // Nimbus Mono PS, 53 of DejaVu Sans Mono).
+            PageSettings page = new PrintDocument().DefaultPageSettings;
+            int lines;
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b))
+            using (Font font = new Font("Courier New", 12))
+                lines = (int)Math.Ceiling((page.PaperSize.Height - page.Margins.Top - page.Margins.Bottom) / font.GetHeight(g));
+            File.WriteAllLines(Path.Combine(dir, "promeni.txt"), Enumerable.Range(1, 2 * lines - 1).Select(i => "Промяна " + i), Encoding.UTF8);
         }
 
         public void Dispose()
@@ -260,8 +269,7 @@ namespace Zaplati.Tests.AppServiceUpdateTests
                 t.Start();
                 AppServiceUpdateTests.Click(frm, "bPechat_Click");
                 t.Dispose();
-                // 103 lines ("Версия 14.0.0.5", the 100 notes, two blank ones); on the test
-                // printer's A4 with the default margins a page holds 51 lines of Courier New 12.
+                // "Версия 14.0.0.5", the notes, two blank lines.
                 Assert.Equal(3, pages);
                 Assert.Equal(new[] { true, true, false }, ink);
             }

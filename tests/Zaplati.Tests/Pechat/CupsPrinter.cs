@@ -1,8 +1,17 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Xunit;
+using Zaplati.Pechat;
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>C# 9's module initializer, which .NET Framework 4.8 does not declare (Mono runs it).</summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
 
 namespace Zaplati.Tests.PechatTests
 {
@@ -10,14 +19,15 @@ namespace Zaplati.Tests.PechatTests
     /// A printer for the printing tests: a CUPS scheduler of its own (Debian's cups-daemon) on a socket in a
     /// temporary folder, with one PostScript printer, ZaplatiPS, whose device is a file. Mono's System.Drawing
     /// finds it through CUPS_SERVER, and what the program prints lands in <see cref="OutputFile"/>.
+    /// The scheduler ends with the test process however that ends: a shell that holds the process' pipe as its
+    /// input stops it when the pipe closes.
     /// </summary>
     public sealed class CupsPrinter : IDisposable
     {
         public const string Name = "ZaplatiPS";
 
         readonly Process cupsd;
-        readonly string cupsServer = Environment.GetEnvironmentVariable("CUPS_SERVER");
-        public readonly string Folder;
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "zaplati-cups-" + Process.GetCurrentProcess().Id);
         public readonly string OutputFile;
 
         public CupsPrinter()
@@ -26,7 +36,6 @@ namespace Zaplati.Tests.PechatTests
                 throw new InvalidOperationException("the printing tests need CUPS' scheduler: apt-get install -y cups-daemon");
 
             RemoveLeftOvers();
-            Folder = Path.Combine(Path.GetTempPath(), "zaplati-cups-" + Process.GetCurrentProcess().Id);
             if (Directory.Exists(Folder))
                 Directory.Delete(Folder, true);
             foreach (string d in new[] { "ppd", "spool", "cache", "state", "tmp", "log", "out" })
@@ -66,15 +75,27 @@ namespace Zaplati.Tests.PechatTests
             File.WriteAllText(filter, "#!/bin/sh\nexec cat \"${6:--}\"\n");
             Process.Start("chmod", "755 " + filter).WaitForExit();
 
-            cupsd = Process.Start(new ProcessStartInfo("/usr/sbin/cupsd",
-                "-f -c " + Path.Combine(Folder, "cupsd.conf") + " -s " + Path.Combine(Folder, "cups-files.conf"))
-            { UseShellExecute = false });
-            File.WriteAllText(Path.Combine(Folder, "cupsd.pid"), cupsd.Id.ToString());
-            for (int i = 0; i < 100 && !File.Exists(socket); i++)
+            // cupsd runs as an ordinary user (1000 in a user namespace of its own): as root it would start the filter
+            // as user lp through cups-exec, which fails (setgid: EINVAL) in a namespace that maps root alone.
+            File.WriteAllText(Path.Combine(Folder, "cupsd.sh"),
+                "unshare -U --map-user=1000 --map-group=1000 /usr/sbin/cupsd -f -c \"$1/cupsd.conf\" -s \"$1/cups-files.conf\" &\necho $! >\"$1/cupsd.pid\"\nread x\nkill $!\nwait $!\n");
+            cupsd = Process.Start(new ProcessStartInfo("/bin/sh", Path.Combine(Folder, "cupsd.sh") + " " + Folder)
+            { UseShellExecute = false, RedirectStandardInput = true });
+            // The socket is there before the scheduler answers; the printer is ready once CUPS lists it.
+            for (int i = 0; i < 100 && !PrintSettings.IsPrinterValid(Name); i++)
                 Thread.Sleep(100);
-            if (!File.Exists(socket))
+            if (!PrintSettings.IsPrinterValid(Name))
                 throw new InvalidOperationException("cupsd did not start; see " + Folder + "/log/error_log");
-            Environment.SetEnvironmentVariable("CUPS_SERVER", socket);
+        }
+
+        /// <summary>
+        /// libcups reads CUPS_SERVER once in each thread and keeps it, so the tests' threads are pointed at the
+        /// printer's socket before any of them asks CUPS (an earlier test's FrmDocument or MainForm does).
+        /// </summary>
+        [ModuleInitializer]
+        internal static void PointCupsAtThePrinter()
+        {
+            Environment.SetEnvironmentVariable("CUPS_SERVER", Path.Combine(Folder, "cups.sock"));
         }
 
         /// <summary>
@@ -132,16 +153,8 @@ namespace Zaplati.Tests.PechatTests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("CUPS_SERVER", cupsServer);
-            try
-            {
-                if (!cupsd.HasExited)
-                {
-                    cupsd.Kill();
-                    cupsd.WaitForExit(5000);
-                }
-            }
-            catch (InvalidOperationException) { }
+            cupsd.StandardInput.Close();
+            cupsd.WaitForExit();
             try { Directory.Delete(Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
