@@ -423,11 +423,17 @@ namespace Zaplati.Pechat
             }
             if (!e.Cancel)
             {
-                StringFormat stringFormat = new StringFormat();
+                // Mono's PostScript graphics (the one with an empty visible clip) draws text in points whatever
+                // the page unit, and clips a layout rectangle elsewhere than the text: there the hundredths of an
+                // inch are scaled to points (the same graphics serves every page), and the text is not clipped to
+                // its one-line rectangle.
+                if (e.Graphics.VisibleClipBounds.IsEmpty)
+                    e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+                StringFormat stringFormat = new StringFormat(StringFormatFlags.NoClip | StringFormatFlags.NoWrap);
                 stringFormat.Alignment = StringAlignment.Near;
                 stringFormat.LineAlignment = StringAlignment.Near;
 
-                StringFormat stringFormat2 = new StringFormat();
+                StringFormat stringFormat2 = new StringFormat(StringFormatFlags.NoClip);
                 stringFormat2.Alignment = StringAlignment.Center;
                 stringFormat2.LineAlignment = StringAlignment.Center;
 
@@ -526,7 +532,7 @@ namespace Zaplati.Pechat
                         line = lines[i].Replace("\f", "");
                         lineYPos = topMargin + (i - startLine) * fnt.GetHeight(e.Graphics);
                         RectangleF actRectangle = new RectangleF(leftMargin, lineYPos, pageWidth, fnt.GetHeight(e.Graphics));
-                        e.Graphics.DrawString(line, fnt, Brushes.Black, actRectangle);
+                        e.Graphics.DrawString(line, fnt, Brushes.Black, actRectangle, stringFormat);
                         i++;
                     }
                 }

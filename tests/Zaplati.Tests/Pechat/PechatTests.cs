@@ -255,6 +255,42 @@ namespace Zaplati.Tests.PechatTests
         }
 
         [Fact]
+        public void AReportIsPrintedFromThePrintFormWithItsHeaderAndPageNumbers()
+        {
+            FrmDocument frm = Open(new FrmDocument(TextFile(150), Encoding.GetEncoding(1251)));
+            int pages = int.Parse(Status(frm, "ssPagesCount"));
+
+            WhenShown<FrmPrint>(dlg =>
+            {
+                Control<CheckBox>(dlg, "ckbHeader").Checked = true;
+                Control<TextBox>(dlg, "eHeader").Text = "Ведомост за заплати";
+                Control<CheckBox>(dlg, "ckbFooter").Checked = true;
+                Control<CheckBox>(dlg, "ckbPageNumber").Checked = true;
+                Control<CheckBox>(dlg, "ckbData").Checked = false;
+                Control<CheckBox>(dlg, "ckbDrugo").Checked = false;
+                Control<Button>(dlg, "bPrint").PerformClick();
+            });
+            Click(frm, "tsbPrint_Click");
+
+            string ps = printer.TakePrinted();
+            bool[] printed = PrintedPages(ps);
+            Assert.Equal(pages, printed.Length);
+            Assert.All(printed, Assert.True);
+            // What each page inks (cairo's box of it, in points from the A4's lower left corner, 595 x 842):
+            // from the 20 mm (57 pt) left margin, up to the header 30 hundredths of an inch (22 pt) below the
+            // top edge and down to the page number 70 hundredths (50 pt) above the bottom edge.
+            MatchCollection boxes = Regex.Matches(ps, @"%%EndPageSetup\s+q (\d+) (\d+) \d+ (\d+) rectclip");
+            Assert.Equal(pages, boxes.Count);
+            foreach (Match box in boxes)
+            {
+                int left = int.Parse(box.Groups[1].Value), bottom = int.Parse(box.Groups[2].Value);
+                Assert.InRange(left, 55, 60);
+                Assert.InRange(842 - bottom - int.Parse(box.Groups[3].Value), 15, 25);
+                Assert.InRange(bottom, 35, 50);
+            }
+        }
+
+        [Fact]
         public void ARichTextDocumentIsPreviewedAndPrintedToAFile()
         {
             FrmDocument frm = Open(new FrmDocument(RtfFile(120), Encoding.GetEncoding(1251), true));
