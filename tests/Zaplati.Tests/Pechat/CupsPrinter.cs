@@ -75,10 +75,8 @@ namespace Zaplati.Tests.PechatTests
             File.WriteAllText(filter, "#!/bin/sh\nexec cat \"${6:--}\"\n");
             Process.Start("chmod", "755 " + filter).WaitForExit();
 
-            // cupsd runs as an ordinary user (1000 in a user namespace of its own): as root it would start the filter
-            // as user lp through cups-exec, which fails (setgid: EINVAL) in a namespace that maps root alone.
             File.WriteAllText(Path.Combine(Folder, "cupsd.sh"),
-                "unshare -U --map-user=1000 --map-group=1000 /usr/sbin/cupsd -f -c \"$1/cupsd.conf\" -s \"$1/cups-files.conf\" &\necho $! >\"$1/cupsd.pid\"\nread x\nkill $!\nwait $!\n");
+                "/usr/sbin/cupsd -f -c \"$1/cupsd.conf\" -s \"$1/cups-files.conf\" &\necho $! >\"$1/cupsd.pid\"\nread x\nkill $!\nwait $!\n");
             cupsd = Process.Start(new ProcessStartInfo("/bin/sh", Path.Combine(Folder, "cupsd.sh") + " " + Folder)
             { UseShellExecute = false, RedirectStandardInput = true });
             // The socket is there before the scheduler answers; the printer is ready once CUPS lists it.
