@@ -168,7 +168,11 @@ namespace Sdelno
             }
 
             // The old binding must be dropped first, or the box would stay tied to the previous
-            // order's PorachkaKoef.
+            // order's PorachkaKoef. Under Mono DataBindings.Clear leaves it on the box's Validating,
+            // so it is also stopped from writing.
+            foreach (Control c in new Control[] { eDopSuma, eSumaZar })
+                foreach (Binding b in c.DataBindings)
+                    b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             eDopSuma.DataBindings.Clear();
 
             int porID = ((Porachka)lbPorachki.SelectedItem).ID;

@@ -572,6 +572,11 @@ namespace Sdelno
                 return;
             tekZarabotka = (BrigZarabotka)lbZarabotki.SelectedItem;
             grpDanni.Text = tekZarabotka.ToString();
+            // Under Mono DataBindings.Clear leaves the cleared binding on the control's Validating,
+            // where it would go on writing into the entry chosen before, so it is stopped first.
+            foreach (Control c in new Control[] { eBroi, eSuma, cbPorachki })
+                foreach (Binding b in c.DataBindings)
+                    b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             // установяват се стойностите на контролите
             Binding bind = new Binding("Text", tekZarabotka, "broi");
             bind.Format += FunkciiControli.DecimalToString;

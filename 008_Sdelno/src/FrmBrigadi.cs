@@ -229,7 +229,7 @@ namespace Sdelno
 			this.Name = "FrmBrigadi";
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
-			this.Text = "Операции за сделно заплащане";
+			this.Text = "Бригади";
 			this.Load += new System.EventHandler(this.FrmBrigadi_Load);
 			panel1.ResumeLayout(false);
 			panel2.ResumeLayout(false);

@@ -371,6 +371,11 @@ namespace Sdelno
             else
                 this.tekOperaciq = (Operaciq)this.lbOperacii.SelectedItem;
 
+            // Under Mono DataBindings.Clear leaves the cleared binding on the control's Validating,
+            // where it would go on writing into the operation chosen before, so it is stopped first.
+            foreach (Control c in new Control[] { this.eOperaciq, this.eMqrka, this.eRazcenka, this.eNorma, this.eKod, this.cbVidOp })
+                foreach (System.Windows.Forms.Binding b in c.DataBindings)
+                    b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             //наименование
             System.Windows.Forms.Binding dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "operaciq");
             // A control property can hold only one binding, so the old binding is cleared before

@@ -195,13 +195,18 @@ namespace Sdelno
 
                 // The rate row gets the working month as its valid-from date. The column order is
                 // taken as (data_ot, op_id, razcenka), the same order the insert in ObnoviDB uses.
-                // The three statements are not in one transaction. If a later step fails, the
+                // The four statements are not in one transaction. If a later step fails, the
                 // method returns false but iID is already set, so a second call goes through
                 // ObnoviDB.
                 cmd.CommandText = String.Format(
                         "insert into sdelno_razcenki values('{0}', {1}, @razcenka)",
                         Global.rabMesec.ToString("MM-dd-yyyy"), iID);
                 cmd.Parameters.AddWithValue("@razcenka", fRazcenka);
+                cmd.ExecuteNonQuery();
+                // op_razcenka holds the rate last written, for the readers of sdelno_operacii alone
+                // (FrmSebestoinosti, the look-up by code).
+                cmd.CommandText = "update sdelno_operacii set op_razcenka = @razcenka where op_id = @op_id";
+                cmd.Parameters.AddWithValue("@op_id", iID);
                 cmd.ExecuteNonQuery();
 
                 return true;
@@ -281,6 +286,9 @@ namespace Sdelno
                     "else insert into sdelno_razcenki values ('{1}', {0}, @razcenka)",
                     iID, Global.rabMesec.ToString("MM-dd-yyyy"));
                 cmd.Parameters.AddWithValue("@razcenka", fRazcenka);
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "update sdelno_operacii set op_razcenka = @razcenka where op_id = @op_id";
+                cmd.Parameters.AddWithValue("@op_id", iID);
                 cmd.ExecuteNonQuery();
 
                 return true;
