@@ -1,12 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
 using System.Resources;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Sdelno;
 using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
+using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
 
 namespace Zaplati.Tests.SdelnoTests
 {
@@ -67,11 +74,8 @@ namespace Zaplati.Tests.SdelnoTests
 
         public void Dispose()
         {
-            using (SqlConnection m = new SqlConnection(ConnStr("master")))
-            {
-                m.Open();
-                new SqlCommand("drop database [" + Ime + "]", m).ExecuteNonQuery();
-            }
+            // Себестойности's report leaves its connection open, so the database may still be in use.
+            SqlStandIn.DropDatabase(Ime);
         }
     }
 
@@ -91,7 +95,7 @@ namespace Zaplati.Tests.SdelnoTests
         /// does, and sets each member's coefficients (in the order of the kinds: qualification, seniority,
         /// headcount).
         /// </summary>
-        static Porachka NovaBrigada(string ime, decimal suma, Dictionary<int, float[]> koeficienti)
+        static Porachka NovaBrigada(string ime, decimal suma, Dictionary<int, float[]> koeficienti, Klient klient = null)
         {
             Brigada b = new Brigada();
             b.brigada = ime;
@@ -100,6 +104,7 @@ namespace Zaplati.Tests.SdelnoTests
                 Assert.True(b.DobaviKadar(kad));
             Porachka por = new Porachka();
             por.nomer = "П-" + ime;
+            if (klient != null) por.klient = klient;
             Assert.True(por.DobaviDB());
             BrigadaKoef bk = new BrigadaKoef(b);
             Assert.True(bk.DobaviPorachka(por));
@@ -225,6 +230,197 @@ namespace Zaplati.Tests.SdelnoTests
             List<Porachka> vsichki = new List<Porachka>();
             Porachka.PopalniSpisak(vsichki, false);
             Assert.Contains(prikliuchena, vsichki);
+        }
+
+        /// <summary>
+        /// An employee of the month with accounting records ending on the given days, as the payroll keeps them.
+        /// </summary>
+        void NovSlujitel(int kad, params int[] krainiDni)
+        {
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, vo_id) values (@p0, @p1, @p2, @p3, '8503120000', 0, 1)",
+                kad, SdelnoDB.Mesec, kad.ToString(), "Служител " + kad);
+            db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, @p1, @p2)", kad, new DateTime(2020, 1, 1), new DateTime(9998, 12, 31));
+            foreach (int den in krainiDni)
+                db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@p0, @p1, @p2, 0, 0)", kad, SdelnoDB.Mesec, SdelnoDB.Mesec.AddDays(den - 1));
+            Global.kadList = new KadriPoRedCollection(SdelnoDB.Mesec);
+        }
+
+        static Operaciq NovaOperaciq(int kod, string ime, decimal razcenka)
+        {
+            Operaciq op = new Operaciq();
+            op.kod = kod;
+            op.operaciq = ime;
+            op.razcenka = razcenka;
+            Assert.True(op.DobaviDB());
+            Operaciq.OpresniOperacii();
+            return Operaciq.operacii[op.ID];
+        }
+
+        static void NovaZarabotka(int kad, Operaciq op, int den, decimal broi, Porachka por)
+        {
+            Zarabotka zar = new Zarabotka();
+            zar.kadID = kad;
+            zar.operaciq = op;
+            zar.dataOt = SdelnoDB.Mesec.AddDays(den - 1);
+            zar.broi = broi;
+            if (por != null) zar.porachka = por;
+            Assert.True(zar.DobaviDB());
+        }
+
+        /// <summary>What a user's typing into a box and leaving it does: the box's Validating, where a binding writes the text back.</summary>
+        static void Napuska(TextBox box, string text)
+        {
+            box.Text = text;
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new CancelEventArgs() });
+        }
+
+        [Fact]
+        public void EditingTheItemChosenLastLeavesTheOneChosenBeforeUnchanged()
+        {
+            Operaciq staro = NovaOperaciq(31, "Гладене", 0.5m);
+            // Операции: an operation is chosen, then "+" and a name is typed for the new one.
+            using (FrmOperacii frm = new FrmOperacii())
+            {
+                frm.Show();
+                ListBox lb = Forms.Field<ListBox>(frm, "lbOperacii");
+                lb.SelectedIndex = lb.Items.IndexOf(staro);
+                Forms.Click(frm, "bDobavi_Click");
+                Napuska(Forms.Field<TextBox>(frm, "eOperaciq"), "Проба");
+                Assert.Equal("Гладене", ((Operaciq)lb.Items[lb.Items.IndexOf(staro)]).operaciq);
+            }
+
+            // Бригадни заработки: the second entry's quantity is typed; the total counts the first one at 100.
+            Brigada b = new Brigada();
+            b.brigada = "Г";
+            Assert.True(b.DobaviDB());
+            Assert.True(b.DobaviKadar(101));
+            foreach (decimal broi in new[] { 100m, 10m })
+            {
+                BrigZarabotka zar = new BrigZarabotka();
+                zar.brigID = b.ID;
+                zar.operaciq = staro;
+                zar.broi = broi;
+                Assert.True(zar.DobaviDB());
+            }
+            using (FrmBrigZarabotki frm = new FrmBrigZarabotki())
+            {
+                frm.Show();
+                Forms.Field<ComboBox>(frm, "cbBrigadi").SelectedItem = b;
+                ListBox lb = Forms.Field<ListBox>(frm, "lbZarabotki");
+                lb.SelectedIndex = 0;
+                lb.SelectedIndex = 1;
+                Napuska(Forms.Field<TextBox>(frm, "eBroi"), "60");
+                Forms.Click(frm, "bZapazi_Click");
+                Assert.Equal(80m.ToString("C"), Forms.Field<TextBox>(frm, "eObstaSuma").Text);
+            }
+
+            // Бригадни коеф.: the extra sum typed for the second order stays out of the first one.
+            BrigadaKoef bk = new BrigadaKoef(b);
+            foreach (string nomer in new[] { "Г-1", "Г-2" })
+            {
+                Porachka por = new Porachka();
+                por.nomer = nomer;
+                Assert.True(por.DobaviDB());
+                Assert.True(bk.DobaviPorachka(por));
+            }
+            using (FrmBrigKoef frm = new FrmBrigKoef())
+            {
+                frm.Show();
+                Forms.Field<ComboBox>(frm, "cbBrigadi").SelectedItem = b;
+                ListBox lb = Forms.Field<ListBox>(frm, "lbPorachki");
+                lb.SelectedIndex = 1;
+                Napuska(Forms.Field<TextBox>(frm, "eDopSuma"), "50");
+                lb.SelectedIndex = 0;
+                Assert.Equal(0m, Forms.Field<BrigadaKoef>(frm, "tekBrigadaKoef").KoeficientiZaPorachka(((Porachka)lb.Items[0]).ID).dopSuma);
+            }
+        }
+
+        [Fact]
+        public void TransferWritesEachPeriodsEarningsAndTheTeamShareIntoThePieceWorkItem()
+        {
+            // Accounting records for days 1-10 and 11-31; a piece-work item (type 10) and a salary item (type 1).
+            NovSlujitel(104, 10, 31);
+            string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "values (@p0, @p1, @p2, 1, 1, 0, 0, 0, 0, 0)";
+            db.Exec(pero, "Заплата", (int)TIP_PERO.t01_OZ1_TYPE, 101);
+            db.Exec(pero, "Сделна заработка", (int)TIP_PERO.t10_ZAR_TYPE, 110);
+            Pero.InitNachUdr();
+            // Earnings on days 3 and 5 (40.00 and 12.50) and day 20 (25.00); a team share of 300.00.
+            Operaciq op = NovaOperaciq(41, "Шев", 0.25m);
+            NovaZarabotka(104, op, 3, 160m, null);
+            NovaZarabotka(104, op, 5, 50m, null);
+            NovaZarabotka(104, op, 20, 100m, null);
+            Assert.True(Zaredena(NovaBrigada("Д", 300m, new Dictionary<int, float[]> { { 104, new float[] { 1f, 1f, 1f } } })).ZapaziSumiDB());
+
+            using (FrmKamZaplati frm = new FrmKamZaplati())
+            {
+                Forms.Click(frm, "FrmKamZaplati_Load");
+                ComboBox cbPera = Forms.Field<ComboBox>(frm, "cbPera");
+                Assert.Single(cbPera.Items);
+                Pero p = (Pero)cbPera.Items[0];
+                Assert.Equal(110, p.kodPero);
+                // Earnings and teams (flags 1 | 2) into the database, as Прехвърляне в заплати's ОК starts it.
+                BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                typeof(FrmKamZaplati).GetMethod("Prehvarlqne", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] {
+                    worker, new DoWorkEventArgs(null), new object[] { new KadriPoRedCollection(new List<int> { 104 }, SdelnoDB.Mesec, 0), p, 3 } });
+            }
+            List<string> redove = new List<string>();
+            using (SqlConnection conn = new SqlConnection(Global.strPredprConn))
+            {
+                conn.Open();
+                SqlCommand cmd = new SqlCommand("select s.do_data, sp.double1, sp.int1 from schet_pera sp inner join schetovodna s on s.schet_id = sp.schet_id " +
+                    "where s.kad_id = 104 order by s.do_data", conn);
+                using (SqlDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                        redove.Add(((DateTime)r[0]).Day + ": " + Convert.ToDecimal(r[1]).ToString("0.00") + " / " + r[2]);
+            }
+            // The first period holds its earnings (2 days) and the team share, the second its own day.
+            Assert.Equal(new[] { "10: 352.50 / 2", "31: 25.00 / 1" }, redove);
+        }
+
+        [Fact]
+        public void CostOfAClientsOrdersCountsTheEarningsAtTheOperationsRateWithTheTeamShare()
+        {
+            NovSlujitel(105, 31);
+            PromBazi pb = new PromBazi();
+            pb.rabMesec = SdelnoDB.Mesec;
+            pb.maxOsd = 3000m;
+            Assert.True(pb.ObnoviDB((SqlTransaction)null));
+            Global.promBaziRMesec = pb;
+            Klient kl = new Klient();
+            kl.klient = "Себестойност ООД";
+            Assert.True(kl.DobaviDB());
+            // On the client's order: 100 pieces at 0.40 (40.00), and 170 at a rate entered as 0.30 and changed to 0.50 (85.00).
+            Operaciq shev = NovaOperaciq(51, "Шев", 0.4m);
+            Operaciq kroika = NovaOperaciq(52, "Кройка", 0.3m);
+            kroika.razcenka = 0.5m;
+            Assert.True(kroika.ObnoviDB());
+            Porachka por = NovaBrigada("Е", 169m, new Dictionary<int, float[]> { { 105, new float[] { 1f, 1f, 1f } } }, kl);
+            NovaZarabotka(105, shev, 2, 100m, por);
+            NovaZarabotka(105, kroika, 3, 170m, por);
+
+            string oldDir = Environment.CurrentDirectory;
+            string folder = Path.Combine(Path.GetTempPath(), "zp-sebest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                using (FrmSebestoinosti frm = new FrmSebestoinosti())
+                {
+                    BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                    Assert.Empty(Dialogs.Closing(() => typeof(FrmSebestoinosti).GetMethod("Spravka", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] {
+                        worker, new DoWorkEventArgs(null), new object[] { new List<object> { kl } } })));
+                }
+                string spravka = File.ReadAllText(Path.Combine(folder, "sebestoinost.ref"), Encoding.GetEncoding(1251));
+                // 125.00 of individual earnings and the team share of 169.00.
+                Assert.Contains("Осигурителен доход -               294.00;", spravka);
+                Assert.Contains("Облагаема сума     -               294.00.", spravka);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDir;
+                Directory.Delete(folder, true);
+            }
         }
     }
 }
