@@ -768,10 +768,10 @@ namespace Zaplati.ZPClasses
             return dicTipPoKod.TryGetValue(kod, out tip) ? tip : TIP_PERO.NESASTESTVUVAST_TIP;
         }
 
-        /// <summary>Сменя отработените дни в паметта</summary>
+        /// <summary>Сменя отработените дни и ги записва в записите на месеца</summary>
         public void SetOtrDni(string otrd)
         {
-            otraboteniDni = otrd;
+            SetOtrDni(otrd, null);
         }
 
         /// <summary>Сменя отработените дни и ги записва в записите на месеца</summary>
