@@ -492,6 +492,8 @@ namespace Zaplati.Spravki
                 int broi = 0;
                 for (int i = 0; i < kadris.Count; i++)
                 {
+                    // Each employee's certificate totals only his own months.
+                    obstoOblagaema = obstoBolnichni = maiki = pomosti = 0M;
                     // A form feed goes between employees, never before the first one.
                     if (++broi > 1)
                     {
