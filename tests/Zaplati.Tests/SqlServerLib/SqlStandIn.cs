@@ -72,8 +72,9 @@ namespace Zaplati.Tests.SqlServerLibTests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    // Only this thread's dialogs: tests on other threads keep theirs.
-                    if (known.Contains(f) || !f.Modal || !f.Visible || f.InvokeRequired) continue;
+                    // Only this thread's dialogs: tests on other threads keep theirs. A report's
+                    // progress window closes itself when its job ends.
+                    if (known.Contains(f) || !f.Modal || !f.Visible || f.InvokeRequired || f is Zaplati.ZPClasses.FrmInfoEkran) continue;
                     known.Add(f);
                     seen.Add(f.Text + "\n" + Texts(f));
                     f.Close();

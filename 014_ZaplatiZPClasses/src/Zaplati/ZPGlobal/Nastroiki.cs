@@ -67,7 +67,8 @@ namespace Zaplati.ZPGlobal
                 cfg.Sections.Add(ImeSekciq, config);
             }
             ZapazvaneNastroiki();
-            cfg.Save(ConfigurationSaveMode.Modified);
+            // Full: при Modified Mono изпуска от файла прочетените, но непроменени секции.
+            cfg.Save(ConfigurationSaveMode.Full);
         }
     }
 
@@ -211,7 +212,7 @@ namespace Zaplati.ZPGlobal
                 cfg.AppSettings.Settings.Add(kluch, stoinost);
             else
                 cfg.AppSettings.Settings[kluch].Value = stoinost;
-            cfg.Save(ConfigurationSaveMode.Modified);
+            cfg.Save(ConfigurationSaveMode.Full);
         }
 
         public string docFont
