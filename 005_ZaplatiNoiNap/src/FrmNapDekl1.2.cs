@@ -65,8 +65,13 @@ namespace Zaplati.NoiNap
                 dzpo = schet.SumaSumator(null, -106) + schet.SumaSumator(null, -107) +
                     schet.SumaSumator(null, -504) + schet.SumaSumator(null, -505);
                 ppf = schet.SumaSumator(null, -503);
-                zo = schet.SumaSumator(null, -105) + schet.SumaSumator(null, -508) + schet.SumaSumator(null, -509) +
-                    schet.SumaSumator(null, -510) + schet.SumaSumator(null, -511);
+                // ЗО както в декларация №6: без суматор -116 - перата тип 47 и -105, -511.
+                Sumator sum116 = new Sumator(-116, true, schet.rabMesec);
+                if (sum116.pera.Count == 0)
+                    zo = schet.SumaPoTip(TIP_PERO.t47_ZO_TYPE) + schet.SumaSumator(null, -105) + schet.SumaSumator(null, -511);
+                else
+                    zo = schet.SumaSumator(sum116, -116);
+                zo += schet.SumaSumator(null, -508) + schet.SumaSumator(null, -509) + schet.SumaSumator(null, -510);
                 dod = schet.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + schet.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
             }
 

@@ -97,6 +97,30 @@ namespace Zaplati.Tests.NoiNapTests
             Assert.Contains("|03.2024|     21|       0|", spravka);
         }
 
+        // Declaration 1 reads the health contributions as declaration 6 does: with no service sumator
+        // -116, from the type-47 items.
+        [Fact]
+        public void HealthContributionOfTheType47ItemIsInTheRecord()
+        {
+            Sluzitel(5103, "7703");
+            string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "values (@p0, @p1, @p2, @p3, 1, 0, @p3, 0, 0, 0); select cast(scope_identity() as int)";
+            int zaplata = Convert.ToInt32(db.Scalar(pero, "Основна заплата", (int)TIP_PERO.t10_ZAR_TYPE, 101, 1));
+            int zo = Convert.ToInt32(db.Scalar(pero, "Здравно осигуряване", (int)TIP_PERO.t47_ZO_TYPE, 601, 0));
+            Pero.InitNachUdr();
+            // The insurance-income sumator (code 1) of the month holds the salary.
+            object sum = db.Scalar("insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (1, @p0, @p1, 0, 0); " +
+                "select cast(scope_identity() as int)", "Осигурителен доход", new DateTime(2024, 3, 1));
+            db.Exec("insert into sum_pera (sum_id, pero_id) values (@p0, @p1)", sum, zaplata);
+            object schet = db.Scalar("select schet_id from schetovodna where kad_id = 5103");
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, int1) values (@p0, @p1, 1800, 21)", schet, zaplata);
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1) values (@p0, @p1, 4.8)", schet, zo);
+
+            Dobavi("7703", 0);
+            // ДОО, ДЗПО, ППФ, ЗО (4.8% of 1800.00), ДОД
+            Assert.EndsWith(",0.00,0.00,0.00,86.40,0.00", File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251))[0]);
+        }
+
         [Fact]
         public void ADeletionRecordCarriesCode8AndNoSums()
         {

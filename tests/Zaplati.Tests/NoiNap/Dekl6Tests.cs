@@ -81,11 +81,12 @@ namespace Zaplati.Tests.NoiNapTests
             }
         }
 
-        public object Scalar(string sql)
+        public object Scalar(string sql, params object[] param)
         {
             using (SqlConnection conn = new SqlConnection(ConnStr(Ime)))
             using (SqlCommand cmd = new SqlCommand(sql, conn))
             {
+                for (int i = 0; i < param.Length; i++) cmd.Parameters.AddWithValue("@p" + i, param[i]);
                 conn.Open();
                 return cmd.ExecuteScalar();
             }
