@@ -292,8 +292,13 @@ namespace Zaplati.NoiNap
 
 		#region OperaciiDB2 Members
 
+		/// <summary>
+		/// Записва колоната; вече записана колона (прочетена от таблицата) се обновява.
+		/// </summary>
 		public bool DobaviDB()
 		{
+			if (id != 0)
+				return ObnoviDB();
 			return Izpalni(new SqlCommand("insert into d6_danni (d6d_mesec, d6d_data_plastane, d6d_vid_plastane, d6d_korekcii, d6d_obsto_doo, d6d_obsto_upf, d6d_obsto_dzpo, d6d_obsto_ppf, d6d_obsto_zo, d6d_obsto_gv, d6d_obsto_dod, d6d_obsto_dod2) " +
 				"values (@mesec, @data, @vid, @kor, @doo, @upf, @dzpo, @ppf, @zo, @gv, @dod, @dod2); select cast(scope_identity() as int)"), true);
 		}

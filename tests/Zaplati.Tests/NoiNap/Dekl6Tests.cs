@@ -246,6 +246,49 @@ namespace Zaplati.Tests.NoiNapTests
         }
 
         [Fact]
+        public void ResendingSentColumnsLeavesOneRowPerColumn()
+        {
+            Shablon();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PRPNOI07.tpl"), "PRPNOI07.tpl");
+            // The letter and the file are shown in the document window, which reads the user's settings.
+            Global.usrSettings = new ZPUsrSettings(true, "");
+            Assert.True(Kolona(new DateTime(2024, 3, 1), new DateTime(2024, 4, 5), D6VidPlastane.Аванс, 20m, 0m, 0m).DobaviDB());
+            Assert.True(Kolona(new DateTime(2024, 3, 1), new DateTime(2024, 4, 10), D6VidPlastane.Изплатени, 60m, 25m, 0m).DobaviDB());
+
+            // Изпратени данни за декл. №6 sends the columns read back from the table (bDisketa_Click); the
+            // copy of the file is saved as kopie.txt, every message box is closed.
+            FrmNapDekl6 frm = new FrmNapDekl6(D6Danni.DanniZaMesec(new DateTime(2024, 3, 1)));
+            string kopie = Path.Combine(dir, "kopie.txt");
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form f in ToList(Application.OpenForms))
+                {
+                    if (!f.Modal || !f.Visible) continue;
+                    Control ime = null, zapis = null;
+                    foreach (Control c in f.Controls)
+                    {
+                        if (c is ComboBox && c.Text == "NRA62007.TXT") ime = c;
+                        if (c is Button && c.Text == "Save") zapis = c;
+                    }
+                    if (ime == null || zapis == null) { f.Close(); continue; }
+                    ime.Text = kopie;
+                    ((Button)zapis).PerformClick();
+                }
+            };
+            t.Start();
+            try { Klik(frm, "bOK_Click"); }
+            finally { t.Stop(); t.Dispose(); }
+
+            Assert.True(File.Exists(kopie));
+            List<D6Danni> redove = D6Danni.DanniZaMesec(new DateTime(2024, 3, 1));
+            Assert.Equal(2, redove.Count);
+            Assert.Equal(20m, redove[0].obstoDoo);
+            Assert.Equal(25m, redove[1].obstoZo);
+        }
+
+        [Fact]
         public void SentColumnsAreListedByMonthAndDeletedFromTheGrid()
         {
             D6Danni feb = Kolona(new DateTime(2024, 2, 1), new DateTime(2024, 3, 10), D6VidPlastane.Изплатени, 50m, 20m, 0m);
