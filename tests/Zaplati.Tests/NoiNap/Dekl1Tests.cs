@@ -42,7 +42,7 @@ namespace Zaplati.Tests.NoiNapTests
         /// One employee of unit slNo, appointed for all of March 2024 with worked weekdays, and that
         /// month's accounting record and base values.
         /// </summary>
-        void Sluzitel(int kadId, string slNo)
+        internal static void Sluzitel(NoiNapFirma db, int kadId, string slNo)
         {
             // March 2024: rest days on the weekends, worked otherwise.
             string otrd = "*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;";
@@ -82,7 +82,7 @@ namespace Zaplati.Tests.NoiNapTests
         [Fact]
         public void AnEmployeeOfTheUnitGetsOneRecordInTheFileAndTheReport()
         {
-            Sluzitel(5101, "7701");
+            Sluzitel(db, 5101, "7701");
 
             // "Добави" for the unit 7701, regular data: the records are written by the background job
             // that FrmInfoEkran runs.
@@ -102,7 +102,7 @@ namespace Zaplati.Tests.NoiNapTests
         [Fact]
         public void HealthContributionOfTheType47ItemIsInTheRecord()
         {
-            Sluzitel(5103, "7703");
+            Sluzitel(db, 5103, "7703");
             string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
                 "values (@p0, @p1, @p2, @p3, 1, 0, @p3, 0, 0, 0); select cast(scope_identity() as int)";
             int zaplata = Convert.ToInt32(db.Scalar(pero, "Основна заплата", (int)TIP_PERO.t10_ZAR_TYPE, 101, 1));
@@ -124,7 +124,7 @@ namespace Zaplati.Tests.NoiNapTests
         [Fact]
         public void ADeletionRecordCarriesCode8AndNoSums()
         {
-            Sluzitel(5102, "7702");
+            Sluzitel(db, 5102, "7702");
             FrmNapDekl1 frm = Dobavi("7702", 3);
             Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
 
