@@ -146,6 +146,9 @@ namespace Zaplati.NoiNap {
 			}
 
 			bindingPeriodi.DataSource = dnZapis.danniPeriod;
+			// Under Mono the grid maps its columns to the list's properties only when it is bound anew.
+			dgvPeriodi.DataSource = null;
+			dgvPeriodi.DataSource = bindingPeriodi;
 
 			Prinositel.PopylniSpisak(cbPrin);
 			if (cbPrin.Items.Count > 0) cbPrin.SelectedIndex = 0;

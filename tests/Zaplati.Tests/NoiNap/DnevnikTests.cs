@@ -67,6 +67,8 @@ namespace Zaplati.Tests.NoiNapTests
             using (FrmBolnPril15 frm = new FrmBolnPril15(dz, TIP_PERO.t20_BOLN_TYPE))
             {
                 frm.Show();
+                DataGridView dgv = (DataGridView)frm.Controls.Find("dgvPeriodi", true)[0];
+                Assert.Equal(5, dgv.Rows[0].Cells["colRabDni"].Value);
                 Assert.Empty(Dialogs.Closing(() => frm.GetType().GetMethod("bZapazi_Click", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(frm, new object[] { frm, EventArgs.Empty })));
             }
