@@ -34,7 +34,7 @@ namespace Zaplati.NoiNap
                 k = kad[0];
 
             // Дни, зачетени за трудов стаж, и в т.ч. дните на обезщетения от ДОО (без вноски).
-            int dni = kad.GetOtrDni(otDen, doDen);
+            int dni = kad.GetRabDni(otDen, doDen) - kad.GetDniBezTrSt(otDen, doDen, true);
             int dniBezVnoski = schet.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, false) +
                 schet.DniOtsastvaPoTip(TIP_PERO.t21_TZ_TYPE, false) +
                 schet.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, false) +

@@ -121,6 +121,26 @@ namespace Zaplati.Tests.NoiNapTests
             Assert.EndsWith(",0.00,0.00,0.00,86.40,0.00", File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251))[0]);
         }
 
+        // Sick leave on 12-14 March: its days are service days, counted among those without contributions.
+        [Fact]
+        public void SickLeaveDaysAreServiceDaysWithoutContributions()
+        {
+            Sluzitel(db, 5104, "7704");
+            db.Exec("update kadri set k_otrd = @p0 where kad_id = 5104",
+                "*;-;-;*;*;*;*;*;-;-;*;*201;*201;*201;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;");
+            int boln = Convert.ToInt32(db.Scalar("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "values (@p0, @p1, 201, 1, 1, 0, 0, 0, 0, 0); select cast(scope_identity() as int)", "Болничен", (int)TIP_PERO.t20_BOLN_TYPE));
+            Pero.InitNachUdr();
+            db.Exec("insert into schet_pera (schet_id, pero_id, date1, date2, date3) select schet_id, @p0, @p1, @p1, @p2 from schetovodna where kad_id = 5104",
+                boln, new DateTime(2024, 3, 12), new DateTime(2024, 3, 14));
+
+            Dobavi("7704", 0);
+            // 21 working days in service, 3 of them without contributions; in insurance 1-11 and from 15 March.
+            Assert.StartsWith("\"121212121\",\"8501010000\",0,\"ПЕТРОВА\",\"МИ\",03,2024,0,1,8,\"0\",\"\",5,\"0\",21,3,0,11,15,0,",
+                File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251))[0]);
+            Assert.Contains("|03.2024|     21|       3|", File.ReadAllText("nois.ref", Encoding.GetEncoding(1251)));
+        }
+
         [Fact]
         public void ADeletionRecordCarriesCode8AndNoSums()
         {
