@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Text;
@@ -251,12 +252,13 @@ namespace Zaplati.Tests.NoiNapTests
             Shablon();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PRPNOI07.tpl"), "PRPNOI07.tpl");
             // The letter and the file are shown in the document window, which reads the user's settings.
+            ZPUsrSettings usrSettings = Global.usrSettings;
             Global.usrSettings = new ZPUsrSettings(true, "");
             Assert.True(Kolona(new DateTime(2024, 3, 1), new DateTime(2024, 4, 5), D6VidPlastane.Аванс, 20m, 0m, 0m).DobaviDB());
             Assert.True(Kolona(new DateTime(2024, 3, 1), new DateTime(2024, 4, 10), D6VidPlastane.Изплатени, 60m, 25m, 0m).DobaviDB());
 
-            // Изпратени данни за декл. №6 sends the columns read back from the table (bDisketa_Click); the
-            // copy of the file is saved as kopie.txt, every message box is closed.
+            // Изпратени данни за декл. №6 sends the columns read back from the table (bDisketa_Click); the copy
+            // of the file is saved as kopie.txt, every message box is closed.
             FrmNapDekl6 frm = new FrmNapDekl6(D6Danni.DanniZaMesec(new DateTime(2024, 3, 1)));
             string kopie = Path.Combine(dir, "kopie.txt");
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
@@ -266,20 +268,22 @@ namespace Zaplati.Tests.NoiNapTests
                 foreach (Form f in ToList(Application.OpenForms))
                 {
                     if (!f.Modal || !f.Visible) continue;
-                    Control ime = null, zapis = null;
-                    foreach (Control c in f.Controls)
-                    {
-                        if (c is ComboBox && c.Text == "NRA62007.TXT") ime = c;
-                        if (c is Button && c.Text == "Save") zapis = c;
-                    }
-                    if (ime == null || zapis == null) { f.Close(); continue; }
-                    ime.Text = kopie;
-                    ((Button)zapis).PerformClick();
+                    if (f.Text != "Изберете къде да бъде записан файла.") { f.Close(); continue; }
+                    f.Controls.OfType<ComboBox>().ElementAt(1).Text = kopie;
+                    ((Button)f.AcceptButton).PerformClick();
                 }
             };
             t.Start();
             try { Klik(frm, "bOK_Click"); }
-            finally { t.Stop(); t.Dispose(); }
+            finally
+            {
+                t.Stop();
+                t.Dispose();
+                Global.usrSettings = usrSettings;
+                // Mono's next file dialog would start in this test's folder, which goes, and hang on saving.
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClassValue")
+                    .Invoke(null, new object[] { "FileDialog", "LastFolder" });
+            }
 
             Assert.True(File.Exists(kopie));
             List<D6Danni> redove = D6Danni.DanniZaMesec(new DateTime(2024, 3, 1));
