@@ -34,7 +34,7 @@ namespace Zaplati.NoiNap
                 k = kad[0];
 
             // Дни, зачетени за трудов стаж, и в т.ч. дните на обезщетения от ДОО (без вноски).
-            int dni = kad.GetOtrDni(otDen, doDen);
+            int dni = kad.GetRabDni(otDen, doDen) - kad.GetDniBezTrSt(otDen, doDen, true);
             int dniBezVnoski = schet.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, false) +
                 schet.DniOtsastvaPoTip(TIP_PERO.t21_TZ_TYPE, false) +
                 schet.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, false) +
@@ -65,8 +65,13 @@ namespace Zaplati.NoiNap
                 dzpo = schet.SumaSumator(null, -106) + schet.SumaSumator(null, -107) +
                     schet.SumaSumator(null, -504) + schet.SumaSumator(null, -505);
                 ppf = schet.SumaSumator(null, -503);
-                zo = schet.SumaSumator(null, -105) + schet.SumaSumator(null, -508) + schet.SumaSumator(null, -509) +
-                    schet.SumaSumator(null, -510) + schet.SumaSumator(null, -511);
+                // ЗО както в декларация №6: без суматор -116 - перата тип 47 и -105, -511.
+                Sumator sum116 = new Sumator(-116, true, schet.rabMesec);
+                if (sum116.pera.Count == 0)
+                    zo = schet.SumaPoTip(TIP_PERO.t47_ZO_TYPE) + schet.SumaSumator(null, -105) + schet.SumaSumator(null, -511);
+                else
+                    zo = schet.SumaSumator(sum116, -116);
+                zo += schet.SumaSumator(null, -508) + schet.SumaSumator(null, -509) + schet.SumaSumator(null, -510);
                 dod = schet.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + schet.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
             }
 

@@ -42,7 +42,7 @@ namespace Zaplati.Tests.NoiNapTests
         /// One employee of unit slNo, appointed for all of March 2024 with worked weekdays, and that
         /// month's accounting record and base values.
         /// </summary>
-        void Sluzitel(int kadId, string slNo)
+        internal static void Sluzitel(NoiNapFirma db, int kadId, string slNo)
         {
             // March 2024: rest days on the weekends, worked otherwise.
             string otrd = "*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;";
@@ -82,7 +82,7 @@ namespace Zaplati.Tests.NoiNapTests
         [Fact]
         public void AnEmployeeOfTheUnitGetsOneRecordInTheFileAndTheReport()
         {
-            Sluzitel(5101, "7701");
+            Sluzitel(db, 5101, "7701");
 
             // "Добави" for the unit 7701, regular data: the records are written by the background job
             // that FrmInfoEkran runs.
@@ -97,10 +97,54 @@ namespace Zaplati.Tests.NoiNapTests
             Assert.Contains("|03.2024|     21|       0|", spravka);
         }
 
+        // Declaration 1 reads the health contributions as declaration 6 does: with no service sumator
+        // -116, from the type-47 items.
+        [Fact]
+        public void HealthContributionOfTheType47ItemIsInTheRecord()
+        {
+            Sluzitel(db, 5103, "7703");
+            string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "values (@p0, @p1, @p2, @p3, 1, 0, @p3, 0, 0, 0); select cast(scope_identity() as int)";
+            int zaplata = Convert.ToInt32(db.Scalar(pero, "Основна заплата", (int)TIP_PERO.t10_ZAR_TYPE, 101, 1));
+            int zo = Convert.ToInt32(db.Scalar(pero, "Здравно осигуряване", (int)TIP_PERO.t47_ZO_TYPE, 601, 0));
+            Pero.InitNachUdr();
+            // The insurance-income sumator (code 1) of the month holds the salary.
+            object sum = db.Scalar("insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (1, @p0, @p1, 0, 0); " +
+                "select cast(scope_identity() as int)", "Осигурителен доход", new DateTime(2024, 3, 1));
+            db.Exec("insert into sum_pera (sum_id, pero_id) values (@p0, @p1)", sum, zaplata);
+            object schet = db.Scalar("select schet_id from schetovodna where kad_id = 5103");
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, int1) values (@p0, @p1, 1800, 21)", schet, zaplata);
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1) values (@p0, @p1, 4.8)", schet, zo);
+
+            Dobavi("7703", 0);
+            // ДОО, ДЗПО, ППФ, ЗО (4.8% of 1800.00), ДОД
+            Assert.EndsWith(",0.00,0.00,0.00,86.40,0.00", File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251))[0]);
+        }
+
+        // Sick leave on 12-14 March: its days are service days, counted among those without contributions.
+        [Fact]
+        public void SickLeaveDaysAreServiceDaysWithoutContributions()
+        {
+            Sluzitel(db, 5104, "7704");
+            db.Exec("update kadri set k_otrd = @p0 where kad_id = 5104",
+                "*;-;-;*;*;*;*;*;-;-;*;*201;*201;*201;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;");
+            int boln = Convert.ToInt32(db.Scalar("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "values (@p0, @p1, 201, 1, 1, 0, 0, 0, 0, 0); select cast(scope_identity() as int)", "Болничен", (int)TIP_PERO.t20_BOLN_TYPE));
+            Pero.InitNachUdr();
+            db.Exec("insert into schet_pera (schet_id, pero_id, date1, date2, date3) select schet_id, @p0, @p1, @p1, @p2 from schetovodna where kad_id = 5104",
+                boln, new DateTime(2024, 3, 12), new DateTime(2024, 3, 14));
+
+            Dobavi("7704", 0);
+            // 21 working days in service, 3 of them without contributions; in insurance 1-11 and from 15 March.
+            Assert.StartsWith("\"121212121\",\"8501010000\",0,\"ПЕТРОВА\",\"МИ\",03,2024,0,1,8,\"0\",\"\",5,\"0\",21,3,0,11,15,0,",
+                File.ReadAllLines("EMPL2000.TXT", Encoding.GetEncoding(1251))[0]);
+            Assert.Contains("|03.2024|     21|       3|", File.ReadAllText("nois.ref", Encoding.GetEncoding(1251)));
+        }
+
         [Fact]
         public void ADeletionRecordCarriesCode8AndNoSums()
         {
-            Sluzitel(5102, "7702");
+            Sluzitel(db, 5102, "7702");
             FrmNapDekl1 frm = Dobavi("7702", 3);
             Assert.Equal("1", frm.Controls.Find("lZapisi", true)[0].Text);
 
