@@ -576,6 +576,9 @@ CREATE TABLE dn_tipdok (
 	td_ime nvarchar(100) NOT NULL
 )
 GO
+-- the document types that the code reads by number (DnevnikZapis, Tip20, Tip22, FrmOtsastviq, FrmNoiPOP)
+INSERT INTO dn_tipdok (td_tip, td_ime) VALUES (0, N'Болничен'), (1, N'Бр. и раждане до 410 дни'), (2, N'Служебна бележка за отсъствия'), (3, N'Смяна на обстоятелствата'), (6, N'Баща до 15 дни'), (7, N'Баща до 410 дни')
+GO
 CREATE TABLE dnevnik (
 	dn_id bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
 	kad_id int NOT NULL,

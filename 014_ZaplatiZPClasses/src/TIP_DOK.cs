@@ -6,9 +6,9 @@ namespace Zaplati.ZPClasses
     /// </summary>
     public static class TIP_DOK
     {
-        public const int DISK_35 = 1;
-        public const int BREM_410 = 6;
-        public const int BTA_15 = 7;
-        public const int BTA_410 = 8;
+        public const int DISK_35 = 0;
+        public const int BREM_410 = 1;
+        public const int BTA_15 = 6;
+        public const int BTA_410 = 7;
     }
 }
