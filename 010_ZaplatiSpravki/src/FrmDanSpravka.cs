@@ -634,9 +634,10 @@ namespace Zaplati.Spravki
                     vnPens += stariSumi[m.Year - 1][12].ddpbo;
                     vnJivot += stariSumi[m.Year - 1][12].ddzozj;
                 }
-                // samoZaMes in December adds entry 12 minus December for the taxable sum and for
-                // DOD. For example, 1500 in entry 12 and 1200 in December add 300.
-                if (m.Month == 12 && samoZaMes)
+                // samoZaMes in December, when December's pay is paid in January (rzSlMesec, entry
+                // 12), adds entry 12 minus December for the taxable sum and for DOD. For example,
+                // 1500 in entry 12 and 1200 in December add 300.
+                if (m.Month == 12 && samoZaMes && pb.rzSlMesec)
                 {
                     oblDohod += stariSumi[m.Year][12].oblagaemaSuma;
                     oblDohod -= stariSumi[m.Year][11].oblagaemaSuma;

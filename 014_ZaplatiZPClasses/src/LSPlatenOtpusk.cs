@@ -26,18 +26,9 @@ namespace Zaplati.ZPClasses
                 return;
             iMeseci = godina < kc.rabMesec.Year ? 12 : (godina == kc.rabMesec.Year ? kc.rabMesec.Month : 0);
 
-            LS_poleCollection ls = kc.LS;
-            for (int i = 0; i < ls.Count; i++)
-            {
-                PoleIztochnik pi = ls[i].iztochnik;
-                if (pi != null && pi.klas == "LSPlatenOtpusk" && pi.poleIx == 1 && pi.poGodina == godina)
-                {
-                    string[] st = ls[i].stoinosti;
-                    if (st != null && st.Length > 0)
-                        int.TryParse(st[st.Length - 1], out iPolagast);
-                    break;
-                }
-            }
+            // The stored entitlement, not kc.LS: building kc.LS computes this group's other fields
+            // through this constructor again.
+            iPolagast = LS_pole.PolagaemPO(kc.kadID, godina, kc.rabMesec);
 
             StariSumiGodina ssg = kc.stariSumi[godina];
             if (ssg != null)

@@ -166,12 +166,12 @@ namespace Zaplati.Tests.ZPClassesTests
     }
 
     /// <summary>
-    /// Справки on the working month's payroll of two employees saved as Кадри saves new ones (November 2026,
+    /// Справки on the working month's payroll of two employees saved as Кадри saves new ones (December 2026,
     /// a company database of its own): the reports recompute the month's old sums from its accounting.
     /// </summary>
     public class MonthReportTests : IClassFixture<FirmaDB>, IDisposable
     {
-        static readonly DateTime Noemvri = new DateTime(2026, 11, 1);
+        static readonly DateTime Dekemvri = new DateTime(2026, 12, 1);
         readonly CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
         readonly string predi = Environment.CurrentDirectory;
         readonly string papka = Path.Combine(Path.GetTempPath(), "zpmesec" + Guid.NewGuid().ToString("N"));
@@ -179,19 +179,19 @@ namespace Zaplati.Tests.ZPClassesTests
         public MonthReportTests(FirmaDB db)
         {
             Global.strPredprConn = Global.strMainConn = FirmaDB.ConnStr(db.Ime);
-            Global.rabMesec = Global.tekMesec = Noemvri;
-            if (new KadriPoRedCollection(Noemvri).Count == 0)
+            Global.rabMesec = Global.tekMesec = Dekemvri;
+            if (new KadriPoRedCollection(Dekemvri).Count == 0)
             {
-                MonthCycleTests.Nomenklaturi(db, Noemvri);
+                MonthCycleTests.Nomenklaturi(db, Dekemvri);
                 Dialogs.Closing(() =>
                 {
-                    MonthCycleTests.NovSlujitel(db, Noemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m);
-                    MonthCycleTests.NovSlujitel(db, Noemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m);
+                    MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m);
+                    MonthCycleTests.NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m);
                 });
-                db.Exec("insert into dati_plastane values (@p0, @p1, '1753-01-01')", Noemvri, new DateTime(2026, 11, 27));
+                db.Exec("insert into dati_plastane values (@p0, @p1, '1753-01-01')", Dekemvri, new DateTime(2026, 12, 27));
             }
             Pero.InitNachUdr();
-            Global.promBaziRMesec = new PromBazi(Noemvri);
+            Global.promBaziRMesec = new PromBazi(Dekemvri);
             Global.usrSettings = new ZPUsrSettings(true, "");
             // The culture MainForm sets: bg-BG with '.' as the decimal separator.
             CultureInfo bg = new CultureInfo("bg-BG");
@@ -229,10 +229,10 @@ namespace Zaplati.Tests.ZPClassesTests
         [Fact]
         public void TaxNoteForOneMonthHoldsTheMonthsPayroll()
         {
-            KadriPoRedCollection kadri = new KadriPoRedCollection("", Noemvri, true, 0);
+            KadriPoRedCollection kadri = new KadriPoRedCollection("", Dekemvri, true, 0);
             string bel;
             using (FrmDanSpravka f = new FrmDanSpravka())
-                bel = Spravka(f, "Belejka", "dod.ref", kadri, Noemvri, Noemvri, null, 8, "");
+                bel = Spravka(f, "Belejka", "dod.ref", kadri, Dekemvri, Dekemvri, null, 8, "");
             string[] belejki = bel.Split('\f');
             Assert.Equal(2, belejki.Length);
             Assert.Contains("Иван Петров Иванов", belejki[0]);
@@ -254,20 +254,20 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Matches(@"Мария Георгиева Димитрова(.|\n)+11\. Удържан данък \.+ +0\.00", bel);
         }
 
-        // Помощи за деца: the month paid in November holds the taxable income of its payroll, and each
+        // Помощи за деца: the month paid in December holds the taxable income of its payroll, and each
         // employee's certificate totals his own months.
         [Fact]
         public void ChildBenefitCertificateTotalsEachEmployeesOwnIncome()
         {
             string udost;
             using (FrmSprVaznagrajdeniq f = new FrmSprVaznagrajdeniq())
-                udost = Spravka(f, "SpravkaPomosti", "payhlp.ref", new KadriPoRedCollection("", Noemvri, true, 0),
-                    new DateTime(2026, 10, 1), Noemvri, 0, 0, "", false, 1m, "");
+                udost = Spravka(f, "SpravkaPomosti", "payhlp.ref", new KadriPoRedCollection("", Dekemvri, true, 0),
+                    new DateTime(2026, 10, 1), Dekemvri, 0, 0, "", false, 1m, "");
             string[] udostoverenia = udost.Split('\f');
             Assert.Equal(2, udostoverenia.Length);
-            Assert.Matches(@"11\.2026 \| +2500\.00 \|", udostoverenia[0]);
+            Assert.Matches(@"12\.2026 \| +2500\.00 \|", udostoverenia[0]);
             Assert.Matches(@"Всичко +\| +2500\.00 \|", udostoverenia[0]);
-            Assert.Matches(@"11\.2026 \| +1800\.00 \|", udostoverenia[1]);
+            Assert.Matches(@"12\.2026 \| +1800\.00 \|", udostoverenia[1]);
             Assert.Matches(@"Всичко +\| +1800\.00 \|", udostoverenia[1]);
         }
     }
