@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -77,7 +78,8 @@ namespace Zaplati.Tests.ZaplatiTests
             Global.promBaziRMesec = new PromBazi(Mesec);
             // The form's settings are read from the common user settings.
             Global.usrSettings = new ZPUsrSettings(true, "");
-            Dialogs.Closing(() => Global.registraciq = new Registraciq());
+            // A demo installation (no modules), made without Registraciq()'s connection, which it leaves open.
+            Global.registraciq = (Registraciq)FormatterServices.GetUninitializedObject(typeof(Registraciq));
 
             using (FrmBezkSpisak frm = new FrmBezkSpisak())
             {
