@@ -209,6 +209,16 @@ namespace Zaplati.Pechat
             eDocument.Text += text;
         }
 
+        /// <summary>
+        /// Writes the rich text to the file. Mono's RichTextBox writes a Cyrillic letter as \' and its
+        /// three-digit code, which no RTF reader (its own included) reads back; it goes as \u instead.
+        /// </summary>
+        protected void ZapisRtf(string fn)
+        {
+            File.WriteAllText(fn, System.Text.RegularExpressions.Regex.Replace(eDocument.Rtf, @"\\'(4[0-5][0-9A-F])",
+                m => @"\uc0\u" + Convert.ToInt32(m.Groups[1].Value, 16) + " "), Encoding.ASCII);
+        }
+
         protected virtual bool SaveFile()
         {
             {
@@ -219,7 +229,7 @@ namespace Zaplati.Pechat
                     if (enTipDok == TipDokument.TD_OBIKNOVEN)
                         File.WriteAllText(fileName, eDocument.Text.Replace("\n","\r\n"), enc);
                     else
-                        eDocument.SaveFile(fileName, RichTextBoxStreamType.RichText);
+                        ZapisRtf(fileName);
                 }
                 catch (Exception)
                 {
@@ -265,7 +275,7 @@ namespace Zaplati.Pechat
                 if (enTipDok == TipDokument.TD_OBIKNOVEN)
                     File.WriteAllText(SaveFileDlg.FileName, eDocument.Text.Replace("\n", "\r\n"), frmEncodings.enc);
                 else
-                    eDocument.SaveFile(SaveFileDlg.FileName, RichTextBoxStreamType.RichText);
+                    ZapisRtf(SaveFileDlg.FileName);
             }
             catch (Exception)
             {

@@ -255,7 +255,7 @@ namespace Zaplati
             {
                 // Always saved as rich text, which is what later moves a converted plain-text
                 // template to the new format.
-                eDocument.SaveFile(SaveFileDlg.FileName, RichTextBoxStreamType.RichText);
+                ZapisRtf(SaveFileDlg.FileName);
             }
             catch (Exception ex)
             {

@@ -6,6 +6,8 @@ using Xunit;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
+// the form helpers (private field, handler call) of the updater tests
+using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
 
 namespace Zaplati.Tests.ZaplatiTests
 {
@@ -60,6 +62,38 @@ namespace Zaplati.Tests.ZaplatiTests
             finally
             {
                 Directory.Delete(papka, true);
+            }
+        }
+
+        // Макети: a template opened, typed over in Cyrillic and saved opens again as it was typed.
+        [Fact]
+        public void TemplateTypedInCyrillicOpensAsTyped()
+        {
+            // The pay-item codes that the template offers and the page settings, as the program reads them at login.
+            Pero.InitNachUdr();
+            ZPUsrSettings usrSettings = Global.usrSettings;
+            Global.usrSettings = new ZPUsrSettings(true, "");
+            string maket = Path.Combine(Path.GetTempPath(), "maket" + Guid.NewGuid().ToString("N") + ".mak");
+            try
+            {
+                using (RichTextBox eDocument = new RichTextBox())
+                    eDocument.SaveFile(maket, RichTextBoxStreamType.RichText);
+                using (FrmLSMaket frm = new FrmLSMaket(maket))
+                {
+                    frm.Show();
+                    Forms.Field<RichTextBox>(frm, "eDocument").Text = "Служебна бележка: <-PREDPRIQTIE->";
+                    Assert.True((bool)frm.GetType().GetMethod("SaveFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(frm, null));
+                }
+                using (FrmLSMaket frm = new FrmLSMaket(maket))
+                {
+                    frm.Show();
+                    Assert.Equal("Служебна бележка: <-PREDPRIQTIE->", Forms.Field<RichTextBox>(frm, "eDocument").Text.Trim());
+                }
+            }
+            finally
+            {
+                Global.usrSettings = usrSettings;
+                File.Delete(maket);
             }
         }
     }
