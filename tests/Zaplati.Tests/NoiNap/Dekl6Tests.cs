@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using Xunit;
 using Zaplati.NoiNap;
 using Zaplati.ZPGlobal;
+using Zaplati.Tests.SqlServerLibTests;
 
 namespace Zaplati.Tests.NoiNapTests
 {
@@ -274,15 +275,15 @@ namespace Zaplati.Tests.NoiNapTests
                 }
             };
             t.Start();
+            Dialogs.ForgetLastFolder();
             try { Klik(frm, "bOK_Click"); }
             finally
             {
                 t.Stop();
                 t.Dispose();
                 Global.usrSettings = usrSettings;
-                // Mono's next file dialog would start in this test's folder, which goes, and hang on saving.
-                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClassValue")
-                    .Invoke(null, new object[] { "FileDialog", "LastFolder" });
+                // This test's folder goes.
+                Dialogs.ForgetLastFolder();
             }
 
             Assert.True(File.Exists(kopie));

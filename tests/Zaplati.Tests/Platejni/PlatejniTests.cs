@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Platejni;
 using Xunit;
 using Zaplati.Tests.PechatTests;
+using Zaplati.Tests.SqlServerLibTests;
 
 namespace Zaplati.Tests.PlatejniTests
 {
@@ -207,6 +208,7 @@ namespace Zaplati.Tests.PlatejniTests
                 Assert.InRange(int.Parse(box.Groups[3].Value), 400, 525);
                 Assert.InRange(int.Parse(box.Groups[4].Value), 400, 772);
 
+                Dialogs.ForgetLastFolder();
                 WhenShown("Save As", dlg =>
                 {
                     dlg.Controls.OfType<ComboBox>().ElementAt(1).Text = png;

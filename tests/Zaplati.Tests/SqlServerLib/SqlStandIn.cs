@@ -86,6 +86,17 @@ namespace Zaplati.Tests.SqlServerLibTests
             return seen;
         }
 
+        /// <summary>
+        /// Mono's file dialogs open in the folder they were last left in, kept in ~/.mono/mwf_config from run to
+        /// run; where that folder is gone (a test's, or another clone's), Save only says so in a message box.
+        /// The next file dialog opens in the current folder.
+        /// </summary>
+        public static void ForgetLastFolder()
+        {
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClassValue")
+                .Invoke(null, new object[] { "FileDialog", "LastFolder" });
+        }
+
         // The message of a message box: its controls' texts and its own string fields.
         private static string Texts(Form f)
         {
