@@ -1,15 +1,16 @@
 #!/usr/bin/env bash
-# Starts one program: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate [arguments]
+# Starts one program: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate|EnumSqlServers [arguments]
 # It builds the program, starts the SQL Server stand-in first when it is not running, and uses the
 # current X display (or starts Xvfb when there is none).
 source "$(dirname "$0")/env.sh"
-prog="${1:?usage: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate [arguments]}"; shift
+prog="${1:?usage: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate|EnumSqlServers [arguments]}"; shift
 case "$prog" in
   Zaplati) proj=013_Zaplati/Zaplati.csproj ;;
   # run from Zaplati's folder, where Zaplati reads the conn.ini that DBZaplatiCreate writes
   DBZaplatiCreate) proj=013_Zaplati/Zaplati.csproj ;;
   Platejni) proj=007_Platejni/Platejni.csproj ;;
   AppServiceUpdate) proj=001_AppServiceUpdate/AppServiceUpdate.csproj ;;
+  EnumSqlServers) proj=004_EnumSqlServers/EnumSqlServers.csproj ;;
   *) echo "unknown program $prog"; exit 2 ;;
 esac
 need_packages
