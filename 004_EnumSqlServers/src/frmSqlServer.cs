@@ -443,6 +443,9 @@ namespace EnumSqlServers
 			bScript.Enabled = false;
 			this.bCreateSP = false;
 			sImeDB = this.IzbranElement(cbDB).ToString();
+			// The procedures listed by an earlier script are read again, so that the InsertGenerator
+			// created below is found when the table data is written.
+			serv.Databases[sImeDB].StoredProcedures.Refresh();
 			StoredProcedure sp = serv.Databases[sImeDB].StoredProcedures["InsertGenerator"];
 			bCreateSP = false;
 			// The helper procedure is only created when data is requested. In unattended mode it

@@ -132,6 +132,55 @@ namespace Zaplati.Tests.EnumSqlServersTests
         }
 
         [Fact]
+        public void ScriptWithDataAfterAScriptWithoutDataHoldsTheRows()
+        {
+            string db = SqlStandIn.NewDatabase("ZpScr");
+            string file = null;
+            string[] files = { Path.Combine(Path.GetTempPath(), db + "a.sql"), Path.Combine(Path.GetTempPath(), db + "b.sql") };
+            frmSqlServer f = new frmSqlServer();
+            // The user names the file in the save dialog and answers the message at the end.
+            Timer user = new Timer { Interval = 100 };
+            user.Tick += delegate
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToList())
+                {
+                    if (d.Text != "Save As") { d.Close(); continue; }
+                    d.Controls.OfType<ComboBox>().ElementAt(1).Text = file;
+                    ((Button)d.AcceptButton).PerformClick();
+                }
+            };
+            try
+            {
+                SqlStandIn.Exec(db, "create table kadri (id int, ime nvarchar(30)); insert into kadri values (1, N'Иван')");
+                Assert.Empty(Dialogs.Closing(() => f.Show()));
+                Field<ComboBox>(f, "cbDB").SelectedItem = db;
+                Dialogs.ForgetLastFolder();
+                user.Start();
+                foreach (bool danni in new[] { false, true })
+                {
+                    file = files[danni ? 1 : 0];
+                    Field<CheckBox>(f, "ckbDanni").Checked = danni;
+                    Handler(f, "bScript_Click");
+                    while (!Field<Button>(f, "bScript").Enabled) Application.DoEvents();
+                }
+                Assert.DoesNotContain("INSERT INTO [kadri]", File.ReadAllText(files[0], Encoding.Unicode));
+                string text = File.ReadAllText(files[1], Encoding.Unicode);
+                Assert.Contains("CREATE TABLE [dbo].[kadri]", text);
+                Assert.Contains("INSERT INTO [kadri] ([id], [ime]) VALUES (1, N'Иван')", text);
+            }
+            finally
+            {
+                user.Dispose();
+                f.Close();
+                Server serv = Field<Server>(f, "serv");
+                if (serv != null) serv.ConnectionContext.Disconnect();
+                f.Dispose();
+                SqlStandIn.DropDatabase(db);
+                foreach (string s in files) File.Delete(s);
+            }
+        }
+
+        [Fact]
         public void ExecSqlShowsTheServerErrorOfABadScript()
         {
             List<string> shown = Dialogs.Closing(() => frmExecSql.ExecSql("select * from ZpNoSuchTable", Local));
