@@ -201,7 +201,7 @@ namespace SqlServerStandIn
                             {
                                 var t = c.Type ?? SqlType.NVarCharMax;
                                 int maxLen = t.IsString ? (t.Length < 0 ? -1 : t.IsUnicode ? t.Length * 2 : t.Length) : t.Name == "bigint" || t.Name == "float" || t.IsDate ? 8 : 4;
-                                rows.Add(new object[] { o.Id, o.Name, c.Name, i++, t.Name, maxLen, t.Name == "decimal" ? t.Precision : 0, t.Name == "decimal" ? t.Scale : 0, c.NotNull ? 0 : 1, c.Identity ? 1 : 0, t.IsString ? (object)t.Length : null });
+                                rows.Add(new object[] { o.Id, o.Name, c.Name, i++, t.Name, maxLen, t.Name == "decimal" ? t.Precision : 0, t.Name == "decimal" ? t.Scale : 0, c.NotNull || c.Pk || c.Identity ? 0 : 1, c.Identity ? 1 : 0, t.IsString ? (object)t.Length : null });
                             }
                         }
                         if (key == "sys.columns")
