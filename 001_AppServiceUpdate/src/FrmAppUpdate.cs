@@ -363,6 +363,16 @@ namespace AppServiceUpdate {
             doc.DocumentName = ppd.Name;
             doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
             ppd.Document = doc;
+            // Mono's preview print button only writes "do print here" (and the preview leaves the document on its
+            // own controller): the button's click prints the document on the printer here.
+            foreach (Control c in ppd.Controls)
+                if (c is ToolBar)
+                    ((ToolBar)c).ButtonClick += delegate(object s, ToolBarButtonClickEventArgs a) {
+                        if (0.Equals(a.Button.Tag)) {
+                            doc.PrintController = new StandardPrintController();
+                            doc.Print();
+                        }
+                    };
             ppd.ShowDialog(this);
         }
 
@@ -373,6 +383,10 @@ namespace AppServiceUpdate {
             float topMargin = e.MarginBounds.Top;
             int lineCount = 0;
             Font font = new Font("Courier New", 12);
+            // Mono's PostScript graphics (the one with an empty visible clip) draws in points whatever the page
+            // unit: the hundredths of an inch are scaled to points, as the preview places them.
+            if (e.Graphics.VisibleClipBounds.IsEmpty)
+                e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
             linesPerPage = e.MarginBounds.Height / font.GetHeight(e.Graphics);
             while (lineCount < linesPerPage && count < linesPromeni.Length) {
                 yPos = topMargin + (lineCount * font.GetHeight(e.Graphics));

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AppServiceUpdate;
 using SecurityLib;
@@ -218,8 +219,12 @@ namespace Zaplati.Tests.AppServiceUpdateTests
     [Collection("Pechat")]
     public class AppServiceUpdatePrintTests : IDisposable
     {
+        readonly CupsPrinter printer;
+        readonly string notes;
+
         public AppServiceUpdatePrintTests(CupsPrinter printer)
         {
+            this.printer = printer;
             AppServiceUpdateTests.ClearService();
             string dir = Path.Combine(AppServiceUpdateTests.ServiceFolder, "Zaplati", "2026", "14.0.0.5");
             Directory.CreateDirectory(Path.Combine(dir, "failove"));
@@ -234,7 +239,8 @@ namespace Zaplati.Tests.AppServiceUpdateTests
             using (Graphics g = Graphics.FromImage(b))
             using (Font font = new Font("Courier New", 12))
                 lines = (int)Math.Ceiling((page.PaperSize.Height - page.Margins.Top - page.Margins.Bottom) / font.GetHeight(g));
-            File.WriteAllLines(Path.Combine(dir, "promeni.txt"), Enumerable.Range(1, 2 * lines - 1).Select(i => "Промяна " + i), Encoding.UTF8);
+            notes = Path.Combine(dir, "promeni.txt");
+            File.WriteAllLines(notes, Enumerable.Range(1, 2 * lines - 1).Select(i => "Промяна " + i), Encoding.UTF8);
         }
 
         public void Dispose()
@@ -242,13 +248,11 @@ namespace Zaplati.Tests.AppServiceUpdateTests
             AppServiceUpdateTests.ClearService();
         }
 
-        [Fact]
-        public void ChangeListIsPrintedOverSeveralPages()
+        /// <summary>Presses Печат промени and does in its preview what the user does, then closes it.</summary>
+        static void InPreview(Action<PrintPreviewDialog> user)
         {
             using (FrmAppUpdate frm = AppServiceUpdateTests.Start(2026))
             {
-                int pages = 0;
-                bool[] ink = new bool[0];
                 Timer t = new Timer();
                 t.Interval = 200;
                 t.Tick += delegate
@@ -256,22 +260,57 @@ namespace Zaplati.Tests.AppServiceUpdateTests
                     PrintPreviewDialog ppd = Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault();
                     if (ppd == null) return;
                     t.Stop();
-                    PreviewPrintController preview = new PreviewPrintController();
-                    ppd.Document.PrintController = preview;
-                    ppd.Document.Print();
-                    foreach (PreviewPageInfo page in preview.GetPreviewPageInfo())
-                    {
-                        pages++;
-                        ink = ink.Concat(new[] { HasInk((Bitmap)page.Image) }).ToArray();
-                    }
+                    user(ppd);
                     ppd.Close();
                 };
                 t.Start();
                 AppServiceUpdateTests.Click(frm, "bPechat_Click");
                 t.Dispose();
-                // "Версия 14.0.0.5", the notes, two blank lines.
-                Assert.Equal(3, pages);
-                Assert.Equal(new[] { true, true, false }, ink);
+            }
+        }
+
+        /// <summary>Whether each page of the preview shows any ink.</summary>
+        static bool[] PreviewInk(PrintPreviewDialog ppd)
+        {
+            PreviewPrintController preview = new PreviewPrintController();
+            ppd.Document.PrintController = preview;
+            ppd.Document.Print();
+            return preview.GetPreviewPageInfo().Select(page => HasInk((Bitmap)page.Image)).ToArray();
+        }
+
+        [Fact]
+        public void ChangeListIsPrintedOverSeveralPages()
+        {
+            bool[] ink = null;
+            InPreview(ppd => ink = PreviewInk(ppd));
+            // "Версия 14.0.0.5", the notes, two blank lines.
+            Assert.Equal(new[] { true, true, false }, ink);
+        }
+
+        [Fact]
+        public void ChangeListIsPrintedFromThePreview()
+        {
+            // Notes of a page and a fifth.
+            File.WriteAllLines(notes, Enumerable.Range(1, 60).Select(i => "Промяна " + i), Encoding.UTF8);
+            bool[] ink = null;
+            InPreview(ppd =>
+            {
+                ink = PreviewInk(ppd);
+                // The user's click on the preview's print button, the first of its tool bar.
+                ToolBar bar = ppd.Controls.OfType<ToolBar>().Single();
+                typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(bar.Buttons[0]) });
+            });
+            string[] pages = Regex.Split(printer.TakePrinted(), @"^%%Page: ", RegexOptions.Multiline).Skip(1).ToArray();
+            Assert.Equal(new[] { true, true }, ink);
+            Assert.Equal(ink, pages.Select(page => Regex.IsMatch(page, @"\)\s*Tj|>\s*Tj|\]\s*TJ")).ToArray());
+            foreach (string page in pages)
+            {
+                // A4 is 595 x 842 points: the lines start at the one-inch margins and stay on the page.
+                Match box = Regex.Match(page, @"%%PageBoundingBox: (\d+) (\d+) \d+ (\d+)");
+                Assert.InRange(int.Parse(box.Groups[1].Value), 70, 74);
+                Assert.InRange(int.Parse(box.Groups[3].Value), 765, 772);
+                Assert.True(int.Parse(box.Groups[2].Value) > 36);
             }
         }
 
