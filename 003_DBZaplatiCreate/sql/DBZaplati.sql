@@ -1124,7 +1124,7 @@ CREATE PROCEDURE sp_InsertShemaShablon
 	@sum_id int
 AS
 	insert into schet_shabloni (sch_id, shab_shablon, shab_ska_debit, shab_ska_kredit, pero_id, sum_id, shab_procent, shab_rodeni, shab_vo, shab_opisanie)
-	values (@sch_id, @shablon, @debit, @kredit, @pero_id, @sum_id, @procent, @rodeni, @vo, @opisanie)
+	values (@sch_id, @shablon, @debit, @kredit, nullif(@pero_id, 0), nullif(@sum_id, 0), @procent, @rodeni, @vo, @opisanie)
 	set @id = SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE sp_InsertKlient

@@ -420,8 +420,8 @@ namespace Zaplati.Spravki
             comm.Parameters.AddWithValue("@kredit",   sSmetkaKredit);
             comm.Parameters.AddWithValue("@procent",  fProcent);
             comm.Parameters.AddWithValue("@rodeni",   (byte)enRodeni);
-            // A missing payroll item or summing rule is sent as 0 here. ObnoviDB writes NULL
-            // instead.
+            // A missing payroll item or summing rule is sent as 0 here; sp_InsertShemaShablon
+            // stores it as NULL, as ObnoviDB writes it.
             comm.Parameters.AddWithValue("@pero_id",  csPero == null ? 0 : csPero.peroId);
             comm.Parameters.AddWithValue("@vo",       sVOKodove);
             comm.Parameters.AddWithValue("@opisanie", sOpisanie);

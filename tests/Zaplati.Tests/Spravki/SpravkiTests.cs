@@ -197,6 +197,39 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Equal(new List<string> { "461", "" }, r.AnalitichnostiKredit(1));
         }
 
+        // Счетоводни схеми: a scheme made in the form and saved gives its report once the form is
+        // opened again; its template on the ФРЗ base has no item and no summator (stored as none).
+        [Fact]
+        public void SavedSchemeGivesItsReportWhenTheFormIsOpenedAgain()
+        {
+            KulturaNaPrograma();
+            Sluzitel(914, "9401", "Иван Колев", 0);
+            Zaplata(914);
+            Global.registraciq = (Registraciq)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Registraciq));
+            VPapka("Scheme.tpl");
+            using (FrmSchetShemi f = new FrmSchetShemi())
+            {
+                f.Show();
+                Forms.Field<TextBox>(f, "eShema").Text = "Заплати 94";
+                Forms.Field<Button>(f, "bDobaviShema").PerformClick();
+                Forms.Field<TextBox>(f, "eShablon").Text = "94";
+                Forms.Field<TextBox>(f, "eDebit").Text = "604";
+                Forms.Field<TextBox>(f, "eKredit").Text = "461";
+                Forms.Field<TextBox>(f, "eKodPero").Text = "0";
+                Forms.Field<TextBox>(f, "eKodSum").Text = "-2";
+                Forms.Field<TextBox>(f, "eProcent").Text = "12.5";
+                Forms.Field<Button>(f, "bDobaviShablon").PerformClick();
+            }
+            using (FrmSchetShemi f = new FrmSchetShemi())
+            {
+                f.Show();
+                ListBox lbShemi = Forms.Field<ListBox>(f, "lbShemi");
+                lbShemi.SelectedIndex = lbShemi.FindStringExact("Заплати 94");
+                Dialogs.Closing(() => Forms.Field<Button>(f, "bSpravka").PerformClick());
+            }
+            Assert.Matches(@"  1\. 94 +604 +461 +12\.50% +125\.00", File.ReadAllText("Scheme.ref", Encoding.GetEncoding(1251)));
+        }
+
         // Общи справки: copying a report stores it anew, with its columns, as "Копие на ..."; the list of
         // general reports leaves out the personnel (ЛС) reports.
         [Fact]
