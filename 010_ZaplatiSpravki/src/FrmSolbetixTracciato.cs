@@ -302,7 +302,7 @@ namespace Zaplati.Spravki
                                 , MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
                         swFile.Write("{0};{1};{2};{3};{4};{5};",
-                            tekSaat.ToString("yyyyMMdd"), tekSaat.ToString("hh:mm:ss"), "BUL01",
+                            tekSaat.ToString("yyyyMMdd"), tekSaat.ToString("HH:mm:ss"), "BUL01",
                             Global.rabMesec.ToString("yyyyMM"), (string)param[3], (int)param[4]
                         );
                         // Name parts come from the first value of the chosen Latin-name field. The
@@ -472,7 +472,7 @@ namespace Zaplati.Spravki
                             DateTime tekSaat = DateTime.Now;
                             // The fourth column is the working month, not the month of the file.
                             swFile.Write("{0};{1};{2};{3};{4};{5};",
-                                tekSaat.ToString("yyyyMMdd"), tekSaat.ToString("hh:mm:ss"), "BUL01",
+                                tekSaat.ToString("yyyyMMdd"), tekSaat.ToString("HH:mm:ss"), "BUL01",
                                 Global.rabMesec.ToString("yyyyMM"), (string)param[3], (int)param[4]
                             );
                             swFile.Write("{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11};",
