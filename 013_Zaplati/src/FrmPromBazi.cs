@@ -97,8 +97,13 @@ namespace Zaplati
                 ePrZKPO.Text = pb.procentZKPO.ToString("0.00");
             }
 
+            // The employee summators -103 to -108 and -116 hold the personal contribution items
+            // (types 64 and 47) that Schetovodna.ProcentSumator, Doplastane and the declarations
+            // read from them.
             PeroCollection sluj = new PeroCollection();
-            sluj.DobaviPoTipPero(TIP_PERO.t16_COMPRO_TYPE,
+            sluj.DobaviPoTipPero(TIP_PERO.t64_LO_TYPE,
+                                                TIP_PERO.t47_ZO_TYPE,
+                                                TIP_PERO.t16_COMPRO_TYPE,
                                                 TIP_PERO.t09_TIP9_TYPE,
                                                 TIP_PERO.t08_DMC_TYPE,
                                                 TIP_PERO.t19_TIP19_TYPE,
@@ -112,8 +117,10 @@ namespace Zaplati
             cbUdrSluj.Items.Clear();
             sluj.PopalniSpisakUdr(cbUdrSluj.Items);
 
+            // The employer summators from -500 hold the employer contribution items (type 97).
             PeroCollection rab = new PeroCollection();
-            rab.DobaviPoTipPero(TIP_PERO.t06_TIP6_TYPE,
+            rab.DobaviPoTipPero(TIP_PERO.t97_OsVn_TYPE,
+                TIP_PERO.t06_TIP6_TYPE,
                 TIP_PERO.t20_BOLN_TYPE);
 
             // cbNachRab is disabled in the designer, so no new employer accruals can be picked

@@ -8,6 +8,8 @@ namespace Zaplati
     /// <summary>
     /// Справка "Чисто възнаграждение" за работния месец: начисления, удръжки и чисто (начисления
     /// минус удръжки) на служителите от звеното, по всички счетоводни записи на месеца, с общ ред.
+    /// Безкасовото плащане (тип 49) изплаща чистото и не е удръжка от него (както fChistaSuma в
+    /// Doplastane).
     /// </summary>
     public class FrmSprChisto : Form
     {
@@ -40,6 +42,14 @@ namespace Zaplati
                         schet[j].SmetniSumi();
                         nach += schet[j].sumaNachisleniq;
                         udr += schet[j].sumaUdrajki;
+                        PeroCollection bezk = schet[j].pera.PeraPoTip(TIP_PERO.t49_BEZKP_TYPE);
+                        for (int k = 0; k < bezk.Count; k++)
+                        {
+                            if (bezk[k].sumira)
+                            {
+                                udr -= bezk[k].zakraglenaSumaPero;
+                            }
+                        }
                     }
                     ListViewItem red = new ListViewItem(kadri[i].kadSlNo);
                     red.SubItems.Add(kadri[i].ime);
