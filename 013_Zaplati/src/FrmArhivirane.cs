@@ -180,10 +180,10 @@ namespace Zaplati {
 
 					string file;
 						if (rbArhiv.Checked) {
-							file = dir + "\\ZWinMainDB_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".bak";
+							file = dir + "\\ZWinMainDB_" + DateTime.Now.ToString("yyyyMMddHHmm") + ".bak";
 							srvLib.BackUpDB(Global.dbServer, Global.userLogin, pass, "ZWinMainDB", new BackupDeviceItem(file, DeviceType.File));
 						} else {
-							file = dir + "\\ZWinMain_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".sql";
+							file = dir + "\\ZWinMain_" + DateTime.Now.ToString("yyyyMMddHHmm") + ".sql";
 
 								frmSqlServer fss = new frmSqlServer(Global.dbServer, Global.userLogin, pass, "ZWinMainDB", file);
 								fss.ShowDialog(this);
@@ -212,13 +212,13 @@ namespace Zaplati {
 
 			string file;
 			if (rbArhiv.Checked) {
-				file = dir + "\\" + pIme + "_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".bak";
+				file = dir + "\\" + pIme + "_" + DateTime.Now.ToString("yyyyMMddHHmm") + ".bak";
 				srvLib.BackUpDB(Global.dbServer, Global.userLogin, pass, lstPredprDB[tekP - 1], new BackupDeviceItem(file, DeviceType.File));
 				// For .bak files the form is closed by back_Complete, not here. Only the modal
 				// script dialog path falls through to the close check below.
 				return;
 			} else {
-				file = dir + "\\" + pIme + "_" + DateTime.Now.ToString("yyyyMMddhhmm") + ".sql";
+				file = dir + "\\" + pIme + "_" + DateTime.Now.ToString("yyyyMMddHHmm") + ".sql";
 
 					frmSqlServer fss = new frmSqlServer(Global.dbServer, Global.userLogin, pass, lstPredprDB[tekP - 1], file);
 					fss.ShowDialog(this);
