@@ -33,7 +33,9 @@ namespace Zaplati
             nomDanni = new List<Zaplati.ZPClasses.LSNomStoinosti>();
             bindDanni = new BindingSource();
 
-            // New field rows get their owning list from tekNom when the grid creates them.
+            // New field rows get their owning list from tekNom when they are created (here when the
+            // binding makes one, in dgvNom_RowEnter and dgvNomDanni_CellValueChanged for the
+            // placeholder rows).
             bindDanni.AddingNew += new AddingNewEventHandler(bindDanni_AddingNew);
         }
 
@@ -57,8 +59,12 @@ namespace Zaplati
             ArrayList al = new ArrayList();
             LSNomenklatura.PopalniSpisak(al);
             nomenklaturi.AddRange((LSNomenklatura[])al.ToArray(typeof(LSNomenklatura)));
+            // Mono's DataGridView loses what is typed into its own new row of a bound list (it
+            // adds, cancels and removes list items under the edit), so the grids get no new row:
+            // each list ends in a blank placeholder item, saved once the user names it.
+            nomenklaturi.Add(new LSNomenklatura());
 
-            bindNom.AllowNew = true;
+            bindNom.AllowNew = false;
             bindNom.DataSource = nomenklaturi;
             dgvNom.DataSource = bindNom;
             dgvNom.Columns.Remove("nomID");
@@ -89,7 +95,7 @@ namespace Zaplati
             colTip.DataPropertyName = "tipKatoString";
             dgvNomDanni.Columns.Add(colTip);
 
-            bindDanni.AllowNew = true;
+            bindDanni.AllowNew = false;
             bindDanni.DataSource = nomDanni;
             dgvNomDanni.DataSource = bindDanni;
         }
@@ -111,17 +117,20 @@ namespace Zaplati
                 // A name edit is saved at once, also for a row just typed into the placeholder,
                 // which then becomes the current list.
                 nomenklaturi[e.RowIndex].DobaviDB(null);
-                tekNom = nomenklaturi[e.RowIndex];
-                // tekNom must be set before enabling, because the EnabledChanged handler reads
-                // tekNom.nomIme for the label.
-                dgvNomDanni.Enabled = true;
+                // Makes it the current list with its fields, as on entering the row; a named
+                // placeholder gets a new one after it.
+                dgvNom_RowEnter(sender, e);
+                if (e.RowIndex == nomenklaturi.Count - 1)
+                {
+                    bindNom.Add(new LSNomenklatura());
+                }
             }
         }
 
         private void dgvNom_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             // Колона с бутона за данните
-            if (e.ColumnIndex == dgvNom.Columns["colOpen"].Index && !dgvNom.Rows[e.RowIndex].IsNewRow)
+            if (e.ColumnIndex == dgvNom.Columns["colOpen"].Index && nomenklaturi[e.RowIndex].nomID > 0)
             {
                 // Values are loaded before the dialog opens; the placeholder row is skipped
                 // because it has no saved list.
@@ -133,11 +142,12 @@ namespace Zaplati
 
         private void dgvNom_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
-            // The field grid stays disabled while the placeholder row is current, since tekNom is
-            // null there and both the label handler and AddingNew depend on it.
+            // The field grid stays disabled while the placeholder row (a list not saved yet) is
+            // current, since tekNom is null there and both the label handler and AddingNew depend
+            // on it.
             dgvNomDanni.Enabled = false;
 
-            if (dgvNom.Rows[e.RowIndex].IsNewRow)
+            if (nomenklaturi[e.RowIndex].nomID < 1)
             {
                 tekNom = null;
                 nomDanni.Clear();
@@ -153,6 +163,7 @@ namespace Zaplati
             LSNomStoinosti.PopalniSpisak(nomenklaturi[e.RowIndex], al);
             nomDanni.Clear();
             nomDanni.AddRange((LSNomStoinosti[])al.ToArray(typeof(LSNomStoinosti)));
+            nomDanni.Add(new LSNomStoinosti() { nomenklatura = tekNom });
             bindDanni.ResetBindings(false);
         }
 
@@ -201,6 +212,10 @@ namespace Zaplati
             // Every committed cell edit is saved at once, new rows included; grid rows must follow
             // nomDanni order.
             nomDanni[e.RowIndex].DobaviDB(null);
+            if (e.RowIndex == nomDanni.Count - 1)
+            {
+                bindDanni.Add(new LSNomStoinosti() { nomenklatura = tekNom });
+            }
         }
 
         private void dgvNomDanni_EnabledChanged(object sender, EventArgs e)
