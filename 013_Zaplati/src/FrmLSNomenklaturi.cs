@@ -263,7 +263,7 @@ namespace Zaplati
         private void dgvNom_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
             // Only the name column is checked, and the blank placeholder row may be left empty.
-            if (dgvNom.Rows[e.RowIndex].IsNewRow || dgvNom.Columns[e.ColumnIndex].Name != "nomIme")
+            if (e.RowIndex == nomenklaturi.Count - 1 || dgvNom.Columns[e.ColumnIndex].Name != "nomIme")
             {
                 return;
             }
@@ -278,7 +278,7 @@ namespace Zaplati
 
         private void dgvNomDanni_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (dgvNomDanni.Rows[e.RowIndex].IsNewRow || dgvNomDanni.Columns[e.ColumnIndex].Name != "ime")
+            if (e.RowIndex == nomDanni.Count - 1 || dgvNomDanni.Columns[e.ColumnIndex].Name != "ime")
             {
                 return;
             }
