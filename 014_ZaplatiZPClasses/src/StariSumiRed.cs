@@ -154,7 +154,10 @@ namespace Zaplati.ZPClasses
             this[StariSumiPole.bazaPOSuma] = schet.bazaPO;
             this[StariSumiPole.bazaPO_PMSuma] = schet.bpoPM;
             this[StariSumiPole.maximalenOsd] = schet.maxOsd;
-            this[StariSumiPole.netnaSuma] = schet.sumaNachisleniq - schet.sumaUdrajki;
+            // Нетната сума - без безкасовото плащане (тип 49), с което тя се изплаща, както я смята Doplastane.
+            this[StariSumiPole.netnaSuma] = schet.sumaNachisleniq - schet.sumaUdrajki + schet.SumaPoTip(TIP_PERO.t49_BEZKP_TYPE);
+            this[StariSumiPole.platenOtpDni] = schet.DniOtsastvaPoTip(TIP_PERO.t11_REDOTP_TYPE, false);
+            this[StariSumiPole.platenOtpSuma] = schet.SumaPoTip(TIP_PERO.t11_REDOTP_TYPE);
             // Вноските на лицето и данъкът - по суматорите и типовете, както ги разпределя Doplastane.
             this[StariSumiPole.lichnoOsigurqvane] = schet.SumaSumator(null, -103) + schet.SumaSumator(null, -104);
             this[StariSumiPole.DZPO] = schet.SumaSumator(null, -106) + schet.SumaSumator(null, -107);

@@ -17,26 +17,32 @@ using Zaplati.Tests.SqlServerLibTests;
 
 namespace Zaplati.Tests.ZPClassesTests
 {
-    /// <summary>
-    /// The month's cycle of a new company (its own FirmaDB): employees saved as Кадри saves a new one, their
-    /// salary and insurance on the month's accounting record, then Приключване на месеца.
-    /// </summary>
-    public class MonthCycleTests : IClassFixture<FirmaDB>
+    /// <summary>A new company (its own FirmaDB) in its first working month, December 2026.</summary>
+    public abstract class NovaFirmaTests : IClassFixture<FirmaDB>
     {
-        readonly FirmaDB db;
-        static readonly DateTime Dekemvri = new DateTime(2026, 12, 1);
+        protected readonly FirmaDB db;
+        protected static readonly DateTime Dekemvri = new DateTime(2026, 12, 1);
 
-        public MonthCycleTests(FirmaDB db)
+        protected NovaFirmaTests(FirmaDB db)
         {
             this.db = db;
             Global.strPredprConn = Global.strMainConn = FirmaDB.ConnStr(db.Ime);
             Global.rabMesec = Global.tekMesec = Dekemvri;
         }
+    }
+
+    /// <summary>
+    /// The month's cycle of a new company: employees saved as Кадри saves a new one, their salary and
+    /// insurance on the month's accounting record, then Приключване на месеца.
+    /// </summary>
+    public class MonthCycleTests : NovaFirmaTests
+    {
+        public MonthCycleTests(FirmaDB db) : base(db) { }
 
         /// <summary>
-        /// Pay items (salary, tax, personal insurance), the summators of the insurable income and of the
-        /// employee's insurance, the month's bases and tax table, a position and a kind of insured, as Сервиз
-        /// and Параметри store them.
+        /// Pay items (salary, paid leave, tax, personal insurance, the bank payment of the net), the summators
+        /// of the insurable income, of the paid-leave base and of the employee's insurance, the month's bases
+        /// and tax table, a position and a kind of insured, as Сервиз and Параметри store them.
         /// </summary>
         internal static void Nomenklaturi(FirmaDB db, DateTime mes)
         {
@@ -47,9 +53,12 @@ namespace Zaplati.Tests.ZPClassesTests
             db.Exec(pero, "ЗО лично", (int)TIP_PERO.t47_ZO_TYPE, 47, 0, 0);
             db.Exec(pero, "ДОО лично", (int)TIP_PERO.t64_LO_TYPE, 64, 0, 0);
             db.Exec(pero, "ДЗПО лично", (int)TIP_PERO.t64_LO_TYPE, 65, 0, 0);
+            db.Exec(pero, "По банка", (int)TIP_PERO.t49_BEZKP_TYPE, 501, 0, 0);
+            db.Exec(pero, "Платен отпуск", (int)TIP_PERO.t11_REDOTP_TYPE, 111, 1, 1);
             const string sumator = "insert into sumatori (sum_kod, sum_ime, sum_rab_mesec, sum_t55, sum_flag) values (@p0, @p1, @p2, 0, 0); " +
                 "insert into sum_pera (sum_id, pero_id) select scope_identity(), pero_id from pera where pero_kod = @p3";
             db.Exec(sumator, 1, "ФРЗ", mes, 1);
+            db.Exec(sumator, 4, "База платен отпуск", mes, 1);
             db.Exec(sumator, -103, "Лично осигуряване ДОО", mes, 64);
             db.Exec(sumator, -106, "Лично ДЗПО", mes, 65);
             db.Exec("insert into tablica_dod (td_rab_mesec, td_nad, td_procent) values (@p0, 0, 10)", mes);
@@ -67,8 +76,8 @@ namespace Zaplati.Tests.ZPClassesTests
 
         /// <summary>
         /// A new employee as FrmKadri.SaveKad stores one (Global.CurrentKadIx -1), hired on the 1st of mes,
-        /// then the salary and the insurance items on the month's accounting record as Счетоводна
-        /// информация stores them. Returns the new kad_id.
+        /// then the salary, the insurance items and the bank payment on the month's accounting record as
+        /// Счетоводна информация stores them. Returns the new kad_id.
         /// </summary>
         internal static int NovSlujitel(FirmaDB db, DateTime mes, string slNo, string ime, string egn, decimal zaplata)
         {
@@ -113,7 +122,31 @@ namespace Zaplati.Tests.ZPClassesTests
             db.Exec(pero, k.kadID, 3.2m, 47);
             db.Exec(pero, k.kadID, 6.58m, 64);
             db.Exec(pero, k.kadID, 2.2m, 65);
+            db.Exec(pero, k.kadID, 0m, 501);
             return (int)k.kadID;
+        }
+
+        /// <summary>
+        /// Приключване на месеца of mes, with what it needs first: the payroll accrued and the recapitulation
+        /// made. The close holds a transaction on the company's database and one on the main database, which
+        /// are two databases as the program has them (the stand-in lets one transaction a database).
+        /// </summary>
+        internal static bool Prikliuchi(FirmaDB db, DateTime mes, out List<string> dialozi)
+        {
+            PromBazi pb = new PromBazi(mes);
+            pb.nachisleniZaplati = true;
+            Assert.True(pb.ObnoviDB((SqlTransaction)null));
+            Assert.True(new Rekapt("", mes, true, FilterRodeni.bezuslovno, 0, false).DobaviDB(null));
+            Global.kadList = new KadriPoRedCollection(mes);
+            bool zatvoren = false;
+            using (FirmaDB glavna = new FirmaDB())
+            {
+                Global.strPredprConn = FirmaDB.ConnStr(db.Ime);
+                dialozi = Dialogs.Closing(() => zatvoren = MCmplt.MonthComplete(new BackgroundWorker { WorkerReportsProgress = true },
+                    new DoWorkEventArgs(null)));
+            }
+            Global.strMainConn = Global.strPredprConn;
+            return zatvoren;
         }
 
         // Кадри saves a new company's first two employees (the first gets kad_id 0) with their accounting
@@ -134,34 +167,43 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Equal(2, db.Exec("update schetovodna set flag = flag where rab_mesec = @p0", Dekemvri));
             Assert.Equal(2, db.Exec("update stari_sumi set mesec = mesec where godina = 2026 and mesec = 1"));
 
-            // What the month needs before it can be closed: the payroll accrued and the recapitulation made.
-            PromBazi pb = new PromBazi(Dekemvri);
-            pb.nachisleniZaplati = true;
-            Assert.True(pb.ObnoviDB((SqlTransaction)null));
-            Assert.True(new Rekapt("", Dekemvri, true, FilterRodeni.bezuslovno, 0, false).DobaviDB(null));
-            Global.kadList = new KadriPoRedCollection(Dekemvri);
-            Assert.Equal(new[] { 0, 1 }, new[] { Global.kadList[0].kadID, Global.kadList[1].kadID });
-
-            // The close holds a transaction on the company's database and one on the main database, which
-            // are two databases as the program has them (the stand-in lets one transaction a database).
-            bool zatvoren = false;
             List<string> dialozi;
-            using (FirmaDB glavna = new FirmaDB())
-            {
-                Global.strPredprConn = FirmaDB.ConnStr(db.Ime);
-                dialozi = Dialogs.Closing(() => zatvoren = MCmplt.MonthComplete(new BackgroundWorker { WorkerReportsProgress = true },
-                    new DoWorkEventArgs(null)));
-            }
-            Global.strMainConn = Global.strPredprConn;
-
+            Assert.True(Prikliuchi(db, Dekemvri, out dialozi));
+            Assert.Equal(new[] { 0, 1 }, new[] { Global.kadList[0].kadID, Global.kadList[1].kadID });
             // Only the next month's calendar is shown, no error.
             Assert.StartsWith("Календар", Assert.Single(dialozi));
-            Assert.True(zatvoren);
             Assert.Equal(new DateTime(2027, 1, 1), Global.rabMesec);
             Assert.Equal(2, db.Exec("update schetovodna set flag = flag where rab_mesec = @p0", new DateTime(2027, 1, 1)));
             Assert.Equal(1, db.Exec("update stari_sumi set mesec = mesec where kad_id = 0 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 2500"));
             Assert.Equal(1, db.Exec("update stari_sumi set mesec = mesec where kad_id = 1 and godina = 2026 and mesec = 12 and ss_brutna_zaplata = 1800"));
             Assert.Equal(2, db.Exec("update stari_sumi set mesec = mesec where godina = 2027 and mesec = 1"));
+        }
+    }
+
+    /// <summary>Paid leave of a new company's employee through Приключване на месеца.</summary>
+    public class PaidLeaveTests : NovaFirmaTests
+    {
+        public PaidLeaveTests(FirmaDB db) : base(db) { }
+
+        // A paid leave of 7-11.12, stored as Отсъствия stores it (the period on the accounting record, the
+        // days marked with the item's code), stays in the closed month's old sums with its days and pay
+        // (Стари суми, read by the next leave's and sick leave's pay and by Удостоверение за доходи).
+        [Fact]
+        public void PaidLeaveIsKeptInTheClosedMonthsOldSums()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
+            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3, int1, int2, int3) select s.schet_id, p.pero_id, @p1, @p2, 1, 1, 2023 " +
+                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 111", kadID, new DateTime(2026, 12, 7), new DateTime(2026, 12, 11));
+            db.Exec("update kadri set k_otrd = @p1 where kad_id = @p0", kadID,
+                "*;*;*;*;-;-;*111;*111;*111;*111;*111;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 2)) + "*;*;*;*;");
+            List<string> dialozi;
+            Assert.True(MonthCycleTests.Prikliuchi(db, Dekemvri, out dialozi));
+
+            // 5 days at 1800 / 21.75 = 82.76 a day.
+            StariSumiRed dekemvri = new StariSumiCollection(kadID)[2026][11];
+            Assert.Equal(new[] { 5m, 413.80m }, new[] { dekemvri.plOtpDni, dekemvri.plOtpSuma });
         }
     }
 
@@ -202,7 +244,7 @@ namespace Zaplati.Tests.ZPClassesTests
             DirectoryInfo d = new DirectoryInfo(predi);
             while (!Directory.Exists(Path.Combine(d.FullName, "010_ZaplatiSpravki")))
                 d = d.Parent;
-            foreach (string tpl in new[] { "notedod.tpl", "payhlp.tpl" })
+            foreach (string tpl in new[] { "notedod.tpl", "payhlp.tpl", "bolnudo.tpl" })
                 File.Copy(Path.Combine(d.FullName, "010_ZaplatiSpravki", "tpl", tpl), Path.Combine(papka, tpl));
             Environment.CurrentDirectory = papka;
         }
@@ -214,12 +256,16 @@ namespace Zaplati.Tests.ZPClassesTests
             Directory.Delete(papka, true);
         }
 
-        // The report's worker as FrmInfoEkran runs it; no message box may come up.
+        // The report's worker as FrmInfoEkran runs it, then the file written as the form writes it when the
+        // worker ends (ZapisSpravka, where the worker only gathers); no message box may come up.
         static string Spravka(Form f, string metod, string fail, params object[] param)
         {
             BackgroundWorker w = new BackgroundWorker { WorkerReportsProgress = true };
             Assert.Empty(Dialogs.Closing(() => f.GetType().GetMethod(metod, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(f, new object[] { w, new DoWorkEventArgs(null), param })));
+            MethodInfo zapis = f.GetType().GetMethod("ZapisSpravka", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (zapis != null)
+                Assert.True((bool)zapis.Invoke(f, null));
             return File.ReadAllText(fail, Encoding.GetEncoding(1251));
         }
 
@@ -252,6 +298,21 @@ namespace Zaplati.Tests.ZPClassesTests
                 bel = Spravka(f, "Belejka", "dod.ref", kadri, oktomvri, oktomvri, null, 8, "");
             Assert.Contains("за 10.2026", bel);
             Assert.Matches(@"Мария Георгиева Димитрова(.|\n)+11\. Удържан данък \.+ +0\.00", bel);
+        }
+
+        // Удостоверение за доходи, its net limited (the answer "Yes"): the month's net is the pay less the
+        // insurance and the tax, also where the bank payment (type 49) pays it out: 2500 - 164.50 - 55.00 -
+        // 80.00 - 220.05.
+        [Fact]
+        public void IncomeCertificateShowsTheNetOfAnEmployeePaidByBank()
+        {
+            string udost;
+            using (FrmSprBolnichni f = new FrmSprBolnichni())
+            {
+                f.GetType().GetField("bOgranichiNeto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, true);
+                udost = Spravka(f, "SpravkaUdo", "bolnudo.ref", new KadriPoRedCollection("", Dekemvri, true, 0), Dekemvri, Dekemvri, "");
+            }
+            Assert.Matches(@"Иван Петров Иванов(.|\n)+12\.2026 \| +\d+ \| +2500\.00 \| +1980\.45 \|", udost);
         }
 
         // Помощи за деца: the month paid in December holds the taxable income of its payroll, and each
