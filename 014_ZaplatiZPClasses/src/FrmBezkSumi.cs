@@ -133,14 +133,17 @@ namespace Zaplati.ZPClasses
         private void bOK_Click(object sender, EventArgs e)
         {
             if (poleta[1].Text != "" && !new IBAN(poleta[1].Text).IsIbanCorrect())
+            {
                 MessageBox.Show(this, "Невалиден IBAN!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
 
             SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             if (iBsId < 0)
                 cmd.CommandText = "insert into bezk_sumi (bs_rab_mesec, kad_id, pero_id, bs_suma, " + String.Join(", ", koloni) +
-                    ") values (@mes, @kad_id, @pero_id, @suma, @" + String.Join(", @", koloni) + ")";
+                    ") values (@mes, @kad_id, @pero_id, @suma, @" + String.Join(", @", koloni) + "); select scope_identity()";
             else
             {
                 string[] set = new string[koloni.Length];
@@ -158,7 +161,10 @@ namespace Zaplati.ZPClasses
             try
             {
                 conn.Open();
-                cmd.ExecuteNonQuery();
+                if (iBsId < 0)
+                    iBsId = Convert.ToInt32(cmd.ExecuteScalar());
+                else
+                    cmd.ExecuteNonQuery();
                 this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
