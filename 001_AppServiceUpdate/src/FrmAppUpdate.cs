@@ -387,9 +387,11 @@ namespace AppServiceUpdate {
             // unit: the hundredths of an inch are scaled to points, as the preview places them.
             if (e.Graphics.VisibleClipBounds.IsEmpty)
                 e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
-            linesPerPage = e.MarginBounds.Height / font.GetHeight(e.Graphics);
+            // Line heights in hundredths of an inch, the page's unit, on the printer and in the preview alike
+            // (Mono's preview would measure them in pixels of its 96 dpi bitmap, with more lines a page).
+            linesPerPage = e.MarginBounds.Height / font.GetHeight(100);
             while (lineCount < linesPerPage && count < linesPromeni.Length) {
-                yPos = topMargin + (lineCount * font.GetHeight(e.Graphics));
+                yPos = topMargin + (lineCount * font.GetHeight(100));
                 SizeF ss = e.Graphics.MeasureString(linesPromeni[count], font);
                 int dr = (int)Math.Ceiling(ss.Width) - (e.MarginBounds.Width-e.MarginBounds.Y);
                 if (dr > 0) {
@@ -397,7 +399,7 @@ namespace AppServiceUpdate {
                     int lastSpace = this.linesPromeni[count].Substring(0, this.linesPromeni[count].Length - brZnCountDr).LastIndexOf(" ");
                     e.Graphics.DrawString(this.linesPromeni[count].Substring(0, lastSpace), font, System.Drawing.Brushes.Black, leftMargin, yPos);
                     lineCount++;
-                    yPos = topMargin + (lineCount * font.GetHeight(e.Graphics));
+                    yPos = topMargin + (lineCount * font.GetHeight(100));
                     e.Graphics.DrawString(this.linesPromeni[count].Substring(lastSpace + 1), font, System.Drawing.Brushes.Black, leftMargin, yPos);
                     lineCount++;
                     this.count++;

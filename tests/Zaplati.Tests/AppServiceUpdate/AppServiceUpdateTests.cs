@@ -231,14 +231,12 @@ namespace Zaplati.Tests.AppServiceUpdateTests
             File.WriteAllText(Path.Combine(dir, "failove", "Zaplati.exe"), "exe 5");
             // Notes for two full pages less the version line, so that the two blank lines after them go to a
             // third. A page holds as many lines of Courier New 12 as fit in the test printer's A4 within the
-            // default margins, and that depends on the font the machine gives for Courier New (51 lines of
-            // Nimbus Mono PS, 53 of DejaVu Sans Mono).
+            // default margins, and that depends on the font the machine gives for Courier New (49 lines of
+            // Nimbus Mono PS).
             PageSettings page = new PrintDocument().DefaultPageSettings;
             int lines;
-            using (Bitmap b = new Bitmap(1, 1))
-            using (Graphics g = Graphics.FromImage(b))
             using (Font font = new Font("Courier New", 12))
-                lines = (int)Math.Ceiling((page.PaperSize.Height - page.Margins.Top - page.Margins.Bottom) / font.GetHeight(g));
+                lines = (int)Math.Ceiling((page.PaperSize.Height - page.Margins.Top - page.Margins.Bottom) / font.GetHeight(100));
             notes = Path.Combine(dir, "promeni.txt");
             File.WriteAllLines(notes, Enumerable.Range(1, 2 * lines - 1).Select(i => "Промяна " + i), Encoding.UTF8);
         }
@@ -290,8 +288,8 @@ namespace Zaplati.Tests.AppServiceUpdateTests
         [Fact]
         public void ChangeListIsPrintedFromThePreview()
         {
-            // Notes of a page and a fifth.
-            File.WriteAllLines(notes, Enumerable.Range(1, 60).Select(i => "Промяна " + i), Encoding.UTF8);
+            // Notes of a little more than a page: the printed page breaks are the preview's.
+            File.WriteAllLines(notes, Enumerable.Range(1, 50).Select(i => "Промяна " + i), Encoding.UTF8);
             bool[] ink = null;
             InPreview(ppd =>
             {
