@@ -59,14 +59,10 @@ namespace Zaplati.Tests.ZaplatiTests
         [Fact]
         public void NetOfAnEmployeePaidByBankIsPayLessContributionsAndTax()
         {
+            // The employee's records hold the bank item 501 (type 49) beside pay, insurance and tax.
             MonthCycleTests.Nomenklaturi(db, Dekemvri);
-            db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
-                "values (@p0, @p1, 501, 0, 1, 0, 0, 0, 0, 0)", "По банка", (int)TIP_PERO.t49_BEZKP_TYPE);
             Pero.InitNachUdr();
-            int kadID = 0;
-            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2000m));
-            db.Exec("insert into schet_pera (schet_id, pero_id, double1, double2, int1, string1, string2) select s.schet_id, p.pero_id, 0, 0, 0, " +
-                "'BG80BNBG96611020345678', 'BNBGBGSD' from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 501", kadID);
+            Dialogs.Closing(() => MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2000m));
             using (FrmSprChisto frm = new FrmSprChisto())
             {
                 frm.Show();
