@@ -108,7 +108,7 @@ namespace Zaplati
             lsNom = nom;
             this.Text = "Номенклатура '" + lsNom.nomIme + "'";
             bindStoinosti = new BindingSource();
-            bindStoinosti.AllowNew = true;
+            bindStoinosti.AllowNew = false;
             bindStoinosti.AddingNew +=
                 new System.ComponentModel.AddingNewEventHandler(bindStoinosti_AddingNew);
             // tipove holds one entry per danni item. Load fills it by arrStoinosti index, so that
@@ -123,7 +123,7 @@ namespace Zaplati
             lsNom = new ZPClasses.LSNomenklatura(nomid);
             this.Text = "Номенклатура '" + lsNom.nomIme + "'";
             bindStoinosti = new BindingSource();
-            bindStoinosti.AllowNew = true;
+            bindStoinosti.AllowNew = false;
             bindStoinosti.AddingNew +=
                 new System.ComponentModel.AddingNewEventHandler(bindStoinosti_AddingNew);
             tipove = new TipDanni[lsNom.danni.Count];
@@ -142,6 +142,10 @@ namespace Zaplati
 
         private void FrmNomDanni_Load(object sender, EventArgs e)
         {
+            // Mono's DataGridView loses what is typed into its own new row of a bound list (it
+            // adds, cancels and removes list items under the edit), so the grid gets no new row:
+            // the rows end in a blank placeholder row, saved once a value is typed into it.
+            lsNom.redove.Add(new ZPClasses.LSNomenklatura.LSNomRed(lsNom.danni.Count) { tipove = tipove });
             bindStoinosti.DataSource = lsNom.redove;
             dgvStoinosti.DataSource = null;
             dgvStoinosti.AutoGenerateColumns = false;
@@ -188,7 +192,7 @@ namespace Zaplati
 
         private void dgvStoinosti_RowValidated(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex == dgvStoinosti.NewRowIndex || bInit)
+            if (e.RowIndex == lsNom.redove.Count - 1 || bInit)
                 return;
             SqlConnection sqlConn = new SqlConnection(Global.strPredprConn);
             SqlCommand sqlComm = new SqlCommand();
@@ -245,7 +249,7 @@ namespace Zaplati
         /// </summary>
         private void dgvStoinosti_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
         {
-            if (dgvStoinosti.NewRowIndex == e.RowIndex)
+            if (e.RowIndex == lsNom.redove.Count - 1)
                 return;
             string val = "";
             for (int i = 0; i < dgvStoinosti.Columns.Count; i++)
@@ -293,6 +297,15 @@ namespace Zaplati
             }
             lsNom.redove[e.RowIndex].stoinosti[e.ColumnIndex]
                 = dgvStoinosti[e.ColumnIndex, e.RowIndex].Value.ToString();
+            // A placeholder given a value (not the empty one a refused duplicate is reset to) gets
+            // a new one after it. Mono's DataGridView raises no row events, so the row is checked
+            // and saved here, once every value in it passes.
+            if (e.RowIndex == lsNom.redove.Count - 1 && lsNom.redove[e.RowIndex].stoinosti[e.ColumnIndex] != "")
+                bindStoinosti.Add(new ZPClasses.LSNomenklatura.LSNomRed(lsNom.danni.Count) { tipove = tipove });
+            DataGridViewCellCancelEventArgs v = new DataGridViewCellCancelEventArgs(e.ColumnIndex, e.RowIndex);
+            dgvStoinosti_RowValidating(sender, v);
+            if (!v.Cancel)
+                dgvStoinosti_RowValidated(sender, e);
         }
 
         private void bIztrii_Click(object sender, EventArgs e)
@@ -300,7 +313,7 @@ namespace Zaplati
             // Each selected cell selects its whole row, skipping the new-row placeholder, so
             // Delete works from a single cell.
             foreach (DataGridViewCell cell in dgvStoinosti.SelectedCells)
-                if (cell.RowIndex != dgvStoinosti.NewRowIndex)
+                if (cell.RowIndex != lsNom.redove.Count - 1)
                     dgvStoinosti.Rows[cell.RowIndex].Selected = true;
             SqlConnection sqlConn = new SqlConnection(Global.strPredprConn);
             SqlCommand sqlComm = new SqlCommand();

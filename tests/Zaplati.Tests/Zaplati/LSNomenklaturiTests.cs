@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Zaplati.Tests.ZPClassesTests;
+using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 // the form helpers (private field, handler call) of the updater tests
 using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
@@ -35,10 +38,13 @@ namespace Zaplati.Tests.ZaplatiTests
         }
 
         // Two nomenclatures typed in one after the other, a field typed for the first; opened again, the
-        // form shows both (and a blank row for the next) and the first one's field.
+        // form shows both (and a blank row for the next) and the first one's field. The first one's values,
+        // typed one a row into its "..." dialog, are shown when the card opens that dialog again (by id)
+        // and offered as the card's choices for the field.
         [Fact]
-        public void TypedNomenclaturesAndTheirFieldsAreShownOnReopening()
+        public void TypedNomenclaturesTheirFieldsAndValuesAreShownOnReopening()
         {
+            LSNomenklatura obr;
             using (FrmLSNomenklaturi frm = new FrmLSNomenklaturi())
             {
                 frm.Show();
@@ -52,7 +58,24 @@ namespace Zaplati.Tests.ZaplatiTests
                 frm.Show();
                 Assert.Equal(new[] { "Образование", "Семейно положение", "" }, Redove(Forms.Field<DataGridView>(frm, "dgvNom"), "nomIme"));
                 Assert.Equal(new[] { "Степен", "" }, Redove(Forms.Field<DataGridView>(frm, "dgvNomDanni"), "ime"));
+                obr = Forms.Field<List<LSNomenklatura>>(frm, "nomenklaturi")[0];
             }
+            // The dialog's columns have no name: "" is the first.
+            using (FrmNomDanni frm = new FrmNomDanni(obr))
+            {
+                frm.Show();
+                DataGridView dgv = Forms.Field<DataGridView>(frm, "dgvStoinosti");
+                foreach (string s in new[] { "основно", "средно", "висше" })
+                    Napishi(dgv, dgv.Rows.Count - 1, "", s);
+            }
+            using (FrmNomDanni frm = new FrmNomDanni(obr.nomID))
+            {
+                frm.Show();
+                Assert.Equal(new[] { "основно", "средно", "висше", "" }, Redove(Forms.Field<DataGridView>(frm, "dgvStoinosti"), ""));
+            }
+            ArrayList izbor = new ArrayList();
+            new LSNomenklatura(obr.nomID).PopalniSpisakStoinosti(izbor, 0);
+            Assert.Equal(new object[] { "<Нова стойност>", "основно", "средно", "висше" }, izbor.ToArray());
         }
     }
 }
