@@ -13,6 +13,8 @@ namespace Zaplati.ZPClasses
     /// Номенклатура от личния състав (ls_nomenklaturi): име, полета (danni - по едно LSNomStoinosti
     /// за всяка колона, lsn_danni) и редове със стойности (redove, lsn_stoinost по lsns_red).
     /// </summary>
+    [ImeGrupa("Номенклатури", "select lsnd_ime, lsnd_tip, lsnd_id from lsn_danni where lsn_id = {0} order by lsnd_id",
+        "select lsn_ime, lsn_id from ls_nomenklaturi order by lsn_id", podGrID = true, nomenklatura = true)]
     public class LSNomenklatura : OperaciiDB
     {
         /// <summary>
@@ -220,17 +222,18 @@ namespace Zaplati.ZPClasses
         }
 
         /// <summary>
-        /// Списъкът за избор на стойност на поле poleIx: на място 0 - добавяне на нова стойност,
-        /// след него стойностите по редове.
+        /// Списъкът за избор на стойност на полето poleIx (lsnd_id, индексът на източника): на място
+        /// 0 - добавяне на нова стойност, след него стойностите по редове.
         /// </summary>
         public void PopalniSpisakStoinosti(IList spisak, int poleIx)
         {
             spisak.Clear();
             spisak.Add("<Нова стойност>");
+            int ix = lstDanni.FindIndex(d => d.lsndID == poleIx);
             foreach (LSNomRed red in redove)
             {
-                if (poleIx >= 0 && poleIx < red.stoinosti.Length)
-                    spisak.Add(red[poleIx].ToString());
+                if (ix >= 0 && ix < red.stoinosti.Length)
+                    spisak.Add(red[ix].ToString());
             }
         }
 

@@ -40,7 +40,7 @@ namespace Zaplati.Tests.ZaplatiTests
         // Two nomenclatures typed in one after the other, a field typed for the first; opened again, the
         // form shows both (and a blank row for the next) and the first one's field. The first one's values,
         // typed one a row into its "..." dialog, are shown when the card opens that dialog again (by id)
-        // and offered as the card's choices for the field.
+        // and, for the field picked in Конфигуриране, offered as the card's choices.
         [Fact]
         public void TypedNomenclaturesTheirFieldsAndValuesAreShownOnReopening()
         {
@@ -73,8 +73,16 @@ namespace Zaplati.Tests.ZaplatiTests
                 frm.Show();
                 Assert.Equal(new[] { "основно", "средно", "висше", "" }, Redove(Forms.Field<DataGridView>(frm, "dgvStoinosti"), ""));
             }
+            // Конфигуриране's "Избери поле" offers the field under Номенклатури; the card lists its values for it.
+            PoleIztochnik p;
+            using (FrmIzborPole frm = new FrmIzborPole(new GrupiDanni[] { GrupiDanni.Личен_състав }))
+            {
+                Forms.Click(frm, "FrmIzborPole_Load");
+                p = (PoleIztochnik)Forms.Field<TreeView>(frm, "tvPoleta").Nodes["Номенклатури"].Nodes["Образование"].Nodes[0].Nodes[0].Tag;
+            }
+            Assert.Equal("Образование(Степен)", p.poleText);
             ArrayList izbor = new ArrayList();
-            new LSNomenklatura(obr.nomID).PopalniSpisakStoinosti(izbor, 0);
+            new LSNomenklatura(p.nomenklatura.nomID).PopalniSpisakStoinosti(izbor, p.poleIx);
             Assert.Equal(new object[] { "<Нова стойност>", "основно", "средно", "висше" }, izbor.ToArray());
         }
     }
