@@ -33,17 +33,8 @@ namespace Zaplati
             nomDanni = new List<Zaplati.ZPClasses.LSNomStoinosti>();
             bindDanni = new BindingSource();
 
-            // New field rows get their owning list from tekNom when they are created (here when the
-            // binding makes one, in dgvNom_RowEnter and dgvNomDanni_CellValueChanged for the
-            // placeholder rows).
-            bindDanni.AddingNew += new AddingNewEventHandler(bindDanni_AddingNew);
-        }
-
-        void bindDanni_AddingNew(object sender, AddingNewEventArgs e)
-        {
-            Zaplati.ZPClasses.LSNomStoinosti x = new LSNomStoinosti();
-            x.nomenklatura = tekNom;
-            e.NewObject = x;
+            // The bindings make no rows (AllowNew is false): new field rows are the placeholders
+            // made in dgvNom_RowEnter and dgvNomDanni_CellValueChanged, with their owning list tekNom.
         }
 
         private void FrmLSNomenklaturi_Load(object sender, EventArgs e)
@@ -143,8 +134,8 @@ namespace Zaplati
         private void dgvNom_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
             // The field grid stays disabled while the placeholder row (a list not saved yet) is
-            // current, since tekNom is null there and both the label handler and AddingNew depend
-            // on it.
+            // current, since tekNom is null there and both the label handler and the new field rows
+            // depend on it.
             dgvNomDanni.Enabled = false;
 
             if (nomenklaturi[e.RowIndex].nomID < 1)

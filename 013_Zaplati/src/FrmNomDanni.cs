@@ -109,8 +109,6 @@ namespace Zaplati
             this.Text = "Номенклатура '" + lsNom.nomIme + "'";
             bindStoinosti = new BindingSource();
             bindStoinosti.AllowNew = false;
-            bindStoinosti.AddingNew +=
-                new System.ComponentModel.AddingNewEventHandler(bindStoinosti_AddingNew);
             // tipove holds one entry per danni item. Load fills it by arrStoinosti index, so that
             // list must not be longer than danni.
             tipove = new TipDanni[lsNom.danni.Count];
@@ -124,18 +122,7 @@ namespace Zaplati
             this.Text = "Номенклатура '" + lsNom.nomIme + "'";
             bindStoinosti = new BindingSource();
             bindStoinosti.AllowNew = false;
-            bindStoinosti.AddingNew +=
-                new System.ComponentModel.AddingNewEventHandler(bindStoinosti_AddingNew);
             tipove = new TipDanni[lsNom.danni.Count];
-        }
-
-        private void bindStoinosti_AddingNew(object sender, System.ComponentModel.AddingNewEventArgs e)
-        {
-            ZPClasses.LSNomenklatura.LSNomRed red = new ZPClasses.LSNomenklatura.LSNomRed(lsNom.danni.Count);
-            // New rows share the tipove array itself, so the types filled in Load apply to rows
-            // added later.
-            red.tipove = tipove;
-            e.NewObject = red;
         }
 
         private bool bInit;
@@ -144,7 +131,8 @@ namespace Zaplati
         {
             // Mono's DataGridView loses what is typed into its own new row of a bound list (it
             // adds, cancels and removes list items under the edit), so the grid gets no new row:
-            // the rows end in a blank placeholder row, saved once a value is typed into it.
+            // the rows end in a blank placeholder row, saved once a value is typed into it. New rows
+            // share the tipove array itself, so the types filled below apply to rows added later.
             lsNom.redove.Add(new ZPClasses.LSNomenklatura.LSNomRed(lsNom.danni.Count) { tipove = tipove });
             bindStoinosti.DataSource = lsNom.redove;
             dgvStoinosti.DataSource = null;
