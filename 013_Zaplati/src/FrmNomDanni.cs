@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using Zaplati.ZPGlobal;
@@ -309,7 +310,9 @@ namespace Zaplati
             try
             {
                 sqlConn.Open();
-                foreach (DataGridViewRow row in dgvStoinosti.SelectedRows)
+                // From the highest index down: the rows are taken from lsNom.redove and the grid
+                // re-reads it only afterwards, so each row still to go keeps its index (its lsns_red).
+                foreach (DataGridViewRow row in dgvStoinosti.SelectedRows.Cast<DataGridViewRow>().OrderByDescending(r => r.Index))
                 {
                     sqlComm.CommandText = String.Format(
                         "delete from lsn_stoinost where lsn_id = {0} and lsns_red = {1}",
@@ -320,8 +323,9 @@ namespace Zaplati
                     sqlComm.CommandText = "update lsn_stoinost set lsns_red = lsns_red - 1 where lsns_red >= "
                         + row.Index + " and lsn_id = " + lsNom.nomID;
                     sqlComm.ExecuteNonQuery();
-                    dgvStoinosti.Rows.RemoveAt(row.Index);
+                    lsNom.redove.RemoveAt(row.Index);
                 }
+                bindStoinosti.ResetBindings(false);
             }
             catch (Exception ex)
             {

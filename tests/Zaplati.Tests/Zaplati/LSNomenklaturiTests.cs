@@ -85,5 +85,37 @@ namespace Zaplati.Tests.ZaplatiTests
             new LSNomenklatura(p.nomenklatura.nomID).PopalniSpisakStoinosti(izbor, p.poleIx);
             Assert.Equal(new object[] { "<Нова стойност>", "основно", "средно", "висше" }, izbor.ToArray());
         }
+
+        // Issue 35: the middle one of three values deleted with Изтрий leaves the other two, renumbered, and
+        // a blank row, where a new value is a new row (not one over Полувисше). The nomenclature is made and
+        // deleted here, for the test above counts the company's nomenclatures.
+        [Fact]
+        public void DeletedValueLeavesTheRestRenumberedAndABlankRowForANewOne()
+        {
+            LSNomenklatura nom = new LSNomenklatura { nomIme = "Образование 2" };
+            nom.DobaviDB(null);
+            new LSNomStoinosti { nomenklatura = nom, ime = "Степен" }.DobaviDB(null);
+            try
+            {
+                using (FrmNomDanni frm = new FrmNomDanni(nom.nomID))
+                {
+                    frm.Show();
+                    DataGridView dgv = Forms.Field<DataGridView>(frm, "dgvStoinosti");
+                    foreach (string s in new[] { "Висше", "Основно образование", "Полувисше" })
+                        Napishi(dgv, dgv.Rows.Count - 1, "", s);
+                    dgv.CurrentCell = dgv[0, 1];
+                    Forms.Click(frm, "bIztrii_Click");
+                    Assert.Equal(new[] { "Висше", "Полувисше", "" }, Redove(dgv, ""));
+                    Assert.Equal(new[] { "Висше", "Полувисше" }, new LSNomenklatura(nom.nomID).redove.Select(r => r.stoinosti[0]));
+                    Napishi(dgv, 2, "", "Основно");
+                }
+                using (FrmNomDanni frm = new FrmNomDanni(nom.nomID))
+                {
+                    frm.Show();
+                    Assert.Equal(new[] { "Висше", "Полувисше", "Основно", "" }, Redove(Forms.Field<DataGridView>(frm, "dgvStoinosti"), ""));
+                }
+            }
+            finally { nom.IztriiDB(null); }
+        }
     }
 }
