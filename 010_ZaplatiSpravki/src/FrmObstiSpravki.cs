@@ -98,7 +98,8 @@ namespace Zaplati.Spravki
             ObstaSpravka os = tekSpravka;
             if (os == null)
                 return;
-            FrmIzborPole frmIzbor = new FrmIzborPole(new GrupiDanni[0]);
+            // Номенклатури are lists of choices, not an employee's data (the card's field comes through Личен състав).
+            FrmIzborPole frmIzbor = new FrmIzborPole(new GrupiDanni[] { GrupiDanni.Номенклатури });
             if (frmIzbor.ShowDialog(this) != DialogResult.OK)
                 return;
             foreach (PoleIztochnik iztochnik in frmIzbor.IzbraniPoleta(null, null))

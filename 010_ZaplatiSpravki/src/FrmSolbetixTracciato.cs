@@ -213,8 +213,8 @@ namespace Zaplati.Spravki
             else
             {
                 // The monthly files are written to the current directory and then copied,
-                // overwriting, to the chosen folder. If the folder dialog is cancelled, they stay
-                // only where they were written.
+                // overwriting, to the chosen folder unless that is where they already are. If the
+                // folder dialog is cancelled, they stay only where they were written.
                 FolderBrowserDialog fbDlg = new FolderBrowserDialog();
                 fbDlg.ShowNewFolderButton = true;
                 fbDlg.SelectedPath = Directory.GetCurrentDirectory();
@@ -223,7 +223,9 @@ namespace Zaplati.Spravki
                     string[] fileNames = (string[])frmInfoE.resultat;
                     for (int i = 0; i < fileNames.Length; i++)
                     {
-                        File.Copy(fileNames[i], Path.Combine(fbDlg.SelectedPath, Path.GetFileName(fileNames[i])), true);
+                        string cel = Path.Combine(fbDlg.SelectedPath, Path.GetFileName(fileNames[i]));
+                        if (!string.Equals(Path.GetFullPath(fileNames[i]), Path.GetFullPath(cel), StringComparison.OrdinalIgnoreCase))
+                            File.Copy(fileNames[i], cel, true);
                     }
                 }
             }
