@@ -122,7 +122,8 @@ namespace custKalendar
                 ls[i].Click += new System.EventHandler( this.denClick );
             }
             // iRabSedm is still 0 here, and SmeniMesec replaces it with 5.
-            this.SmeniMesec(this.dMesec, dni, this.iRabSedm);
+            // An invalid day string falls back to codes built from the weekday.
+            if(!this.SmeniMesec(this.dMesec, dni, this.iRabSedm)) this.SmeniMesec(this.dMesec, "", this.iRabSedm);
         }
 
         private void PokajiMesec() {
