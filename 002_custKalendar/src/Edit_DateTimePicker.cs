@@ -67,6 +67,7 @@ namespace custKalendar {
                 new ConvertEventHandler(this.DataToString);
             this.dData = Data;
             this.dDefNulData = this.dNulevaData = new DateTime(1753, 1, 1);
+            this.data = Data;
         }
 
         public Edit_DateTimePicker(System.DateTime Data, System.DateTime nuleva) {
@@ -75,6 +76,7 @@ namespace custKalendar {
                 new ConvertEventHandler(this.DataToString);
             this.dData = Data;
             this.dDefNulData = this.dNulevaData = nuleva;
+            this.data = Data;
         }
 
         public System.DateTime data {
