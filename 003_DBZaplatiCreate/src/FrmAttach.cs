@@ -239,7 +239,7 @@ namespace DBZaplatiCreate
                             // as identifiers in the attached database.
                             SqlCmd = "use zwinmaindb\r\n" +
                                 "declare @user nvarchar(30)\r\n" +
-                                "declare @dbname nvarchar(10)\r\n" +
+                                "declare @dbname sysname\r\n" +
                                 "set @user = '" + SqlStr(sLogin) + "'\r\n" +
                                 "set @dbname = '" + SqlStr(novoImeDB) + "'\r\n" +
                                 "declare @cmd nvarchar (max)\r\n" +
