@@ -142,7 +142,7 @@ namespace DBZaplatiCreate
             }
             else
             {
-                return -1;
+                return int.TryParse(yNum, out yn) ? -1 : string.CompareOrdinal(x, y);
             }
         }
 
@@ -195,12 +195,17 @@ namespace DBZaplatiCreate
                 lDBs.Sort(CompareDB);
                 foreach (string s in lDBs)
                 {
+                    int sn;
+                    if (!int.TryParse(s.Substring(6), out sn))
+                    {
+                        continue;
+                    }
                     maxN++;
                     // The sorted numbers are compared with a running count to find the first gap.
                     // For ZWinZP001, ZWinZP002, ZWinZP004 the count reaches 3 at the third name; 4
                     // > 3, so it steps back to 2 and stops, and the increment below yields
                     // ZWinZP003. With no company databases the name is ZWinZP001.
-                    if (int.Parse(s.Substring(6)) > maxN)
+                    if (sn > maxN)
                     {
                         maxN--;
                         break;
@@ -211,9 +216,9 @@ namespace DBZaplatiCreate
                 novoImeDB = "ZWinZP" + maxN.ToString("000");
                 string cmdTxt = "";
                 ServerConnection conCmd;
-                // When ZWinMainDB is missing, the later commands run under Windows authentication,
-                // the same identity that creates it.
-                if (bMainExists)
+                // When ZWinMainDB is missing or the SQL login failed, the later commands run under
+                // Windows authentication, the same identity used to connect above.
+                if (bMainExists && !bIntegratedAuth)
                 {
                     conCmd = new ServerConnection(sServer, sLogin, sPassword);
                 }
