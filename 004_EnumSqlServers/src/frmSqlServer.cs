@@ -273,7 +273,6 @@ namespace EnumSqlServers
 			if (!serv.Databases.Contains(db))
 			{
 				MessageBox.Show("Базата данни '" + db + "' не съществува на сървър '" + server + "'!", "Скрипт на база данни", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				this.Close();
 				return;
 			}
 			sImeDB = db;
@@ -287,6 +286,7 @@ namespace EnumSqlServers
 			if (this.Owner != null) { bIzpalnenie.Enabled = false; }
 			if (bVanshnoStartirane)
 			{
+				if (sImeDB == null) { this.BeginInvoke(new MethodInvoker(this.Close)); return; }
 				// The chained assignment disables the controls and also resets bCreateSP before
 				// the check below.
 				bScript.Enabled = bIzpalnenie.Enabled = cbServeri.Enabled = bCreateSP = false;
@@ -665,6 +665,7 @@ namespace EnumSqlServers
 				// Referenced tables are scripted first, with their data, so their rows exist
 				// before this table's inserts run. tabliciDanni stops a table reached through
 				// several keys from being written twice.
+				if (!tabliciDanni.Contains(imeTablica)) { tabliciDanni.Add(imeTablica); }
 				foreach (ForeignKey key in serv.Databases[sImeDB].Tables[imeTablica].ForeignKeys)
 				{
 					if (!tabliciDanni.Contains(key.ReferencedTable))
@@ -802,7 +803,9 @@ namespace EnumSqlServers
 					{ MessageBox.Show(this, "Създадената от програмата процедура 'InsertGenerator' не може да бъде изтрита!\n", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Stop); }
 				}
 			}
-			if (!e.Cancelled)
+			if (e.Error != null)
+			{ DisplayErrorMessage(e.Error); }
+			else if (!e.Cancelled)
 			{ MessageBox.Show(this, "Създаването на скрипта приключи!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information); }
 			else
 			{ MessageBox.Show(this, "Създаването на скрипта беше прекъснато!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning); }
