@@ -117,7 +117,7 @@ namespace Zaplati.NoiNap {
 					edtpOsSt6.Enabled = !ckbOsSt6.Checked;
 					ckbOsSt12.Enabled = false;
 				} else if (enTipPero == TIP_PERO.t23_BREMIR_TYPE) {
-					ckbOsSt12.Checked = kadar.osStajMes >= 1;
+					ckbOsSt12.Checked = (kadar.osStajMes >= 12 || kadar.osStajGod >= 1);
 					edtpOsSt12.Enabled = !ckbOsSt12.Checked;
 					ckbOsSt6.Enabled = false;
 				}
@@ -128,9 +128,9 @@ namespace Zaplati.NoiNap {
 				if (uvolnenie != Konstanti.NullDateNazUvo && uvolnenie < dnZapis.krai) {
 					edtpPrekratqvane.data = uvolnenie;
 				}
-				// The insured state finally depends on whether the person is dismissed on the
-				// start date. The switch above still decides whether the box can be edited.
-				ckbOsig.Checked = !kadar.IsUvo(dnZapis.nachalo);
+				// A person dismissed on the start date is finally marked uninsured. The switch
+				// above still decides whether the box can be edited.
+				ckbOsig.Checked = ckbOsig.Checked && !kadar.IsUvo(dnZapis.nachalo);
 				dnZapis.danniPeriod = SmetniPeriodi();
 				// The form has no control box, so Close stays disabled until a save passes
 				// validation.
