@@ -75,6 +75,8 @@ namespace Zaplati.NoiNap
 				// bGreshka stops OK from closing.
 				e.Value = csDanni.dataPlastane;
 			}
+			else
+				bGreshka = false;
 		}
 
 		private void FrmD6DopDanni_FormatData( object sender, ConvertEventArgs e )
@@ -139,7 +141,7 @@ namespace Zaplati.NoiNap
 					bGreshka = true;
 					MessageBox.Show( this, "При вид плащане ДОД не може да има суми за осигуровки!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning );
 					ctrl.Focus();
-					e.Value = 0;
+					e.Value = 0m;
 				}
 				else
 				{
@@ -191,6 +193,7 @@ namespace Zaplati.NoiNap
 
 		private void bOK_Click( object sender, EventArgs e )
 		{
+			bool bDanak = false;
 			// Applies only to dates strictly after 1 Jan 2014. A payment dated exactly 1 Jan 2014
 			// is not checked.
 			if ( ckbZanuli.Checked && csDanni.dataPlastane > new DateTime( 2014, 1, 1 ) && csDanni.vidPlastane != D6VidPlastane.ДОД )
@@ -198,11 +201,11 @@ namespace Zaplati.NoiNap
 				if ( csDopDanni.dod > 0 || csDopDanni.dod2 > 0 )
 				{
 					MessageBox.Show( this, "Не може да има данък в друг вид плащане освен вид плащане ДОД!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning );
-					bGreshka = true;
+					bDanak = true;
 				}
 			}
 			// Cancels the OK result from bOK so the dialog stays open for correction.
-			if ( bGreshka )
+			if ( bGreshka || bDanak )
 				DialogResult = System.Windows.Forms.DialogResult.None;
 		}
 
