@@ -194,6 +194,7 @@ namespace Zaplati.NoiNap
             else if (e.DesiredType == typeof(float) && (string)e.Value == "")
             {
                 e.Value = (float)0;
+                e.ParsingApplied = true;
             }
         }
 
@@ -260,8 +261,10 @@ namespace Zaplati.NoiNap
 
         private void dgvDanni_RowLeave(object sender, DataGridViewCellEventArgs e)
         {
-            // Every row the user leaves is written to the database, whether or not it was edited.
-            if (e.RowIndex != dgvDanni.NewRowIndex && e.RowIndex < bsPoleta.Count)
+            // Every complete row the user leaves is written to the database, whether or not it was edited.
+            if (e.RowIndex != dgvDanni.NewRowIndex && e.RowIndex < bsPoleta.Count &&
+                ((D6Danni)bsPoleta[e.RowIndex]).mesec != Konstanti.NullDate &&
+                ((D6Danni)bsPoleta[e.RowIndex]).dataPlastane != Konstanti.NullDate)
             {
                 ((D6Danni)bsPoleta[e.RowIndex]).ObnoviDB();
             }
@@ -291,7 +294,7 @@ namespace Zaplati.NoiNap
 
         private void bIztrii_Click(object sender, EventArgs e)
         {
-            if (dgvDanni.SelectedRows.Count == 0)
+            if (dgvDanni.SelectedRows.Count == 0 || dgvDanni.SelectedRows[0].Index >= bsPoleta.Count)
                 return;
             // The grid row, and with it the bound list item, is removed only when the database
             // delete reports success.
