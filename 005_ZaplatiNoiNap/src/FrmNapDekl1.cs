@@ -860,9 +860,15 @@ namespace Zaplati.NoiNap
             // The letter must exist before the save step. If either step fails, the declaration is
             // not shown and Close is not called here.
             if (!PopalniPrPismo())
+            {
+                DialogResult = DialogResult.None;
                 return;
+            }
             if (!ZapisNaDisketa())
+            {
+                DialogResult = DialogResult.None;
                 return;
+            }
 
 
             Encoding enc;
