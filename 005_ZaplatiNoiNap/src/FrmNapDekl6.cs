@@ -781,6 +781,7 @@ namespace Zaplati.NoiNap
 		{
 			// The field holds at most 10 characters, so the lookup runs only once the ID number is
 			// complete.
+			cbZveno.Items.Clear();
 			if (eEgn.Text.Length < 10)
 				return;
 
@@ -1368,10 +1369,16 @@ namespace Zaplati.NoiNap
 			// Cancelling the save dialog therefore records nothing, and later declarations will
 			// not subtract these amounts.
 			if (!PopalniPrPismo())
+			{
+				DialogResult = DialogResult.None;
 				return;
+			}
 
 			if (!ZapisNaDisketa())
+			{
+				DialogResult = DialogResult.None;
 				return;
+			}
 
 			for (int j = 0; j < zapisi.Count; j++)
 				zapisi[j].DobaviDB();
@@ -2119,13 +2126,13 @@ namespace Zaplati.NoiNap
 					SqlCommand cmd = new SqlCommand();
 					cmd.Connection = cn;
 
-					KadriPoRedCollection ekip = new KadriPoRedCollection(eZveno.Text, d, true, 0);
+					KadriPoRedCollection ekip = new KadriPoRedCollection(rbZveno.Checked ? eZveno.Text : cbZveno.Text, d, true, 0);
 					string kad_id = "";
 					for (int i = 0; i < ekip.Count; i++)
 					{
 						kad_id += ekip[i].kadID + ",";
 					}
-					// The unit in eZveno must have people; an empty list leaves nothing to remove
+					// The selected unit must have people; an empty list leaves nothing to remove
 					// here and throws.
 					kad_id = kad_id.Remove(kad_id.Length - 1);
 
@@ -2192,6 +2199,11 @@ namespace Zaplati.NoiNap
 					catch (Exception exc)
 					{
 						MessageBox.Show(this, exc.Message, "FrmNapDekl6::Spravka", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						zapisi.Clear();
+						zapisi.AddRange(zSave);
+						tekZapisIx = tz_ix;
+						lKoloni.Text = zapisi.Count.ToString();
+						lZapisi.Text = (zapisi.Count / 4 + (zapisi.Count % 4 > 0 ? 1 : 0)).ToString();
 						return;
 					}
 					finally
