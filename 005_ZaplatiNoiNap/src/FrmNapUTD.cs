@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Data.SqlClient;
 using System.IO;
 using System.Text;
@@ -510,7 +511,7 @@ namespace Zaplati.NoiNap
 
             // The value goes through float so it is always written with two decimals, e.g. 8
             // becomes "8.00".
-            fileUved.Write(float.Parse(rdr["k_otvazn"].ToString()).ToString("0.00") + sD);
+            fileUved.Write(float.Parse(rdr["k_otvazn"].ToString()).ToString("0.00", CultureInfo.InvariantCulture) + sD);
 
             date = (DateTime) rdr["k_srok_dog"];
             if (date == Konstanti.NullDate)
