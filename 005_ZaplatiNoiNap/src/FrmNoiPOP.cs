@@ -6,6 +6,7 @@ using Zaplati.ZPClasses;
 using Zaplati.Pechat;
 using System.IO;
 using System.Text;
+using System.Globalization;
 using Zaplati.ZPGlobal;
 
 namespace Zaplati.NoiNap
@@ -153,6 +154,7 @@ namespace Zaplati.NoiNap
             {
                 return;
             }
+            cbZveno.Items.Clear();
             DateTime rm = Global.rabMesec;
             SqlConnection con = new SqlConnection(Global.strPredprConn);
             SqlCommand com = new SqlCommand();
@@ -193,7 +195,7 @@ namespace Zaplati.NoiNap
                 con.Close();
             }
 
-            // Units added here are cleared only when the mode switches back to unit.
+            // Units found for an earlier ID are cleared before each lookup.
             if (cbZveno.Items.Count > 0)
             {
                 cbZveno.SelectedIndex = 0;
@@ -329,6 +331,7 @@ namespace Zaplati.NoiNap
         private void SazdaiOpisi()
         {
             int index = 0;
+            broiDisketi = 0;
             while (index < zapisi.Count)
             {
                 // Records go out in batches of 50, and each batch gets its own numbered data file,
@@ -616,8 +619,8 @@ namespace Zaplati.NoiNap
                         // YYYY
                         write.Write(zapis.zapInvData.Year + ",");
                         write.Write((kso == 16 ? 1 : 0) + ",");                                    // за код 16
-                        // The current culture decides the decimal separator in this value.
-                        write.Write(zapis.srednoVazn.ToString("0.00") + ",");                // за код 16
+                        // The invariant culture keeps a point as the decimal separator in this value.
+                        write.Write(zapis.srednoVazn.ToString("0.00", CultureInfo.InvariantCulture) + ",");                // за код 16
                     }
                 }
             
