@@ -207,12 +207,13 @@ namespace Zaplati.NoiNap
 
 			SqlConnection connPredpr = new SqlConnection(Global.strPredprConn);
 			SqlTransaction trans = null;
+			StreamWriter sw = null;
 			try
 			{
 				// Read by bOK_Click after the progress dialog closes, to decide whether to open
 				// the report.
 				iBezChasove = 0;
-				StreamWriter sw = new StreamWriter("chasove.ref", false,
+				sw = new StreamWriter("chasove.ref", false,
 					Encoding.GetEncoding(1251));
 				sw.WriteLine(Podelenie.ImePodelenie(sZveno, Global.rabMesec, true));
 				sw.WriteLine("\r\nСправка за служители с непокрит норматив от часове към " +
@@ -399,9 +400,8 @@ namespace Zaplati.NoiNap
 								{
 									kadSumN1[j] += nPlatenUvoPropuski * (int)(double)reader[1];
 								}
-
-								daysInMonth = dtPromKPrabd.Day - 1;
 							}
+							daysInMonth = dtPromKPrabd.Day - 1;
 						}
 						reader.Close();
 
@@ -510,6 +510,7 @@ namespace Zaplati.NoiNap
 			}
 			finally
 			{
+				if (sw != null) sw.Close();
 				connPredpr.Close();
 			}
 		}
