@@ -42,7 +42,7 @@ namespace Zaplati.NoiNap
 
 		private void dgvDokumenti_CellEndEdit( object sender, DataGridViewCellEventArgs e )
 		{
-			if ( e.ColumnIndex == 1 )
+			if ( e.ColumnIndex == 0 )
 				dokumenti[e.RowIndex].ObnoviDB( star_tip );
 			else
 				dokumenti[e.RowIndex].ObnoviDB(null);
@@ -50,9 +50,9 @@ namespace Zaplati.NoiNap
 
 		private void dgvDokumenti_CellBeginEdit( object sender, DataGridViewCellCancelEventArgs e )
 		{
-			// Keep the tip from before the edit, because ObnoviDB receives it when a column 1 edit
+			// Keep the tip from before the edit, because ObnoviDB receives it when a column 0 edit
 			// ends.
-			if ( e.ColumnIndex == 1 )
+			if ( e.ColumnIndex == 0 )
 				star_tip = dokumenti[e.RowIndex].tip;
 		}
 
