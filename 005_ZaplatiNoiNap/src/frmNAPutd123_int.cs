@@ -122,10 +122,17 @@ namespace Zaplati.NoiNap
                 }
             }
 
-            if (!PopalniPrPismo()) return;
+            if (!PopalniPrPismo())
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
 
             if (!ZapisNaDisketa())
+            {
+                DialogResult = DialogResult.None;
                 return;
+            }
 
             // "ANSI" selects code page 1251 and anything else 866. The same choice is made in Uved
             // and PopalniPrPismo, so the records, the letter and the viewer all agree.
