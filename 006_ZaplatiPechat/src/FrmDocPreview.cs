@@ -55,14 +55,16 @@ namespace Zaplati.Pechat
 					if (str.Contains("\\ansicpg"))
 					{
 						// Skip the 8 characters of "\ansicpg"; the code page runs to the next
-						// backslash, so "\ansicpg1251\deff0" gives 1251.
+						// backslash, space, brace or line end, so "\ansicpg1251\deff0" gives 1251.
 						int i = str.IndexOf("\\ansicpg") + 8;
-						string val = str.Substring(i, str.Substring(i).IndexOf("\\"));
+						int end = str.IndexOfAny(new char[] { '\\', ' ', '{', '}' }, i);
+						string val = str.Substring(i, (end < 0 ? str.Length : end) - i);
 						fEnc = Encoding.GetEncoding(Int32.Parse(val));
 						// A code page taken from the header needs no user choice, so the dialog
 						// closes as accepted.
 						this.DialogResult = System.Windows.Forms.DialogResult.OK;
 						this.Close();
+						return;
 					}
 				}
 			}
