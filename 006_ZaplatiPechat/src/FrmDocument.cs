@@ -881,8 +881,8 @@ namespace Zaplati.Pechat
 
         protected void FrmDocument_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Yes saves and lets the form close, No closes without saving, and Cancel keeps the
-            // form open.
+            // Yes saves and lets the form close once the save succeeded, No closes without saving,
+            // and Cancel keeps the form open.
             if (docChanged)
             {
                 DialogResult response;
@@ -895,6 +895,7 @@ namespace Zaplati.Pechat
                     {
                         SaveAsFile();
                     }
+                    e.Cancel = docChanged;
                     return;
                 }
                 if (response == DialogResult.Cancel)
@@ -957,7 +958,7 @@ namespace Zaplati.Pechat
                 // already in the document also becomes a page break. Reassigning Rtf resets the
                 // selection, so pos is saved and restored.
                 eDocument.SelectedText = "<-NEW_PAGE->";
-                eDocument.Rtf = eDocument.Rtf.Replace("<-NEW_PAGE->", "\\page");
+                eDocument.Rtf = eDocument.Rtf.Replace("<-NEW_PAGE->", "\\page ");
                 CalcPages();
                 eDocument.SelectionStart = pos;
             }
@@ -1114,8 +1115,17 @@ namespace Zaplati.Pechat
         protected void DoCalcPages(object richTB)
         {
             IntPtr rtf = (IntPtr)richTB;
-            prSettings.PagesCount(rtf, rtbText);
-            ssPagesCount.Text = prSettings.pages.Count.ToString();
+            try
+            {
+                Invoke((MethodInvoker)delegate
+                {
+                    prSettings.PagesCount(rtf, rtbText);
+                    ssPagesCount.Text = prSettings.pages.Count.ToString();
+                });
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         /// <summary>
