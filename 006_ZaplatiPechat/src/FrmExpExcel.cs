@@ -440,15 +440,18 @@ namespace Zaplati.Pechat {
 				while ( true ) {
 					int iTab = -1;
 					int iSim = -1;
+					int sepLen = 1;
 
 					if ( ckbTab.Checked && temp.Contains( "\t" ) ) {
 						iTab = temp.IndexOf( "\t" );
 					}
-					if ( ckbSimvol.Checked ) {
+					if ( ckbSimvol.Checked && eSimvol.Text.Length > 0 ) {
 						iSim = temp.IndexOf( eSimvol.Text );
 						if ( iSim >= 0 ) {
+							sepLen = eSimvol.Text.Length;
 							if ( iSim > iTab && iTab > -1 ) {
 								iSim = iTab;
+								sepLen = 1;
 							}
 						}
 					}
@@ -468,7 +471,7 @@ namespace Zaplati.Pechat {
 					String val = temp.Length > iSim ? temp.Remove( iSim ) : temp;
 					lstData[i][index] = val;
 					if ( temp.Length > iSim ) {
-						temp = temp.Substring( iSim + 1 );
+						temp = temp.Substring( iSim + sepLen );
 					}
 					else {
 						temp = temp.Substring( iSim );
