@@ -159,7 +159,25 @@ namespace Zaplati.Pechat
 			// from this form's radios.
 			pageSetupDialog1.PageSettings = new System.Drawing.Printing.PageSettings();
 			pageSetupDialog1.PageSettings.Landscape = Zaplati.ZPGlobal.Global.usrSettings.pageOrientation;
-			pageSetupDialog1.ShowDialog();
+			if (pageSetupDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			{
+				System.Drawing.Printing.PageSettings chosen = pageSetupDialog1.PageSettings;
+				rbHorizontal.Checked = chosen.Landscape;
+				rbVertical.Checked = !chosen.Landscape;
+				eLeft.Value = HundredthsInchToMm(chosen.Margins.Left, eLeft);
+				eRight.Value = HundredthsInchToMm(chosen.Margins.Right, eRight);
+				eTop.Value = HundredthsInchToMm(chosen.Margins.Top, eTop);
+				eBottom.Value = HundredthsInchToMm(chosen.Margins.Bottom, eBottom);
+				int chosenPrinter = cbPrinters.Items.IndexOf(chosen.PrinterSettings.PrinterName);
+				if (chosenPrinter >= 0)
+					cbPrinters.SelectedIndex = chosenPrinter;
+			}
+		}
+
+		private static decimal HundredthsInchToMm(int value, NumericUpDown box)
+		{
+			decimal mm = Math.Round(value * 0.254m);
+			return Math.Min(box.Maximum, Math.Max(box.Minimum, mm));
 		}
 
 		private void eLeft_ValueChanged(object sender, EventArgs e)
