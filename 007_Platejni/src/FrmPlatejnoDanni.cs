@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace Platejni
 {
@@ -747,6 +748,12 @@ namespace Platejni
 		}
 		void bPechat_Click(object sender, EventArgs e)
 		{
+			decimal suma;
+			if (!decimal.TryParse(eSuma.Text.Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out suma)) {
+				MessageBox.Show(this, "Невалидна сума.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				eSuma.Focus();
+				return;
+			}
 			platejno.bankaIme = eNarBanka.Text;
 			platejno.bankaKlon = eKlon.Text;
 			platejno.bankaAdres = eAdres.Text;
@@ -755,9 +762,9 @@ namespace Platejni
 			platejno.poluchatelBanka = ePolBanka.Text;
 			platejno.poluchatelIBAN = ePolIBAN.Text;
 			platejno.poluchatelBIC = ePolBIC.Text;
-			// decimal.Parse uses the current culture and throws on empty or non-numeric text; the
-			// fields assigned above are already overwritten by then and the report does not open.
-			platejno.suma = decimal.Parse(eSuma.Text);
+			// The sum was read at the start, accepting either comma or point as the decimal
+			// separator, so no field is overwritten when it is empty or non-numeric.
+			platejno.suma = suma;
 			platejno.osnovanie = eOsnovanie.Text;
 			platejno.poqsneniq = ePoqsneniq.Text;
 			platejno.dataDokument = dtpDataDoc.Value;
