@@ -425,13 +425,14 @@ namespace Platejni
             {
                 if (num != 0)
                 {
+                    string duma = (hilqdi && num == 1) ? "една" : (hilqdi && num == 2) ? "две" : chisla[num];
                     if (big)
                     {
-                        br = "и " + chisla[num];
+                        br = "и " + duma;
                     }
                     else
                     {
-                        br = " " + chisla[num];
+                        br = " " + duma;
                     }
                     return br;
                 }
@@ -463,14 +464,14 @@ namespace Platejni
                     br += "десет ";
                     if (osm != 0)
                         br += "и ";
-                    if (big && osm == 1)
+                    if (osm == 1)
                     {
                         if (hilqdi)
                             br += "една";
                         else
                             br += "един";
                     }
-                    else if (big && osm == 2)
+                    else if (osm == 2)
                     {
                         if (hilqdi)
                             br += "две";
