@@ -123,9 +123,9 @@ namespace Sdelno
             cmd.Parameters.AddWithValue("@brig_id", iBrigID);
             cmd.Parameters.AddWithValue("@op_id", csOperaciq.ID);
             cmd.Parameters.AddWithValue("@broi", fBroi);
-            // An entry without an order passes the empty Porachka's ID as it is. Unlike the update
-            // below, it is not turned into DBNull here.
-            cmd.Parameters.AddWithValue("@porachka_id", csPorachka.ID);
+            // An ID of zero or less means "no order" and is stored as NULL, as in the update
+            // below.
+            cmd.Parameters.AddWithValue("@porachka_id", csPorachka.ID > 0 ? (object)csPorachka.ID : DBNull.Value);
 
             try
             {
