@@ -166,11 +166,9 @@ namespace Sdelno
                 {
                     for (int j = 0; j < lstPorachki.Count; j++)
                     {
-                        if (lstBrigZar[i].porachka.ID == lstPorachki[j].ID)
+                        if (lstBrigZar[i].porachka.ID == lstPorachki[j].ID && dicKoeficienti.ContainsKey(lstPorachki[j].ID))
                         {
-                            // This indexer throws KeyNotFoundException for a listed order with no
-                            // coefficient entry; the catch then shows the message and the load
-                            // stops partway.
+                            // A listed order with no coefficient entry is skipped here.
                             dicKoeficienti[lstPorachki[j].ID].sumaZar += lstBrigZar[i].smetnataSuma;
                         }
                     }
@@ -303,14 +301,25 @@ namespace Sdelno
         {
             lstPorachki.Add(porachka);
 
-            // With a shared amount, the new order shares the same PorachkaKoef instance as the
-            // first order, so later edits to one change both.
+            // With a shared amount, the new order gets its own copy of the first order's
+            // coefficients and extra amount.
             if ((dicKoeficienti.Count > 0) && bObstaSuma)
             {
                 //взимам коефициенти от първата порачка, за по-бързо
                 Dictionary<int, PorachkaKoef>.ValueCollection.Enumerator dval = dicKoeficienti.Values.GetEnumerator();
                 dval.MoveNext();
-                dicKoeficienti.Add(porachka.ID, dval.Current);
+                PorachkaKoef pkNova = new PorachkaKoef();
+                pkNova.dopSuma = dval.Current.dopSuma;
+                foreach (KeyValuePair<int, List<KoeficientBrig>> kk in dval.Current.kadKoeficienti)
+                {
+                    List<KoeficientBrig> lstKopie = new List<KoeficientBrig>();
+                    foreach (KoeficientBrig k in kk.Value)
+                    {
+                        lstKopie.Add(new KoeficientBrig(k.ID, k.koeficient));
+                    }
+                    pkNova.kadKoeficienti.Add(kk.Key, lstKopie);
+                }
+                dicKoeficienti.Add(porachka.ID, pkNova);
             }
             else
             {
@@ -335,8 +344,7 @@ namespace Sdelno
                 dicKoeficienti.Remove(porachka.ID);
                 return false;
             }
-            // When the instance is shared, this reassigns the ID of the first order's object as
-            // well.
+            // This sets the link id of the new order's own object.
             dicKoeficienti[porachka.ID].ID = newID;
             short flagove = 0;
             if (bObstaSuma)
@@ -346,14 +354,14 @@ namespace Sdelno
             dicKoeficienti[porachka.ID].Zapazi(flagove);
 
 
-            // The earnings are added to every matching order again, including orders that already
-            // had them from the load, so existing sumaZar totals grow on each call.
+            // The earnings are added only to the new order; the other orders already have theirs
+            // from the load.
             List<BrigZarabotka> lstBrigZar = BrigZarabotka.ZarabotkiZaBrigada(csBrigada.ID);
             for (int i = 0; i < lstBrigZar.Count; i++)
             {
                 for (int j = 0; j < lstPorachki.Count; j++)
                 {
-                    if (lstBrigZar[i].porachka.ID == lstPorachki[j].ID)
+                    if (ReferenceEquals(lstPorachki[j], porachka) && lstBrigZar[i].porachka.ID == lstPorachki[j].ID)
                     {
                         dicKoeficienti[lstPorachki[j].ID].sumaZar += lstBrigZar[i].smetnataSuma;
                     }
@@ -368,9 +376,16 @@ namespace Sdelno
             SqlConnection conn = new SqlConnection(Zaplati.ZPGlobal.Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
-            // Deletes by the link's brp_id, not by the order id; this throws KeyNotFoundException
-            // outside the try if the order has no coefficient entry.
-            cmd.CommandText = "delete from sdelno_brigadi_porachki where brp_id = " + dicKoeficienti[porachkaID].ID.ToString();
+            // Deletes by the link's brp_id; an order with no coefficient entry has no known brp_id,
+            // so its link is found by team and order.
+            if (dicKoeficienti.ContainsKey(porachkaID))
+                cmd.CommandText = "delete from sdelno_brigadi_porachki where brp_id = " + dicKoeficienti[porachkaID].ID.ToString();
+            else
+            {
+                cmd.CommandText = "delete from sdelno_brigadi_porachki where brig_id = @brig_id and porachka_id = @porachka_id";
+                cmd.Parameters.AddWithValue("@brig_id", csBrigada.ID);
+                cmd.Parameters.AddWithValue("@porachka_id", porachkaID);
+            }
             try
             {
                 conn.Open();
@@ -451,9 +466,8 @@ namespace Sdelno
             {
                 //коефициент по ID на кадър
                 Dictionary<int, float> dicKadr = new Dictionary<int, float>();
-                // This checks only that the dictionary is not empty; an order missing from it
-                // still makes the indexer below throw.
-                if (dicKoeficienti.Count > 0)
+                // An order missing from the dictionary gets no shares.
+                if (dicKoeficienti.ContainsKey(por.ID))
                 {
                     foreach (KeyValuePair<int, List<KoeficientBrig>> a in dicKoeficienti[por.ID].kadKoeficienti)
                     {
