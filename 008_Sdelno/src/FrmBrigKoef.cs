@@ -177,6 +177,11 @@ namespace Sdelno
 
             int porID = ((Porachka)lbPorachki.SelectedItem).ID;
             PorachkaKoef pk = tekBrigadaKoef.KoeficientiZaPorachka(porID);
+            // An order with no coefficient entry has nothing to show.
+            if (pk == null)
+            {
+                return;
+            }
             Binding bind = new Binding("Text", pk, "dopSuma");
             bind.Format += new ConvertEventHandler(FunkciiControli.DecimalToString);
             bind.Parse += new ConvertEventHandler(FunkciiControli.StringToDecimal);
@@ -226,7 +231,7 @@ namespace Sdelno
 
         private void dgvKoef_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (e.ColumnIndex != 1)
+            if (e.ColumnIndex < 1 || e.ColumnIndex >= dgvKoef.Columns.Count - 2 || dgvKoef.Columns[e.ColumnIndex].ReadOnly)
             {
                 return;
             }
