@@ -288,6 +288,7 @@ namespace Sdelno
 
 		private void eBigada_Leave(object sender, EventArgs e)
 		{
+			if (lbBrigadi.SelectedIndex == -1) return;
 			bInit = true;
 			lbBrigadi.Items.Remove(tekBrigada);
 			tekBrigada.brigada = this.eBrigada.Text;
