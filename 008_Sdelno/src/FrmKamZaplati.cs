@@ -88,6 +88,7 @@ namespace Sdelno
             SqlCommand updateCmd = new SqlCommand();
             // Two connections are needed because the reader on conn stays open while updates and
             // bonus queries run. A connection without MARS allows only one open reader.
+            using (expF)
             using (SqlConnection conn = new SqlConnection(Global.strPredprConn))//за заработките и за броя отраб.дни
             using (SqlConnection cnn2 = new SqlConnection(Global.strPredprConn))//за бригадните коефициенти
             {
@@ -122,7 +123,8 @@ namespace Sdelno
                         selectCmd.CommandText =
                             "select schet_id, do_data " +
                                 "from schetovodna " +
-                                "where kad_id = @kad_id and rab_mesec = @rab_mesec";
+                                "where kad_id = @kad_id and rab_mesec = @rab_mesec " +
+                                "order by do_data";
                         selectCmd.Parameters.Clear();
                         selectCmd.Parameters.AddWithValue("@kad_id", kadri[i].kadID);
                         selectCmd.Parameters.AddWithValue("@rab_mesec", Global.rabMesec.Date);
