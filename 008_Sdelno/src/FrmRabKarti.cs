@@ -183,6 +183,8 @@ namespace Sdelno
                                     sekcia.Add(string.Format("|{0, -54}|{1, 10}|{2, 12}    |{3, 12}|", brig.brigada, "-", "-", brig.porachka));
                                 }
 
+                                if (brig.brigID != lastBrigDen) razlDniBrig++;
+
                                 lastBrigDen = brig.brigID;
                             }
 
