@@ -76,6 +76,13 @@ namespace Sdelno
 
         private void bZapazi_Click(object sender, EventArgs e)
         {
+            decimal gotovaSuma = 0;
+            if (ckbGotovaSuma.Checked && !decimal.TryParse(eGotovaSuma.Text, out gotovaSuma))
+            {
+                errProv.SetError(eGotovaSuma, "Невалидна стойност!");
+                DialogResult = DialogResult.None;
+                return;
+            }
             if (cbPorachki.SelectedItem != null)
                 zarabotka.porachka = (Porachka)cbPorachki.SelectedItem;
             else
@@ -83,11 +90,12 @@ namespace Sdelno
 
             zarabotka.tvardaSuma = ckbGotovaSuma.Checked;
             // When unchecked, the previous gotovaSuma is left unchanged.
-            if (ckbGotovaSuma.Checked) zarabotka.gotovaSuma = decimal.Parse(eGotovaSuma.Text);
+            if (ckbGotovaSuma.Checked) zarabotka.gotovaSuma = gotovaSuma;
             zarabotka.broi = decimal.Parse(eBroi.Text);
             // Only the day comes from the user. The year and month always come from the working
             // month.
-            zarabotka.dataOt = new DateTime(Global.rabMesec.Year, Global.rabMesec.Month, int.Parse(eOtDen.Text));
+            if (eOtDen.Text != "")
+                zarabotka.dataOt = new DateTime(Global.rabMesec.Year, Global.rabMesec.Month, int.Parse(eOtDen.Text));
             if (!zarabotka.ObnoviDB())
             {
                 MessageBox.Show(this, "Данните не бяха запазени!", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
