@@ -94,7 +94,7 @@ namespace Sdelno
         /// </summary>
         private void cbDanni_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (cbDanni.SelectedItem != null)
+            if (cbDanni.SelectedItem != null && !lbZa.Items.Contains(cbDanni.SelectedItem))
                 lbZa.Items.Add(cbDanni.SelectedItem);
         }
 
@@ -494,9 +494,9 @@ namespace Sdelno
                             break;
                         }
                 }
-                // Returning here ends the whole method, so no report file is written for this run.
+                // An employee without a usable accounting record is skipped.
                 if (shet == null)
-                    return;
+                    continue;
                 vhOsnovni += bKvp.Value;
                 cBaza = vhOsnovni;
                 vhOsnovni = Math.Min(vhOsnovni, schCol[0].schetovodni.promBazi.maxOsd);
