@@ -168,6 +168,7 @@ namespace Sdelno
 		{
 			this.eVidRedac.Hide();
 			this.CancelButton = this.bZatvori;
+			this.AcceptButton = this.bDobavi;
 		}
 
 		private void eKoefRedac_KeyUp(object sender, KeyEventArgs e)
@@ -175,6 +176,7 @@ namespace Sdelno
 			if (e.KeyCode == Keys.Escape) {
 				this.eVidRedac.Hide();
 				this.CancelButton = this.bZatvori;
+				this.AcceptButton = this.bDobavi;
 			} else if (e.KeyCode == Keys.Return && this.eVidRedac.Text != "") {
 				if (lbVid.FindStringExact(eVidRedac.Text) >= 0) {
 					MessageBox.Show(this, "Коефициент с това име вече съществува!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -190,6 +192,7 @@ namespace Sdelno
 				}
 				this.eVidRedac.Hide();
 				this.CancelButton = this.bZatvori;
+				this.AcceptButton = this.bDobavi;
 			}
 		}
 
@@ -201,9 +204,10 @@ namespace Sdelno
 				this.eVidRedac.Text = ((VidOperaciq)lbVid.SelectedItem).vid;
 				this.eVidRedac.Show();
 				this.eVidRedac.Focus();
-				// Cleared so that Escape reaches the edit box's KeyUp instead of closing the
-				// dialog through bZatvori.
+				// Cleared so that Escape and Enter reach the edit box's KeyUp instead of closing
+				// the dialog through bZatvori or adding a type through bDobavi.
 				this.CancelButton = null;
+				this.AcceptButton = null;
 			}
 		}
 
