@@ -208,13 +208,13 @@ namespace Sdelno
             }
             SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand comm  = new SqlCommand("insert into sdelno_koef_nom values(@ime, " + iFlagove.ToString() + ")\r\n" +
-                        "select ident_current('sdelno_koef_nom')", conn);
+                        "select scope_identity()", conn);
             comm.Parameters.AddWithValue("@ime", sIme ?? "");
 
             try
             {
                 conn.Open();
-                // ident_current returns a numeric value, which arrives as decimal, so it is
+                // scope_identity returns a numeric value, which arrives as decimal, so it is
                 // unboxed as decimal before narrowing to int. The cache entry is added only after
                 // the insert succeeds.
                 iID = (int)(decimal)comm.ExecuteScalar();
