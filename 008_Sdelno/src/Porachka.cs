@@ -154,9 +154,9 @@ namespace Sdelno
       cmd.CommandType = CommandType.StoredProcedure;
       cmd.CommandText = "sp_InsertPorachka";
       cmd.Parameters.Add("@id", SqlDbType.Int).Direction = ParameterDirection.Output;
-      cmd.Parameters.AddWithValue("@nomer", sNomer);
-      cmd.Parameters.AddWithValue("@opisanie", sOpisanie);
-      cmd.Parameters.AddWithValue("@kl_id", csKlient.ID);  //Klient
+      cmd.Parameters.AddWithValue("@nomer", sNomer ?? "");
+      cmd.Parameters.AddWithValue("@opisanie", sOpisanie ?? "");
+      cmd.Parameters.AddWithValue("@kl_id", (csKlient ?? new Klient()).ID);  //Klient
       cmd.Parameters.AddWithValue("@flagove", iFlagove);
       
       try
