@@ -234,7 +234,7 @@ namespace Sdelno
             // The flags are sent as int. The column is read back as smallint, so only the low 16
             // bits are meaningful.
             cmd.Parameters.AddWithValue("@flagove", (int)iFlagove);
-            cmd.Parameters.AddWithValue("@porachka_id", csPorachka.ID);
+            cmd.Parameters.AddWithValue("@porachka_id", csPorachka.ID > 0 ? (object)csPorachka.ID : DBNull.Value);
             try
             {
                 conn.Open();
@@ -648,7 +648,7 @@ namespace Sdelno
                         spisak.Add(b);
                     }
                     else
-                        b.dicKadri.Add(kadID, new KadarPoRed(kadID, Global.rabMesec));
+                        b.dicKadri.Add(kadID, new KadarPoRed(kadID, rabMes));
                     lastID = (int)rdr[0];
                 }
             }
@@ -687,6 +687,8 @@ namespace Sdelno
                     if (lastID < 0 || ((int)rdr[0] != lastID))
                     {
                         b = new Brigada(rdr);
+                        if (kadID >= 0)
+                            b.dicKadri[kadID] = new KadarPoRed(kadID, rabMes, strConn);
                         spisak.Add(b);
                     }
                     else
