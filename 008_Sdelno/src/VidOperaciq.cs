@@ -159,7 +159,7 @@ namespace Sdelno
             }
             SqlConnection conn = new SqlConnection(Zaplati.ZPGlobal.Global.strPredprConn);
             SqlCommand cmd = new SqlCommand("insert into sdelno_vid_operaciq values(@vid)"
-                + "\r\nselect ident_current('sdelno_vid_operaciq')", conn);
+                + "\r\nselect scope_identity()", conn);
             cmd.Parameters.AddWithValue("@vid", sVid ?? "");
             try
             {
