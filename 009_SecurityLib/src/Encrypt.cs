@@ -67,7 +67,8 @@ namespace SecurityLib
             {
                 CryptoStream cStreamDES = new CryptoStream(mStreamDES, des.CreateDecryptor(bRgbKeyDES, bRgbIVDES), CryptoStreamMode.Read);
                 byte[] input_bytes_out = new byte[input_bytes.Length];
-                int read_count = cStreamDES.Read(input_bytes_out, 0, input_bytes_out.Length);
+                int read_count = 0, chunk;
+                while ((chunk = cStreamDES.Read(input_bytes_out, read_count, input_bytes_out.Length - read_count)) > 0) read_count += chunk;
                 string output_bytes = Encoding.GetEncoding(1251).GetString(input_bytes_out, 0, read_count);
                 cStreamDES.Close();
                 mStreamDES.Close();
@@ -88,7 +89,8 @@ namespace SecurityLib
             {
                 CryptoStream cStreamDES = new CryptoStream(mStreamDES, des.CreateDecryptor(bRgbKeyDES, bRgbIVDES), CryptoStreamMode.Read);
                 byte[] input_bytes_out = new byte[bytes.Length];
-                int read_count = cStreamDES.Read(input_bytes_out, 0, input_bytes_out.Length);
+                int read_count = 0, chunk;
+                while ((chunk = cStreamDES.Read(input_bytes_out, read_count, input_bytes_out.Length - read_count)) > 0) read_count += chunk;
                 Array.Resize(ref input_bytes_out, read_count);
                 cStreamDES.Close();
                 mStreamDES.Close();
