@@ -345,11 +345,15 @@ namespace Zaplati.Spravki
                         int dateFrom = 1;
                         int dateTo = DateTime.DaysInMonth(dt.Year, dt.Month);
                         // When start and end fall in the same month, this first branch wins and
-                        // the row runs to that month's last day.
+                        // the row runs to the end date.
                         if (dt.Month == ((DateTime)param[1]).Month && dt.Year == ((DateTime)param[1]).Year)
                         {
                             dateFrom = ((DateTime)param[1]).Day;
                             dateTo = DateTime.DaysInMonth(((DateTime)param[1]).Year, ((DateTime)param[1]).Month);
+                            if (dt.Month == ((DateTime)param[2]).Month && dt.Year == ((DateTime)param[2]).Year)
+                            {
+                                dateTo = ((DateTime)param[2]).Day;
+                            }
                         }
                         else if (dt.Month == ((DateTime)param[2]).Month)
                         {
@@ -487,7 +491,7 @@ namespace Zaplati.Spravki
 
                         // koe is the share of the month's counted days that fall inside the row.
                         // Example: 10 of 20 gives 0.5 × osd.
-                        decimal koe = (decimal)brojPoRabotenm / (decimal)brojPoRaboteni;
+                        decimal koe = brojPoRaboteni > 0 ? (decimal)brojPoRabotenm / (decimal)brojPoRaboteni : 0;
                         totalMesec += tekOsnBol;
                         totalMesec += kad.stariSumi[dt.Year][dt.Month - 1].osd * koe;
                         // The month's income is capped at maxOsd from the first accounting record.
