@@ -413,9 +413,9 @@ namespace Zaplati.Spravki
                         sw.WriteLine(ss, dopRab.udarjanDod);
                         // The difference is truncated toward zero, so 12.70 becomes 12 and -3.40
                         // becomes -3.
-                        decimal bezVazstDOD = preizchDOD - DOD - dopRab.vazstanovenDod > 0 ?
-                            Math.Floor(preizchDOD - DOD - dopRab.vazstanovenDod) :
-                            Math.Ceiling(preizchDOD - DOD - dopRab.vazstanovenDod);
+                        decimal bezVazstDOD = preizchDOD - DOD + dopRab.vazstanovenDod > 0 ?
+                            Math.Floor(preizchDOD - DOD + dopRab.vazstanovenDod) :
+                            Math.Ceiling(preizchDOD - DOD + dopRab.vazstanovenDod);
                         ss = tf.SledvastFormat(sw);
                         sw.WriteLine(ss, bezVazstDOD);
                         // Only one of bezVr and udarj can be non-zero. For -3, bezVr is 0 and
@@ -560,7 +560,7 @@ namespace Zaplati.Spravki
                     }
                     sw.WriteLine(ss, kadriCl[i].kadSlNo, kadriCl[i].ime, DOD - dopRab.vazstanovenDod, preizchDOD, razl);
                     obshtoPreizch += preizchDOD;
-                    obshtoDod += DOD;
+                    obshtoDod += DOD - dopRab.vazstanovenDod;
                     obshtoRazl += razl;
                 }
                 ss = tf.SledvastFormat(sw);
@@ -583,11 +583,11 @@ namespace Zaplati.Spravki
             Zanuli();
 
             StariSumiCollection stariSumi = new StariSumiCollection(dopDanni.kadID);
-            // Returns with only the accumulated sums zeroed by Zanuli. The caller still writes its
-            // lines from the fields.
+            // Returns with all figures zeroed. The caller still writes its lines from the fields.
             if (stariSumi.kadID == -1)
             {
                 MessageBox.Show("Не са намерени данни от стари суми!", "Данъчни справки", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                danOsnova = namalenaDanOsn = namalenieInvalid = preizchDOD = obstoDareniq = 0m;
                 return;
             }
             for (DateTime m = otd; m <= dod; m = m.AddMonths(1))
