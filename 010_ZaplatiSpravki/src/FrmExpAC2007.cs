@@ -133,11 +133,10 @@ namespace Zaplati.Spravki
         errProv.SetError(eIzhod, "Не сте избрали изходен файл!");
         eIzhod.Focus();
       }
-      BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
       // All four checks run before this, so every bad field is flagged and focus ends on the last
-      // one that failed. A nonzero value in the error provider's private counter is taken to mean
-      // at least one field was flagged.
-      if ((int)errProv.GetType().GetField("itemIdCounter", flags).GetValue(errProv) > 0)
+      // one that failed. A non-empty error text on any of the four fields means at least one field
+      // was flagged.
+      if (errProv.GetError(ePapkaIme) != "" || errProv.GetError(ePapkaN) != "" || errProv.GetError(eDocN) != "" || errProv.GetError(eIzhod) != "")
       {
         // bOK has DialogResult OK, so the dialog would close unless this is reset to None.
         this.DialogResult = DialogResult.None;
