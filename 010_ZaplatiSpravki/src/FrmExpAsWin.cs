@@ -196,9 +196,9 @@ namespace Zaplati.Spravki
         this.eNPapka.Focus();
       }
 
-      // Reads the ErrorProvider's non-public "itemIdCounter" field by reflection. A value above
-      // zero is taken to mean at least one SetError call above ran after Clear.
-      if( (int)this.errProv.GetType( ).GetField( "itemIdCounter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).GetValue( this.errProv ) > 0 )
+      // Reads the ErrorProvider's error text for each checked field. A non-empty text means at
+      // least one SetError call above ran after Clear.
+      if( this.errProv.GetError( this.eProtN ) != "" || this.errProv.GetError( this.eOperatorN ) != "" || this.errProv.GetError( this.eDocN ) != "" || this.errProv.GetError( this.eIzhod ) != "" || this.errProv.GetError( this.ePapkaN ) != "" || this.errProv.GetError( this.eNPapka ) != "" )
       {
         // bOK has DialogResult.OK, so the click would close the dialog. Setting None keeps it open
         // for correction.
@@ -389,7 +389,7 @@ namespace Zaplati.Spravki
       using( StreamWriter swDesk = new StreamWriter( string.Format( sIzhDir, iOperatorN, iProtokolN, "NOM" ), false, Encoding.GetEncoding( 1251 ) ) )
       {
         DateTime dt = File.GetCreationTime( string.Format( sIzhDir, iOperatorN, iProtokolN, "DAT" ) );
-        swDesk.WriteLine( "{0}¤{1}¤{2}¤{1}¤{2}", (lstShemi[ 0 ].ime.Length < 40) ? (lstShemi[ 0 ].ime) : (lstShemi[ 0 ].ime.Remove( 40 )), dt.ToString( "dd.MM.yy" ), dt.ToString( "HH:mm:ss" ) );
+        swDesk.WriteLine( "{0}¤{1}¤{2}¤{1}¤{2}", (lstShemi[ 0 ].ime.Length <= 40) ? (lstShemi[ 0 ].ime) : (lstShemi[ 0 ].ime.Remove( 40 )), dt.ToString( "dd.MM.yy" ), dt.ToString( "HH:mm:ss" ) );
       }
     }
 
