@@ -144,17 +144,18 @@ namespace Zaplati.Spravki
                         float[] rabDen = KadRabDen(zveno[i].kadID, Global.rabMesec, conn, out rabDen_pos);
                         string[] sDni = KadarCollection.GetOtrDniDB(zveno[i].kadID, Global.rabMesec).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
+                        int k = 0;
                         for (int j = 0; j < sDni.Length; j++)
                         {
-                            int k = 0;
                             if (sDni[j] == "*" || sDni[j] == "$")
                             {
                                 otrabotenoKadur++;
-                                // k restarts at 0 for every day, so only rabDen[0] and rabDen[1]
-                                // are ever read. The first entry applies until the day in
-                                // rabDen_pos[1], and the second applies from then on. j is taken
+                                // k keeps its place across days, so each entry applies from the
+                                // day in its rabDen_pos until the next entry starts. j is taken
                                 // as the zero-based day of the month, hence the -1.
-                                if(k == rabDen.Length - 1)
+                                if (rabDen.Length == 0)
+                                    record += "   |";
+                                else if(k == rabDen.Length - 1)
                                 {
                                     // For positive hours, truncation loses something only when
                                     // there is a fraction. So 7.5 prints as "7.5|" and 8 prints as
@@ -176,7 +177,8 @@ namespace Zaplati.Spravki
                                 else
                                     record += " " + ((int)rabDen[k]).ToString("00|");
                                 
-                                otrabotenChasovKad += rabDen[k];
+                                if (rabDen.Length > 0)
+                                    otrabotenChasovKad += rabDen[k];
 
                             }
                             else if (sDni[j].Contains("-") || sDni[j].Contains("=")|| sDni[j].Contains("x") || sDni[j].Contains("X"))
