@@ -161,6 +161,8 @@ namespace Zaplati.Spravki {
     /// FrmSchetShemi_Load, so protocol entries are not duplicated.
     /// </summary>
     private void menuVmakniShema_Click(object sender, EventArgs e) {
+      if (ZPGlobal.Clipboard.obekt == null)
+        return;
       ((ZPGlobal.Clipboard.IPaste) ZPGlobal.Clipboard.obekt).Paste(null);
       lbShemi.Items.Clear();
       cbProtokol.Items.Clear();
@@ -201,8 +203,10 @@ namespace Zaplati.Spravki {
       if (int.TryParse(eKodSum.Text, out kod)) {
         if (kod > 0)
           shablon.sumator = new Sumator(kod, true, Global.rabMesec);
-        else
+        else {
+          shablon.sumator = null;
           shablon.osd = (SchShablon.OsD) kod;
+        }
       }
       // A code that does not resolve to a real item (peroId below 1) is dropped, so the template
       // keeps no item.
