@@ -90,14 +90,13 @@ namespace Zaplati.Spravki
                 d3.otrDni = d1.otrDni + d2.otrDni;
                 d3.bruto = d1.bruto + d2.bruto;
                 d3.neto = d1.neto + d2.neto;
-                // Every field, averages included, is added field by field, so the period total of
-                // srednoNeto is the sum of the monthly averages; for example, averages of 40 and
-                // 50 give 90.
-                d3.srednoNeto = d1.srednoNeto + d2.srednoNeto;
+                // Counts and sums are added field by field; the averages are recomputed from the
+                // summed totals, the same way each month's averages are.
+                d3.srednoNeto = d3.otrDni > 0 ? d3.neto / d3.otrDni : 0;
                 d3.dniOtp = d1.dniOtp + d2.dniOtp;
                 d3.dniRab = d1.dniRab + d2.dniRab;
                 d3.obezstSuma = d1.obezstSuma + d2.obezstSuma;
-                d3.srednoObezst = d1.srednoObezst + d2.srednoObezst;
+                d3.srednoObezst = d3.dniOtp > 0 ? d3.obezstSuma / d3.dniOtp : 0;
                 d3.dniNepl = d1.dniNepl + d2.dniNepl;
                 return d3;
             }
