@@ -387,7 +387,7 @@ namespace Zaplati.Spravki
 							" FROM kadri INNER JOIN kad_naz_uvo ON kadri.kad_id=kad_naz_uvo.kad_id" +
 							" WHERE (kad_naz_uvo.knu_data_ot BETWEEN '{0}' AND '{1}')" +
 							" AND kadri.k_slno LIKE @zveno + '%' AND kadri.k_data_promqna BETWEEN '{0}' AND '{1}'", pOt.ToString("MM-dd-yyyy"), pDo.ToString("MM-dd-yyyy"));
-						sqlComm.CommandText = naz;
+						sqlComm.CommandText = naz + " ORDER BY kadri.kad_id ASC, kadri.k_data_promqna DESC";
 					}
 					if ((tipSpr | 250) == 255)
 					{
@@ -395,7 +395,7 @@ namespace Zaplati.Spravki
 							" FROM kadri INNER JOIN kad_naz_uvo ON kadri.kad_id=kad_naz_uvo.kad_id" +
 							" WHERE (kad_naz_uvo.knu_data_do BETWEEN '{0}' AND '{1}')" +
 							" AND kadri.k_slno LIKE @zveno + '%' AND kadri.k_data_promqna BETWEEN '{0}' AND '{1}'", pOt.ToString("MM-dd-yyyy"), pDo.ToString("MM-dd-yyyy"));
-						sqlComm.CommandText = uvo;
+						sqlComm.CommandText = uvo + " ORDER BY kadri.kad_id ASC, kadri.k_data_promqna DESC";
 					}
 					// When both flags are set, this overwrites the CommandText set above. UNION
 					// drops the rows that both subqueries return.
