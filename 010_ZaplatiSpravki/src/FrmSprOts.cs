@@ -110,7 +110,7 @@ namespace Zaplati.Spravki
                         "FROM schet_pera AS sp INNER JOIN " +
                         "      pera AS p ON sp.pero_id=p.pero_id INNER JOIN " +
                         "      schetovodna s ON sp.schet_id=s.schet_id " +
-                        "WHERE ((sp.date2 BETWEEN '{0}' AND '{1}') OR (sp.date3 BETWEEN '{0}' AND '{1}')) " +
+                        "WHERE ((sp.date2 BETWEEN '{0}' AND '{1}') OR (sp.date3 BETWEEN '{0}' AND '{1}') OR (sp.date2 < '{0}' AND sp.date3 > '{1}')) " +
                             "AND sp.pero_id IN    ({2}) " +
                             "AND s.flag=0 " +
                             "AND s.kad_id IN    (SELECT kad_id FROM kadri WHERE {3}) " +
