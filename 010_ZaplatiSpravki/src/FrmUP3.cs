@@ -645,6 +645,7 @@ namespace Zaplati.Spravki
 						else if ( !spTmp.isUvo  &&  sp.isUvo )
 						{
 							sp.AddPer( spTmp );
+							sp.d222 = spTmp.d222;
 						}
 						else if ( spTmp != sp )
 						{
