@@ -425,13 +425,15 @@ namespace Zaplati.Spravki
         {
             SqlConnection cnSQL = new SqlConnection(Global.strPredprConn);
             // The field list is replaced wholesale: all existing rows for this template are
-            // deleted first, then the list is written again. The delete and the inserts share no
-            // transaction, so a failure part way leaves only the rows already inserted.
+            // deleted first, then the list is written again. The delete and the inserts share one
+            // transaction, so a failure part way leaves the stored rows as they were.
             SqlCommand cmSQL = new SqlCommand("delete from os_poleta where os_id = " + iOS_id, cnSQL);
             
             try
             {
                 cnSQL.Open();
+                SqlTransaction trSQL = cnSQL.BeginTransaction();
+                cmSQL.Transaction = trSQL;
                 cmSQL.ExecuteNonQuery();
                 foreach (OS_pole op in lstPoleta)
                 {
@@ -453,6 +455,7 @@ namespace Zaplati.Spravki
                     cmSQL.Parameters.AddWithValue("@tip", (int)op.tip);
                     cmSQL.ExecuteNonQuery();
                 }
+                trSQL.Commit();
             }
             catch (Exception ex)
             {
