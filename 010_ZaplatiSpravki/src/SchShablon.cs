@@ -415,16 +415,16 @@ namespace Zaplati.Spravki
             comm.Parameters.Add("@id",      SqlDbType.Int).Direction = ParameterDirection.Output;
             // The owning scheme must already be saved, otherwise sch_id is sent as 0.
             comm.Parameters.AddWithValue("@sch_id",   csShema.schID);
-            comm.Parameters.AddWithValue("@shablon",  sShablon);
-            comm.Parameters.AddWithValue("@debit",    sSmetkaDebit);
-            comm.Parameters.AddWithValue("@kredit",   sSmetkaKredit);
+            comm.Parameters.AddWithValue("@shablon",  sShablon ?? "");
+            comm.Parameters.AddWithValue("@debit",    sSmetkaDebit ?? "");
+            comm.Parameters.AddWithValue("@kredit",   sSmetkaKredit ?? "");
             comm.Parameters.AddWithValue("@procent",  fProcent);
             comm.Parameters.AddWithValue("@rodeni",   (byte)enRodeni);
             // A missing payroll item or summing rule is sent as 0 here; sp_InsertShemaShablon
             // stores it as NULL, as ObnoviDB writes it.
             comm.Parameters.AddWithValue("@pero_id",  csPero == null ? 0 : csPero.peroId);
-            comm.Parameters.AddWithValue("@vo",       sVOKodove);
-            comm.Parameters.AddWithValue("@opisanie", sOpisanie);
+            comm.Parameters.AddWithValue("@vo",       sVOKodove ?? "");
+            comm.Parameters.AddWithValue("@opisanie", sOpisanie ?? "");
 
             // An OsD base takes priority over a Sumator for sum_id when inserting. In ObnoviDB the
             // Sumator wins when both are set.
