@@ -98,7 +98,7 @@ namespace SqlServerLib
              {
              // Maps local aliases onto the machine name, so "." becomes "PC1" and "(local)\SQL"
              // becomes "PC1\SQL", which matches the entries added from the registry.
-             thisServer = srv.Name.Replace(".", Environment.MachineName).
+             thisServer = (srv.Name == "." || srv.Name.StartsWith(".\\") ? Environment.MachineName + srv.Name.Substring(1) : srv.Name).
                Replace("(local)", Environment.MachineName).
                Replace("localhost", Environment.MachineName).ToUpper();
              if (!spisak.Contains(thisServer) && thisServer.Length > 0)
