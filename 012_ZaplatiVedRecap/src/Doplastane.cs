@@ -115,6 +115,12 @@ namespace Zaplati.VedRecap
 				return;
 			}
 
+            // Rows are ordered by payment date, so "stara" holds the later (new) sheet here.
+            iKad_id = stara.kadID;
+            dDataDopl = stara.plastane;
+            iStaraVedID = nova.vedID;
+            iNovaVedID = stara.vedID;
+
             SmqtaneSumi(stara, nova);
     	}
 
