@@ -599,6 +599,10 @@ namespace Zaplati.VedRecap
 
         private void bIztrii_Click(object sender, EventArgs e)
         {
+            if (dgvDoplastane.SelectedRows.Count == 0)
+            {
+                return;
+            }
             Int32 i = dgvDoplastane.SelectedRows[0].Index;
             if (MessageBox.Show(
                 this,
