@@ -873,7 +873,7 @@ namespace Zaplati.VedRecap
 				int schetoID;
 				schetoID = (int)sqlComm.ExecuteScalar();
 
-                sqlComm.CommandText = string.Format("if exists(select id from schet_pera where schet_id = {0} and pero_id = {1}) update schet_pera set double1 = {2} where schet_id = {0} and pero_id = {1} else insert into schet_pera (pero_id, schet_id, double1) values ({1}, {0}, {2})", schetoID, pero.peroId, suma);
+                sqlComm.CommandText = string.Format("if exists(select id from schet_pera where schet_id = {0} and pero_id = {1}) update schet_pera set double1 = {2} where schet_id = {0} and pero_id = {1} else insert into schet_pera (pero_id, schet_id, double1) values ({1}, {0}, {2})", schetoID, pero.peroId, suma.ToString(System.Globalization.CultureInfo.InvariantCulture));
 				sqlComm.ExecuteNonQuery();
 			}
 			catch(Exception e)
