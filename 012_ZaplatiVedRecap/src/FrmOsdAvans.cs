@@ -164,6 +164,7 @@ namespace Zaplati.VedRecap
                 base.DialogResult = DialogResult.None;
                 return;
             }
+            this.danniOsd = new FrmOsdAvans.DanniOsd();
             //създаване и показване на информационен екран за хода на изпълнение
             FrmInfoEkran frmInfoEkran = new FrmInfoEkran("Осигурителен доход 'Аванс'", new SpravkaMetod(this.OsdAvans), new object[]
             {
