@@ -64,7 +64,7 @@ namespace Zaplati.VedRecap
                         {
                             // Employer-side TIP_55 totals share the single key (35, 0) in
                             // UDRRAB_Vsichko.
-                            rekap[RekElementi.UDRRAB_Vsichko, kgp_nom, new RekaptDanniKliuch(35, 0)].suma+=udrRabsum;
+                            rekap[RekElementi.UDRRAB_Vsichko, kgp_nom, new RekaptDanniKliuch(35, 0)].suma+=rdVal.suma;
                         }
                     }
                     else
