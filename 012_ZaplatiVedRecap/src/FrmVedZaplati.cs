@@ -684,7 +684,7 @@ namespace Zaplati.VedRecap
             this.ckbPokajiStaj.Enabled = this.rbFishove.Checked;
             // Switching the report type puts back the last payment date; a top-up defaults to
             // today.
-            this.eData.Text = this.dataPoslednaVed.ToString("dd-MM-yyyy");
+            this.eData.Text = this.dataPoslednaVed != Konstanti.NullDate ? this.dataPoslednaVed.ToString("dd-MM-yyyy") : "";
             if (this.rbPalna.Checked) this.iTip = 0;
             else if (this.rbFishove.Checked) this.iTip = 1;
             else if (this.rbKratka.Checked) this.iTip = 2;
@@ -792,7 +792,7 @@ namespace Zaplati.VedRecap
             // This name differs from the one Vedomost writes ("EmZap.ref") only in case. Windows
             // file names ignore case, so both name the same file, relative to the current
             // directory.
-            string vedName = this.ckbEmail.Checked ? "Emzap.ref" : "Zaplati.ref";
+            string vedName = this.ckbEmail.Checked && this.ckbEmail.Enabled ? "Emzap.ref" : "Zaplati.ref";
             if (this.rbPodrobna.Checked)
             {
                 // VedomostPodrobna takes the list, the option bits, the month, the department
@@ -1685,7 +1685,7 @@ namespace Zaplati.VedRecap
             List<int> lstUdr = new List<int>();
             for (int i = 0; i < kc.Count; i++)
             {
-                if (worker.CancellationPending) { e.Cancel = true; return; }
+                if (worker.CancellationPending) { e.Cancel = true; workbook.Saved = true; excel.Quit(); Thread.CurrentThread.CurrentCulture = oldCI; return; }
                 worker.ReportProgress((int)(((Single)(i + 1) / kc.Count) * 100), kc[i]);
                 Application.DoEvents();
 
@@ -1805,7 +1805,7 @@ namespace Zaplati.VedRecap
                 if (!dicSchet.ContainsKey(kc[i].kadID)) continue;
                 Schetovodna s = dicSchet[kc[i].kadID];
                 trow++;
-                if (worker.CancellationPending) { e.Cancel = true; return; }
+                if (worker.CancellationPending) { e.Cancel = true; workbook.Saved = true; excel.Quit(); Thread.CurrentThread.CurrentCulture = oldCI; return; }
                 worker.ReportProgress((int)(((Single)(i + 1) / kc.Count) * 100), kc[i]);
                 Application.DoEvents();
 
