@@ -2207,9 +2207,9 @@ namespace Zaplati.VedRecap
 
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@id", SqlDbType.Int).Direction = ParameterDirection.Output;
-            cmd.Parameters.AddWithValue("@zveno", sZveno);
-            // Unlike Zaredi and ObnoviDB, the full DateTime is passed, time included, and a null
-            // department is passed as is.
+            cmd.Parameters.AddWithValue("@zveno", sZveno ?? "");
+            // Unlike Zaredi and ObnoviDB, the full DateTime is passed, time included. A null
+            // department is passed as an empty string, as they do.
             cmd.Parameters.AddWithValue("@mesec", dRabMesec);
             cmd.Parameters.AddWithValue("@kor", bKorekcii ? 1 : 0);
             cmd.Parameters.AddWithValue("@rodeni", (int)eRodeni);
