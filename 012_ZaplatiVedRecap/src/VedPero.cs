@@ -131,7 +131,8 @@ namespace Zaplati.VedRecap
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return unchecked((iKod * 31 + (bNach ? 1 : 0)) * 31 +
+				(csVedomost != null ? csVedomost.vedID.GetHashCode() : 0));
 		}
 		#endregion
 
