@@ -31,7 +31,7 @@ namespace Zaplati {
 				if (config==null) {
 					patArhiv = "";
 				} else {
-					patArhiv = config.Stoinosti["patArhiv"].Value;
+					patArhiv = config.Stoinosti["patArhiv"] == null ? "" : config.Stoinosti["patArhiv"].Value;
 				}
 			}
 
@@ -322,15 +322,15 @@ namespace Zaplati {
 				return;
 			}
 
-			if (zad == 0 || zad == 1) {
-				// Only the backup modes store the folder. A restore leaves the saved path
-				// unchanged.
-				nastr.patArhiv = Path.GetFullPath(ePat.Text);
-				nastr.Zapazvane();
-			}
-
-			bStart.Enabled = false;
 			try {
+				if (zad == 0 || zad == 1) {
+					// Only the backup modes store the folder. A restore leaves the saved path
+					// unchanged.
+					nastr.patArhiv = Path.GetFullPath(ePat.Text);
+					nastr.Zapazvane();
+				}
+
+				bStart.Enabled = false;
 				if (zad == 0) {
 					dir = ePat.Text;
 					// A trailing backslash is not doubled: "D:\Arh\" and "D:\Arh" both give
