@@ -1455,7 +1455,7 @@ namespace Zaplati
 				fDoc.Text = imeFile;
 				fDoc.Show();
 
-				if (ckbSpisak.Checked)
+				if (ckbSpisak.Checked && !(rbOsigAvansTek.Checked || rbOsigZap.Checked || rbOsigAvansSled.Checked))
 				{
 					Zaplati.Pechat.FrmDocument fDocSpisak = new Zaplati.Pechat.FrmDocument(FrmBezkSpisak.sRefFN, Encoding.GetEncoding(iEncCodePage));
 					fDocSpisak.MdiParent = Owner;
