@@ -90,18 +90,21 @@ namespace Zaplati
 			sGSM = eGSM.Text;
 
 			bsNasm.DataSource = new NasmCollection();
-			// The district list is picked from cbNasm's text as it stands right after binding
-			// bsNasm, before FillForm puts the stored town in. Keep this town-to-collection
+			// Loaded before FillForm so the controls show the stored values.
+			dRab = new DanniRab();
+			dRab.LoadFromDB();
+			// The district list is picked from the stored town, before FillForm puts it into
+			// cbNasm. Keep this town-to-collection
 			// mapping in step with cbNasm_Leave.
-			if (cbNasm.Text == "София")
+			if (dRab.nasm == "София")
 			{
 				bsRaioni.DataSource = new RaioniCollection(1);
 			}
-			else if (cbNasm.Text == "Пловдив")
+			else if (dRab.nasm == "Пловдив")
 			{
 				bsRaioni.DataSource = new RaioniCollection(2);
 			}
-			else if (cbNasm.Text == "Варна")
+			else if (dRab.nasm == "Варна")
 			{
 				bsRaioni.DataSource = new RaioniCollection(3);
 			}
@@ -110,9 +113,6 @@ namespace Zaplati
 				bsRaioni.DataSource = new RaioniCollection(0);
 			}
 			 
-			// Loaded before FillForm so the controls show the stored values.
-			dRab = new DanniRab();
-			dRab.LoadFromDB();
 			// FillForm's assignments run the TextChanged filters. A stored value with a character
 			// the filter rejects is replaced by the text captured above.
 			FillForm();
@@ -323,7 +323,7 @@ namespace Zaplati
 		}
 		/// <summary>
 		/// Acts at most once per Enter. The district list is rebuilt only when the town text
-		/// changed, but the district position returns to the first entry on every such Leave.
+		/// changed, and only then does the district position return to the first entry.
 		/// </summary>
 		private void cbNasm_Leave(object sender, EventArgs e)
 		{
@@ -351,8 +351,8 @@ namespace Zaplati
 				{
 					bsRaioni.DataSource = new RaioniCollection(0);
 				}
+				bsRaioni.Position = 0;
 			}
-			bsRaioni.Position = 0;
 		}
 
 		/// <summary>
