@@ -78,8 +78,11 @@ namespace Zaplati
             }
             // Tag holds the record Id, set when the row is added.
             ZPClasses.Dlajnost D = new ZPClasses.Dlajnost(Int32.Parse(lstDlaj.SelectedItems[0].Tag.ToString()));
-            D.IztriiDB(null);
-            lstDlaj.SelectedItems[0].Remove();
+            // IztriiDB shows the database error itself; the row stays when it fails.
+            if (D.IztriiDB(null))
+            {
+                lstDlaj.SelectedItems[0].Remove();
+            }
         }
         private void FrmDlajnosti_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
@@ -124,6 +127,7 @@ namespace Zaplati
                 if (lTekDlajnost.Text.Substring(15) == lstDlaj.SelectedItems[0].SubItems[dl_ime.Index].Text)
                 {
                     lTekDlajnost.Text = "Тек. длъжност: " + eIme.Text;
+                    novaDlajnost = eIme.Text;
                 }
                 ZPClasses.Dlajnost D = new ZPClasses.Dlajnost(Int32.Parse(lstDlaj.SelectedItems[0].Tag.ToString()), eIme.Text, Int32.Parse(cbKat.Text.Remove(2)));
                 if (D.ObnoviDB(null))
