@@ -517,6 +517,9 @@ namespace Zaplati
                 {
                     if ((MessageBox.Show(this, "Потребителят няма да има достъп до нито едно предприятие!", Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning)) == DialogResult.Cancel)
                     {
+                        cbPotrebitel.SelectedIndexChanged -= cbPotrebitel_SelectedIndexChanged;
+                        cbPotrebitel.SelectedItem = potrebitel;
+                        cbPotrebitel.SelectedIndexChanged += cbPotrebitel_SelectedIndexChanged;
                         return;
                     }
                 }
@@ -565,6 +568,7 @@ namespace Zaplati
             Promqna(false);
 
             potrebitel = cbPotrebitel.Text;
+            predpriqtie = null;
         }
 
         private void Promqna(bool promqna)
@@ -724,6 +728,11 @@ namespace Zaplati
             if (cbPotrebitel.SelectedIndex == -1)
             {
                 MessageBox.Show(this, "Няма избран потребител!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            if (predpriqtie == null)
+            {
                 return;
             }
 
