@@ -504,6 +504,12 @@ namespace Zaplati
                     this.arrGrafik.Add(this.novGr);
                     this.lstGrafik.SelectedIndex = this.lstGrafik.Items.Add(this.novGr.ime);
                 }
+                else
+                {
+                    // DobaviDB has shown the error; the new template stays unsaved and marked.
+                    this.bNovSh.FlatStyle = FlatStyle.Flat;
+                    return;
+                }
                 this.novGr = null;
             }
             else
