@@ -401,6 +401,7 @@ namespace Zaplati {
                     }
                     else {
                         clPera.RemoveAt(i);
+                        i--;
                     }
                 }
             }
