@@ -157,7 +157,7 @@ namespace Zaplati {
             if ((this.eFile.Text == "") || ((this.eGodina.Text == "") || !int.TryParse(this.eGodina.Text, out year))) {
                 base.DialogResult = DialogResult.None;
             } else {
-                if (string.IsNullOrEmpty(this.sIzbranFile)) {
+                if (string.IsNullOrEmpty(this.sIzbranFile) || (this.sIzbranFile != this.eFile.Text)) {
                     this.sIzbranFile = this.eFile.Text;
                 }
                 if (!System.IO.File.Exists(this.sIzbranFile)) {
