@@ -499,9 +499,10 @@ namespace Zaplati
 					return false;
 				}
 			}
+			float rabDen;
 			if (this.eRabDen.Text == "")
 				k[0].prodRabDen = 0;
-			else k[0].prodRabDen = float.Parse(this.eRabDen.Text);
+			else k[0].prodRabDen = float.TryParse(this.eRabDen.Text, out rabDen) ? rabDen : 0;
 			if (this.ePalenRabDen.Text == "")
 				k.palenRabDen = 0;
 			else k.palenRabDen = float.Parse(this.ePalenRabDen.Text);
@@ -682,7 +683,7 @@ namespace Zaplati
 			Global.CurrentKadIx = Global.kadList.IndexOf(k[0].KadID);
 			// After saving, the accounting rows of the loaded employee are reset for the working
 			// month.
-			for (int i = Global.kad.schet[0].schetID; i < Global.kad.schet.Count; i++) {
+			for (int i = 0; i < Global.kad.schet.Count; i++) {
 				Schetovodna.ResetSmqtaneSchet(Global.kad.schet[i].schetID, Global.rabMesec);
 			}
 			//Включвай бутона за уволнение!
