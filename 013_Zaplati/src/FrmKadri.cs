@@ -163,6 +163,8 @@ namespace Zaplati
             // the current month.
             bRaznesiStaj.Visible = (Global.rabMesec.Ticks < Global.tekMesec.Ticks) ? true : false;
             cDataPromqna = tmpKad.dataPromqna;
+            // Whether the form showed another employee until now (nothing yet on the first fill).
+            bool drugKadar = fKad == null || fKad.KadID != Global.kad.kadID;
             // Edits are made on a clone, so the record in the collection is untouched until it is
             // saved.
             fKad = tmpKad.Clone();
@@ -171,8 +173,9 @@ namespace Zaplati
                 grafik = fKad.OwnerCollection.grafik;
             }
             // The warning depends on the globally selected employee, not on tmpKad, and shows each
-            // time the form is filled, including each change of the selected record.
-            if (Global.kad.kadID > -1 && Global.kad.nuCollection.Count == 0)
+            // time another employee is filled in. A refill of the same one (as when the form is
+            // activated again on closing the warning) does not repeat it.
+            if (drugKadar && Global.kad.kadID > -1 && Global.kad.nuCollection.Count == 0)
             {
                 MessageBox.Show("Не е въведена дата на назначаване!", "Кадрова информация",
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
