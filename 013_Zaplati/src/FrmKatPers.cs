@@ -300,9 +300,10 @@ namespace Zaplati
 		private void lstKat_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			// Right-click selects the row under the pointer so the context menu acts on it; a
-			// click below the last row gives -1, which clears the selection, so delete then does
-			// nothing.
-			lstKat.SelectedIndex = lstKat.IndexFromPoint(e.Location);
+			// click below the last row gives NoMatches, taken as -1, which clears the selection, so
+			// delete then does nothing.
+			int idx = lstKat.IndexFromPoint(e.Location);
+			lstKat.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
 		}
 
 		private void bZapazi_Click(object sender, System.EventArgs e)
