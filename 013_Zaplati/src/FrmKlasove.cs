@@ -161,7 +161,8 @@ namespace Zaplati
 
         /// <summary>
         /// Saves the selected or typed percentage. It inserts a new record unless both the years
-        /// and the category were picked from the lists, in which case it updates the existing one.
+        /// and the category were picked from the lists and the grid already holds a value for that
+        /// pair, in which case it updates the existing one.
         /// </summary>
         private void bZapazi_Click(object sender, System.EventArgs e)
         {
@@ -198,6 +199,13 @@ namespace Zaplati
                 katI = int.Parse(cbKat.Items[cbKat.SelectedIndex].ToString());
             }
             else vseKorekciq = false;
+            // A pair picked from the lists may still have no record; its grid cell is then empty.
+            if (vseKorekciq)
+            {
+                System.Windows.Forms.ListViewItem itemK = lstKlasove.Items["nad" + stajD.ToString()];
+                System.Windows.Forms.ColumnHeader colK = lstKlasove.Columns["kat" + katI.ToString()];
+                if (itemK == null || colK == null || itemK.SubItems.Count <= colK.Index || itemK.SubItems[colK.Index].Text == "") vseKorekciq = false;
+            }
 
             decimal procentD = 0;
             // A blank or non-numeric percentage stops the save, and nothing is written.
