@@ -277,9 +277,10 @@ namespace Zaplati
         private void lstKV_MouseDown(object sender, MouseEventArgs e)
         {
             // Selecting the item under the cursor first makes the context menu act on the clicked
-            // row. A click on empty space returns -1, which clears the selection, so a delete does
-            // nothing.
-            lstKV.SelectedIndex = lstKV.IndexFromPoint(e.Location);
+            // row. A click on empty space returns NoMatches, taken as -1, which clears the
+            // selection, so a delete does nothing.
+            int idx = lstKV.IndexFromPoint(e.Location);
+            lstKV.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
         }
 
         private void bZapazi_Click(object sender, EventArgs e)
@@ -295,9 +296,9 @@ namespace Zaplati
                     this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            if (nomer > 9)
+            if (nomer < 1 || nomer > 9)
             {
-                MessageBox.Show(this, "Въвели сте номер на квалификационна група по-голям от 9!\n", 
+                MessageBox.Show(this, "Номерът на квалификационната група трябва да е от 1 до 9!\n", 
                     this.Text, MessageBoxButtons.OK, MessageBoxIcon.Question);
                 return;
             }
