@@ -560,6 +560,7 @@ namespace Zaplati
 			bool bIzmBlokirana = Global.prava.LSRedak;
 			eKod.Enabled = eIme.Enabled = cbTip.Enabled = bNasochi.Enabled = bIzmBlokirana;
 			bIzberi.Enabled = bIztrii.Enabled = bZapazi.Enabled = bIzmBlokirana;
+			bInc.Enabled = bDec.Enabled = bIzmBlokirana;
 			stypka = (int)nudStypka.Value;
 		}
 
@@ -697,15 +698,15 @@ namespace Zaplati
 			if ((((LS_pole)item.Tag).flags & 1) > 0)
 		       cbTip.Enabled = false;
 			else
-				cbTip.Enabled = true;
+				cbTip.Enabled = Global.prava.LSRedak;
 			if ((((LS_pole)item.Tag).flags & 2) > 0)
 				eIme.Enabled = false;
 			else
-				eIme.Enabled = true;
+				eIme.Enabled = Global.prava.LSRedak;
 			// Flag bit 4 blocks linking to a nomenclature. The button stays off unless exactly one
 			// unblocked field is selected.
 			if ((((LS_pole)item.Tag).flags & 4) == 0)
-				bNasochi.Enabled = true;
+				bNasochi.Enabled = Global.prava.LSRedak;
 		}
 
 		private void bNasochi_Click(object sender, EventArgs e)
@@ -944,7 +945,8 @@ namespace Zaplati
 
 		private void menuIztrii_Click(object sender, EventArgs e)
 		{
-			bIztrii_Click(sender, e);
+			if (Global.prava.LSRedak)
+				bIztrii_Click(sender, e);
 		}
 
 		private void bZatvori_Click(object sender, EventArgs e)
@@ -1008,6 +1010,7 @@ namespace Zaplati
 			}
 			catch (Exception)
 			{
+				Conn.Dispose();
 				return;
 			}
 			lstPoleta.BeginUpdate();
@@ -1071,6 +1074,7 @@ namespace Zaplati
 				catch (Exception) { try { trans.Rollback(); } catch (Exception) { } }
 			}
 			lstPoleta.EndUpdate();
+			Conn.Dispose();
 			lstPoleta.Focus();
 		}
 			
@@ -1095,6 +1099,7 @@ namespace Zaplati
 			}
 			catch (Exception)
 			{
+				Conn.Dispose();
 				return;
 			}
 			lstPoleta.BeginUpdate();
@@ -1157,6 +1162,7 @@ namespace Zaplati
 				catch (Exception) { try { trans.Rollback(); } catch (Exception) { } }
 			}
 			lstPoleta.EndUpdate();
+			Conn.Dispose();
 			lstPoleta.Focus();
 		}
 
