@@ -356,6 +356,8 @@ namespace Zaplati
 				{
 					// Each line is "code,value"; any fields after the second are ignored.
 					string[]	splittedData = lineData.Split(',');
+					if (splittedData.Length < 2)
+						continue;
 					lInfo.Text = splittedData[0];
 					// Lets lInfo repaint with the current code during the loop.
 					Application.DoEvents();
