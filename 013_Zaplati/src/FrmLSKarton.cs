@@ -559,7 +559,7 @@ namespace Zaplati
         {
             // Index 0 is the add-new entry. It opens the nomenclature editor, reloads the values,
             // and reselects the previous text, or the first real entry (index 1) if that text is
-            // gone. The scroll position is kept across the modal dialog.
+            // gone and one exists. The scroll position is kept across the modal dialog.
             if (cbDanni.SelectedIndex == 0)
             {
                 topIx = lstPoleta.TopItem.Index;
@@ -569,7 +569,7 @@ namespace Zaplati
                 ((LS_pole)redItem.Tag).iztochnik.nomenklatura.PopalniSpisakStoinosti(
                     cbDanni.Items, ((LS_pole)redItem.Tag).iztochnik.poleIx);
                 int ix = cbDanni.FindStringExact(selItem);
-                if (ix < 1) cbDanni.SelectedIndex = 1;
+                if (ix < 1) cbDanni.SelectedIndex = cbDanni.Items.Count > 1 ? 1 : -1;
                 else cbDanni.SelectedIndex = ix;
                 lstPoleta.TopItem = lstPoleta.Items[topIx];
             }
