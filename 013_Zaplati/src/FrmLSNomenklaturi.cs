@@ -177,12 +177,20 @@ namespace Zaplati
                 }
             }
 
+            List<int> indeksiNom = new List<int>();
             foreach (DataGridViewRow dgvr in dgvNom.SelectedRows)
             {
+                indeksiNom.Add(dgvr.Index);
+            }
+            indeksiNom.Sort();
+            indeksiNom.Reverse();
+
+            foreach (int idx in indeksiNom)
+            {
                 // A row leaves the list only when its database delete returns true.
-                if (nomenklaturi[dgvr.Index].IztriiDB(null))
+                if (nomenklaturi[idx].IztriiDB(null))
                 {
-                    nomenklaturi.RemoveAt(dgvr.Index);
+                    nomenklaturi.RemoveAt(idx);
                 }
             }
 
@@ -232,11 +240,19 @@ namespace Zaplati
                 }
             }
 
+            List<int> indeksiDanni = new List<int>();
             foreach (DataGridViewRow dgvr in dgvNomDanni.SelectedRows)
             {
-                if (nomDanni[dgvr.Index].IztriiDB(null))
+                indeksiDanni.Add(dgvr.Index);
+            }
+            indeksiDanni.Sort();
+            indeksiDanni.Reverse();
+
+            foreach (int idx in indeksiDanni)
+            {
+                if (nomDanni[idx].IztriiDB(null))
                 {
-                    nomDanni.RemoveAt(dgvr.Index);
+                    nomDanni.RemoveAt(idx);
                 }
             }
 
