@@ -47,8 +47,9 @@ namespace Zaplati
                     Snimka sn = new Snimka();
                     sn.opisanie = readData[1].ToString();
                     using (MemoryStream mem = new MemoryStream((byte[])readData[2]))
+                    using (Image tmp = Image.FromStream(mem))
                     {
-                        sn.img = Image.FromStream(mem);
+                        sn.img = new Bitmap(tmp);
                     }
                     sn.id = (int)readData[0];
 
@@ -258,7 +259,7 @@ namespace Zaplati
                 
                 // The values are given without column names, so they must follow the table's
                 // column order.
-                cmdInsertSnimation.CommandText = string.Format("insert into ls_snimka values({0}, @opisanie, @bytes)", Global.kad.kadID);
+                cmdInsertSnimation.CommandText = string.Format("insert into ls_snimka values({0}, @opisanie, @bytes); select scope_identity()", Global.kad.kadID);
                 cmdInsertSnimation.Parameters.AddWithValue("@opisanie", (object)opisanie ?? DBNull.Value);
                 cmdInsertSnimation.Parameters.Add("@bytes", SqlDbType.VarBinary);
                 cmdInsertSnimation.Parameters["@bytes"].Value = bytes.ToArray();
@@ -266,11 +267,8 @@ namespace Zaplati
                 try
                 {
                     conn.Open();
-                    cmdInsertSnimation.ExecuteNonQuery();
-
-                    // ident_current returns a numeric value, so it is unboxed as decimal before
+                    // scope_identity returns a numeric value, so it is unboxed as decimal before
                     // narrowing to int. A null result leaves id at -1.
-                    cmdInsertSnimation.CommandText = "select ident_current('ls_snimka')";
                     object retval = cmdInsertSnimation.ExecuteScalar();
                     if (retval != null) id = (int)((decimal)retval);
                 }
