@@ -128,8 +128,8 @@ namespace Zaplati
 			#region IComparable Members
 
 			/// <summary>
-			/// Rows sort by unit code first. Within a unit, two filled rows with the same dl_id
-			/// sort by slNo, and all other rows sort by post number.
+			/// Rows sort by unit code first. Within a unit, rows sort by post number and then
+			/// by slNo.
 			/// </summary>
 			public int CompareTo(object obj)
 			{
@@ -139,7 +139,7 @@ namespace Zaplati
 
 				if (rs.podelenie == podelenie)
 				{
-					if (dl_id == rs.dl_id && slNo != "" && rs.slNo != "")
+					if (dl_nomer == rs.dl_nomer)
 						return slNo.CompareTo(rs.slNo);
 					else
 						return dl_nomer.CompareTo(rs.dl_nomer);
@@ -258,7 +258,7 @@ namespace Zaplati
 							"(select max(k_data_promqna) from kadri where kadri.kad_id = k.kad_id and " +
 								"k_data_promqna between '{0}' and '{1}') and " +
 							"kad_id in (select kad_id from kad_naz_uvo where kad_naz_uvo.kad_id = k.kad_id and k.k_data_promqna >= kad_naz_uvo.knu_data_ot and k.k_data_promqna <= kad_naz_uvo.knu_data_do)) or " +
-						   "k_slno is NULL " +
+						   "(k_slno is NULL and pod_shifar like @zveno + cast('%' as nvarchar(1))) " +
 						"order by pod_shifar, pdl_nom, k_slno";
 
 					// The history window runs from the first of the chosen month to the chosen
@@ -332,8 +332,10 @@ namespace Zaplati
 						// person has none.
 						if (!sqlReader.IsDBNull(sqlReader.GetOrdinal("dl_id")))
 							dl_id = (int)sqlReader["dl_id"];
-						else
+						else if (!sqlReader.IsDBNull(sqlReader.GetOrdinal("pdl_id")))
 							dl_id = (int)sqlReader["pdl_id"];
+						else
+							dl_id = 0;
 
 						// A person row is written when there is no post, when the post differs
 						// from the last one filled, or when slots remain. lsKad stops a person
@@ -390,7 +392,7 @@ namespace Zaplati
 
 								rs.dl_id = dl_id;
 								sqlCom2.CommandText = "select dl_ime from dlajnosti where dl_id = " + rs.dl_id;
-								rs.dlajnost = sqlCom2.ExecuteScalar().ToString();
+								rs.dlajnost = Convert.ToString(sqlCom2.ExecuteScalar());
 								rs.dl_nomer = d;
 
 								if (!sqlReader.IsDBNull(sqlReader.GetOrdinal("kad_id")))
@@ -431,7 +433,7 @@ namespace Zaplati
 									int bd = 1;
 									// Service is converted to decimal years. For example, 10
 									// years, 6 months and 73 days gives 10 + 6/12 + 73/365 = 10.7.
-									decimal staj = (int)sqlReader["k_tr_staj_god"] + (decimal)(int)sqlReader["k_tr_staj_mes"] / 12 + (decimal)(int)sqlReader["k_tr_staj_dni"] / 365;
+									decimal staj = sqlReader.IsDBNull(sqlReader.GetOrdinal("k_tr_staj_god")) ? 0m : (int)sqlReader["k_tr_staj_god"] + (decimal)(int)sqlReader["k_tr_staj_mes"] / 12 + (decimal)(int)sqlReader["k_tr_staj_dni"] / 365;
 									rs.procentKlas = prk.Procent(staj, bd);
 
 									// The bonus is rounded to cents, away from zero, before it is
@@ -446,7 +448,7 @@ namespace Zaplati
 									// For rows without a person, the first digit of the post's
 									// NKPD code selects the threshold group. If that character is
 									// not a digit, the threshold stays 0.
-									if (int.TryParse(sqlReader["pdl_nkpd"].ToString().Substring(0, 1), out n))
+									if (sqlReader["pdl_nkpd"].ToString() != "" && int.TryParse(sqlReader["pdl_nkpd"].ToString().Substring(0, 1), out n))
 										rs.minOsd = dicMinPrag[oidKod][n];
 								}
 
@@ -633,7 +635,7 @@ namespace Zaplati
 						// column.
 						dgv.Rows.Add("", "", "", "", 
 							poducet, "", "", 
-							pofinil.ToString("0.00"), "", "", pofinit.ToString("0.00"), 
+							pofinil.ToString("0.00"), "", "", "", pofinit.ToString("0.00"), 
 							(pofinil + pofinit).ToString("0.00"));
 						dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 					}
@@ -671,7 +673,7 @@ namespace Zaplati
 			dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 			dgv.Rows.Add("", "", "", "", 
 				poducet, "", "", 
-				pofinil.ToString("0.00"), "", "", pofinit.ToString("0.00"),
+				pofinil.ToString("0.00"), "", "", "", pofinit.ToString("0.00"),
 				(pofinil + pofinit).ToString("0.00"));
 			dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 
@@ -680,7 +682,7 @@ namespace Zaplati
 			pocfinb += pofinit;
 			dgv.Rows.Add("", "Общо:", "", "",
 				pocel, "", "",
-				pocfinl.ToString("0.00"), "", "", pocfinb.ToString("0.00"),
+				pocfinl.ToString("0.00"), "", "", "", pocfinb.ToString("0.00"),
 				(pocfinl + pocfinb).ToString("0.00"));
 		}
 
