@@ -93,7 +93,7 @@ namespace Zaplati
 			if (this.lstNK.SelectedIndex == -1) return;
 			if (e.KeyCode == Keys.Delete) 
 			{
-				if (MessageBox.Show(this, "Сигурни ли сте, че искате да изтриете код " + this.eKod.Text + " от номенклатурата?", this.Text, 
+				if (MessageBox.Show(this, "Сигурни ли сте, че искате да изтриете код " + this.lstNK.SelectedItem.ToString().Remove((this.sTip == "nkid" ? 4 : 8)) + " от номенклатурата?", this.Text, 
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) 
 				{
 					string s = "";
@@ -132,7 +132,8 @@ namespace Zaplati
 
 		private void lstNK_MouseDown(object sender, MouseEventArgs e)
 		{
-			this.lstNK.SelectedIndex = this.lstNK.IndexFromPoint(e.Location);
+			int idx = this.lstNK.IndexFromPoint(e.Location);
+			this.lstNK.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
 			if (this.lstNK.SelectedIndex == -1) 
 			{
 				this.eIme.Text = "";
@@ -141,7 +142,9 @@ namespace Zaplati
 			}
 			// Set the name before the code: the name's TextChanged clears eKod, so the reverse
 			// order would leave the code empty.
+			int izbranIx = this.lstNK.SelectedIndex;
 			this.eIme.Text = this.lstNK.SelectedItem.ToString().Substring(10);
+			this.lstNK.SelectedIndex = izbranIx;
 			this.eKod.Text = 
 				this.lstNK.SelectedItem.ToString().Remove((this.sTip == "nkpd" ? 8 : 4)); 
 		}
@@ -275,13 +278,15 @@ namespace Zaplati
 
 		private void lstNK_KeyDown(object sender, KeyEventArgs e)
 		{
-			// Delete, Enter and Escape keep their own handling; other keys build the search prefix
-			// and are kept from the list.
-			if (e.KeyCode != Keys.Return && e.KeyCode != Keys.Delete && e.KeyCode != Keys.Escape)
+			// Letter, digit and space keys build the search prefix and are kept from the list;
+			// other keys keep their own handling.
+			bool cifraNum = e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9;
+			if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9)
+				|| cifraNum || e.KeyCode == Keys.Space)
 			{
 				this.PressTimer.Stop();
 				this.PressTimer.Start();
-				this.sZaTarsene = this.sZaTarsene + ((char)e.KeyData).ToString();
+				this.sZaTarsene = this.sZaTarsene + (cifraNum ? (char)('0' + (e.KeyCode - Keys.NumPad0)) : (char)e.KeyCode).ToString();
 				if (this.tarseneIx == -1)
 				{
 					this.tarseneIx = 0;
