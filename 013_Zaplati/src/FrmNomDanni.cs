@@ -54,6 +54,7 @@ namespace Zaplati
             this.dgvStoinosti.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.dgvStoinosti.AllowUserToDeleteRows = false;
             this.dgvStoinosti.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvStoinosti.Location = new System.Drawing.Point(12, 12);
             this.dgvStoinosti.MultiSelect = false;
