@@ -666,6 +666,7 @@ namespace Zaplati
 				lbOtsastviq.Items.Clear();
 				lSlNo.Text = lIme.Text = lDlajnost.Text = "";
 				lRabMesec.Text = Global.rabMesec.ToString("MMM,yyyyг.");
+				bStariSumi.Enabled = bPOMG.Enabled = bDopPril.Enabled = false;
 
 				kad = null; 
 				return;
@@ -807,7 +808,9 @@ namespace Zaplati
 				// Order matters here. Prisastvie clears the range and trims overlapping periods,
 				// OpredeliDni marks the days, and SetOtrDni writes the calendar back into kad.
 				// GetDniOtsastvie reads kad, so calling it earlier would count the old days.
+				DanniOtsastvie predDanni = Predishen >= 0 ? arrOts[Predishen] : null;
 				Prisastvie( dtpOt.Value, dtpDo.Value );
+				Predishen = predDanni == null ? -1 : arrOts.IndexOf( predDanni );
 				ckOtsastviq.OpredeliDni( danni.otData, danni.doData, kodPero );
 				kad.SetOtrDni( ckOtsastviq.MesecDni );
 				danni.dniMes = kad.GetDniOtsastvie( danni.otData, danni.doData, kodPero );
@@ -824,6 +827,7 @@ namespace Zaplati
 						// A continuation extends the existing period instead of adding a second
 						// one.
 						arrOts[Predishen].doData = danni.doData;
+						arrOts[Predishen].dniMes = kad.GetDniOtsastvie( arrOts[Predishen].otData, arrOts[Predishen].doData, kodPero );
 					}
 					else
 					{
@@ -890,7 +894,9 @@ namespace Zaplati
 					if ( Global.rabMesec.Year >= 2007 )
 						danniOts.dnevnikZapis.kadID =  (int)Global.kad.kadID;
 
+					DanniOtsastvie predDanni = Predishen >= 0 ? arrOts[Predishen] : null;
 					Prisastvie( dtpOt.Value, dtpDo.Value );
+					Predishen = predDanni == null ? -1 : arrOts.IndexOf( predDanni );
 					ckOtsastviq.OpredeliDni( danniOts.otData, danniOts.doData, kodPero );
 
 					if ( arrOts.Count == 0 )
@@ -1052,8 +1058,8 @@ namespace Zaplati
                 }
 
                 // Коригиране DanniT25.DoData според otraboteni dni v grafika
-                if (arrStr[danniT25.doData.Day - 1].Contains("-") ||
-                   arrStr[danniT25.doData.Day - 1].Contains("="))
+                if (broiDni > 0 && (arrStr[danniT25.doData.Day - 1].Contains("-") ||
+                   arrStr[danniT25.doData.Day - 1].Contains("=")))
                   broiDni++;
                 while (dni < broiDni - 1 && danniT25.doData < danniOts.doData)
                 {
@@ -1127,7 +1133,9 @@ namespace Zaplati
 
         if ( otsastvie.PokajiDialog( danniMG, this ) == DialogResult.OK )
 				{
+					DanniOtsastvie predDanni = Predishen >= 0 ? arrOts[Predishen] : null;
 					Prisastvie( dtpOt.Value, dtpDo.Value );
+					Predishen = predDanni == null ? -1 : arrOts.IndexOf( predDanni );
 
 					if ( arrOts.Count == 0 )
 					{
@@ -1136,12 +1144,11 @@ namespace Zaplati
 					}
 					else
 					{
-						if ( Predishen >= 0 )
+						if ( Predishen >= 0 && danniMG.nachaloParvBoln == NachaloPB )
 						{
 							// The earlier period is extended only when the dialog left its first
 							// day unchanged.
-							if (danniMG.nachaloParvBoln == NachaloPB)
-								arrOts[Predishen].doData = danniMG.doData;
+							arrOts[Predishen].doData = danniMG.doData;
 						}
 						else
 						{
@@ -1157,7 +1164,7 @@ namespace Zaplati
 					}
 					ckOtsastviq.OpredeliDni( danniMG.otData, danniMG.doData, kodPero );
 					kad.SetOtrDni( ckOtsastviq.MesecDni );
-					if( Predishen >= 0 )
+					if( Predishen >= 0 && danniMG.nachaloParvBoln == NachaloPB )
 						arrOts[Predishen].dniMes = kad.GetDniOtsastvie( arrOts[Predishen].otData, arrOts[Predishen].doData, kodPero );
 					else
 						danniMG.dniMes = kad.GetDniOtsastvie( danniMG.otData, danniMG.doData, kodPero );
@@ -1199,7 +1206,9 @@ namespace Zaplati
 
         if (otsastvie.PokajiDialog(danniNplOtp, this) == DialogResult.OK)
         {
+          DanniOtsastvie predDanni = Predishen >= 0 ? arrOts[Predishen] : null;
           Prisastvie(dtpOt.Value, dtpDo.Value);
+          Predishen = predDanni == null ? -1 : arrOts.IndexOf(predDanni);
 
           if (arrOts.Count == 0)
           {
@@ -1208,10 +1217,9 @@ namespace Zaplati
           }
           else
           {
-            if (Predishen >= 0)
+            if (Predishen >= 0 && danniNplOtp.nachaloParvBoln == NachaloPB)
             {
-              if (danniNplOtp.nachaloParvBoln == NachaloPB)
-                arrOts[Predishen].doData = danniNplOtp.doData;
+              arrOts[Predishen].doData = danniNplOtp.doData;
             }
             else
             {
@@ -1227,7 +1235,7 @@ namespace Zaplati
           }
           ckOtsastviq.OpredeliDni(danniNplOtp.otData, danniNplOtp.doData, kodPero);
           kad.SetOtrDni(ckOtsastviq.MesecDni);
-          if (Predishen >= 0)
+          if (Predishen >= 0 && danniNplOtp.nachaloParvBoln == NachaloPB)
             arrOts[Predishen].dniMes = kad.GetDniOtsastvie(arrOts[Predishen].otData, arrOts[Predishen].doData, kodPero);
           else
             danniNplOtp.dniMes = kad.GetDniOtsastvie(danniNplOtp.otData, danniNplOtp.doData, kodPero);
