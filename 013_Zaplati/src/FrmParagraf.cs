@@ -287,11 +287,12 @@ namespace Zaplati
                 if (rez == DialogResult.Cancel)
                     return;
             }
-            par = new Paragraf();
-            (new FrmNovParagraf(par)).ShowDialog(this);
+            var novPar = new Paragraf();
+            (new FrmNovParagraf(novPar)).ShowDialog(this);
             // An empty name after the dialog means no paragraph was created.
-            if (par.ime != "")
+            if (novPar.ime != "")
             {
+                par = novPar;
                 lstParPera.Items.Clear();
                 Promqna(true);
                 // Stops SelectedIndexChanged from loading the new, unsaved paragraph from the
