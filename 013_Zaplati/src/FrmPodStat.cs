@@ -57,6 +57,8 @@ namespace Zaplati
         private BindingSource bsDlajnost;
         private DataGridViewTextBoxColumn colNkpd;
         private bool bBlock;
+        private object delNom;
+        private object delDlId;
 		#endregion 2. Член-данни
 
 		#region 3. Методи
@@ -116,6 +118,7 @@ namespace Zaplati
             this.dgvDlajnosti.RowValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvDlajnosti_RowValidated);
             this.dgvDlajnosti.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dgvDlajnosti_EditingControlShowing);
             this.dgvDlajnosti.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.dgvDlajnosti_RowsRemoved);
+            this.dgvDlajnosti.Rows.CollectionChanged += new System.ComponentModel.CollectionChangeEventHandler(this.dgvDlajnosti_RowsCollectionChanged);
             // 
             // columnNo
             // 
@@ -299,6 +302,19 @@ namespace Zaplati
         }
 
         /// <summary>
+        /// Запомня данните на изтрития ред, преди RowsRemoved (Mono не вдига UserDeletingRow)
+        /// </summary>
+        private void dgvDlajnosti_RowsCollectionChanged(object sender, System.ComponentModel.CollectionChangeEventArgs e)
+        {
+            DataGridViewRow row = e.Element as DataGridViewRow;
+            if (e.Action == System.ComponentModel.CollectionChangeAction.Remove && row != null)
+            {
+                delNom = row.Cells[columnNo.Index].Value;
+                delDlId = row.Cells[columnDlaj.Index].Value;
+            }
+        }
+
+        /// <summary>
         /// Изтрива данните
         /// </summary>
         private void dgvDlajnosti_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
@@ -309,8 +325,8 @@ namespace Zaplati
             {
                 if (MessageBox.Show(this, "Сигурни ли сте, че искате да изтриете избрания ред?", this.Text,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    IztriiDlajnost(Convert.ToInt32(dgvDlajnosti[columnNo.Index, e.RowIndex].Value),
-                                   (int)dgvDlajnosti[columnDlaj.Index, e.RowIndex].Value);
+                    IztriiDlajnost(Convert.ToInt32(delNom),
+                                   (int)delDlId);
                 else
                     ZarediSpisak();
             }
