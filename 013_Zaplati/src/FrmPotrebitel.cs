@@ -197,10 +197,11 @@ namespace Zaplati
                 bZapazi_Click(sender, e);
             }
             if (cbPotrebitel.SelectedIndex == -1) return;
-            // eParola2 is assigned first. Setting eParola then fires eParola_TextChanged whenever
-            // its text actually changes, which empties eParola2, so the confirmation usually ends
+            // eParola is assigned first. Its TextChanged empties eParola2 only when the text
+            // actually changes, so eParola2 is then emptied here and the confirmation always ends
             // blank. The asterisks stand in for the password, which is never read back.
-            eParola.Text = eParola2.Text = "********";
+            eParola.Text = "********";
+            eParola2.Text = "";
             potrebitel = cbPotrebitel.Text;
             Promqna(false);
         }
@@ -275,7 +276,9 @@ namespace Zaplati
                     "set @pass = @parola\r\n" +
                     "set @cmd = 'alter login ' + quotename(@login) + ' with password = ' + quotename(@pass, '''')\r\n" +
                     "execute sp_executesql @cmd\r\n";
-                sqlComm.Parameters.AddWithValue("@potrebitel", potrebitel);
+                // From the save prompt the combo already shows the next entry, so the previous
+                // name held in potrebitel is used; otherwise the name shown in the combo.
+                sqlComm.Parameters.AddWithValue("@potrebitel", sender == cbPotrebitel ? potrebitel : cbPotrebitel.Text);
                 sqlComm.Parameters.AddWithValue("@parola", pass);
                 bNew = false;
             }
@@ -294,7 +297,7 @@ namespace Zaplati
                     "set @pass = @parola\r\n" +
                     "use zwinmaindb\r\n" +
                     "insert into potrebitel values(@potrebitel)\r\n" +
-                    "set @id = ident_current('potrebitel')\r\n" +
+                    "set @id = scope_identity()\r\n" +
                     "set @login = @potrebitel\r\n" +
                     "use master\r\n" +
                     "declare @cmd nvarchar (255)\r\n" +
