@@ -380,11 +380,10 @@ namespace Zaplati
                 {
                     ZarediPredpriqtie();
                     bPromqnaOid = false;
-                    return;
                 }
                 // A change from day 1 skips the per-employee recalculation. From a later day,
                 // every employee in krPoRed is recalculated from that day.
-                if (den > 1)
+                else if (den > 1)
                 {
                     // krPoRed and den arrive as param[0] and param[1] of PromqnaSchetovodni_OID.
                     new FrmInfoEkran("Промяна на ОИД", new SpravkaMetod(PromqnaSchetovodni_OID), krPoRed, den).ShowDialog(this);
