@@ -279,8 +279,9 @@ namespace Zaplati
 		private void lstNach_MouseDown(object sender, MouseEventArgs e)
 		{
 			// A right-click selects the row under the cursor, so the context menu acts on it. A
-			// click on empty space gives -1, and the delete handlers then do nothing.
-			lstNach.SelectedIndex = lstNach.IndexFromPoint(e.Location);
+			// click on empty space gives NoMatches, taken as -1, and the delete handlers then do nothing.
+			int idx = lstNach.IndexFromPoint(e.Location);
+			lstNach.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
 		}
 
         private void eImeNach_TextChanged(object sender, EventArgs e)
@@ -372,7 +373,8 @@ namespace Zaplati
 
 		private void lstUdr_MouseDown(object sender, MouseEventArgs e)
 		{
-			lstUdr.SelectedIndex = lstUdr.IndexFromPoint(e.Location);
+			int idx = lstUdr.IndexFromPoint(e.Location);
+			lstUdr.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
 		}
 
         private void eImeUdr_TextChanged(object sender, EventArgs e)
@@ -632,6 +634,7 @@ namespace Zaplati
             if (ofdImport.ShowDialog(this) != DialogResult.OK)
                 return;
             List<Pero> noviPera = new List<Pero>();
+            List<bool> naNach = new List<bool>();
             // Each line must be "code,type,name", for example "12,1,Bonus". Exactly three parts
             // are required, so a name cannot contain a comma. The file is read as Windows-1251.
             using (StreamReader sr = new StreamReader(ofdImport.FileName, Encoding.GetEncoding("Windows-1251")))
@@ -662,14 +665,18 @@ namespace Zaplati
                         case 1:
                         case 4:
                             noviPera.Add(new Pero(parts[2], (TIP_PERO)tip, kod, true, 0));
+                            naNach.Add(true);
                             break;
                         case 2:
                             noviPera.Add(new Pero(parts[2], (TIP_PERO)tip, kod, false, 0));
+                            naNach.Add(false);
                             break;
                         // Type 3 produces both an earning and a deduction with the same code.
                         case 3:
                             noviPera.Add(new Pero(parts[2], (TIP_PERO)tip, kod, true, 0));
+                            naNach.Add(true);
                             noviPera.Add(new Pero(parts[2], (TIP_PERO)tip, kod, false, 0));
+                            naNach.Add(false);
                             break;
                         default:
                             if (MessageBox.Show(this, "Неизвестен тип! Искате ли да продължите?",
@@ -691,11 +698,27 @@ namespace Zaplati
                     // All inserts share one transaction. If an exception skips Commit, closing the
                     // connection leaves nothing written.
                     SqlTransaction dbTran = dbConn.BeginTransaction();
-                    foreach (Pero pero in noviPera)
+                    List<int> dobaveni = new List<int>();
+                    for (int i = 0; i < noviPera.Count; ++i)
                     {
-                        pero.DobaviDB(dbTran);
+                        if (noviPera[i].DobaviDB(dbTran))
+                            dobaveni.Add(i);
                     }
                     dbTran.Commit();
+                    foreach (int i in dobaveni)
+                    {
+                        Pero pero = noviPera[i];
+                        if (naNach[i])
+                        {
+                            peraNach.Insert(lstNach.Items.Add(pero.palnoIme), pero);
+                            Pero.nachisleniq[pero.kodPero] = pero;
+                        }
+                        else
+                        {
+                            peraUdr.Insert(lstUdr.Items.Add(pero.palnoIme), pero);
+                            Pero.udrajki[pero.kodPero] = pero;
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
