@@ -624,7 +624,7 @@ namespace Zaplati
                         if (lstPera.Items.Count == 0 || lstPera.Items[0].ToString() != "Начисления:")
                         {   lstPera.Items.Insert(0, "Начисления:"); if (insIdx >= 0) insIdx++;   }
                         if (insIdx >= 0)
-                        {   lstPera.Items.Insert(insIdx, tekShablon.pera[i].pokajiDanni()); insIdx++;   }
+                        {   lstPera.Items.Insert(insIdx, new SchetPero(tekShablon.pera[i], tekShablon.pera[i].pokajiDanni(), "", false)); insIdx++;   }
                         else tekShablon.pera[i].DobaviVSpisak(lstPera.Items, false);
                     }
                     else
@@ -939,6 +939,7 @@ namespace Zaplati
         {
             if (tekShablon == null) return;
             tekShablon.rodeni = (FilterRodeni)cbRodeni.SelectedIndex;
+            Promqna(true);
         }
 
         private void eRedakIme_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
