@@ -954,7 +954,8 @@ namespace Zaplati {
             for (int i = 0; i < 14; i++) {
                 ssg[i].Zanuli();
             }
-            ssg.KopiraiDanni(clSsc[vsGodini.Value]);
+            ssg.KopiraiDanni(clSsc[ssg.godina]);
+            bPromqna = true;
             dgvSS.Invalidate();
         }
 
@@ -1076,7 +1077,7 @@ namespace Zaplati {
         private void FrmStariSumi_Activated(object sender, System.EventArgs e) {
             // The form reloads only in navigation mode, and only when the global current employee
             // differs from the one shown or a refresh of all forms is requested.
-            if (!bRazrTarsene || (ZPGlobal.Global.kad.kadID == clSsc.kadID && !ZPGlobal.Global.bOpresniFormi)) {
+            if (!bRazrTarsene || ZPGlobal.Global.kad == null || clSsc == null || (ZPGlobal.Global.kad.kadID == clSsc.kadID && !ZPGlobal.Global.bOpresniFormi)) {
                 return;
             }
             if (bPromqna && MessageBox.Show(this, "Данните са променени! Искате ли да ги запазите сега?", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
@@ -1100,6 +1101,15 @@ namespace Zaplati {
                 if (bPredishen.Enabled) {
                     if (e.Modifiers == Keys.Control) {
                         if (ZPGlobal.Global.CurrentKadIx > 0) {
+                            if (bPromqna) {
+                                DialogResult dlg = MessageBox.Show(this, "Данните са променени! Искате ли да ги запазите сега?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                                if (dlg == DialogResult.Yes) {
+                                    bZapazi_Click(sender, e);
+                                } else if (dlg == DialogResult.Cancel) {
+                                    e.Handled = true;
+                                    return;
+                                }
+                            }
                             ZPGlobal.Global.CurrentKadIx = 0;
                             if (ZPGlobal.Global.appSettings.pokajiUvolneni == 0) {
                                 while (ZPClasses.KadarCollection.IsUvo(ZPGlobal.Global.kadList[ZPGlobal.Global.CurrentKadIx].kadID, ZPGlobal.Global.rabMesec)) {
@@ -1120,6 +1130,15 @@ namespace Zaplati {
                 if (bSledvasht.Enabled) {
                     if (e.Modifiers == Keys.Control) {
                         if (ZPGlobal.Global.CurrentKadIx < ZPGlobal.Global.kadList.Count - 1) {
+                            if (bPromqna) {
+                                DialogResult dlg = MessageBox.Show(this, "Данните са променени! Искате ли да ги запазите сега?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                                if (dlg == DialogResult.Yes) {
+                                    bZapazi_Click(sender, e);
+                                } else if (dlg == DialogResult.Cancel) {
+                                    e.Handled = true;
+                                    return;
+                                }
+                            }
                             ZPGlobal.Global.CurrentKadIx = ZPGlobal.Global.kadList.Count - 1;
                             if (ZPGlobal.Global.appSettings.pokajiUvolneni == 0) {
                                 while (ZPClasses.KadarCollection.IsUvo(ZPGlobal.Global.kadList[ZPGlobal.Global.CurrentKadIx].kadID, ZPGlobal.Global.rabMesec)) {
