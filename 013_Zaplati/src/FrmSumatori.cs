@@ -501,15 +501,16 @@ namespace Zaplati
 
             if (ckbPens.Checked)
             {
+                bool bBilaPromqna = Text[Text.Length - 1] == '~';
                 // At most two summators may be marked for pension insurance. A summator already
                 // marked (t55 of 1 or more) may be re-checked even when two exist.
                 if (Sumator.broiT55() == 2 && new Sumator(iIzbranSum, true, Global.rabMesec).t55 < 1)
                 {
                     MessageBox.Show(this, "Не може да има повече от 2 суматора за пенсионно застраховане/осигуряване!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     // Unchecking fires this handler again, which disables the options and sets the
-                    // change mark. Promqna(false) below then clears the mark.
+                    // change mark. Promqna below then restores the mark as it was before.
                     ckbPens.Checked = false;
-                    Promqna(false);
+                    Promqna(bBilaPromqna);
                     return;
                 }
 
@@ -521,7 +522,7 @@ namespace Zaplati
                     {
                         MessageBox.Show(this, "В суматор за пенсионно застраховане/осигуряване могат да участват само пера от тип 55!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         ckbPens.Checked = false;
-                        Promqna(false);
+                        Promqna(bBilaPromqna);
                         return;
                     }
                 }
@@ -572,7 +573,7 @@ namespace Zaplati
                     break;
 
                 // Проверка дали е целочислен код
-                if (int.TryParse(sZaloga, out iZalogaPero) && iZalogaPero > 0)
+                if (int.TryParse(sZaloga, out iZalogaPero) && iZalogaPero > 0 && iZalogaPero < 1000)
                 {
                     // Ако кода е числов, проверяваме дали вече съществува суматор с него
                     if (new Sumator(iZalogaPero, true, Global.rabMesec).sum_id < 0)
