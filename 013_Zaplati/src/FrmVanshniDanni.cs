@@ -64,6 +64,7 @@ namespace Zaplati
             {
                 MessageBox.Show(this, "Файлът " + sIzbranFile + " не съществува!",
                     this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                sIzbranFile = null;
                 eFile.Focus();
                 this.DialogResult = DialogResult.None;
                 return;
@@ -221,7 +222,7 @@ namespace Zaplati
                     // field 2 must parse as int1 and field 3 as double2. For example, "123,20"
                     // stores double1 = 20, double2 = 0 and int1 = 0.
                     if (!decimal.TryParse(danni[1], out dZnak) ||
-                            danni.Length > 2 && (!int.TryParse(danni[2], out int1) ||
+                            danni.Length > 2 && (danni.Length < 4 || !int.TryParse(danni[2], out int1) ||
                                 !decimal.TryParse(danni[3], out double2)))
                         if (MessageBox.Show(this, red + "\n\nИскате ли да продължите?",
                             "Невалиден формат", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
