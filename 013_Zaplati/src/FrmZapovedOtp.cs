@@ -276,8 +276,8 @@ namespace Zaplati
         }
         
         /// <summary>
-        /// Fills one order-specific marker. Returns true when the marker was replaced, with text
-        /// and ix moved past its "-&gt;".
+        /// Fills one order-specific marker. Returns true when the marker was handled, with ix
+        /// moved past its "-&gt;" and text filled when the marker was replaced.
         /// </summary>
         bool ZapovedPole(string kod_text, ref string text, string maket, ref int ix, DanniOtsastvie danni, string zamestvast)
         {
@@ -402,7 +402,7 @@ namespace Zaplati
                 if (!int.TryParse(sKod, out tekKod))
                 {
                     ix = maket.IndexOf("->", ix) + 2;
-                    return false;
+                    return true;
                 }
 
                 if (dicOtsastviq.ContainsKey(tekKod))
@@ -419,7 +419,6 @@ namespace Zaplati
 
             if (kod_text.StartsWith("<-DANNIKOD->"))
             {
-                text = text.Remove(text.IndexOf(kod_text));
                 
                 // tekKod 0 means no <-KOD-> has been parsed yet, or the last one did not parse.
                 if (tekKod == 0)
@@ -427,9 +426,10 @@ namespace Zaplati
                     MessageBox.Show(this, "Невалидно зададено поле <-DANNIKOD-> без поле <-KOD-> преди това!", this.Text, 
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     ix = maket.IndexOf("->", ix) + 2;
-                    return false;
+                    return true;
                 }
 
+                text = text.Remove(text.IndexOf(kod_text));
                 int dni, dniObsto;
                 dniObsto = 0;
 
