@@ -608,21 +608,27 @@ namespace Zaplati
                 Application.DoEvents();
 
                 System.Drawing.Image img;
+                FileStream fs = null;
                 try
                 {
                     // An unreadable image format (ArgumentException) or a file that cannot be
                     // opened (IOException) skips that employee after a message. Other exceptions
                     // are not caught.
-                    img = System.Drawing.Image.FromStream(File.Open(fname, FileMode.Open));
+                    fs = File.Open(fname, FileMode.Open);
+                    img = System.Drawing.Image.FromStream(fs);
                 }
                 catch (ArgumentException)
                 {
+                    if (fs != null)
+                        fs.Close();
                     MessageBox.Show(this, "Файлът е с формат, който не се поддържа!", fname,
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     continue;
                 }
                 catch (IOException)
                 {
+                    if (fs != null)
+                        fs.Close();
                     MessageBox.Show(this, "Файлът не може да бъде отворен!", fname,
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     continue;
@@ -638,6 +644,8 @@ namespace Zaplati
                     while (ms.Position < ms.Length)
                         bytes.Add((byte)ms.ReadByte());
                 }
+                img.Dispose();
+                fs.Close();
 
                 // Each found photo adds a new ls_snimka row keyed by kadID, with an empty string
                 // in the second column.
