@@ -328,12 +328,12 @@ namespace Zaplati
                     int rekId = 0;
                     if (rabSprIdO == null)
                     {
-                        // The insert and ident_current run in one batch. ident_current returns the
-                        // table's last identity as numeric, which arrives as decimal, hence the
+                        // The insert and scope_identity run in one batch. scope_identity returns the
+                        // new row's identity as numeric, which arrives as decimal, hence the
                         // double cast.
                         cmd.CommandText = string.Format(
                             @"insert into rekapitulacii values(@zveno, '{0}', {1}, {2}, 0)
-select ident_current('rekapitulacii')"
+select scope_identity()"
                             , mesec.ToString("MM-dd-yyyy"), kor, (int)filterRodeni);
                         rabSprIdO = cmd.ExecuteScalar();
                         rekId = (int)(decimal)rabSprIdO;
@@ -415,7 +415,7 @@ select ident_current('rekapitulacii')"
 
                     // Amounts are written with two decimals, so suma 12.345 is stored as 12.35.
                     cmd.CommandText = string.Format("insert into rekapt_pera values({0}, {1}, {2}, {3}, {4}, {5}, {6})",
-                        rekId, nomerKGP, peroIdZap, (int)rekElemZap, procent.ToString("0.00"), suma.ToString("0.00"), dni);
+                        rekId, nomerKGP, peroIdZap, (int)rekElemZap, procent.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), suma.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), dni);
                     cmd.ExecuteNonQuery();
                 }
 
