@@ -180,7 +180,7 @@ namespace Zaplati.ZPClasses
             // month-first date format. Only dates, the maternity type and the employer share are
             // saved. Sums and bases are not saved here.
             cmd.CommandText = string.Format("update schet_pera set date1 = '{0}', date2 = '{1}', date3 = '{2}', int1 = {3}, double1 = {4} where id = {5}",
-                dNParvBoln.ToString("MM-dd-yyyy"), dOtData.ToString("MM-dd-yyyy"), dDoData.ToString("MM-dd-yyyy"), (int)enVidBrem, fProcentRab, iOtsID);
+                dNParvBoln.ToString("MM-dd-yyyy"), dOtData.ToString("MM-dd-yyyy"), dDoData.ToString("MM-dd-yyyy"), (int)enVidBrem, fProcentRab.ToString(System.Globalization.CultureInfo.InvariantCulture), iOtsID);
             try
             {
                 conn.Open();
