@@ -391,6 +391,8 @@ namespace Zaplati.ZPClasses
 				"where d.dn_id = {0} and dn_ots_id is null",
 				iddn);
 			SqlDataReader rdr = cmd.ExecuteReader();
+			try
+			{
 			if (rdr.Read())					// има такъв дневник от сметка за заплата
 			{
 				Zaredi(rdr);
@@ -407,6 +409,11 @@ namespace Zaplati.ZPClasses
 				sZapInvN = sZapTzN = sZapPbN = sBelejki = "";
 				bObjalvan = false;
 				csTipDok = new TipDokument(-1, "");
+			}
+			}
+			finally
+			{
+				rdr.Close();
 			}
 		}
 
