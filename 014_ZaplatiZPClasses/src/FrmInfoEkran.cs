@@ -635,6 +635,8 @@ namespace Zaplati.ZPClasses
 			// Entries of workerThreads are filled only once each worker's DoWork starts, so they
 			// stay null until then.
 			this.workerThreads[thr.index] = Thread.CurrentThread;
+			if (!this.bMultiThread)
+				this.workerThread = Thread.CurrentThread;
 
 			if (metod is ZPClasses.SpravkaMetod)
 			{
