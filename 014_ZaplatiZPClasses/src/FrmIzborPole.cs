@@ -201,7 +201,6 @@ namespace Zaplati.ZPClasses
         /// <param name="bCheck"></param>
         private void checkChildren(TreeNode parent, bool bCheck)
         {
-            string rez;
             if (parent == null)
             {
                 return;
@@ -212,38 +211,47 @@ namespace Zaplati.ZPClasses
 
                 if (bCheck && (childNode.Tag != null) && ((PoleIztochnik)childNode.Tag).klas == "LSPlatenOtpusk")
                 {
-                    rez = iPoGodina.ToString();
-                    // iPoGodina persists for the life of the form, so only the first paid-leave
-                    // field checked prompts. Later ones reuse the year already entered.
-                    while (iPoGodina == 0)
-                    {
-                        rez = Interaction.InputBox("Въведете годината, за която искате да следите платения отпуск",
-                                            "Година за платен отпуск",
-                                            iPoGodina.ToString(), this.Location.X, this.Location.Y);
-                        // Cancel or an empty answer ends the loop. Input shorter than four
-                        // characters, or anything that does not parse as a positive number, warns
-                        // and asks again.
-                        if ((rez ?? "") != "" && rez.Length < 4)
-                            MessageBox.Show(this, "Моля въведете пълна година (например 2007)!", "Година за платен отпуск", 
-                                MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        else if ((rez ?? "") == "" || (int.TryParse(rez, out iPoGodina) && iPoGodina > 0)) break;
-                        else MessageBox.Show(this, "Не сте въвели число!", "Година за платен отпуск",
-                                MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    };
-
-                    // With no year given, the paid-leave field is unchecked again and its parent's
-                    // check state is brought back in line.
-                    if ((rez ?? "") == "")
-                    {
-                        childNode.Checked = false;
-                        FunkciiControli.TreeView_updateParentCheck(childNode, false);
-                    }
-                    else
-                    {
-                        ((PoleIztochnik)childNode.Tag).poGodina = iPoGodina;
-                    }
+                    this.vavediGodina(childNode);
                 }
                 this.checkChildren(childNode, bCheck);
+            }
+        }
+
+        /// <summary>
+        /// Пита за годината на платения отпуск за отметнатото поле
+        /// </summary>
+        /// <param name="childNode"></param>
+        private void vavediGodina(TreeNode childNode)
+        {
+            string rez = iPoGodina.ToString();
+            // iPoGodina persists for the life of the form, so only the first paid-leave
+            // field checked prompts. Later ones reuse the year already entered.
+            while (iPoGodina == 0)
+            {
+                rez = Interaction.InputBox("Въведете годината, за която искате да следите платения отпуск",
+                                    "Година за платен отпуск",
+                                    iPoGodina.ToString(), this.Location.X, this.Location.Y);
+                // Cancel or an empty answer ends the loop. Input shorter than four
+                // characters, or anything that does not parse as a positive number, warns
+                // and asks again.
+                if ((rez ?? "") != "" && rez.Length < 4)
+                    MessageBox.Show(this, "Моля въведете пълна година (например 2007)!", "Година за платен отпуск", 
+                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else if ((rez ?? "") == "" || (int.TryParse(rez, out iPoGodina) && iPoGodina > 0)) break;
+                else MessageBox.Show(this, "Не сте въвели число!", "Година за платен отпуск",
+                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            };
+
+            // With no year given, the paid-leave field is unchecked again and its parent's
+            // check state is brought back in line.
+            if ((rez ?? "") == "")
+            {
+                childNode.Checked = false;
+                FunkciiControli.TreeView_updateParentCheck(childNode, false);
+            }
+            else
+            {
+                ((PoleIztochnik)childNode.Tag).poGodina = iPoGodina;
             }
         }
 
@@ -255,6 +263,10 @@ namespace Zaplati.ZPClasses
             if (e.Action != TreeViewAction.Unknown) //Autmatical
             {
                 this.checkChildren(e.Node, e.Node.Checked);
+                if (e.Node.Checked && (e.Node.Tag != null) && ((PoleIztochnik)e.Node.Tag).klas == "LSPlatenOtpusk")
+                {
+                    this.vavediGodina(e.Node);
+                }
                 FunkciiControli.TreeView_updateParentCheck(e.Node, e.Node.Checked);
             }
         }
