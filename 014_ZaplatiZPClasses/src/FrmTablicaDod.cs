@@ -287,7 +287,7 @@ namespace Zaplati.ZPClasses
         {
             // An empty table still keeps index 1, so s1, s2 and p1 stay visible for entering a
             // first row.
-            ixPosledenVidim = clTablicaDod.Count == 0 ? 1 : clTablicaDod.Count;
+            ixPosledenVidim = clTablicaDod.Count == 0 ? 1 : Math.Min(clTablicaDod.Count, 10);
             for (int ix = ixPosledenVidim + 1; ix < arrSumi.Count; ix++)
             {
                 arrSumi[ix].Visible = false;
@@ -305,7 +305,7 @@ namespace Zaplati.ZPClasses
             if (clTablicaDod.Count != 0)
             {
                 //Последният ред (към безкрайност) е с малко по-различни места
-                arrSumi[clTablicaDod.Count].Text = "";
+                if (clTablicaDod.Count < arrSumi.Count) arrSumi[clTablicaDod.Count].Text = "";
                 arrProcenti[clTablicaDod.Count - 1].Text = "";
                 // The top threshold appears both in its own sum box and in s12. Its rate goes to
                 // p11, while the percent box beside the blank next row is cleared.
@@ -437,7 +437,21 @@ namespace Zaplati.ZPClasses
                         //Иначе - връзка с БД има
                         clTablicaDod.IztriiMesecDB(null);    //Изтриваме сегашните данни за месеца
                         //и записваме новите, като ако това е успешно
-                        if (tdcNova.DobaviDB(null)) //връзка с БД има
+                        bool bZapisano = false;
+                        try
+                        {
+                            bZapisano = tdcNova.DobaviDB(null);
+                        }
+                        finally
+                        {
+                            //Ако записът не е успешен, връщаме предишните данни за месеца
+                            if (!bZapisano)
+                            {
+                                clTablicaDod.IztriiMesecDB(null);
+                                clTablicaDod.DobaviDB(null);
+                            }
+                        }
+                        if (bZapisano) //връзка с БД има
                         {
                             clTablicaDod = tdcNova; //сменяме ръчно съдържанието на клТаблицаДОД
                             //Показваме промените
