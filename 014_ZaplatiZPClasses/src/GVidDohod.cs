@@ -31,8 +31,8 @@ namespace Zaplati.ZPClasses
 
         public GVidDohod(long aGvd_id)
         {
-            // Passing -1 skips the database query and leaves ime empty; iId keeps its default of 0
-            // here, not -1.
+            iId = (int)aGvd_id;
+            // Passing -1 skips the database query and leaves ime empty.
             if (aGvd_id == -1)
             {
                 sIme = "";
