@@ -13,8 +13,7 @@ namespace Zaplati.ZPClasses
         private string sIme;
 
         /// <summary>
-        /// The setter ignores the value, and the id-loading constructor never assigns iId, so id
-        /// stays 0 there and only Clone copies it.
+        /// The setter ignores the value; only the constructors and Clone assign iId.
         /// </summary>
         public int id
         {
@@ -34,6 +33,7 @@ namespace Zaplati.ZPClasses
         }
         public GVidOsiguren(long aGvo_id)
         {
+            iId = (int)aGvo_id;
             // -1 means no category; the name is left empty without touching the database.
             if (aGvo_id == -1)
             {
