@@ -105,9 +105,9 @@ namespace Zaplati.ZPClasses
 
         public Grafik(int kad_id, DateTime mes)
         {
-            // This keeps the day exactly as passed. The query itself covers the whole month of
-            // mes.
-            this.dRab_mesec = mes.AddDays(0);
+            // This is normalized to the first of the month. The query itself covers the whole
+            // month of mes.
+            this.dRab_mesec = new DateTime(mes.Year, mes.Month, 1);
             SqlConnection con = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -207,6 +207,7 @@ namespace Zaplati.ZPClasses
 
                 if (!dr.HasRows)
                 {
+                    dr.Close();
                     iGr_id = -1;
                     return;
                 }
