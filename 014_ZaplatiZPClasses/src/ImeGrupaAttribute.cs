@@ -151,6 +151,7 @@ namespace Zaplati.ZPClasses
         catch (Exception e)
         {
           MessageBox.Show(e.Message, "ImeGrupaAttribute::DobaviPoletaSpisak", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          if (sPoleta == null) sPoleta = new string[0];
         }
         finally
         {
