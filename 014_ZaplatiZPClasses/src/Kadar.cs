@@ -461,9 +461,12 @@ namespace Zaplati.ZPClasses
                     return new DateTime(1753, 01, 01);
 
                 // The first six digits are read as yyMMdd. Example: "850312…" gives 12 March 1985.
-                // The century comes from the culture's two-digit-year rule, not from the number
-                // itself.
+                // A month above 40 marks a birth in 2000 or later. Otherwise the century comes
+                // from the culture's two-digit-year rule.
                 string godina = sEgn.Remove(6);
+                int mesec = int.Parse(godina.Substring(2, 2));
+                if (mesec > 40)
+                    return new DateTime(2000 + int.Parse(godina.Remove(2)), mesec - 40, int.Parse(godina.Substring(4, 2)));
                 return DateTime.ParseExact (godina, "yyMMdd", null);
             }
         }
@@ -737,6 +740,7 @@ namespace Zaplati.ZPClasses
         // the other, and to Clone, or the two operators will disagree.
         public static bool operator !=(Kadar a, Kadar b)
         {
+            if ((Object)a == null && (Object)b == null) return false;
             if ((Object)a == null || (Object)b == null) return true;
             if (a.clOwnerCollection == null && b.clOwnerCollection != null) return true;
             if (a.clOwnerCollection != null && b.clOwnerCollection == null) return true;
@@ -1281,7 +1285,7 @@ namespace Zaplati.ZPClasses
                 while (dr.Read())
                 {
                     if (dr.IsDBNull(dr.GetOrdinal("kad_id"))) continue;
-                    if (int.Parse(dr["kad_id"].ToString()) != aKadID) return true;
+                    if (int.Parse(dr["kad_id"].ToString()) != aKadID) { dr.Close(); return true; }
                 }
                 dr.Close();
             }
