@@ -138,7 +138,8 @@ namespace Zaplati.ZPClasses
                 dDataPromqna = (DateTime)sqlDtRd[2];
                 sEGN = sqlDtRd[3].ToString();
                 // A nonzero k_lnch takes the birth date from k_dr_chujd. A zero value derives it
-                // from the first six EGN digits as yyMMdd, e.g. "850312..." gives 1985-03-12 under
+                // from the first six EGN digits as yyMMdd (a month above 40 means year 20yy and
+                // month minus 40), e.g. "850312..." gives 1985-03-12 under
                 // the current culture's two-digit year rule. A string that does not parse gives
                 // NullDate.
                 iFlLnch = (byte)sqlDtRd["k_lnch"];
@@ -151,7 +152,10 @@ namespace Zaplati.ZPClasses
                     if (s.Length > 6)
                         s = s.Remove(6);
  
-                    if ( !DateTime.TryParseExact(s, "yyMMdd", null, System.Globalization.DateTimeStyles.None, out dr_chujd) )
+                    int mm;
+                    if (s.Length == 6 && int.TryParse(s.Substring(2, 2), out mm) && mm > 40)
+                        s = "20" + s.Remove(2) + (mm - 40).ToString("00") + s.Substring(4);
+                    if ( !DateTime.TryParseExact(s, s.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, System.Globalization.DateTimeStyles.None, out dr_chujd) )
                         dr_chujd = Konstanti.NullDate;
                 }
                 dDataRajdane = dr_chujd;
@@ -205,7 +209,10 @@ namespace Zaplati.ZPClasses
                     if (s.Length > 6)
                         s = s.Remove(6);
 
-                    if (!DateTime.TryParseExact(s, "yyMMdd", null, System.Globalization.DateTimeStyles.None, out dr_chujd))
+                    int mm;
+                    if (s.Length == 6 && int.TryParse(s.Substring(2, 2), out mm) && mm > 40)
+                        s = "20" + s.Remove(2) + (mm - 40).ToString("00") + s.Substring(4);
+                    if (!DateTime.TryParseExact(s, s.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, System.Globalization.DateTimeStyles.None, out dr_chujd))
                         dr_chujd = Konstanti.NullDate;
                 }
                 dDataRajdane = dr_chujd;
@@ -238,13 +245,14 @@ namespace Zaplati.ZPClasses
 
         public override int GetHashCode()
         {
-            // The hash is per instance, not per kad_id, so records that are Equal can still hash
-            // apart, and hashed collections will not match them.
-            return base.GetHashCode();
+            // The hash follows kad_id, so records that are Equal hash alike.
+            return iKadID.GetHashCode();
         }
 
         public static bool operator ==(KadarPoRed a, KadarPoRed b)
         {
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
+                return ReferenceEquals(a, b);
             if (a.iKadID == b.iKadID)
                 return true;
             else
@@ -253,6 +261,8 @@ namespace Zaplati.ZPClasses
 
         public static bool operator !=(KadarPoRed a, KadarPoRed b)
         {
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
+                return !ReferenceEquals(a, b);
             if (a.iKadID == b.iKadID)
                 return false;
             else
