@@ -56,7 +56,10 @@ namespace Zaplati.ZPClasses
                         {
                             str_egn = str_egn.Remove(6);
                         }
-                        if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                        int mm;
+                        if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                            str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                        if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
                             datChujd = new DateTime(1753,1,1);
                         }
@@ -107,7 +110,7 @@ namespace Zaplati.ZPClasses
                 {
                     myComm.CommandText = String.Format(
                         "SELECT DISTINCT kadri.kad_id, kadri.k_slno, kadri.k_data_promqna, kadri.k_ime, " +
-                        "kadri.k_egn, kadri.k_lnch, kadri.k_dr_chujd " +
+                        "kadri.k_egn, kadri.k_lnch, kadri.k_dr_chujd, kadri.k_proekt " +
                         "FROM kadri INNER JOIN kad_naz_uvo ON kadri.kad_id=kad_naz_uvo.kad_id " +
                         "WHERE (kadri.k_data_promqna BETWEEN '{0}' AND '{1}') " +
                         "AND (k_slno LIKE @shabl) and vo_id <> 0 " +
@@ -115,8 +118,8 @@ namespace Zaplati.ZPClasses
                         "OR ('{1}' BETWEEN kad_naz_uvo.knu_data_ot AND kad_naz_uvo.knu_data_do) " +
                         "OR (kad_naz_uvo.knu_data_ot BETWEEN '{0}' AND '{1}') " +
                         "OR (kad_naz_uvo.knu_data_do BETWEEN '{0}' AND '{1}'))",
-                        ZPGlobal.Global.rabMesec.ToString("MM-dd-yyyy"),
-                        ZPGlobal.Global.rabMesec.AddMonths(1).AddDays(-1).ToString("MM-dd-yyyy"));
+                        new DateTime(aRabMesec.Year, aRabMesec.Month, 1).ToString("MM-dd-yyyy"),
+                        new DateTime(aRabMesec.Year, aRabMesec.Month, DateTime.DaysInMonth(aRabMesec.Year, aRabMesec.Month)).ToString("MM-dd-yyyy"));
                 }
                 myComm.Parameters.AddWithValue("@shabl", shabl + "%");
 
@@ -172,7 +175,10 @@ namespace Zaplati.ZPClasses
                         {
                             str_egn = str_egn.Remove(6);
                         }
-                        if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                        int mm;
+                        if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                            str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                        if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
                             datChujd = new DateTime(1753, 1, 1);
                         }
@@ -270,7 +276,10 @@ namespace Zaplati.ZPClasses
                         {
                             str_egn = str_egn.Remove(6);
                         }
-                        if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                        int mm;
+                        if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                            str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                        if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
                             datChujd = new DateTime(1753, 1, 1);
                         }
@@ -364,7 +373,10 @@ namespace Zaplati.ZPClasses
                             {
                                 str_egn = str_egn.Remove(6);
                             }
-                            if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                            int mm;
+                            if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                                str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                            if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
                                 datChujd = new DateTime(1753, 1, 1);
                             }
@@ -479,7 +491,10 @@ namespace Zaplati.ZPClasses
                             {
                                 str_egn = str_egn.Remove(6);
                             }
-                            if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                            int mm;
+                            if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                                str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                            if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
                                 datChujd = new DateTime(1753, 1, 1);
                             }
@@ -590,7 +605,10 @@ namespace Zaplati.ZPClasses
                             {
                                 str_egn = str_egn.Remove(6);
                             }
-                            if (!DateTime.TryParseExact(str_egn, "yyMMdd", null, DateTimeStyles.None, out datChujd))
+                            int mm;
+                            if (str_egn.Length == 6 && int.TryParse(str_egn.Substring(2, 2), out mm) && mm > 40)
+                                str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
+                            if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
                                 datChujd = new DateTime(1753, 1, 1);
                             }
@@ -640,6 +658,10 @@ namespace Zaplati.ZPClasses
                 if (value.dataPromqna > ((KadarPoRed)this[index]).dataPromqna) // zamenq s 
                 {
                     RemoveAt(index);
+                }
+                else
+                {
+                    return index;
                 }
             }
             return (List.Add(value));
