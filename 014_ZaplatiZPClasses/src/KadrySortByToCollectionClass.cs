@@ -183,14 +183,14 @@ namespace Zaplati.ZPClasses
                 System.Data.SqlClient.SqlDataReader sqlChetci;
 
                 sqlZaradi = new System.Data.SqlClient.SqlCommand("", sqlKon);
-                // Dates go into the SQL text as MM-dd-yyyy literals. The ordering is required by
+                // Dates are passed as typed parameters. The ordering is required by
                 // Dobavi: rows of one kad_id are adjacent, and the newest change comes first.
-                sqlZaradi.CommandText = string.Format(
+                sqlZaradi.CommandText =
                     "SELECT kad_id, k_egn, k_slno, k_proekt, k_ime, k_data_promqna " +
-                    "FROM kadri WHERE k_data_promqna >= '{0}' AND k_data_promqna <= '{1}' " +
-                    "ORDER BY kad_id ASC, k_data_promqna DESC", 
-                    dOt.ToString("MM-dd-yyyy"), 
-                    dDo.ToString("MM-dd-yyyy"));
+                    "FROM kadri WHERE k_data_promqna >= @dOt AND k_data_promqna <= @dDo " +
+                    "ORDER BY kad_id ASC, k_data_promqna DESC";
+                sqlZaradi.Parameters.Add("@dOt", System.Data.SqlDbType.DateTime).Value = dOt;
+                sqlZaradi.Parameters.Add("@dDo", System.Data.SqlDbType.DateTime).Value = dDo;
 
                 if (sqlKon.State != System.Data.ConnectionState.Open)
                 {
