@@ -86,21 +86,24 @@ namespace Zaplati.ZPClasses
 
 		public decimal Procent(decimal nad, int kategoriq)
 		{
+			decimal predProcent = 0;
 			for(int poz = 0; poz<Count; poz++)
 			{
-				// Returns the percent of the first band in this category whose staj_nad exceeds
-				// the given service, so bands are expected in ascending staj_nad order as loaded.
+				// Returns the percent of the band in this category just before the first one whose
+				// staj_nad exceeds the given service, so bands are expected in ascending staj_nad order as loaded.
 				if (this[poz].kategoriq == kategoriq && this[poz].staj_nad > nad)
 				{
-					// A match at the first list position yields 0 instead of its percent; no match
-					// at all also yields 0.
+					// A match with no earlier band of its category yields 0; service past
+					// the last band yields that band's percent, and no band of the category 0.
 					if (poz == 0)
 						return 0;
 					else
-						return this[poz].procent;
+						return predProcent;
 				}
+				if (this[poz].kategoriq == kategoriq)
+					predProcent = this[poz].procent;
 			}
-			return 0;
+			return predProcent;
 		}
 
 
