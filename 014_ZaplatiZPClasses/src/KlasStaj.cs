@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
+using System.Globalization;
 using Zaplati.ZPGlobal;
 
 namespace Zaplati.ZPClasses
@@ -40,11 +41,10 @@ namespace Zaplati.ZPClasses
             SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
-            // The decimal threshold is written with the current culture, so a comma decimal
-            // separator breaks the SQL text. The month goes in as MM-dd-yyyy text and relies on
-            // the server reading it that way.
+            // The decimal threshold is written with the invariant culture. The month goes in as
+            // MM-dd-yyyy text and relies on the server reading it that way.
             cmd.CommandText = "select kl_id, kl_procent from klasove where kl_nad = " +
-                fStaj_nad + " and kl_kategoriq = " + iKategoriq.ToString() +
+                fStaj_nad.ToString(CultureInfo.InvariantCulture) + " and kl_kategoriq = " + iKategoriq.ToString() +
                 " and kl_rab_mesec = '" + dRabMesec.ToString("MM-dd-yyyy") + "'";
             try
             {
@@ -181,7 +181,7 @@ namespace Zaplati.ZPClasses
             SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
-            cmd.CommandText = "select kl_procent from klasove where kl_nad <= " + nad +
+            cmd.CommandText = "select kl_procent from klasove where kl_nad <= " + nad.ToString(CultureInfo.InvariantCulture) +
                 " and kl_kategoriq = " + kat + " and kl_rab_mesec = '" + rab_mes.ToString("MM-dd-yyyy") +
                 "' order by kl_nad desc";
             try
@@ -204,8 +204,7 @@ namespace Zaplati.ZPClasses
         }
         /// <summary>
         /// Turns years, months and days into fractional years, e.g. 3 years, 6 months, 0 days is
-        /// 3.5, then needs an exact threshold match. Fractions such as 1/12 rarely equal a stored
-        /// value, so this overload often returns 0.
+        /// 3.5, then takes the percent for the highest threshold not above that value.
         /// </summary>
         public static decimal ProcentZaKlas(int god, int mes, int dni, int kat, int rab_mes)
         {
@@ -215,8 +214,8 @@ namespace Zaplati.ZPClasses
             SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
-            cmd.CommandText = "select kl_procent from klasove where kl_nad = " + nad +
-                " and kl_kategoriq = " + kat + " and kl_rab_mesec = '" + rab_mes.ToString("MM-dd-yyyy") + "'";
+            cmd.CommandText = "select kl_procent from klasove where kl_nad <= " + nad.ToString(CultureInfo.InvariantCulture) +
+                " and kl_kategoriq = " + kat + " and kl_rab_mesec = '" + rab_mes.ToString("MM-dd-yyyy") + "' order by kl_nad desc";
             try
             {
                 conn.Open();
@@ -330,9 +329,9 @@ namespace Zaplati.ZPClasses
                 cmd.Connection = trans.Connection;
             }
             // The percent is rounded to two decimals in this UPDATE, while the insert path passes
-            // the full value. All values are culture-formatted text.
-            cmd.CommandText = "update klasove set kl_nad = " + fStaj_nad.ToString() + ", kl_kategoriq = " +
-                iKategoriq.ToString() + ", kl_procent = " + fProcent.ToString("0.00") + ", kl_rab_mesec = '" +
+            // the full value. Decimal values are written with the invariant culture.
+            cmd.CommandText = "update klasove set kl_nad = " + fStaj_nad.ToString(CultureInfo.InvariantCulture) + ", kl_kategoriq = " +
+                iKategoriq.ToString() + ", kl_procent = " + fProcent.ToString("0.00", CultureInfo.InvariantCulture) + ", kl_rab_mesec = '" +
                 dRabMesec.ToString("MM-dd-yyyy") + "' where kl_id = " + iKlID.ToString();
             try
             {
