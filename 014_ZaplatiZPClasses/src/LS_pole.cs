@@ -121,6 +121,8 @@ namespace Zaplati.ZPClasses
           this.iKad_id = idKad;
           this.dRabMes = prom;
           this.eKarton = kart;
+          this.sStoinosti = new String[1] { "" };
+          this.dDati_promqna = new DateTime[1] { prom };
           ZarediPoleKod(conn);
           ZarediDanni(conn);
         }
@@ -611,7 +613,9 @@ namespace Zaplati.ZPClasses
               cmd.Connection.Open();
             // A field with the same code and card may already exist without this object's id; in
             // that case it is updated instead of inserted again.
-            iPole_id = new LS_pole(iKod, eKarton, cmd.Connection).poleID;
+            cmd.CommandText = "select ls_pole_id from ls_poleta where ls_pole_kod = " + iKod + " and ls_pole_karton = " + (int)eKarton;
+            Object found = cmd.ExecuteScalar();
+            iPole_id = found != null ? (Int32)found : -1;
             if (iPole_id > 0)
             {
               if (ObnoviDB(trans))
@@ -625,13 +629,10 @@ namespace Zaplati.ZPClasses
             }
             // The column order must match the table's column order exactly, because the insert has
             // no column list. A source id of 0 is stored as NULL.
-            cmd.CommandText = string.Format("insert into ls_poleta values({0}, @ime, {1}, {2}, {3}, {4})",
+            // scope_identity in the same batch gives this insert's id, read back as a decimal.
+            cmd.CommandText = string.Format("insert into ls_poleta values({0}, @ime, {1}, {2}, {3}, {4}); select scope_identity()",
                               iKod, (int)eTip, iFlags, (int)eKarton, iztochnik.piID > 0 ? iztochnik.piID.ToString() : "NULL");
             cmd.Parameters.AddWithValue("@ime", sIme ?? "");
-            cmd.ExecuteNonQuery();
-            // ident_current returns the last identity value for the table from any session, and it
-            // is read back as a decimal.
-            cmd.CommandText = "select ident_current('ls_poleta')";
             Object obj = cmd.ExecuteScalar();
             if (obj != null)
               iPole_id = (int)(decimal)obj;
