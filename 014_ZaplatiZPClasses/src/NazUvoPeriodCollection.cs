@@ -125,10 +125,12 @@ namespace Zaplati.ZPClasses
                         // pass, no longer overlaps, and is left alone.
                         InnerList.Insert(i + 1, new NazUvoPeriod(value.To.AddDays(1), this[i].To));
                         this[i].To = value.From.AddDays(-1);
+                        pos = i + 1;
                     }
                     else if (this[i].From < value.From)
                     {
                         this[i].To = value.From.AddDays(-1);
+                        pos = i + 1;
                     }
                     else if (this[i].To > value.To)
                     {
