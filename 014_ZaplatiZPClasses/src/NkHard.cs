@@ -42,7 +42,8 @@ namespace Zaplati.ZPClasses
 
         /// <summary>
         /// Each line is "code,name". All commas after the first are dropped from the name, so
-        /// "12,a,b" gives code 12 and name "ab". A line with no comma throws at Remove(-1).
+        /// "12,a,b" gives code 12 and name "ab". Blank lines are skipped. Any other line with no
+        /// comma throws at Remove(-1).
         /// </summary>
         public static void ImportDanni(int Godina, string sFile, string strTip)
         {
@@ -61,6 +62,8 @@ namespace Zaplati.ZPClasses
             while (str.Peek() != -1)
             {
                 string strLine = str.ReadLine();
+                if (strLine.Trim().Length == 0)
+                    continue;
                 int part = strLine.IndexOf(',');
                 string strKod = strLine.Remove(part);
                 string strIme = strLine.Substring(part).Replace(",", "");
@@ -225,12 +228,11 @@ namespace Zaplati.ZPClasses
         }
 
         /// <summary>
-        /// This uses the base object hash, so two equal instances can hash differently. Hash-based
-        /// collections will not match them.
+        /// The hash comes from the code and year that Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (sKod ?? "").GetHashCode() ^ iGodina.GetHashCode();
         }
 
         public override string ToString()
@@ -239,12 +241,13 @@ namespace Zaplati.ZPClasses
         }
 
         /// <summary>
-        /// Returns false when either side is null, even when both are null, so "x == null" is never
-        /// true. Use (object)x == null for null checks.
+        /// Two null operands are equal; a single null operand makes == false.
         /// </summary>
         public static bool operator ==(Nkpd a, Nkpd b)
         {
-            if (((Object)a == null) || ((Object)b == null))
+            if ((Object)a == (Object)b)
+                return true;
+            else if (((Object)a == null) || ((Object)b == null))
                 return false;
             else if (a.iGodina != b.iGodina)
                 return false;
@@ -255,7 +258,9 @@ namespace Zaplati.ZPClasses
 
         public static bool operator !=(Nkpd a, Nkpd b)
         {
-            if (((Object)a == null) || ((Object)b == null))
+            if ((Object)a == (Object)b)
+                return false;
+            else if (((Object)a == null) || ((Object)b == null))
                 return true;
             else if (a.iGodina != b.iGodina)
                 return true;
