@@ -89,21 +89,25 @@ namespace Zaplati.ZPClasses
             return true;
         }
         /// <summary>
-        /// The hash comes from the base class, not from the code and year that Equals compares.
+        /// The hash comes from the code and year that Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (sKod ?? "").GetHashCode() ^ iGodina.GetHashCode();
         }
         public override string ToString()
         {
             return String.Format("{0,-10}{1}", sKod, sIme);
         }
         /// <summary>
-        /// Any null operand makes == false, even when both are null.
+        /// Two null operands are equal; a single null operand makes == false.
         /// </summary>
         public static bool operator ==(Nkid a, Nkid b)
         {
+            if ((object)a == (object)b)
+            {
+                return true;
+            }
             if (((object)a == null) || ((object)b == null))
             {
                 return false;
@@ -119,10 +123,14 @@ namespace Zaplati.ZPClasses
              return true;
         }
         /// <summary>
-        /// Kept as the exact negation of ==, so a null operand always gives true.
+        /// Kept as the exact negation of ==, so a single null operand gives true.
         /// </summary>
         public static bool operator !=(Nkid a, Nkid b)
         {
+            if ((object)a == (object)b)
+            {
+                return false;
+            }
             if (((object)a == null)||((object)b == null))
             {
                 return true;
