@@ -315,8 +315,8 @@ namespace Zaplati.ZPClasses
 
             // The result is 0 only when both service figures are below their thresholds and the
             // age condition on the birth year holds. Every other case gives 0.8.
-            if (iSEGOD < 1 && iGodini < 6 && kadar.dataRajdane.Year - csSchet.rabMesec.Year >= 18 &&
-                !(kadar.dataRajdane.Year - csSchet.rabMesec.Year == 18 && kadar.dataRajdane > csSchet.doData))
+            if (iSEGOD < 1 && iGodini < 6 && csSchet.rabMesec.Year - kadar.dataRajdane.Year >= 18 &&
+                !(csSchet.rabMesec.Year - kadar.dataRajdane.Year == 18 && kadar.dataRajdane.AddYears(18) > csSchet.doData))
                 return (decimal)0.0;
 
             return (decimal)0.8;
