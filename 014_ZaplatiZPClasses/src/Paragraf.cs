@@ -149,10 +149,11 @@ namespace Zaplati.ZPClasses
             this.fObstoZaAvans = par.fObstoZaAvans;
             this.fObstoZaParag = par.fObstoZaParag;
             this.iObstoDniZaParag = par.iObstoDniZaParag;
-            // The list is copied but the Hashtables in it are shared with par, so a later change
-            // to the copy's tables also changes par. The copy constructor used by operator +
-            // depends on this only for reading.
-            this.lstVidOsd = new List<Hashtable[]>(par.lstVidOsd);
+            // The list and its Hashtables are copied, so a later change to the copy's tables does
+            // not change par.
+            this.lstVidOsd = new List<Hashtable[]>();
+            foreach (Hashtable[] ht in par.lstVidOsd)
+                this.lstVidOsd.Add(new Hashtable[] { (Hashtable)ht[0].Clone(), (Hashtable)ht[1].Clone() });
             this.izpolzvaniOsD = new string[par.izpolzvaniOsD.Length];
             for (int i = 0; i < par.izpolzvaniOsD.Length; i++)
             {
@@ -504,9 +505,9 @@ namespace Zaplati.ZPClasses
                                 fSumaAvans = Math.Round((fObstoAvans * ((Tip97)objPero).procent) / 100, 2, MidpointRounding.AwayFromZero);
                                 if (lstVidOsd[(int)VidOsD.Aq][0].Count == 0)
                                     lstVidOsd[(int)VidOsD.Aq][0].Add((int)VidOsD.Aq, fObstoAvans);
-                                // Add, not ContainsKey: a second item with the same id and percent
-                                // would throw an ArgumentException here.
-                                lstVidOsd[(int)VidOsD.Aq][1].Add(kliuchAvans, fSumaAvans);
+                                // A second item with the same id and percent keeps the first amount.
+                                if (!lstVidOsd[(int)VidOsD.Aq][1].ContainsKey(kliuchAvans))
+                                    lstVidOsd[(int)VidOsD.Aq][1].Add(kliuchAvans, fSumaAvans);
                                 fObstoZaAvans += fSumaAvans;
 
                                 // After the advance is taken off, fStoinost is not used again,
@@ -591,7 +592,8 @@ namespace Zaplati.ZPClasses
                 if (fObstoZaAvans > 0.001m || bNulevi && SadarjaAvans())
                 {
                     if (bOsd)
-                        snRez += string.Format("{0} {1} {2,12:F2} лв.\r\n", Zaplati.ZPGlobal.ObstiFunkcii.CenterText("", 10), Zaplati.ZPGlobal.ObstiFunkcii.CenterText(izpolzvaniOsD[(int)VidOsD.Aq], 35), (decimal)lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq]);
+                        snRez += string.Format("{0} {1} {2,12:F2} лв.\r\n", Zaplati.ZPGlobal.ObstiFunkcii.CenterText("", 10), Zaplati.ZPGlobal.ObstiFunkcii.CenterText(izpolzvaniOsD[(int)VidOsD.Aq], 35),
+                            lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq] == null ? 0m : (decimal)lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq]);
 
                     IDictionaryEnumerator enumeratorAvans = lstVidOsd[(int)VidOsD.Aq][1].GetEnumerator();
                     while (enumeratorAvans.MoveNext())
@@ -626,7 +628,8 @@ namespace Zaplati.ZPClasses
             {
                 if (bOsd)
                 {
-                    snRez += string.Format("{0} {1} {2,12:F2} лв.\r\n", Zaplati.ZPGlobal.ObstiFunkcii.CenterText("", 10), Zaplati.ZPGlobal.ObstiFunkcii.CenterText("ОсД Аванс", 35), (decimal)lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq]);
+                    snRez += string.Format("{0} {1} {2,12:F2} лв.\r\n", Zaplati.ZPGlobal.ObstiFunkcii.CenterText("", 10), Zaplati.ZPGlobal.ObstiFunkcii.CenterText("ОсД Аванс", 35),
+                        lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq] == null ? 0m : (decimal)lstVidOsd[(int)VidOsD.Aq][0][(int)VidOsD.Aq]);
 
                     for (int j = 0; j < razredka; j++)
                         snRez += "\r\n";
