@@ -55,7 +55,7 @@ namespace Zaplati.ZPClasses
             // Under six months of service (yy < 1 and mmm < 6), the result is 0 only when the
             // birth-date test on dataRajdane against rabMesec and doData also fails. Every other
             // case gives 0.9.
-            if ((yy < 1 && mmm < 6) && !(kad.dataRajdane.Year - csSchet.rabMesec.Year < 18 || (kad.dataRajdane.Year - csSchet.rabMesec.Year == 18 && kad.dataRajdane > csSchet.doData)))
+            if ((yy < 1 && mmm < 6) && !(csSchet.rabMesec.Year - kad.dataRajdane.Year < 18 || (csSchet.rabMesec.Year - kad.dataRajdane.Year == 18 && kad.dataRajdane.AddYears(18) > csSchet.doData)))
                 return 0;
             else
                 return 0.9M;
