@@ -272,10 +272,10 @@ namespace Zaplati.ZPClasses
                 // overrides the reductions made above for indexes 1 and 2.
                 if (csSchet.clStariSumi[tekMesec.Year - 1][12].pomg1 != 0)
                     iNalNeizpDni[1] = csSchet.clStariSumi[tekMesec.Year - 1][12].pomg1 -
-                                      (int) csSchet.clStariSumi[tekMesec.Year].Obsto(StariSumiPole.pomg2Dni, tekMesec.Month - 1);
+                                      (csSchet.clStariSumi[tekMesec.Year] != null ? (int) csSchet.clStariSumi[tekMesec.Year].Obsto(StariSumiPole.pomg2Dni, tekMesec.Month - 1) : 0);
                 if (csSchet.clStariSumi[tekMesec.Year - 1][12].pomg2 != 0)
                     iNalNeizpDni[2] = csSchet.clStariSumi[tekMesec.Year - 1][12].pomg2 -
-                                      (int) csSchet.clStariSumi[tekMesec.Year].Obsto(StariSumiPole.pomg3Dni, tekMesec.Month - 1);
+                                      (csSchet.clStariSumi[tekMesec.Year] != null ? (int) csSchet.clStariSumi[tekMesec.Year].Obsto(StariSumiPole.pomg3Dni, tekMesec.Month - 1) : 0);
             }
 
             // Regular leave entries in the same statement that draw on previous years reduce what
@@ -304,11 +304,11 @@ namespace Zaplati.ZPClasses
             }
 
             // Takes from the oldest allowed year first, moving toward last year. Years newer than
-            // the start point are skipped if days run out. A negative availability would give a
-            // negative part and raise the days left.
+            // the start point are skipped if days run out. An overdrawn year gives no days.
+            dniMG[0] = dniMG[1] = dniMG[2] = 0;
             for (; t >= 0; t--)
             {
-                dniMG[t] = Math.Min(dni, iNalNeizpDni[t]);                
+                dniMG[t] = Math.Max(0, Math.Min(dni, iNalNeizpDni[t]));
                 dni -= dniMG[t];
                 if (dni == 0) break;
             }
