@@ -1367,11 +1367,11 @@ namespace Zaplati.ZPClasses
                     + DniOtsastvaPoTip(TIP_PERO.t116_NPOR_TYPE, false) + (dRabMesec.Year < 2005 ? DniOtsastvaPoTip(TIP_PERO.t114_NPOL_TYPE, false) : 0);
             }
             // The minimum income per unpaid day is the minimum wage before 2002, half the minimum
-            // insurance income in 2002, and the full minimum from 2003. The divisor
-            // csGrafik.rabDni is not checked for zero at this point.
+            // insurance income in 2002, and the full minimum from 2003. When the schedule has no
+            // working days the amount is 0.
             decimal minDohod = dRabMesec.Year < 2002 ? schetovodni.promBazi.minZap
                 : (dRabMesec.Year < 2003 ? schetovodni.promBazi.minOsd / 2 : schetovodni.promBazi.minOsd);
-            fSumaNeplaten = Math.Round(minDohod / (decimal)csGrafik.rabDni * dniNeplaten, 2, MidpointRounding.AwayFromZero);
+            fSumaNeplaten = csGrafik.rabDni > 0 ? Math.Round(minDohod / (decimal)csGrafik.rabDni * dniNeplaten, 2, MidpointRounding.AwayFromZero) : 0;
             // From 2005 the personal unpaid absences (summator -1005, or t114 and t115) are valued
             // separately at the minimum insurance income. This runs only when the schedule has
             // working days.
@@ -1864,7 +1864,14 @@ namespace Zaplati.ZPClasses
                     case TIP_PERO.NESASTESTVUVAST_TIP:
                         if (clPera[sumOZ.pera[i].kodPero, false] != null)
                         {
-                            suma += ((Tip64)clPera[sumOZ.pera[i].kodPero, false]).procent;
+                            if (clPera[sumOZ.pera[i].kodPero, false].tipPero == TIP_PERO.t64_LO_TYPE)
+                            {
+                                suma += ((Tip64)clPera[sumOZ.pera[i].kodPero, false]).procent;
+                            }
+                            else if (clPera[sumOZ.pera[i].kodPero, false].tipPero == TIP_PERO.t97_OsVn_TYPE)
+                            {
+                                suma += ((Tip97)clPera[sumOZ.pera[i].kodPero, false]).procent;
+                            }
                         }
                         break;
                     default:
@@ -2526,6 +2533,7 @@ namespace Zaplati.ZPClasses
                     catch (Exception er)
                     {
                         MessageBox.Show(er.Message, "Schetovodna::Promqna", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                 }
                 // The old interval ends the day before the split.
