@@ -198,9 +198,10 @@ namespace Zaplati.ZPClasses
             spisak.Clear();
 
             SqlConnection predprConn = new SqlConnection(Global.strPredprConn);
-            // The month is written into the SQL as an MM-dd-yyyy literal, so it must match
+            // The month is passed as a date parameter, so it must match
             // sh_rab_mesec exactly, including the day.
-            SqlCommand predrpComm = new SqlCommand("select * from shablon_vo where sh_rab_mesec = '" + mes.ToString("MM-dd-yyyy") + "' order by shablon", predprConn);
+            SqlCommand predrpComm = new SqlCommand("select * from shablon_vo where sh_rab_mesec = @mes order by shablon", predprConn);
+            predrpComm.Parameters.AddWithValue("@mes", mes.Date);
             try
             {
                 predprConn.Open();
