@@ -527,15 +527,15 @@ namespace Zaplati.ZPClasses
 
 		public bool ObnovqvaneSS(Schetovodna schet, int oss)
 		{
-			// In December the following year is also created and stored, but the update below
-			// still goes to the current year, which must already be loaded or the access fails.
+			// In December the following year is also created and stored; the update below
+			// goes to the current year, which is created here as well when it is not loaded.
 			if(schet.rabMesec.Month == 12 && this[schet.rabMesec.Year + 1] == null)
 			{
 				this.Dobavi(new StariSumiGodina(schet.rabMesec.Year + 1));
 				this[schet.rabMesec.Year + 1].kad = this.clKad;
 				this[schet.rabMesec.Year + 1].DobaviDB(null);
 			}
-			else if(this[schet.rabMesec.Year] == null)
+			if(this[schet.rabMesec.Year] == null)
 			{
 				this.Dobavi(new StariSumiGodina(schet.rabMesec.Year));
 				this[schet.rabMesec.Year].kad = this.clKad;
