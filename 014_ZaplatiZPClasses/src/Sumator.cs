@@ -108,10 +108,9 @@ namespace Zaplati.ZPClasses
         {
             iKod = kod;
             SqlConnection cnPredpr = new SqlConnection(Global.strPredprConn);
-            // The month is written as MM-dd-yyyy inside the SQL text, so the string does not
-            // depend on the client's date format.
             SqlCommand cmd = new SqlCommand("select * from sumatori where sum_kod = " + iKod.ToString() +
-                " and sum_rab_mesec = '" + dRabMesec.ToString("MM-dd-yyyy") + "'", cnPredpr);
+                " and sum_rab_mesec = @mes", cnPredpr);
+            cmd.Parameters.AddWithValue("@mes", dRabMesec.Date);
             SqlDataReader rdr;
 
             try
@@ -208,7 +207,8 @@ namespace Zaplati.ZPClasses
         {
             SqlConnection cnPredpr = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand("select sum_kod, sum_ime from sumatori where sum_kod > 0 and sum_rab_mesec = " +
-                "'" + mes.ToString("MM-dd-yyyy") + "' order by sum_kod", cnPredpr);
+                "@mes order by sum_kod", cnPredpr);
+            cmd.Parameters.AddWithValue("@mes", mes.Date);
             try
             {
                 cnPredpr.Open();
@@ -250,10 +250,10 @@ namespace Zaplati.ZPClasses
                 cmd.Connection = conn;
 
             if (vkliuchiSlujebni)
-                cmd.CommandText = "select * from sumatori where sum_rab_mesec = '" + mes.ToString("MM-dd-yyyy") + "'";
+                cmd.CommandText = "select * from sumatori where sum_rab_mesec = @mes";
             else
-                cmd.CommandText = "select * from sumatori where sum_rab_mesec = '" +
-                    mes.ToString("MM-dd-yyyy") + "' and sum_kod > 0 order by sum_kod";
+                cmd.CommandText = "select * from sumatori where sum_rab_mesec = @mes and sum_kod > 0 order by sum_kod";
+            cmd.Parameters.AddWithValue("@mes", mes.Date);
 
             // Only opening the connection is guarded; query errors reach the caller, and with an
             // owned connection it is then left open.
@@ -298,8 +298,8 @@ namespace Zaplati.ZPClasses
             for (int i = 1; i < kodove.Length; i++)
                 kodove_filtur += "," + kodove[i];
 
-            cmd.CommandText = "select * from sumatori where sum_rab_mesec = '" +
-                    mes.ToString("MM-dd-yyyy") + "' and sum_kod in (" + kodove_filtur + ")";
+            cmd.CommandText = "select * from sumatori where sum_rab_mesec = @mes and sum_kod in (" + kodove_filtur + ")";
+            cmd.Parameters.AddWithValue("@mes", mes.Date);
             SqlDataReader rdr = cmd.ExecuteReader();
 
             while (rdr.Read())
@@ -416,10 +416,11 @@ namespace Zaplati.ZPClasses
             cmd.Transaction = trans;
 
             cmd.CommandText = String.Format("update sumatori set sum_ime = @ime, sum_kod = {0}, " +
-                "sum_rab_mesec = '{1}', sum_t55 = {2}, sum_flag = {3} " +
-                "where sum_id = {4}",
-                iKod, dRabMesec.ToString("MM-dd-yyyy"), bT55, iFlag, iSum_id);
-            // Only the name is sent as a parameter; a null name is stored as an empty string.
+                "sum_rab_mesec = @mes, sum_t55 = {1}, sum_flag = {2} " +
+                "where sum_id = {3}",
+                iKod, bT55, iFlag, iSum_id);
+            cmd.Parameters.AddWithValue("@mes", dRabMesec.Date);
+            // The name and the month are sent as parameters; a null name is stored as an empty string.
             cmd.Parameters.AddWithValue("@ime", sIme ?? "");
 
             try
@@ -441,14 +442,15 @@ namespace Zaplati.ZPClasses
             {
                 System.Windows.Forms.MessageBox.Show(exc.Message, "Sumator::ObnoviDB",
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                return false;
             }
             finally
             {
                 if (trans == null)
                     cmd.Connection.Close();
             }
-            // Returns true even when the catch block has shown an error, so callers cannot detect
-            // a failed update from the result.
+            // Returns false when the catch block has shown an error, so callers can detect a
+            // failed update from the result.
             return true;
         }
 
