@@ -262,6 +262,7 @@ namespace Zaplati.ZPClasses
 			cmd.Parameters.AddWithValue( "@pero_id", this.iPero_id );
 
 			SqlDataReader dr ;
+			bool zaredeni = false;
 
 			try
 			{
@@ -282,6 +283,7 @@ namespace Zaplati.ZPClasses
 
 				this.iKategoriq = (int)dr[0] ;
 				this.iVid_staj  = (int)dr[1] ;
+				zaredeni = true;
 
 				// The stored amount and days are taken only for records with closed sums, and only
 				// when double4 is not NULL; otherwise fSumaPero and iDniPero are left as they
@@ -313,10 +315,8 @@ namespace Zaplati.ZPClasses
                 }
 
 				cmd.Parameters.AddWithValue( "@kad_id", csSchet.schetovodni.kadID );
-				// Both dates are passed as "MM-dd-yyyy" strings, so SQL Server has to read them
-				// month first; changing the format can swap day and month or make the query fail.
-				cmd.Parameters.AddWithValue( "@ot_data", csSchet.rabMesec.ToString( "MM-dd-yyyy" ) );
-				cmd.Parameters.AddWithValue( "@do_data", csSchet.doData.ToString( "MM-dd-yyyy" ) );
+				cmd.Parameters.AddWithValue( "@ot_data", csSchet.rabMesec.Date );
+				cmd.Parameters.AddWithValue( "@do_data", csSchet.doData.Date );
 
 				dr = cmd.ExecuteReader() ;
 
@@ -332,8 +332,11 @@ namespace Zaplati.ZPClasses
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, "Tip03::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				iKategoriq = 1;
-				iVid_staj = 0;
+				if (!zaredeni)
+				{
+					iKategoriq = 1;
+					iVid_staj = 0;
+				}
 			}
 			finally
 			{
@@ -354,7 +357,8 @@ namespace Zaplati.ZPClasses
 			cmd.Parameters.AddWithValue( "@schet_id", csSchet.schetID );
 			cmd.Parameters.AddWithValue( "@pero_id", this.iPero_id );
 
-			SqlDataReader dr;
+			SqlDataReader dr = null;
+			bool zaredeni = false;
 
 			try
 			{
@@ -374,6 +378,7 @@ namespace Zaplati.ZPClasses
 
 				this.iKategoriq = (int)dr[0];
 				this.iVid_staj = (int)dr[1];
+				zaredeni = true;
 
 				if (csSchet.prikliucheniSumi && !dr.IsDBNull(2))
 				{
@@ -402,8 +407,8 @@ namespace Zaplati.ZPClasses
 				}
 
 				cmd.Parameters.AddWithValue( "@kad_id", csSchet.schetovodni.kadID );
-				cmd.Parameters.AddWithValue( "@ot_data", csSchet.rabMesec.ToString( "MM-dd-yyyy" ) );
-				cmd.Parameters.AddWithValue( "@do_data", csSchet.doData.ToString( "MM-dd-yyyy" ) );
+				cmd.Parameters.AddWithValue( "@ot_data", csSchet.rabMesec.Date );
+				cmd.Parameters.AddWithValue( "@do_data", csSchet.doData.Date );
 
 				dr = cmd.ExecuteReader();
 
@@ -416,9 +421,16 @@ namespace Zaplati.ZPClasses
 			}
 			catch (Exception ex)
 			{
+				if (dr != null && !dr.IsClosed)
+				{
+					dr.Close();
+				}
 				MessageBox.Show(ex.Message, "Tip03::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				iKategoriq = 1;
-				iVid_staj = 0;
+				if (!zaredeni)
+				{
+					iKategoriq = 1;
+					iVid_staj = 0;
+				}
 			}
 		}
 
@@ -486,9 +498,10 @@ namespace Zaplati.ZPClasses
 			cmd.Parameters.AddWithValue( "@sh_id", sh_id );
 			cmd.Parameters.AddWithValue( "@pero_id", iPero_id );
 
+			SqlDataReader dr = null;
 			try
 			{
-				SqlDataReader dr = cmd.ExecuteReader();
+				dr = cmd.ExecuteReader();
 
 				if (!dr.HasRows)
 				{
@@ -507,6 +520,10 @@ namespace Zaplati.ZPClasses
 			}
 			catch (Exception ex)
 			{
+				if (dr != null && !dr.IsClosed)
+				{
+					dr.Close();
+				}
 				MessageBox.Show(ex.Message, "Tip03::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				iKategoriq = 1;
 				iVid_staj = 0;
