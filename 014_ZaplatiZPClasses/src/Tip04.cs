@@ -214,8 +214,8 @@ namespace Zaplati.ZPClasses
 			SqlConnection conn = new SqlConnection(Global.strPredprConn);
 
 			// Template rows hold the base amount in double1 and the percent in double2, as
-			// DobaviShablonDB writes them; double3 and int1 are also read here.
-			SqlCommand cmd = new SqlCommand("select double1, double2, double3, int1 " +
+			// DobaviShablonDB writes them.
+			SqlCommand cmd = new SqlCommand("select double1, double2 " +
 				"from shablon_pera where pero_id = @pero_id and sh_id = @sh_id", conn);
 			cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
 			cmd.Parameters.AddWithValue("@sh_id", sh_id);
@@ -227,9 +227,9 @@ namespace Zaplati.ZPClasses
 				if (dr.Read())
 				{
 					csT1.osnovnaSuma = decimal.Parse(dr[0].ToString());
-					csT1.izmenenaSuma = decimal.Parse(dr[1].ToString());
-					fProcent = decimal.Parse(dr[2].ToString());
-					csT1.otDen = (int)dr[3];
+					csT1.izmenenaSuma = 0;
+					fProcent = decimal.Parse(dr[1].ToString());
+					csT1.otDen = 0;
 				}
 			}
 			catch (Exception x)
@@ -253,9 +253,10 @@ namespace Zaplati.ZPClasses
 			cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
 			cmd.Parameters.AddWithValue("@sh_id", sh_id);
 
+			SqlDataReader dr = null;
 			try
 			{
-				SqlDataReader dr = cmd.ExecuteReader();
+				dr = cmd.ExecuteReader();
 				if (dr.Read())
 				{
 					csT1.osnovnaSuma = decimal.Parse(dr[0].ToString());
@@ -268,6 +269,10 @@ namespace Zaplati.ZPClasses
 			catch (Exception x)
 			{
 				System.Windows.Forms.MessageBox.Show(x.Message, "Tip04::ZarediDanniShablon", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+			}
+			finally
+			{
+				if (dr != null) dr.Close();
 			}
 		}
 		protected override void ZarediDanniSchet()
@@ -331,9 +336,10 @@ namespace Zaplati.ZPClasses
 			cmd.Parameters.AddWithValue("@pero_id", iPero_id);
 			cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+			SqlDataReader dr = null;
 			try
 			{
-				SqlDataReader dr = cmd.ExecuteReader();
+				dr = cmd.ExecuteReader();
 
 				if (!dr.HasRows)
 				{
@@ -360,6 +366,10 @@ namespace Zaplati.ZPClasses
 				System.Windows.Forms.MessageBox.Show(x.Message, "Tip04::ZarediDanniSchet", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 				csT1.osnovnaSuma = 0;
 				fProcent = 0;
+			}
+			finally
+			{
+				if (dr != null) dr.Close();
 			}
 		}
 
