@@ -260,7 +260,7 @@ namespace Zaplati.ZPClasses
 
         // This variant uses a connection the caller opened and owns, so it never opens or closes
         // it. The reader is closed explicitly so the connection can run the next command. On an
-        // exception the reader is left open.
+        // exception the reader is closed in the finally block.
         protected override void ZarediDanniSchet(SqlConnection conn)
         {
             bSmetnataSuma = csSchet.prikliucheniSumi;
@@ -272,9 +272,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = comm.ExecuteReader();
+                rdr = comm.ExecuteReader();
                 if (rdr.Read())
                 {
                     fChasove = Decimal.Parse(rdr[0].ToString());
@@ -295,6 +296,11 @@ namespace Zaplati.ZPClasses
                 fChasove = 0;
                 fProcent = 0;
                 iVariant = 0;
+            }
+            finally
+            {
+                if (rdr != null)
+                    rdr.Close();
             }
         }
 
@@ -354,9 +360,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
 
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = comm.ExecuteReader();
+                rdr = comm.ExecuteReader();
                 if (rdr.Read())
                 {
                     fChasove = Decimal.Parse(rdr[0].ToString());
@@ -371,6 +378,11 @@ namespace Zaplati.ZPClasses
                 fChasove = 0;
                 fProcent = 0;
                 iVariant = 0;
+            }
+            finally
+            {
+                if (rdr != null)
+                    rdr.Close();
             }
         }
 
