@@ -160,9 +160,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = comm.ExecuteReader();
+                rdr = comm.ExecuteReader();
                 if (rdr.Read())
                 {
                     fSuma = Decimal.Parse(rdr[0].ToString());
@@ -176,6 +177,8 @@ namespace Zaplati.ZPClasses
             }
             catch (Exception ex)
             {
+                if (rdr != null)
+                    rdr.Close();
                 MessageBox.Show(ex.Message, "Tip06::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSuma = 0;
             }
@@ -404,11 +407,11 @@ namespace Zaplati.ZPClasses
             baza.fSuma = baza.fSuma - fSuma;
 
             // Without a transaction both amounts change only in memory. The base row is updated
-            // before this item is inserted, and the results of both calls are ignored.
+            // before this item is inserted, and a failure of either call throws.
             if (trans != null)
             {
-                baza.ObnoviDB(trans);
-                this.DobaviDB(trans);
+                if (!baza.ObnoviDB(trans) || !this.DobaviDB(trans))
+                    throw new InvalidOperationException("Tip06::RazdeliPero");
             }
         }
     }
