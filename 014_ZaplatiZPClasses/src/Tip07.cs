@@ -183,9 +183,10 @@ namespace Zaplati.ZPClasses
 			command.Parameters.AddWithValue("@pero_id", iPero_id);
 			command.Parameters.AddWithValue("@schet_id", csSchet.schetID);
             			
+			SqlDataReader reader = null;
 			try
 			{
-				SqlDataReader reader = command.ExecuteReader();
+				reader = command.ExecuteReader();
 				if (reader.Read())
 				{
 					fProcent = decimal.Parse(reader[0].ToString());
@@ -201,6 +202,11 @@ namespace Zaplati.ZPClasses
 			{
 				MessageBox.Show(ex.Message, "Tip07::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				fProcent = 0;
+			}
+			finally
+			{
+				if(reader != null)
+					reader.Close();
 			}
 		}
 
