@@ -210,9 +210,10 @@ namespace Zaplati.ZPClasses
 			command.Parameters.AddWithValue("@pero_id", iPero_id);
 			command.Parameters.AddWithValue("@schet_id", csSchet.schetID);
             			
+			SqlDataReader reader = null;
 			try
 			{
-				SqlDataReader reader = command.ExecuteReader();
+				reader = command.ExecuteReader();
 				if (reader.Read())
 				{
 					iOtraboteniDni = (int)reader[1];
@@ -231,6 +232,7 @@ namespace Zaplati.ZPClasses
 				iOtraboteniDni = 0;
 				fSumaZaMesec = 0;
 			}
+			finally {if(reader != null) reader.Close();}
 		}
 
 		public override void ZarediDanniShablon(int pero_id, int sh_id)
@@ -283,9 +285,10 @@ namespace Zaplati.ZPClasses
 			command.Parameters.AddWithValue("@pero_id", iPero_id);
 			command.Parameters.AddWithValue("@sh_id", sh_id);
 			
+			SqlDataReader reader = null;
 			try
 			{
-				SqlDataReader reader = command.ExecuteReader();
+				reader = command.ExecuteReader();
 				if(reader.Read())
 				{
 					iOtraboteniDni = (int)reader[1];
@@ -299,6 +302,7 @@ namespace Zaplati.ZPClasses
 				iOtraboteniDni = 0;
 				fSumaZaMesec = 0;
 			}
+			finally {if(reader != null) reader.Close();}
 		}
 
 		public override bool DobaviDB(SqlTransaction trans)
@@ -473,12 +477,11 @@ namespace Zaplati.ZPClasses
 			Tip10 t10BazovoPero = (Tip10)bazovoPero;
 			t10BazovoPero.fSumaZaMesec -= this.fSumaZaMesec;
 
-			// Without a transaction the split stays in memory; the return values of the writes are
-			// ignored.
+			// Without a transaction the split stays in memory; a failure of either write throws.
 			if(trans != null)
 			{
-				t10BazovoPero.ObnoviDB(trans);
-				this.DobaviDB(trans);
+				if(!t10BazovoPero.ObnoviDB(trans) || !this.DobaviDB(trans))
+					throw new InvalidOperationException("Tip10::RazdeliPero");
 			}
 		}
 
