@@ -78,7 +78,7 @@ namespace Zaplati.ZPClasses
                 for (i = 0; i < arrOts.Count; i++)
                 {
                     sqlCmd.CommandText = "insert into schet_pera (pero_id, schet_id, date2, date3, int1, int2, int3) values " +
-                        "(@pero_id, @schet_id, @date2, @date3, @int1, @int2, @int3) select ident_current('schet_pera')";
+                        "(@pero_id, @schet_id, @date2, @date3, @int1, @int2, @int3) select scope_identity()";
                     sqlCmd.Parameters.Clear();
                     sqlCmd.Parameters.AddWithValue("@pero_id", iPero_id);
                     sqlCmd.Parameters.AddWithValue("@schet_id", schetovodna.schetID);
@@ -87,7 +87,7 @@ namespace Zaplati.ZPClasses
                     sqlCmd.Parameters.AddWithValue("@int1", this[i].indexirane ? 1 : 0);
                     sqlCmd.Parameters.AddWithValue("@int2", this[i].izpolzvaDniMG ? 1 : 0);
                     sqlCmd.Parameters.AddWithValue("@int3", this[i].minGodina);
-                    // ident_current comes back as numeric, so it is unboxed to decimal before the
+                    // scope_identity comes back as numeric, so it is unboxed to decimal before the
                     // conversion to long.
                     arrOts[i].otsID = (long)(decimal)sqlCmd.ExecuteScalar();
                 }
@@ -177,9 +177,9 @@ namespace Zaplati.ZPClasses
             if (csSchet.clStariSumi[date.Year - 1] != null)
             {
                 if (csSchet.clStariSumi[date.Year - 1][12].pomg1 != 0)
-                    predniDni[1] = csSchet.clStariSumi[date.Year - 1][12].pomg1 - (int)csSchet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month - 1);
+                    predniDni[1] = csSchet.clStariSumi[date.Year - 1][12].pomg1 - (csSchet.clStariSumi[date.Year] != null ? (int)csSchet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month - 1) : 0);
                 if (csSchet.clStariSumi[date.Year - 1][12].pomg2 != 0)
-                    predniDni[2] = csSchet.clStariSumi[date.Year - 1][12].pomg2 - (int)csSchet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month - 1);
+                    predniDni[2] = csSchet.clStariSumi[date.Year - 1][12].pomg2 - (csSchet.clStariSumi[date.Year] != null ? (int)csSchet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month - 1) : 0);
             }
 
             PeroCollection peraT11 = csSchet.otsastviq.PeraPoTip(TIP_PERO.t11_REDOTP_TYPE);
@@ -205,6 +205,7 @@ namespace Zaplati.ZPClasses
 
             // Use up the oldest year first. With dni = 10, j = 2 and balances {5, 3, 4}, this
             // gives dniMG[2] = 4, dniMG[1] = 3, dniMG[0] = 3 and returns 0.
+            dniMG[0] = dniMG[1] = dniMG[2] = 0;
             for (; j >= 0; j--)
             {
                 dniMG[j] = Math.Min(dni, predniDni[j]);
@@ -221,30 +222,27 @@ namespace Zaplati.ZPClasses
         {
             DateTime date = schet.rabMesec;
 
+            if (schet.clStariSumi.Count == 0)
+                schet.clStariSumi = schet.ownerKad.stariSumi;
             for (int i = 1; i <= predni; i++)
                 if (schet.clStariSumi[date.Year - i] != null)
                     ostDniMG[i - 1] = schet.clStariSumi[date.Year - i][12].plOtpDni;
-            if (schet.clStariSumi.Count == 0)
-                schet.clStariSumi = schet.ownerKad.stariSumi;
             if (schet.clStariSumi[date.Year] != null)
                 ostDniMG[0] -= (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg1Dni, date.Month - 1);
-            // With no data for last year, or with predni of 1, this returns before the allocations
-            // of this month are taken off.
+            // The older balances are reduced here only when last year's data exists.
             if (schet.clStariSumi[date.Year - 1] != null && predni > 1)
-                ostDniMG[1] -= (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month) +
+                ostDniMG[1] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month) : 0) +
                     (int)schet.clStariSumi[date.Year - 1].Obsto(StariSumiPole.pomg1Dni, 12);
-            else
-                return;
-            if (schet.clStariSumi[date.Year - 2] != null && predni > 2)
-                ostDniMG[2] -= (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month) +
+            if (schet.clStariSumi[date.Year - 1] != null && schet.clStariSumi[date.Year - 2] != null && predni > 2)
+                ostDniMG[2] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month) : 0) +
                     (int)schet.clStariSumi[date.Year - 1].Obsto(StariSumiPole.pomg2Dni, 12) +
                     (int)schet.clStariSumi[date.Year - 2].Obsto(StariSumiPole.pomg1Dni, 12);
             if (schet.clStariSumi[date.Year - 1] != null)
             {
                 if (schet.clStariSumi[date.Year - 1][12].pomg1 != 0 && predni > 1)
-                    ostDniMG[1] = schet.clStariSumi[date.Year - 1][12].pomg1 - (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month - 1);
+                    ostDniMG[1] = schet.clStariSumi[date.Year - 1][12].pomg1 - (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month - 1) : 0);
                 if (schet.clStariSumi[date.Year - 1][12].pomg2 != 0 && predni > 2)
-                    ostDniMG[2] = schet.clStariSumi[date.Year - 1][12].pomg2 - (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month - 1);
+                    ostDniMG[2] = schet.clStariSumi[date.Year - 1][12].pomg2 - (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month - 1) : 0);
             }
             // Every type-11 period and every type-16 item that uses earlier-year days reduces the
             // balances.
@@ -442,9 +440,10 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.Date);
             cmd.Parameters.AddWithValue("@flag", csSchet.schetovodni.promBazi.izvajdaneKorekcii ? 2 : 0);
 
+            SqlDataReader dataReader = null;
             try
             {
-                SqlDataReader dataReader = cmd.ExecuteReader();
+                dataReader = cmd.ExecuteReader();
                 iDniPero = 0;
                 fSumaPero = 0;
                 while (dataReader.Read())
@@ -469,6 +468,10 @@ namespace Zaplati.ZPClasses
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, "Tip11::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
             }
         }
 
