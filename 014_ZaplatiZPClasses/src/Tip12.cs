@@ -264,10 +264,11 @@ namespace Zaplati.ZPClasses
                 Tip11 tip112 = (Tip11)y;
                 for (byte u = 0; u < tip112.broi; u++) //изчисляване на сумата
                 {
-                    dniPero1 = tip112[u].dniSchet; //дниля, дните през дадения мд в днл.
+                    int dniU = tip112[u].dniSchet; //дниля, дните през дадения мд в днл.
                     //разпределяме дните по месеци, взети от тип 11, 
                     //които са защитени с "реалната" ср.заплата
-                    dniPero1 = tip112.RazpredeliDniMG(dniPero1, tip112[u].dniMG, u);
+                    dniU = tip112.RazpredeliDniMG(dniU, tip112[u].dniMG, u);
+                    dniPero1 += dniU;
 
                     // Days per prior year add up over all periods and are priced later with deni.
                     for (int f = 0; f < 3; f++)
@@ -275,8 +276,8 @@ namespace Zaplati.ZPClasses
 
                     // проверка за тест от рода 0 часа чинове*0 дни = 0лв. или 
                     //Ако има непокрити дни пропорционално
-                    if (dniPero1 != 0)
-                        sumaPero1 += (decimal)dniPero1 * tip112.Tip11SumaDen(tip112[u].otData,
+                    if (dniU != 0)
+                        sumaPero1 += (decimal)dniU * tip112.Tip11SumaDen(tip112[u].otData,
                             tip112[u].indexirane, 10, true);
                 }
             }
@@ -439,9 +440,10 @@ namespace Zaplati.ZPClasses
             comm.Connection = conn;
             comm.CommandText = "select int1, double4, int4 from schet_pera where pero_id = " +
                    iPero_id + " and schet_id = " + csSchet.schetID;
+            SqlDataReader r = null;
             try
             {
-                SqlDataReader r = comm.ExecuteReader();
+                r = comm.ExecuteReader();
                 if (r.Read()) // Ако има четем резултата
                 {
                     iKod = (int)r[0];
@@ -459,6 +461,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(x.Message, "Tip12::ZarediDanniSchet",
                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 iKod = 0;
+            }
+            finally
+            {
+                if (r != null) r.Close();
             }
         }
 
