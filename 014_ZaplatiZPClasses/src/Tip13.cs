@@ -202,7 +202,7 @@ namespace Zaplati.ZPClasses
             // A year of 0 is shown as the working month's year, so the field starts with a value
             // that passes validation.
             if (iGodina == 0)
-                textBox3.Text = csSchet.rabMesec.Year.ToString();
+                textBox3.Text = (csSchet != null ? csSchet.rabMesec : Global.rabMesec).Year.ToString();
             else
                 textBox3.Text = iGodina.ToString();
             textBox3.Show();
@@ -226,8 +226,8 @@ namespace Zaplati.ZPClasses
             }
             // The year must lie within the three years before the working month's year, or be that
             // year itself. For a working month in year Y, only Y-3 through Y are accepted.
-            if (!int.TryParse(textBox3.Text, out iGodina) || iGodina > csSchet.rabMesec.Year
-                || iGodina < csSchet.rabMesec.Year - 3)
+            if (!int.TryParse(textBox3.Text, out iGodina) || (csSchet != null && (iGodina > csSchet.rabMesec.Year
+                || iGodina < csSchet.rabMesec.Year - 3)))
             {
 
                 MessageBox.Show(form, "Некоректно въведена година!", form.Text,
@@ -323,9 +323,10 @@ namespace Zaplati.ZPClasses
             cmd.Connection = conn;
             cmd.CommandText = String.Format("select int1, int2, int3, double1, double4, int4 from schet_pera " +
                 "where pero_id = {0} and schet_id = {1}", iPero_id, csSchet.schetID);
+            SqlDataReader tabl = null;
             try
             {
-                SqlDataReader tabl = cmd.ExecuteReader();
+                tabl = cmd.ExecuteReader();
                 if (tabl.Read())
                 {
                     iDni = (int)tabl[0];
@@ -356,6 +357,10 @@ namespace Zaplati.ZPClasses
                 iDni = 0;
                 bIndex = false;
                 iGodina = 0;
+            }
+            finally
+            {
+                if (tabl != null) tabl.Close();
             }
         }
 
@@ -408,9 +413,10 @@ namespace Zaplati.ZPClasses
             cmd.Connection = conn;
             cmd.CommandText = String.Format("select int1, int2, int3, double1 from shablon_pera " +
                 "where pero_id = {0} and sh_id = {1}", iPero_id, sh_id);
+            SqlDataReader tabl = null;
             try
             {
-                SqlDataReader tabl = cmd.ExecuteReader();
+                tabl = cmd.ExecuteReader();
                 if (tabl.Read())
                 {
                     iDni = (int)tabl[0];
@@ -429,6 +435,10 @@ namespace Zaplati.ZPClasses
                 iDni = 0;
                 bIndex = false;
                 iGodina = 0;
+            }
+            finally
+            {
+                if (tabl != null) tabl.Close();
             }
         }
 
