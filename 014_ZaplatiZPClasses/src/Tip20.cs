@@ -373,7 +373,7 @@ namespace Zaplati.ZPClasses
                     comm.Parameters.AddWithValue("@ots_id", this[i].otsID);
                     comm.Parameters.AddWithValue("@nachalo", this[i].nachaloParvBoln.Date);
                     comm.Parameters.AddWithValue("@do_data", this[i].doData.Date);
-                    SqlDataReader rdr;
+                    SqlDataReader rdr = null;
                     try
                     {
                         rdr = comm.ExecuteReader();
@@ -384,6 +384,7 @@ namespace Zaplati.ZPClasses
                         rdr.Close();
                     }
                     catch (Exception errore) { MessageBox.Show(errore.Message, "Tip20::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                    finally { if (rdr != null) rdr.Close(); }
                 }
             }
         }
@@ -672,7 +673,7 @@ namespace Zaplati.ZPClasses
             }
             if (enTipPero == TIP_PERO.t23_BREMIR_TYPE)
             {
-                if (this.csSchet.rabMesec.Year < 2009) this.danniOts.vidBrem = (VidBremennost)(this.checkBox1.Checked ? 1 : 0); //v.04012013
+                if (this.csSchet != null && this.csSchet.rabMesec.Year < 2009) this.danniOts.vidBrem = (VidBremennost)(this.checkBox1.Checked ? 1 : 0); //v.04012013
                 else this.danniOts.vidBrem = (VidBremennost)this.comboBox1.SelectedIndex;
             }
 
