@@ -64,8 +64,8 @@ namespace Zaplati.ZPClasses
 
             dataRajdane = kp.dataRajdane;
             if (statisticheskiOsig < 1 && realenOsig < 6 &&
-                (dataRajdane.Year - csSchet.rabMesec.Year >= 18) &&
-                !(dataRajdane.Year - csSchet.rabMesec.Year == 18 && kp.dataRajdane > csSchet.doData))
+                (csSchet.rabMesec.Year - dataRajdane.Year >= 18) &&
+                !(csSchet.rabMesec.Year - dataRajdane.Year == 18 && kp.dataRajdane.AddYears(18) > csSchet.doData))
             {
                 return (decimal)0.0;
             }
