@@ -150,7 +150,7 @@ namespace Zaplati.ZPClasses
             // Only the upper bound is checked against the days of the working month; zero or
             // negative start days pass this check, and an empty field fails TryParse.
             if (!Int32.TryParse(textBox3.Text, out iNach) ||
-                (iNach > DateTime.DaysInMonth(csSchet.rabMesec.Year, csSchet.rabMesec.Month)))
+                (csSchet != null && iNach > DateTime.DaysInMonth(csSchet.rabMesec.Year, csSchet.rabMesec.Month)))
             {
                 MessageBox.Show(form,
                                 "Въвели сте некоректен ден за начало на начисляването!",
@@ -267,9 +267,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = comm.ExecuteReader();
+                dr = comm.ExecuteReader();
                 if (dr.Read())
                 {
                     fSumaNaDen = Decimal.Parse(dr[0].ToString());
@@ -293,6 +294,11 @@ namespace Zaplati.ZPClasses
 
                 fSumaNaDen = 0;
                 iNachalnaData = 0;
+            }
+            finally
+            {
+                if (dr != null && !dr.IsClosed)
+                    dr.Close();
             }
         }
 
