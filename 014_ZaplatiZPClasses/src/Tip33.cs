@@ -37,9 +37,9 @@ namespace Zaplati.ZPClasses
 				cmd.Connection = trans.Connection;			
 			
 			cmd.Transaction = trans;
-			cmd.CommandText = "insert into schet_pera (pero_id, schet_id, double1, int1) values (@pero_id, @schet_id, @double1, @int1)";
+			cmd.CommandText = "insert into shablon_pera (pero_id, sh_id, double1, int1) values (@pero_id, @sh_id, @double1, @int1)";
 			cmd.Parameters.AddWithValue("@pero_id", iPero_id);
-			cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+			cmd.Parameters.AddWithValue("@sh_id", sh_id);
 			cmd.Parameters.AddWithValue("@double1", fSumaNaDen);
 			cmd.Parameters.AddWithValue("@int1", iNachalnaData);
 			
@@ -110,9 +110,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     fSumaNaDen = decimal.Parse(rdr[0].ToString());
@@ -130,6 +131,8 @@ namespace Zaplati.ZPClasses
                 this.fSumaNaDen = 0;
                 this.iNachalnaData = 0;
             }
+            finally
+            { if (rdr != null) rdr.Close(); }
         }
 	}
 }
