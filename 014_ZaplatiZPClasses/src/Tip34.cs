@@ -339,9 +339,10 @@ namespace Zaplati.ZPClasses
                              + "where pero_id = @pero_id and schet_id = @schet_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", this.csSchet.schetID);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
                 if (reader.Read())
                 {
                     fSuma = decimal.Parse(reader[0].ToString());
@@ -361,6 +362,11 @@ namespace Zaplati.ZPClasses
                 this.fSuma = 0.0M;
                 this.iBroiDeca = 0;
                 this.bIzplatena = false;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
         }
 
@@ -415,9 +421,10 @@ namespace Zaplati.ZPClasses
                              + "where pero_id = @pero_id and sh_id = @sh_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
                 if (reader.Read())
                 {
                     fSuma = decimal.Parse(reader[0].ToString());
@@ -432,6 +439,10 @@ namespace Zaplati.ZPClasses
                 this.fSuma = 0.0M;
                 this.iBroiDeca = 0;
                 this.bIzplatena = false;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }       // ZarediDanniShablon
     }           // Tip34 class DETNADB-Детски надбавки
