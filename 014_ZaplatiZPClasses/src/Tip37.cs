@@ -212,9 +212,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", this.iPero_id);
             comm.Parameters.AddWithValue("@schet_id", this.csSchet.schetID);
 
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
 
                 if (reader.Read())
                 {
@@ -227,8 +228,8 @@ namespace Zaplati.ZPClasses
                         this.iDniPero = (int)reader[3];
                     }
                 }
-                // If an exception is thrown before this line, the reader stays open on the
-                // caller's connection.
+                // If an exception is thrown before this line, the finally block closes the
+                // reader on the caller's connection.
                 reader.Close();
             }
             catch (Exception ex)
@@ -236,6 +237,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(ex.Message, "Tip37::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.iDni = 0;
                 this.fStavka = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
@@ -293,9 +298,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", this.iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
 
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
 
                 if (reader.Read())
                 {
@@ -309,6 +315,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(ex.Message, "Tip37::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.iDni = 0;
                 this.fStavka = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
