@@ -99,8 +99,7 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "UPDATE bezk_sumi SET bs_suma=0 WHERE kad_id=@kad_id AND pero_id=@pero_id AND bs_rab_mesec=@rab_mesec";
             cmd.Parameters.AddWithValue("@kad_id", csSchet.ownerKad.kadID);
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
-            // The month is sent as MM-dd-yyyy text, so the database must read it month-first.
-            cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.ToString("MM-dd-yyyy"));
+            cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.Date);
             try
             {
 				if (cmd.Connection.State == ConnectionState.Closed)
@@ -312,9 +311,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
                 if (dr.Read())
                 {
                     fSuma = decimal.Parse(dr[0].ToString());
@@ -331,6 +331,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(sqlex.Message, "Tip43::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSuma = 0;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
         public override void ZarediDanniShablon(int pero_id, int sh_id)
@@ -420,9 +424,9 @@ namespace Zaplati.ZPClasses
                         return Math.Round(fSuma,2, MidpointRounding.AwayFromZero);
                     case 1:
                         // The net pay left is accruals minus deductions. If the full amount
-                        // exceeds it, the whole amount is returned; otherwise only the net is,
-                        // rounded to whole units, e.g. full 300 and net 200 give 300.
-                        if ((fSuma - (csSchet.sumaNachisleniq - csSchet.sumaUdrajki)) > 0)
+                        // fits in it, the whole amount is returned; otherwise only the net is,
+                        // rounded to whole units, e.g. full 300 and net 200 give 200.
+                        if ((fSuma - (csSchet.sumaNachisleniq - csSchet.sumaUdrajki)) <= 0)
                         {
                             return Math.Round(fSuma,2, MidpointRounding.AwayFromZero);
                         }
@@ -431,10 +435,10 @@ namespace Zaplati.ZPClasses
                             return Math.Round(csSchet.sumaNachisleniq - csSchet.sumaUdrajki);
                         }
                     case 2:
-                        // Same comparison as above: 0 when the full amount exceeds the net,
-                        // otherwise full minus net rounded to a whole number, e.g. full 150 and
-                        // net 200 give -50.
-                        if ((fSuma - (csSchet.sumaNachisleniq - csSchet.sumaUdrajki)) > 0)
+                        // Same comparison as above: 0 when the full amount fits in the net,
+                        // otherwise full minus net rounded to a whole number, e.g. full 300 and
+                        // net 200 give 100.
+                        if ((fSuma - (csSchet.sumaNachisleniq - csSchet.sumaUdrajki)) <= 0)
                         {
                             // Returns a double 0 rather than a decimal.
                             return Math.Round(0.0, 2);
