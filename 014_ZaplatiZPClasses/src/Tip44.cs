@@ -100,9 +100,7 @@ namespace Zaplati.ZPClasses
 			cmd.CommandText = "UPDATE bezk_sumi SET bs_suma=0 WHERE kad_id=@kad_id AND pero_id=@pero_id AND bs_rab_mesec=@rab_mesec";
 			cmd.Parameters.AddWithValue("@kad_id", csSchet.ownerKad.kadID);
 			cmd.Parameters.AddWithValue("@pero_id", iPero_id);
-			// The working month is sent as text in month-day-year form, so the server's date
-			// reading has to match that order.
-			cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.ToString("MM-dd-yyyy"));
+			cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.Date);
 			try
 			{
 				if(cmd.Connection.State == System.Data.ConnectionState.Closed) cmd.Connection.Open();
@@ -369,11 +367,12 @@ namespace Zaplati.ZPClasses
 				"select double1, double2, int1, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
 			cmd.Parameters.AddWithValue("@pero_id", iPero_id);
 			cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+			SqlDataReader myReader = null;
 			try
 			{
-				// If the read throws, the reader is not closed here, so it may stay open on the
-				// caller's connection.
-				SqlDataReader myReader = cmd.ExecuteReader();
+				// If the read throws, the reader is closed in the finally block, so it does not
+				// stay open on the caller's connection.
+				myReader = cmd.ExecuteReader();
 				if(myReader.Read())
 				{
 					fParvaVnoska = decimal.Parse(myReader[0].ToString());
@@ -393,6 +392,10 @@ namespace Zaplati.ZPClasses
 				MessageBox.Show(ex.Message, "Tip44::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				fParvaVnoska = fSledvastaVnoska = 0;
 				iBroiVnoski = 0;
+			}
+			finally
+			{
+				if(myReader != null) myReader.Close();
 			}
 		}
 
@@ -444,9 +447,10 @@ namespace Zaplati.ZPClasses
 				"select double1, double2, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
 			cmd.Parameters.AddWithValue("@pero_id", iPero_id);
 			cmd.Parameters.AddWithValue("@sh_id", sh_id);
+			SqlDataReader myReader = null;
 			try
 			{
-				SqlDataReader myReader = cmd.ExecuteReader();
+				myReader = cmd.ExecuteReader();
 				if(myReader.Read())
 				{
 					fParvaVnoska = decimal.Parse(myReader[0].ToString());
@@ -460,6 +464,10 @@ namespace Zaplati.ZPClasses
 				MessageBox.Show(ex.Message, "Tip44::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				fParvaVnoska = fSledvastaVnoska = 0;
 				iBroiVnoski = 0;
+			}
+			finally
+			{
+				if (myReader != null) myReader.Close();
 			}
 		}
 		// Интерфейс данни
