@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
 
@@ -92,10 +93,9 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            // Numbers are formatted straight into the SQL text in the current culture, so a
-            // decimal comma would change the column count of the VALUES list; only the two strings
-            // travel as parameters.
-            cmd.CommandText = String.Format("insert into schet_pera (pero_id, schet_id, double1, double2, string1, string2) values ({0}, {1}, {2}, {3}, @iban, @bic)",
+            // Numbers are formatted straight into the SQL text in the invariant culture; only the
+            // two strings travel as parameters.
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into schet_pera (pero_id, schet_id, double1, double2, string1, string2) values ({0}, {1}, {2}, {3}, @iban, @bic)",
                 iPero_id, csSchet.schetID, fSuma, fNatrupanaSuma);
             cmd.Parameters.AddWithValue("@iban", sIBAN ?? "");
             // BIC and bank are joined with ';' into string2, and the loaders split on that
@@ -138,11 +138,11 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            // The month is written as MM-dd-yyyy text, which the server has to read as
-            // month-first. Deleting zeroes the payment amount for that employee, deduction and
+            // Deleting zeroes the payment amount for that employee, deduction and
             // month instead of removing its row.
-            cmd.CommandText = String.Format("UPDATE bezk_sumi SET bs_suma=0 WHERE kad_id={0} AND pero_id={1} AND bs_rab_mesec='{2}'",
-                                            csSchet.ownerKad.kadID, iPero_id, csSchet.rabMesec.ToString("MM-dd-yyyy"));
+            cmd.CommandText = String.Format("UPDATE bezk_sumi SET bs_suma=0 WHERE kad_id={0} AND pero_id={1} AND bs_rab_mesec=@rab_mesec",
+                                            csSchet.ownerKad.kadID, iPero_id);
+            cmd.Parameters.AddWithValue("@rab_mesec", csSchet.rabMesec.Date);
             try
             {
                 //validate connection
@@ -176,7 +176,7 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            cmd.CommandText = String.Format("update schet_pera set double1 = {0}, double2 = {1}, string1 = @iban, string2 = @bic where pero_id = {2} and schet_id = {3}",
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "update schet_pera set double1 = {0}, double2 = {1}, string1 = @iban, string2 = @bic where pero_id = {2} and schet_id = {3}",
                 fSuma, fNatrupanaSuma, iPero_id, csSchet.schetID);
             cmd.Parameters.AddWithValue("@iban", sIBAN ?? "");
             cmd.Parameters.AddWithValue("@bic", sBIC + ";" + sBanka);
@@ -217,7 +217,7 @@ namespace Zaplati.ZPClasses
             cmd.Transaction = trans;
             // Templates keep only the amount and the running total. IBAN, BIC and bank are not
             // stored per template.
-            cmd.CommandText = String.Format("insert into shablon_pera (pero_id, sh_id, double1, double2) values ({0}, {1}, {2}, {3})", iPero_id, sh_id, fSuma, fNatrupanaSuma);
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into shablon_pera (pero_id, sh_id, double1, double2) values ({0}, {1}, {2}, {3})", iPero_id, sh_id, fSuma, fNatrupanaSuma);
             try
             {
                 //validate connection
@@ -427,10 +427,11 @@ namespace Zaplati.ZPClasses
             cmd.Connection = conn;
             cmd.CommandText = string.Format("select double1, double2, string1, string2, double4, int4 from schet_pera " +
                                 "where pero_id = {0} and schet_id = {1}", iPero_id, csSchet.schetID);
+            SqlDataReader rdr = null;
             try
             {
                 //run query
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     fSuma = decimal.Parse(rdr[0].ToString());
@@ -455,6 +456,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(er.Message, "Tip45::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.fSuma = fNatrupanaSuma = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
 
@@ -499,10 +504,11 @@ namespace Zaplati.ZPClasses
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             cmd.CommandText = string.Format("select double1, double2 from shablon_pera where pero_id = {0} and sh_id = {1}", iPero_id, sh_id);
+            SqlDataReader rdr = null;
             try
             {
                 //run query
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     fSuma = decimal.Parse(rdr[0].ToString());
@@ -514,6 +520,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(er.Message, "Tip45::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSuma = fNatrupanaSuma = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
         #endregion
