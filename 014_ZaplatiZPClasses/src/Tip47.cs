@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Windows.Forms;
 using Zaplati.ZPGlobal;
 
@@ -54,9 +55,9 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            // The percentage goes into double1 as text in the current culture. A decimal comma
-            // would split it into an extra VALUES item.
-            cmd.CommandText = String.Format("insert into schet_pera (pero_id, schet_id, double1) values ({0}, {1}, {2})", 
+            // The percentage goes into double1 as text in the invariant culture, so a decimal comma
+            // cannot split it into an extra VALUES item.
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into schet_pera (pero_id, schet_id, double1) values ({0}, {1}, {2})", 
                 iPero_id, csSchet.schetID, fProcent);
             try
             {
@@ -95,7 +96,7 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            cmd.CommandText = String.Format("update schet_pera set double1 = {0} where pero_id = {1} and schet_id = {2}",
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "update schet_pera set double1 = {0} where pero_id = {1} and schet_id = {2}",
                 fProcent, iPero_id, csSchet.schetID);
             try
             {
@@ -129,7 +130,7 @@ namespace Zaplati.ZPClasses
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
-            cmd.CommandText = String.Format("insert into shablon_pera (pero_id, sh_id, double1) values ({0}, {1}, {2})", iPero_id, sh_id, fProcent);
+            cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into shablon_pera (pero_id, sh_id, double1) values ({0}, {1}, {2})", iPero_id, sh_id, fProcent);
             try
             {
                 //validate connection
@@ -254,10 +255,11 @@ namespace Zaplati.ZPClasses
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             cmd.CommandText = string.Format("select double1, double4, int4 from schet_pera where pero_id = {0} and schet_id = {1}", iPero_id, csSchet.schetID);
+            SqlDataReader rdr = null;
             try
             {
                 //run query
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     fProcent = decimal.Parse(rdr[0].ToString());
@@ -273,6 +275,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(er.Message, "Tip47::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.fProcent = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
 
