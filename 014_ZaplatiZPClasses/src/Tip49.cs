@@ -245,9 +245,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select string1, string2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 if (reader.Read())
                 {
                     sIBAN = reader[0].ToString();
@@ -269,6 +270,11 @@ namespace Zaplati.ZPClasses
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Tip49::ZarediDanniSchet(conn)", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
         }
 
