@@ -27,9 +27,9 @@ namespace Zaplati.ZPClasses
             ZarediSchetovodna(schet_id);
         }
 
-        // Unlike the other constructor this one does not chain to base(pero_id), so the pero_id
-        // argument is not passed to the base class here.
-        public Tip70(int pero_id, Schetovodna schet)
+        // Like the other constructor this one chains to base(pero_id), so the pero_id
+        // argument is passed to the base class here.
+        public Tip70(int pero_id, Schetovodna schet) : base(pero_id)
         {
             ZarediSchetovodna(schet);
         }
@@ -209,9 +209,10 @@ namespace Zaplati.ZPClasses
                 "where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     fSumaNaDen = decimal.Parse(rdr[0].ToString());
@@ -228,6 +229,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(e.Message, "Tip70::ZarediDanniSchet",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSumaNaDen = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
 
