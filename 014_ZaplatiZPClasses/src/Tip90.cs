@@ -143,10 +143,11 @@ namespace Zaplati.ZPClasses
 
                 this.fSuma = p.sumaPero;
 
-                // fObl is not reset when the sum is within the limit, so it keeps its last value,
-                // 0 on a fresh object.
+                // fObl is 0 when the sum is within the limit.
                 if (this.fSuma > this.fNeobl)
                     this.fObl = this.fSuma - this.fNeobl;
+                else
+                    this.fObl = 0;
 
                 // The source item now carries only the taxable rest.
                 p.sumaPero = this.fObl;
@@ -487,9 +488,10 @@ namespace Zaplati.ZPClasses
                 "where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", this.csSchet.schetID);
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
 
                 if (rdr.Read())
                 {
@@ -505,6 +507,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxIcon.Error);
                 this.fNeobl = 0;
                 this.iKodP = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
 
@@ -562,9 +568,10 @@ namespace Zaplati.ZPClasses
                 "where pero_id = @pero_id and sh_id = @sh_id";
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
 
                 if (rdr.Read())
                 {
@@ -580,6 +587,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxIcon.Error);
                 this.fNeobl = 0;
                 this.iKodP = 0;
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
         #endregion
