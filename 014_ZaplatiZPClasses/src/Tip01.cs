@@ -144,9 +144,10 @@ namespace Zaplati.ZPClasses
 			sqlCommand.CommandText = "select double1, double2, int1, double4, int4 from schet_pera where schet_id = @schet_id and pero_id = @pero_id";
 			sqlCommand.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 			sqlCommand.Parameters.AddWithValue("@pero_id", iPero_id);
+			SqlDataReader sqlDataReader = null;
 			try
 			{
-				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
+				sqlDataReader = sqlCommand.ExecuteReader();
 				if (sqlDataReader.Read())
 				{
 					if (csSchet.prikliucheniSumi && !sqlDataReader.IsDBNull(3))
@@ -165,6 +166,10 @@ namespace Zaplati.ZPClasses
 				MessageBox.Show(ex.Message, "Tip01::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				fOsnovnaSuma = (fIzmenenaSuma = 0m);
 				iOtDen = 0;
+			}
+			finally
+			{
+				if (sqlDataReader != null) sqlDataReader.Close();
 			}
 		}
 
@@ -210,9 +215,10 @@ namespace Zaplati.ZPClasses
 				SqlCommand sqlCommand = new SqlCommand("select double1, double2, int1 from shablon_pera where sh_id = @sh_id and pero_id = @pero_id", conn);
 				sqlCommand.Parameters.AddWithValue("@sh_id", sh_id);
 				sqlCommand.Parameters.AddWithValue("@pero_id", pero_id);
+				SqlDataReader sqlDataReader = null;
 				try
 				{
-					SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
+					sqlDataReader = sqlCommand.ExecuteReader();
 					if (sqlDataReader.Read())
 					{
 						fOsnovnaSuma = decimal.Parse(sqlDataReader[0].ToString());
@@ -225,6 +231,10 @@ namespace Zaplati.ZPClasses
 				{
 					MessageBox.Show(ex.Message, "Tip01::ZarediDanniSchablon", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					fOsnovnaSuma = 0m;
+				}
+				finally
+				{
+					if (sqlDataReader != null) sqlDataReader.Close();
 				}
 			}
 		}
