@@ -290,9 +290,10 @@ namespace Zaplati.ZPClasses
                              + "where pero_id = @pero_id and schet_id = @schet_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", this.csSchet.schetID);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
                 if (reader.Read())
                 {
                     fProcent = decimal.Parse(reader[0].ToString());
@@ -311,6 +312,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(Ex.Message, "Tip35::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.fProcent = 0.0M;
                 this.iBroiDeca = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
         public override void ZarediDanniShablon(int pero_id, int sh_id)
@@ -361,9 +366,10 @@ namespace Zaplati.ZPClasses
                              + "where pero_id = @pero_id and sh_id = @sh_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
                 if (reader.Read())
                 {
                     fProcent = decimal.Parse(reader[0].ToString());
@@ -376,6 +382,10 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(Ex.Message, "Tip35::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.fProcent = 0.0M;
                 this.iBroiDeca = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }       // ZarediDanniShablon
     }           // Tip35 class DECAINV-Деца инвалиди
