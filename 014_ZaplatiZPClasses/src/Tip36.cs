@@ -241,8 +241,9 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader reader = null;
             try {
-                SqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 if (reader.Read()) {                    
                     fChasove = decimal.Parse(reader[0].ToString());
@@ -260,6 +261,9 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(exc.Message, "Tip36::ZarediDanniSchet",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fChasove = fStavka = (decimal)0;
+            }
+            finally {
+                if (reader != null) reader.Close();
             }
         }
 
@@ -311,8 +315,9 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
 
+            SqlDataReader reader = null;
             try {
-                SqlDataReader reader = cmd.ExecuteReader(); // select double1, double2, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id
+                reader = cmd.ExecuteReader(); // select double1, double2, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id
 
                 if (reader.Read()) {
                     fChasove = decimal.Parse(reader[0].ToString());
@@ -325,6 +330,9 @@ namespace Zaplati.ZPClasses
                 MessageBox.Show(exc.Message, "Tip36::ZarediDanniShablon",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fChasove = fStavka = (decimal)0;
+            }
+            finally {
+                if (reader != null) reader.Close();
             }
         }
 
