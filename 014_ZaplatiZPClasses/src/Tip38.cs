@@ -166,9 +166,10 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", this.iPero_id);
             comm.Parameters.AddWithValue("@schet_id", this.csSchet.schetID);
 
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = comm.ExecuteReader();
+                reader = comm.ExecuteReader();
 
                 if (reader.Read())
                 {
@@ -186,6 +187,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(ex.Message, "Tip38::ZarediDaniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.fKoeficient = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
