@@ -250,9 +250,10 @@ namespace Zaplati.ZPClasses
                 "where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader rdr = null;
             try
             {
-                SqlDataReader rdr = cmd.ExecuteReader();
+                rdr = cmd.ExecuteReader();
                 if (rdr.Read())
                 {
                     if (!rdr.IsDBNull(0))
@@ -267,6 +268,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(e.Message, "Tip40::ZarediDanniSchet",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
         }
      
