@@ -314,9 +314,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, double2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader dr = null;
             try
             { 
-                SqlDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
 
                 if (dr.Read())
                 {
@@ -335,6 +336,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(sqlex.Message, "Tip42::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSumaTekMesec = fSumaSledvast = 0;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
         public override void ZarediDanniShablon(int pero_id, int sh_id)
@@ -389,9 +394,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, double2 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
 
                 if (dr.Read())
                 {
@@ -404,6 +410,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(sqlex.Message, "Tip42::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSumaTekMesec = fSumaSledvast = 0;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
         // Column captions for the data grid; their order matches the indexer.
