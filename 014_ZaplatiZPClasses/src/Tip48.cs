@@ -315,9 +315,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, double2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 if (reader.Read())
                 {
                     fDodProcent = decimal.Parse(reader[0].ToString());
@@ -334,6 +335,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(ex.Message, "Tip48::ZarediDanniSchet", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fDodProcent = fPriznatiRazhodi = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
@@ -382,9 +387,10 @@ namespace Zaplati.ZPClasses
             cmd.CommandText = "select double1, double2 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 if (reader.Read())
                 {
                     fDodProcent = decimal.Parse(reader[0].ToString());
@@ -396,6 +402,10 @@ namespace Zaplati.ZPClasses
             {
                 MessageBox.Show(ex.Message, "Tip48::ZarediDanniShablon", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fDodProcent = fPriznatiRazhodi = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
