@@ -288,9 +288,10 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader r = null;
             try
             {
-                SqlDataReader r = cmd.ExecuteReader();
+                r = cmd.ExecuteReader();
 
                 // Дали има запис:
                 if (r.Read())
@@ -314,6 +315,10 @@ namespace Zaplati.ZPClasses
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fChasove = 0;
                 fSuma = 0;
+            }
+            finally
+            {
+                if (r != null) r.Close();
             }
         }
 
@@ -374,9 +379,10 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
 
+            SqlDataReader r = null;
             try
             {
-                SqlDataReader r = cmd.ExecuteReader();
+                r = cmd.ExecuteReader();
 
                 // Дали има запис:
                 if (r.Read())
@@ -393,6 +399,10 @@ namespace Zaplati.ZPClasses
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fChasove = 0;
                 fSuma = 0;
+            }
+            finally
+            {
+                if (r != null) r.Close();
             }
         }
 
