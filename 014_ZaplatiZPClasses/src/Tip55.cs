@@ -139,9 +139,7 @@ namespace Zaplati.ZPClasses
                 " WHERE kad_id=@kad_id AND pero_id=@pero_id AND bs_rab_mesec=@bs_rab_mesec ";
             comm.Parameters.AddWithValue("@kad_id", csSchet.ownerKad.kadID);
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
-            // The month is sent as text in month-day-year order, so the match relies on the server
-            // reading that format as a date.
-            comm.Parameters.AddWithValue("@bs_rab_mesec", csSchet.rabMesec.ToString("MM-dd-yyyy"));
+            comm.Parameters.AddWithValue("@bs_rab_mesec", csSchet.rabMesec.Date);
 
             try
             {
@@ -437,9 +435,10 @@ namespace Zaplati.ZPClasses
                 " where pero_id = @pero_id and schet_id = @schet_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = comm.ExecuteReader();
+                dr = comm.ExecuteReader();
                 if (dr.Read())
                 {
                     fSuma = decimal.Parse(dr[0].ToString());
@@ -468,6 +467,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSuma = 0;
                 bSmqtaneSuma = false;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
@@ -525,9 +528,10 @@ namespace Zaplati.ZPClasses
                 " where pero_id = @pero_id and sh_id = @sh_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = comm.ExecuteReader();
+                dr = comm.ExecuteReader();
                 if (dr.Read())
                 {
                     fSuma = decimal.Parse(dr[0].ToString());
@@ -548,6 +552,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fSuma = 0;
                 bSmqtaneSuma = false;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
