@@ -439,9 +439,10 @@ namespace Zaplati.ZPClasses
                 "select double1, int1, int2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             m_dbCommand.Parameters.AddWithValue("@pero_id", iPero_id);
             m_dbCommand.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            System.Data.SqlClient.SqlDataReader m_dbReader = null;
             try
             {
-                System.Data.SqlClient.SqlDataReader m_dbReader = m_dbCommand.ExecuteReader();
+                m_dbReader = m_dbCommand.ExecuteReader();
                 if (m_dbReader.Read())
                 {
                     this.fProcent = decimal.Parse(m_dbReader[0].ToString());
@@ -462,6 +463,10 @@ namespace Zaplati.ZPClasses
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 this.fProcent = 0;
                 this.iVariant = 0;
+            }
+            finally
+            {
+                if (m_dbReader != null) m_dbReader.Close();
             }
         }
 
@@ -518,9 +523,10 @@ namespace Zaplati.ZPClasses
                 "select double1, int1, int2 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
             m_dbCommand.Parameters.AddWithValue("@pero_id", iPero_id);
             m_dbCommand.Parameters.AddWithValue("@sh_id", sh_id);
+            System.Data.SqlClient.SqlDataReader m_dbReader = null;
             try
             {
-                System.Data.SqlClient.SqlDataReader m_dbReader = m_dbCommand.ExecuteReader();
+                m_dbReader = m_dbCommand.ExecuteReader();
                 if (m_dbReader.Read())
                 {
                     this.fProcent = decimal.Parse(m_dbReader[0].ToString());
@@ -536,6 +542,10 @@ namespace Zaplati.ZPClasses
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 this.fProcent = 0;
                 this.iVariant = 0;
+            }
+            finally
+            {
+                if (m_dbReader != null) m_dbReader.Close();
             }
         }
 
