@@ -344,9 +344,10 @@ namespace Zaplati.ZPClasses
                 " where pero_id = @pero_id and schet_id = @schet_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = comm.ExecuteReader();
+                dr = comm.ExecuteReader();
                 if (dr.Read())
                 {
                     fProcent = decimal.Parse(dr[0].ToString());
@@ -366,6 +367,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fProcent = 0;
                 enVariant = VidOsD.FRZ;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
@@ -417,9 +422,10 @@ namespace Zaplati.ZPClasses
                 " where pero_id = @pero_id and sh_id = @sh_id";
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = comm.ExecuteReader();
+                dr = comm.ExecuteReader();
                 if (dr.Read())
                 {
                     fProcent = decimal.Parse(dr[0].ToString());
@@ -433,6 +439,10 @@ namespace Zaplati.ZPClasses
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fProcent = 0;
                 enVariant = VidOsD.FRZ;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
