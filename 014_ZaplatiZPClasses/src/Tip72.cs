@@ -245,8 +245,9 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@schet_id", csSchet.schetID);
 
+            SqlDataReader reader = null;
             try {
-                SqlDataReader reader = cmd.ExecuteReader(); // select double1, int1, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id
+                reader = cmd.ExecuteReader(); // select double1, int1, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id
 
                 if (reader.Read()) {
 
@@ -267,6 +268,9 @@ namespace Zaplati.ZPClasses
 
                 this.iKodSumator = 0;
                 this.fProcent = 0;
+            }
+            finally {
+                if (reader != null) reader.Close();
             }
         }
 
@@ -321,8 +325,9 @@ namespace Zaplati.ZPClasses
             cmd.Parameters.AddWithValue("@pero_id", this.iPero_id);
             cmd.Parameters.AddWithValue("@sh_id", sh_id);
 
+            SqlDataReader reader = null;
             try {
-                SqlDataReader reader = cmd.ExecuteReader(); // select double1, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id
+                reader = cmd.ExecuteReader(); // select double1, int1 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id
 
                 if (reader.Read()) {
                     this.iKodSumator = (int)reader[1];
@@ -336,6 +341,9 @@ namespace Zaplati.ZPClasses
 
                 this.iKodSumator = 0;
                 this.fProcent = 0;
+            }
+            finally {
+                if (reader != null) reader.Close();
             }
         }
 
