@@ -585,9 +585,10 @@ namespace Zaplati.ZPClasses
             command.CommandText = "select double1, double2, int1, int2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
             command.Parameters.AddWithValue("@pero_id", iPero_id);
             command.Parameters.AddWithValue("@schet_id", csSchet.schetID);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 if (reader.Read())
                 {
                     fMaxOsd = decimal.Parse(reader[0].ToString());
@@ -608,6 +609,10 @@ namespace Zaplati.ZPClasses
                 fMaxOsd = fMinOsd = 0;
                 enVariant = VidOsD.FRZ;
                 iOgranichenie = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
@@ -659,9 +664,10 @@ namespace Zaplati.ZPClasses
             command.CommandText = "select double1, double2, int1, int2 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
             command.Parameters.AddWithValue("@pero_id", iPero_id);
             command.Parameters.AddWithValue("@sh_id", sh_id);
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 if (reader.Read())
                 {
                     fMaxOsd = decimal.Parse(reader[0].ToString());
@@ -677,6 +683,10 @@ namespace Zaplati.ZPClasses
                 fMaxOsd = fMinOsd = 0;
                 enVariant = VidOsD.FRZ;
                 iOgranichenie = 0;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
         }
 
