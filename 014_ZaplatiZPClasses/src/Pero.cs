@@ -1257,7 +1257,7 @@ namespace Zaplati.ZPClasses
             try
             {
                 SqlDataReader dr = cmd.ExecuteReader();
-                if (!dr.HasRows) return;
+                if (!dr.HasRows) { dr.Close(); return; }
 
                 iPero_id = pero_id;
                 dr.Read();
