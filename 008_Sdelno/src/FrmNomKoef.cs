@@ -46,6 +46,7 @@ namespace Sdelno
         {
             this.eKoefRedac.Hide();
             this.CancelButton = this.bZatvori;
+            this.AcceptButton = this.bDobavi;
         }
 
         private void eKoefRedac_KeyUp(object sender, KeyEventArgs e)
@@ -54,6 +55,7 @@ namespace Sdelno
             {
                 eKoefRedac.Hide();
                 this.CancelButton = this.bZatvori;
+                this.AcceptButton = this.bDobavi;
                 return;
             }
             else if (e.KeyCode == Keys.Return && eKoefRedac.Text != "")
@@ -75,6 +77,7 @@ namespace Sdelno
                 }
                 eKoefRedac.Hide();
                 this.CancelButton = this.bZatvori;
+                this.AcceptButton = this.bDobavi;
             }
         }
 
@@ -87,9 +90,11 @@ namespace Sdelno
                 eKoefRedac.Text = ((KoeficientBrig)lbKoef.SelectedItem).ime;
                 eKoefRedac.Show();
                 eKoefRedac.Focus();
-                // Clearing CancelButton lets Escape reach the edit box instead of closing the
-                // form. Every exit from editing restores it.
+                // Clearing CancelButton and AcceptButton lets Escape and Enter reach the edit box
+                // instead of closing the form or adding a coefficient. Every exit from editing
+                // restores them.
                 CancelButton = null;
+                AcceptButton = null;
             }
         }
 
