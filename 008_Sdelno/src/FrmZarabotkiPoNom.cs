@@ -112,6 +112,12 @@ namespace Sdelno
                     eBroi.SelectAll();
                     return;
                 }
+            decimal gotovaSuma = 0;
+            if (ckbGotovaSuma.Checked && !decimal.TryParse(eGotovaSuma.Text, out gotovaSuma))
+            {
+                errProv.SetError(eGotovaSuma, "Невалидна стойност!");
+                return;
+            }
             if (cbPorachki.SelectedItem != null)
                 tekZarabotka.porachka = (Porachka)cbPorachki.SelectedItem;
             else
@@ -120,7 +126,7 @@ namespace Sdelno
             }
             tekZarabotka.tvardaSuma = ckbGotovaSuma.Checked;
             if (ckbGotovaSuma.Checked)
-                tekZarabotka.gotovaSuma = decimal.Parse(eGotovaSuma.Text);
+                tekZarabotka.gotovaSuma = gotovaSuma;
 
             tekZarabotka.broi = decimal.Parse(eBroi.Text);
             tekZarabotka.dataOt = new DateTime(Global.rabMesec.Year, Global.rabMesec.Month, int.Parse(eOtDen.Text));
