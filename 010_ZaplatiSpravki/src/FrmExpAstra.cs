@@ -98,12 +98,9 @@ namespace Zaplati.Spravki
 				errProv.SetError(this.eIzhod, "Не сте въвели път за изходните файлове!");
 				this.eIzhod.Focus();
 			}
-			this.errProv.GetType();
-			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-			// Reads the ErrorProvider's private "items" table to see whether any check above set
-			// an error. Each check keeps going after a failure, so every bad field is marked in
-			// one pass.
-			if (((System.Collections.Hashtable)this.errProv.GetType().GetField("items", flags).GetValue(this.errProv)).Count > 0)
+			// A non-empty error text on any of the four fields means a check above set an error.
+			// Each check keeps going after a failure, so every bad field is marked in one pass.
+			if (errProv.GetError(this.ePapkaIme) != "" || errProv.GetError(this.ePapkaN) != "" || errProv.GetError(this.eDocN) != "" || errProv.GetError(this.eIzhod) != "")
 			{
 				// bOK has DialogResult.OK, so the form would close on return unless this is reset
 				// to None.
