@@ -44,16 +44,6 @@ namespace Zaplati.Spravki
         private void bOK_Click(object sender, EventArgs e)
         {
             errProv.Clear();
-            // After Clear, the ErrorProvider's private item counter is read by reflection; a
-            // non-zero count keeps the dialog open.
-            if ((int)errProv.GetType().GetField("itemIdCounter",
-              System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(errProv) > 0)
-            {
-                // bOK carries DialogResult.OK, so every early exit resets it to None to stop the
-                // modal form from closing.
-                DialogResult = DialogResult.None;
-                return;
-            }
             // Loads the roster of the typed department for the working month. An empty roster is
             // treated as an unknown department.
             KadriPoRedCollection kadri = new KadriPoRedCollection(eZveno.Text, Global.rabMesec, true, 0);
