@@ -152,10 +152,11 @@ namespace Zaplati.ZPGlobal
             {
                 if (num != 0)
                 {
+                    string duma = (hilqdi && num == 1) ? "една" : (hilqdi && num == 2) ? "две" : imeCifra[num];
                     if (big)
-                        result = "и " + imeCifra[num];
+                        result = "и " + duma;
                     else
-                        result = " " + imeCifra[num];
+                        result = " " + duma;
                     return result;
                 }
                 else
@@ -188,14 +189,14 @@ namespace Zaplati.ZPGlobal
                 result += "десет ";           // ...плюс думата "десет"
                 if (ed != 0)
                     result += "и ";
-                if (big && ed == 1)
+                if (ed == 1)
                 {
                     if (hilqdi)
                         result += "една";
                     else
                         result += "един";
                 }
-                else if (big && ed == 2)
+                else if (ed == 2)
                 {
                     if (hilqdi)
                         result += "две";
