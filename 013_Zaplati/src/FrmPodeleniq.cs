@@ -96,8 +96,9 @@ namespace Zaplati {
 		private void lstPod_MouseDown(object sender, MouseEventArgs e)
 		{
 			// Selects the item under the pointer before the context menu opens, so Delete acts on
-			// it; an empty area clears the selection.
-			lstPod.SelectedIndex=lstPod.IndexFromPoint(e.Location);
+			// it; an empty area gives NoMatches, taken as -1, which clears the selection.
+			int idx = lstPod.IndexFromPoint(e.Location);
+			lstPod.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
 		}
 
 		private void bZatvori_Click(object sender, System.EventArgs e)
