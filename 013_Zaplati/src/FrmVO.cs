@@ -83,8 +83,10 @@ namespace Zaplati
         private void lstVo_MouseDown(object sender, MouseEventArgs e)
         {
             // Selects the item under the pointer before the context menu opens, so delete acts on
-            // the clicked item; a click below the items clears the selection.
-            lstVo.SelectedIndex = lstVo.IndexFromPoint(e.Location);
+            // the clicked item; a click below the items gives NoMatches, taken as -1, which clears
+            // the selection.
+            int idx = lstVo.IndexFromPoint(e.Location);
+            lstVo.SelectedIndex = idx == ListBox.NoMatches ? -1 : idx;
         }
 
         private void bZapazi_Click(object sender, EventArgs e)
