@@ -240,6 +240,8 @@ namespace Zaplati.Tests.DBZaplatiCreateTests
             FrmDobaviPredpr f1 = NovaForma();
             Dobavi(f1, "111111111", "22", "София-град", "Фирма Първа", Parola, new DateTime(2026, 1, 1));
             f1.Dispose();
+            // A copy whose name has no number after the prefix does not count.
+            SqlStandIn.Exec("master", "create database [ZWinZP001_kopie]");
 
             FrmDobaviPredpr f = NovaForma();
             try

@@ -132,6 +132,27 @@ namespace Zaplati.Tests.EnumSqlServersTests
         }
 
         [Fact]
+        public void UnattendedScriptOfAMissingDatabaseSaysSoAndCloses()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ZpNiama" + Guid.NewGuid().ToString("N") + ".sql");
+            frmSqlServer f = null;
+            List<string> shown = Dialogs.Closing(() => f = new frmSqlServer(SqlStandIn.Server, "sa", SqlStandIn.SecurePassword(), "ZpNiama", file));
+            try
+            {
+                Assert.Contains("Базата данни 'ZpNiama' не съществува", shown.Single());
+                frmSqlServer form = f;
+                Assert.Empty(Dialogs.Closing(() => form.ShowDialog(), form));
+                Assert.False(f.Visible);
+                Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                Field<Server>(f, "serv").ConnectionContext.Disconnect();
+                f.Dispose();
+            }
+        }
+
+        [Fact]
         public void ScriptWithDataAfterAScriptWithoutDataHoldsTheRows()
         {
             string db = SqlStandIn.NewDatabase("ZpScr");

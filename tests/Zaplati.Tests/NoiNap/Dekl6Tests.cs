@@ -293,6 +293,27 @@ namespace Zaplati.Tests.NoiNapTests
             Assert.Equal(25m, redove[1].obstoZo);
         }
 
+        // Допълнителни данни with a tax on a paid column: OK is refused, and accepted once the payment
+        // type is ДОД.
+        [Fact]
+        public void ExtraDataWithATaxAreAcceptedOnceThePaymentTypeIsDod()
+        {
+            D6Danni kol = Kolona(new DateTime(2024, 3, 1), new DateTime(2024, 4, 10), D6VidPlastane.Изплатени, 0m, 0m, 0m);
+            kol.dopDanni.dod = 5m;
+            using (FrmD6DopDanni frm = new FrmD6DopDanni(kol))
+            {
+                ((CheckBox)frm.Controls.Find("ckbZanuli", true)[0]).Checked = true;
+                frm.DialogResult = DialogResult.OK;
+                Assert.Single(SDialozi(delegate { Klik(frm, "bOK_Click"); }));
+                Assert.Equal(DialogResult.None, frm.DialogResult);
+
+                ((ComboBox)frm.Controls.Find("cbPlastane", true)[0]).SelectedIndex = (int)D6VidPlastane.ДОД;
+                frm.DialogResult = DialogResult.OK;
+                Klik(frm, "bOK_Click");
+                Assert.Equal(DialogResult.OK, frm.DialogResult);
+            }
+        }
+
         [Fact]
         public void SentColumnsAreListedByMonthAndDeletedFromTheGrid()
         {

@@ -99,6 +99,24 @@ namespace Zaplati.Tests.NoiNapTests
                 Assert.Equal(new[] { "1", "Болничен", "11.03.2024", "15.03.2024" },
                     new[] { red.Text, red.SubItems[4].Text, red.SubItems[5].Text, red.SubItems[6].Text });
             }
+
+            // A maternity leave of a second employee with 3 months of insurance service, of a kind that
+            // is not insured (vid_osiguren 11): Приложение №15 ticks neither 12 months of service nor insured.
+            Dekl1Tests.Sluzitel(db, 5302, "7902");
+            db.Exec("update kadri set k_os_staj_god = 0, k_os_staj_mes = 3, vo_id = 11 where kad_id = 5302");
+            db.Exec("delete from vid_osiguren where vo_id = 11");
+            db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (11, @p0)", "Неосигурен");
+            DnevnikZapis dz2 = new DanniOtsastvie(ot, ot, doData).dnevnikZapis;
+            dz2.kadID = 5302;
+            dz2.tipDokument = new TipDokument(0);
+            dz2.nachalo = ot;
+            dz2.krai = doData;
+            using (FrmBolnPril15 frm = new FrmBolnPril15(dz2, TIP_PERO.t23_BREMIR_TYPE))
+            {
+                frm.Show();
+                Assert.False(((CheckBox)frm.Controls.Find("ckbOsSt12", true)[0]).Checked);
+                Assert.False(((CheckBox)frm.Controls.Find("ckbOsig", true)[0]).Checked);
+            }
         }
     }
 }

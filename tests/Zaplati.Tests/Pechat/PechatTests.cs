@@ -377,6 +377,73 @@ namespace Zaplati.Tests.PechatTests
             Assert.Equal(5, (int)Control<NumericUpDown>(again, "eFirstPageNumber").Value);
         }
 
+        [Fact]
+        public void APageBreakInsertedBeforeAWordKeepsTheWord()
+        {
+            string path = Path.Combine(folder, "pismo.dok");
+            File.WriteAllText(path, "{\\rtf1\\ansi\\ansicpg1251\\deff0{\\fonttbl{\\f0\\fmodern DejaVu Sans Mono;}}\\f0\\fs20 Zaplata za mart\\par }", Encoding.ASCII);
+            FrmDocument frm = Open(new FrmDocument(path, Encoding.GetEncoding(1251), true));
+            RichTextBox doc = Field<RichTextBox>(frm, "eDocument");
+            doc.SelectionStart = doc.Text.IndexOf("za");
+            doc.SelectionLength = 0;
+            Click(frm, "tsmNovaStranica_Click");
+            Assert.Contains("za mart", doc.Text);
+        }
+
+        [Fact]
+        public void AChangedDocumentStaysOpenWhenItsSaveOnClosingIsCancelled()
+        {
+            FrmDocument frm = Open(new FrmDocument());
+            Field<RichTextBox>(frm, "eDocument").Text = "Заплата за март";
+            // "Save?" is answered Yes, the Save As dialog Cancel.
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form[] open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form f in open)
+                    if (f.Modal && f.Visible)
+                        f.DialogResult = f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.Cancel;
+            };
+            timer.Start();
+            frm.Close();
+            timer.Dispose();
+            Assert.False(frm.IsDisposed);
+            Assert.True(frm.Visible);
+        }
+
+        [Fact]
+        public void AnRtfFileIsOpenedWithTheCodePageOfItsHeader()
+        {
+            string path = Path.Combine(folder, "pismo.rtf");
+            File.WriteAllText(path, "{\\rtf1\\ansi\\ansicpg866\\deff0 text\\par }", Encoding.ASCII);
+            using (FrmDocPreview dlg = new FrmDocPreview(path))
+            {
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                Assert.True(dlg.RTF);
+                Assert.Equal(866, dlg.enc.CodePage);
+            }
+            // The code page may end with a space instead of a backslash.
+            File.WriteAllText(path, "{\\rtf1\\ansi\\ansicpg1251 \\deff0 text\\par }", Encoding.ASCII);
+            using (FrmDocPreview dlg = new FrmDocPreview(path))
+            {
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                Assert.Equal(1251, dlg.enc.CodePage);
+            }
+        }
+
+        [Fact]
+        public void AnExportToExcelCutsLinesAtASeparatorOfTwoCharacters()
+        {
+            using (FrmExpExcel frm = new FrmExpExcel(new[] { "Иван Петров;;1250.00;;март" }))
+            {
+                Field<CheckBox>(frm, "ckbTab").Checked = false;
+                Field<TextBox>(frm, "eSimvol").Text = ";;";
+                typeof(FrmExpExcel).GetMethod("RazdeliPoSimvol", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, null);
+                Assert.Equal(new List<string> { "Иван Петров", "1250.00", "март" }, frm.lstData[0]);
+            }
+        }
+
         // ---- rules of PrintSettings ----
 
         [Fact]

@@ -124,10 +124,39 @@ namespace Zaplati.Tests.PlatejniTests
                 frm.Show();
                 Application.DoEvents();
                 Field<TextBox>(frm, "eSuma").Text = "12,3x";
-                Assert.Throws<FormatException>(() => Click(frm, "bPechat_Click"));
+                Field<TextBox>(frm, "ePolIBAN").Text = "BG80BNBG96611020345678";
+                // The warning and the preview are modal; a timer tick notes and closes them.
+                Form shown = null;
+                Timer t = new Timer();
+                t.Interval = 200;
+                t.Tick += delegate
+                {
+                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Owner == frm && o.Visible);
+                    if (f == null) return;
+                    shown = f;
+                    f.DialogResult = DialogResult.OK;
+                };
+                t.Start();
+                Click(frm, "bPechat_Click");
+                Assert.NotNull(shown);
+                Assert.False(shown is FrmPlatejnoReport);
                 Assert.Equal(324.65m, pl.suma);
-                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is FrmPlatejnoReport);
+                Assert.Equal("BG27BUIB98888193944400", pl.poluchatelIBAN);
+
+                // A comma is taken as the decimal separator too.
+                Field<TextBox>(frm, "eSuma").Text = "12,5";
+                Click(frm, "bPechat_Click");
+                t.Dispose();
+                Assert.True(shown is FrmPlatejnoReport);
+                Assert.Equal(12.5m, pl.suma);
             }
+        }
+
+        [Fact]
+        public void ThousandsTakeTheFeminineOneAndTwo()
+        {
+            Assert.Equal(" двадесет и една хиляди  лв. 00 ст.", Platejno.SumaSlovom(21000m));
+            Assert.Equal(" сто и две хиляди  лв. 00 ст.", Platejno.SumaSlovom(102000m));
         }
 
         [Fact]

@@ -169,6 +169,44 @@ namespace Zaplati.Tests.SdelnoTests
         }
 
         [Fact]
+        public void AnOrderAddedToOrTakenOffATeamLeavesTheOthersAsTheyWere()
+        {
+            // The first order holds 30 x 1.00 of the team's earnings; a second order is added with the amount shared.
+            Operaciq op = NovaOperaciq(61, "Опаковане", 1m);
+            Porachka prva = NovaBrigada("Ж", 0m, new Dictionary<int, float[]> { { 101, new float[] { 1f, 1f, 1f } } });
+            BrigZarabotka zar = new BrigZarabotka();
+            zar.brigID = Zaredena(prva).brigada.ID;
+            zar.operaciq = op;
+            zar.broi = 30m;
+            zar.porachka = prva;
+            Assert.True(zar.DobaviDB());
+            BrigadaKoef bk = Zaredena(prva);
+            int vrazka = bk.KoeficientiZaPorachka(prva.ID).ID;
+            bk.obstaSuma = true;
+            Porachka vtora = new Porachka();
+            vtora.nomer = "Ж-2";
+            Assert.True(vtora.DobaviDB());
+            Assert.True(bk.DobaviPorachka(vtora));
+            Assert.Equal(30m, bk.KoeficientiZaPorachka(prva.ID).sumaZar);
+            Assert.Equal(vrazka, bk.KoeficientiZaPorachka(prva.ID).ID);
+
+            // Taking the first order off the team leaves the second one on it.
+            Assert.True(bk.IztriiPorachka(prva));
+            Assert.False(Zaredena(vtora).SadarjaPorachka(prva.ID));
+
+            // An order put on a team without members has no coefficients; it is taken off the team all the same.
+            Brigada b = new Brigada();
+            b.brigada = "И";
+            Assert.True(b.DobaviDB());
+            Porachka treta = new Porachka();
+            treta.nomer = "И-1";
+            Assert.True(treta.DobaviDB());
+            Assert.True(new BrigadaKoef(b).DobaviPorachka(treta));
+            Assert.True(new BrigadaKoef(b).IztriiPorachka(treta));
+            Assert.Empty(new BrigadaKoef(b).porachki);
+        }
+
+        [Fact]
         public void EarningsAreCountTimesRateRoundedAwayFromZeroOrTheFixedSum()
         {
             Operaciq op = new Operaciq();
@@ -340,6 +378,8 @@ namespace Zaplati.Tests.SdelnoTests
         {
             // Accounting records for days 1-10 and 11-31; a piece-work item (type 10) and a salary item (type 1).
             NovSlujitel(104, 10, 31);
+            // The second employee's records are stored out of order: days 31 and 10.
+            NovSlujitel(106, 31, 10);
             string pero = "insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
                 "values (@p0, @p1, @p2, 1, 1, 0, 0, 0, 0, 0)";
             db.Exec(pero, "Заплата", (int)TIP_PERO.t01_OZ1_TYPE, 101);
@@ -350,6 +390,8 @@ namespace Zaplati.Tests.SdelnoTests
             NovaZarabotka(104, op, 3, 160m, null);
             NovaZarabotka(104, op, 5, 50m, null);
             NovaZarabotka(104, op, 20, 100m, null);
+            NovaZarabotka(106, op, 3, 160m, null);
+            NovaZarabotka(106, op, 20, 100m, null);
             Assert.True(Zaredena(NovaBrigada("Д", 300m, new Dictionary<int, float[]> { { 104, new float[] { 1f, 1f, 1f } } })).ZapaziSumiDB());
 
             using (FrmKamZaplati frm = new FrmKamZaplati())
@@ -362,20 +404,20 @@ namespace Zaplati.Tests.SdelnoTests
                 // Earnings and teams (flags 1 | 2) into the database, as Прехвърляне в заплати's ОК starts it.
                 BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
                 typeof(FrmKamZaplati).GetMethod("Prehvarlqne", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] {
-                    worker, new DoWorkEventArgs(null), new object[] { new KadriPoRedCollection(new List<int> { 104 }, SdelnoDB.Mesec, 0), p, 3 } });
+                    worker, new DoWorkEventArgs(null), new object[] { new KadriPoRedCollection(new List<int> { 104, 106 }, SdelnoDB.Mesec, 0), p, 3 } });
             }
             List<string> redove = new List<string>();
             using (SqlConnection conn = new SqlConnection(Global.strPredprConn))
             {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("select s.do_data, sp.double1, sp.int1 from schet_pera sp inner join schetovodna s on s.schet_id = sp.schet_id " +
-                    "where s.kad_id = 104 order by s.do_data", conn);
+                    "where s.kad_id in (104, 106) order by s.kad_id, s.do_data", conn);
                 using (SqlDataReader r = cmd.ExecuteReader())
                     while (r.Read())
                         redove.Add(((DateTime)r[0]).Day + ": " + Convert.ToDecimal(r[1]).ToString("0.00") + " / " + r[2]);
             }
             // The first period holds its earnings (2 days) and the team share, the second its own day.
-            Assert.Equal(new[] { "10: 352.50 / 2", "31: 25.00 / 1" }, redove);
+            Assert.Equal(new[] { "10: 352.50 / 2", "31: 25.00 / 1", "10: 40.00 / 1", "31: 25.00 / 1" }, redove);
         }
 
         [Fact]
@@ -415,6 +457,21 @@ namespace Zaplati.Tests.SdelnoTests
                 // 125.00 of individual earnings and the team share of 169.00.
                 Assert.Contains("Осигурителен доход -               294.00;", spravka);
                 Assert.Contains("Облагаема сума     -               294.00.", spravka);
+
+                // A second client's team has only a member without an accounting record: he is left out, the report is made.
+                Klient kl2 = new Klient();
+                kl2.klient = "Без сметка ООД";
+                Assert.True(kl2.DobaviDB());
+                NovaBrigada("З", 50m, new Dictionary<int, float[]> { { 102, new float[] { 1f, 1f, 1f } } }, kl2);
+                File.Delete(Path.Combine(folder, "sebestoinost.ref"));
+                using (FrmSebestoinosti frm = new FrmSebestoinosti())
+                {
+                    BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                    Assert.Empty(Dialogs.Closing(() => typeof(FrmSebestoinosti).GetMethod("Spravka", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] {
+                        worker, new DoWorkEventArgs(null), new object[] { new List<object> { kl, kl2 } } })));
+                }
+                spravka = File.ReadAllText(Path.Combine(folder, "sebestoinost.ref"), Encoding.GetEncoding(1251));
+                Assert.Contains("Осигурителен доход -               294.00;", spravka);
             }
             finally
             {

@@ -67,14 +67,20 @@ namespace Zaplati.Tests.SpravkiTests
         // (worked every working day; the 1st is a Friday, "-" marks the weekends).
         void Sluzitel(int kadId, string slNo, string ime, int dlId)
         {
+            Promqna(kadId, slNo, ime, dlId, new DateTime(2024, 3, 1), 8);
+            db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, '2020-01-01', '9998-12-31')", kadId);
+        }
+
+        // The employee's record from a change on that date, with the hours of the working day.
+        void Promqna(int kadId, string slNo, string ime, int dlId, DateTime data, int chasove)
+        {
             db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
                 "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
                 "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
-                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, '2024-03-01', @p1, @p2, " +
-                "'8501010000', 0, '1753-01-01', '1753-01-01', 2, 0, 0, 8, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', " +
+                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, @p5, @p1, @p2, " +
+                "'8501010000', 0, '1753-01-01', '1753-01-01', 2, 0, 0, @p6, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', " +
                 "'1753-01-01', '1753-01-01', 0, 0, 0, @p3, 0, 0, 0, 0, 0, 1, 12, 10, @p4)",
-                kadId, slNo, ime, dlId, "*;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 4)));
-            db.Exec("insert into kad_naz_uvo (kad_id, knu_data_ot, knu_data_do) values (@p0, '2020-01-01', '9998-12-31')", kadId);
+                kadId, slNo, ime, dlId, "*;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 4)), data, chasove);
         }
 
         // A summator of March 2024 with one item, named by its code.
@@ -378,6 +384,24 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Matches(@"11\. Удържан данък \.+ +185\.62", bel);
         }
 
+        // Справка-декларация БТ: a period within one month gives one row from its start to its end
+        // date, with the working days between them.
+        [Fact]
+        public void LabourOfficeDeclarationRowEndsOnThePeriodsEndDate()
+        {
+            KulturaNaPrograma();
+            Sluzitel(919, "8901", "Георги Петров", 0);
+            Zaplata(919);
+            VPapka("BT.tpl");
+            using (FrmBT f = new FrmBT())
+            {
+                object[] param = { "8901", new DateTime(2024, 3, 1), new DateTime(2024, 3, 15) };
+                typeof(FrmBT).GetMethod("Zapis", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(f, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null), param });
+            }
+            Assert.Matches(@" 01\.03\.2024 +\| 15\.03\.2024 +\| +11 \| +11 \|", File.ReadAllText("BT.ref", Encoding.GetEncoding(1251)));
+        }
+
         // Удостоверение образец УП3: OK runs the report's job (bound to FrmInfoEkran by its name) and
         // writes the employee's service in the period, one row per position.
         [Fact]
@@ -477,6 +501,83 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Same(c, l[0]);
             Assert.Same(b, l[1]);
             Assert.Same(a, l[2]);
+        }
+
+        // AsWin99 export: OK with a field that is no number keeps the dialog open; once it is
+        // corrected, OK exports, and a scheme name of 40 characters goes whole into the NOM file.
+        [Fact]
+        public void AsWinExportRunsOnceTheFieldIsCorrected()
+        {
+            KulturaNaPrograma();
+            Sluzitel(918, "9801", "Петя Колева", 0);
+            Zaplata(918);
+            SchetovodnaShema sh = new SchetovodnaShema("Схема заплати март 2024 цех Пловдив 0001");
+            Assert.True(sh.DobaviDB(null));
+            SchShablon t = new SchShablon { shema = sh, shablon = "98", smetkaDebit = "604", smetkaKredit = "461",
+                procent = 10m, osd = SchShablon.OsD.ОсД_ФРЗ, voKododove = "", opisanie = "" };
+            Assert.True(t.DobaviDB(null));
+            VPapka();
+            using (FrmExpAsWin f = new FrmExpAsWin(new List<SchetovodnaShema> { new SchetovodnaShema(sh.schID) }))
+            {
+                f.Show();
+                Forms.Field<TextBox>(f, "eIzhod").Text = papka;
+                Forms.Field<TextBox>(f, "eDocN").Text = "x";
+                Forms.Click(f, "bOK_Click");
+                Assert.Equal(DialogResult.None, f.DialogResult);
+                Assert.False(File.Exists("OP010001.DAT"));
+                Forms.Field<TextBox>(f, "eDocN").Text = "7";
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Contains("¤7¤", File.ReadAllText("OP010001.DAT", Encoding.GetEncoding(1251)));
+            Assert.StartsWith("Схема заплати март 2024 цех Пловдив 0001¤", File.ReadAllText("OP010001.NOM", Encoding.GetEncoding(1251)));
+        }
+
+        // Форма 76: a working day whose hours change twice in the month shows each day's hours from
+        // the change on, and the worked hours are their sum.
+        [Fact]
+        public void Form76ShowsTheDaysHoursFromEachChange()
+        {
+            Sluzitel(916, "9601", "Стоян Иванов", 0);
+            Promqna(916, "9601", "Стоян Иванов", 0, new DateTime(2024, 3, 11), 6);
+            Promqna(916, "9601", "Стоян Иванов", 0, new DateTime(2024, 3, 18), 4);
+            VPapka();
+            using (FrmForma76 f = new FrmForma76())
+            {
+                object[] param = { new KadriPoRedCollection("96", Global.rabMesec, false, 0), "96", 0 };
+                typeof(FrmForma76).GetMethod("Spravka", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(f, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null), param });
+            }
+            string red = Array.Find(File.ReadAllLines("Forma76.ref", Encoding.GetEncoding(1251)), r => r.Contains("Стоян Иванов"));
+            // 1, 4-8 March at 8 hours, 11-15 at 6, 18-22 and 25-29 at 4.
+            Assert.Contains("| 08|   |   | 08| 08| 08| 08| 08|   |   | 06| 06| 06| 06| 06|   |   | 04| 04|", red);
+            Assert.Contains("  118.00|", red);
+        }
+
+        // Справка отсъствия: an absence that starts before the period and ends after it is listed.
+        [Fact]
+        public void AbsenceCoveringTheWholePeriodIsListed()
+        {
+            Sluzitel(917, "9701", "Мария Стоева", 0);
+            db.Exec("if not exists (select * from pera where pero_kod = 920) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
+                "(N'Болничен', @p0, 920, 1, 1, 1, 1, 0, 1, 0)", (int)TIP_PERO.t20_BOLN_TYPE);
+            db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (917, '2024-03-01', '2024-03-31', 0, 0)");
+            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3) select schet_id, (select pero_id from pera " +
+                "where pero_kod = 920), '2024-02-20', '2024-04-10' from schetovodna where kad_id = 917");
+            Global.kadList = new KadriPoRedCollection(Global.rabMesec);
+            using (FrmSprOts f = new FrmSprOts())
+            {
+                f.Show();
+                CheckedListBox clbOts = Forms.Field<CheckedListBox>(f, "clbOts");
+                for (int i = 0; i < clbOts.Items.Count; i++)
+                    clbOts.SetItemChecked(i, ((FrmSprOts.ClbOtsItem)clbOts.Items[i]).peroKod == 920);
+                Forms.Field<TextBox>(f, "eZveno").Text = "97";
+                Forms.Click(f, "bPokaji_Click");
+                DataGridViewRow red = Assert.Single(System.Linq.Enumerable.Where(
+                    System.Linq.Enumerable.Cast<DataGridViewRow>(Forms.Field<DataGridView>(f, "dgvOts").Rows), r => !r.IsNewRow));
+                Assert.Equal("20-02-2024", red.Cells["col_ot"].Value);
+                Assert.Equal("10-04-2024", red.Cells["col_do"].Value);
+            }
         }
 
         // Справка отсъствия: the form opens with its print button's image from its resources.

@@ -123,6 +123,20 @@ namespace Zaplati.Tests.VedRecapTests
         }
 
         [Fact]
+        public void DeleteOnTopUpsOpenedWithoutRowsDoesNothing()
+        {
+            Global.rabMesec = Global.tekMesec = Mesec;
+            using (FrmDoplastaniq f = new FrmDoplastaniq(""))
+            {
+                f.Show();
+                System.Windows.Forms.Application.DoEvents();
+                List<string> shown = Zaplati.Tests.SqlServerLibTests.Dialogs.Closing(() =>
+                    typeof(FrmDoplastaniq).GetMethod("bIztrii_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty }));
+                Assert.Empty(shown);
+            }
+        }
+
+        [Fact]
         public void StoredRecapIsReadBackUnderItsOwnKeyFieldsOnly()
         {
             Rekapt rek = new Rekapt("01", Mesec, true, FilterRodeni.bezuslovno, 0, false);
@@ -228,6 +242,37 @@ namespace Zaplati.Tests.VedRecapTests
 
             Assert.Single(rek[RekElementi.NACH_Drugi, 1]);
             Assert.Equal(200m, rek[RekElementi.NACH_Drugi, 1, new RekaptDanniKliuch(new Pero(102, true).peroId, 0)].suma);
+        }
+
+        [Fact]
+        public void EmployerPaidItemOfTheRecapAddsUpItsOwnAmounts()
+        {
+            Global.rabMesec = Global.tekMesec = Mesec;
+            Schetovodna schet = new Schetovodna();
+            schet.schetovodni = new SchetovodnaCollection(-1, Mesec, false);
+            Pero avans = new Pero(501, false);
+            avans.schetovodna = schet;
+            avans.sumira = true;
+            avans.sumaPero = 400m;
+            avans.smetnataSuma = true;
+            schet.pera.Dobavi(avans);
+            Tip55 rab = new Tip55();
+            rab.schetovodna = schet;
+            rab.otRabotodatel = true;
+            rab.sumaPero = 100m;
+            rab.smetnataSuma = true;
+            schet.pera.Dobavi(rab);
+
+            // Two records of one staff category, as the recap worker takes them one after the other.
+            object frm = FormatterServices.GetUninitializedObject(typeof(FrmRecap));
+            GC.SuppressFinalize(frm);
+            Rekapt rek = new Rekapt();
+            MethodInfo udrajki = typeof(FrmRecap).GetMethod("UdrajkiSumi", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 2; i++)
+                udrajki.Invoke(frm, new object[] { rek, schet, 1, Mesec, true, Konstanti.NullDate });
+
+            Assert.Equal(200m, rek[RekElementi.UDRRAB_Vsichko, 1, new RekaptDanniKliuch(35, 0)].suma);
+            Assert.Equal(800m, rek[RekElementi.UDR_Vsichko, 1, new RekaptDanniKliuch(25, 0)].suma);
         }
 
         [Fact]

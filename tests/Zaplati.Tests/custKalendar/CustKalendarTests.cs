@@ -75,6 +75,16 @@ namespace Zaplati.Tests.custKalendarTests
         }
 
         [Fact]
+        public void DayStringThatFailsTheCheckGivesTheMonthFromWeekdays()
+        {
+            var k = Shown(new CustKalendar(new DateTime(2026, 6, 1), 1, "*;*;"));
+            Assert.Equal(30, k.MesecDniMasiv.Length);
+            Assert.Equal("*", k.MesecDniMasiv[0]);
+            Assert.Equal("-", k.MesecDniMasiv[5]);
+            k.FindForm().Close();
+        }
+
+        [Fact]
         public void ClickingADayCyclesItsTypeAndRaisesPromenenDen()
         {
             var k = Shown(new CustKalendar(new DateTime(2026, 6, 1), 0, 5));

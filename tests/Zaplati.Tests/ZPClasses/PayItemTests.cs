@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
+using Zaplati.ZPClasses;
+
+namespace Zaplati.Tests.ZPClassesTests
+{
+    /// <summary>Pay items of a new company (December 2026) as Шаблони and Отсъствия keep and use them.</summary>
+    public class PayItemTests : NovaFirmaTests
+    {
+        public PayItemTests(FirmaDB db) : base(db) { }
+
+        static int NovoPero(FirmaDB db, string ime, TIP_PERO tip)
+        {
+            db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
+                "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p1, 1, 1, 0, 1, 0, 0, 0)", ime, (int)tip);
+            return Pero.PeroIDPoTip(tip);
+        }
+
+        // Шаблони: the daily amount and start day of a type-33 item saved in a template are read back from it.
+        [Fact]
+        public void Type33ItemIsKeptInTheTemplate()
+        {
+            int peroId = NovoPero(db, "Командировъчни", TIP_PERO.t33_TIP33_TYPE);
+            Tip33 t = (Tip33)Pero.ClasPoTip(TIP_PERO.t33_TIP33_TYPE, peroId);
+            t.sumaNaDen = 40m;
+            t.nachalnaData = 5;
+            Assert.True(t.DobaviShablonDB(7, null));
+
+            Tip33 procheten = (Tip33)Pero.ClasPoTip(TIP_PERO.t33_TIP33_TYPE, peroId);
+            procheten.ZarediDanniShablon(peroId, 7);
+            Assert.Equal(40m, procheten.sumaNaDen);
+            Assert.Equal(5, procheten.nachalnaData);
+        }
+
+        // Отсъствия, type 21: an adult with no insurance record behind him gets coefficient 0.
+        [Fact]
+        public void Type21CoefficientIsZeroForAnAdultWithoutInsurance()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
+            int peroId = NovoPero(db, "Трудова злополука", TIP_PERO.t21_TZ_TYPE);
+            KadarCollection k = new KadarCollection((long)kadID, Dekemvri);
+
+            decimal koef = -1;
+            List<string> dialozi = Dialogs.Closing(() => koef = new Tip21(peroId, k.schet[0]).Koeficient());
+            Assert.Empty(dialozi);
+            Assert.Equal(0m, koef);
+        }
+    }
+}
