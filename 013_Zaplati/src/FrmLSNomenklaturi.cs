@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
+using System.Linq;
 using System.Windows.Forms;
 using Zaplati.ZPClasses;
 
@@ -177,15 +178,8 @@ namespace Zaplati
                 }
             }
 
-            List<int> indeksiNom = new List<int>();
-            foreach (DataGridViewRow dgvr in dgvNom.SelectedRows)
-            {
-                indeksiNom.Add(dgvr.Index);
-            }
-            indeksiNom.Sort();
-            indeksiNom.Reverse();
-
-            foreach (int idx in indeksiNom)
+            // The indices are taken first, highest down, so each row still to go keeps its place.
+            foreach (int idx in dgvNom.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderByDescending(i => i).ToList())
             {
                 // A row leaves the list only when its database delete returns true.
                 if (nomenklaturi[idx].IztriiDB(null))
@@ -240,15 +234,8 @@ namespace Zaplati
                 }
             }
 
-            List<int> indeksiDanni = new List<int>();
-            foreach (DataGridViewRow dgvr in dgvNomDanni.SelectedRows)
-            {
-                indeksiDanni.Add(dgvr.Index);
-            }
-            indeksiDanni.Sort();
-            indeksiDanni.Reverse();
-
-            foreach (int idx in indeksiDanni)
+            // The indices are taken first, highest down, so each row still to go keeps its place.
+            foreach (int idx in dgvNomDanni.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderByDescending(i => i).ToList())
             {
                 if (nomDanni[idx].IztriiDB(null))
                 {
