@@ -151,8 +151,8 @@ namespace Zaplati.ZPClasses
             }
             // The item is looked up by code and kind, accrual or deduction; a peroId below 1 means
             // no such item exists.
-            this.csKorPero = new Pero(i, b);
-            if (csKorPero.peroId < 1)
+            Pero novPero = new Pero(i, b);
+            if (novPero.peroId < 1)
             {
                 MessageBox.Show(form, "Не съществува " + (b ? "начисление" : "удръжка") + " с код " + i.ToString() + "!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 form.DialogResult = DialogResult.None;
@@ -161,7 +161,7 @@ namespace Zaplati.ZPClasses
             }
             // A correction cannot point at another correction, which keeps chains of corrections
             // out.
-            if (this.csKorPero.IsKorekciq())
+            if (novPero.IsKorekciq())
             {
                 MessageBox.Show(form, "Не може да се коригира корекция!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 form.DialogResult = DialogResult.None;
@@ -175,6 +175,10 @@ namespace Zaplati.ZPClasses
                 textBox2.Focus();
                 return;
             }
+            // The old row is deleted while csKorPero and bKorNach still hold the old target,
+            // because the delete matches on them; only then are the new values assigned and
+            // inserted.
+            this.IztriiDB(null);
             // Corrections always live in the first accounting record of the month, so the item is
             // moved there before it is saved.
             if (this.csSchet.ixClSchetovodna > 0)
@@ -182,10 +186,6 @@ namespace Zaplati.ZPClasses
                 this.csSchet = this.csSchet.schetovodni[0];
                 MessageBox.Show(form, "Корекциите са в първата счетоводна замесеца, перото е преместено в нея.", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
-            // The old row is deleted while csKorPero and bKorNach still hold the old target,
-            // because the delete matches on them; only then are the new values assigned and
-            // inserted.
-            this.IztriiDB(null);
             this.csKorPero = new Pero(i, b);
             this.fSuma = f;
             this.bKorNach = b;
