@@ -141,10 +141,8 @@ namespace Zaplati.ZPClasses
                 if (comm.Connection.State == ConnectionState.Closed)
                     comm.Connection.Open();
 
-                // This existence check sets no Transaction on its command. Inside a transaction,
-                // SqlClient may refuse it, which ends in the error message and false.
-                TipDokument newTD = new TipDokument(iTip, comm.Connection);
-                if (newTD.tip > -1)
+                // This existence check runs on the same connection and, if given, in the same transaction.
+                if (PostoiTip(iTip, comm.Connection, trans))
                     return ObnoviDB(trans);
 
                 comm.ExecuteNonQuery();
@@ -202,8 +200,7 @@ namespace Zaplati.ZPClasses
                 if (comm.Connection.State == ConnectionState.Closed)
                     comm.Connection.Open();
 
-                TipDokument newTD = new TipDokument(iTip, comm.Connection);
-                if (newTD.tip == -1)
+                if (!PostoiTip(iTip, comm.Connection, trans))
                     return DobaviDB(trans);
 
                 comm.ExecuteNonQuery();
@@ -265,6 +262,13 @@ namespace Zaplati.ZPClasses
         public override string ToString()
         {
             return sIme;
+        }
+
+        private static bool PostoiTip(int tip, SqlConnection conn, SqlTransaction trans)
+        {
+            SqlCommand check = new SqlCommand("select td_ime from dn_tipdok where td_tip = " + tip.ToString(), conn);
+            check.Transaction = trans;
+            return check.ExecuteScalar() != null;
         }
     }
 }
