@@ -112,17 +112,18 @@ namespace Zaplati.ZPClasses
                         if (red.Contains("#endif") || red.Contains("#else")) break;
                     }
                     while (iRedIndex < lstRedove.Count - 1);
+                    if (red.Contains("#else")) obraboteni.Push(red);
                 }
                 else if (red.Contains("#ifdef") && definirani.Contains(red.Substring(red.IndexOf(' ') + 1)) ||
                         red.Contains("#ifndef") && !definirani.Contains(red.Substring(red.IndexOf(' ') + 1)))
                 {
                     // Only taken branches are pushed; the #else/#endif handling below pops them,
-                    // and a skipped branch reaching #else is not on the stack.
+                    // and a skipped branch reaching #else pushes that line for its else part.
                     obraboteni.Push(red);
                 }
                 // An #else reached while a branch is open means the taken branch has ended, so the
                 // else part is skipped through its #endif.
-                if (red.Contains("#else") && obraboteni.Count > 0)
+                else if (red.Contains("#else") && obraboteni.Count > 0)
                 {
                     do
                     {
@@ -183,13 +184,14 @@ namespace Zaplati.ZPClasses
                         if (red.Contains("#endif") || red.Contains("#else")) break;
                     }
                     while (iRedIndex < lstRedove.Count - 1);
+                    if (red.Contains("#else")) obraboteni.Push(red);
                 }
                 else if (red.Contains("#ifdef") && definirani.Contains(red.Substring(red.IndexOf(' ') + 1)) || 
                         red.Contains("#ifndef") && !definirani.Contains(red.Substring(red.IndexOf(' ') + 1)))
                 {
                     obraboteni.Push(red);
                 }
-                if (red.Contains("#else") && obraboteni.Count > 0)
+                else if (red.Contains("#else") && obraboteni.Count > 0)
                 {
                     do {
                         red = lstRedove[++iRedIndex]; // nagore odime i ne snimame nishto
