@@ -291,13 +291,18 @@ namespace Zaplati.ZPClasses
 
         /// <summary>
         /// Loads the record whose id is the first two characters of a PopylniSpisak item. Those
-        /// characters are parsed straight into iId, so even an early return leaves iId changed.
+        /// characters are parsed straight into iId; a failed parse leaves it -1.
         /// </summary>
         public override void getObj(string strItem)
         {
             // A one-character item makes Substring throw here, before the try block.
-            if (strItem == "" || (!int.TryParse(strItem.Substring(0, 2), out iId)))
+            if (strItem == "")
                 return;
+            if (!int.TryParse(strItem.Substring(0, 2), out iId))
+            {
+                iId = -1;
+                return;
+            }
             if (iId < 0)
                 return;
 
@@ -333,9 +338,9 @@ namespace Zaplati.ZPClasses
                     sOblast = r["oblast"].ToString();
                     sStrana = r["strana"].ToString();
                     sLKN = r["lkn"].ToString();
-                    // This parse follows the current culture, so the stored text has to read back
-                    // in that culture's format.
-                    dtLKIzdNa = DateTime.Parse(r["lk_izd_na"].ToString());
+                    // Read back as the month-day-year text that SaveInDB stores, whatever the
+                    // current culture.
+                    dtLKIzdNa = DateTime.Parse(r["lk_izd_na"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     sLKIzdOt = r["lk_izd_ot"].ToString();
                 }
                 else
