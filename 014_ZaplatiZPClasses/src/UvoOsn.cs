@@ -481,6 +481,8 @@ namespace Zaplati.ZPClasses
             catch(Exception exc)
             {
                 MessageBox.Show(exc.Message, "TablicaDodCollection::IztriiMesecDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (trans != null)
+                    throw;
             }
             finally
             {
