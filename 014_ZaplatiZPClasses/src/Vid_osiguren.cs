@@ -135,13 +135,28 @@ namespace Zaplati.ZPClasses
         }
 
         /// <summary>
-        /// Looks the id up with its own connection, outside trans. If the row exists, the name is
-        /// updated instead of inserted.
+        /// Looks the id up inside trans, or with its own connection when trans is null. If the row
+        /// exists, the name is updated instead of inserted.
         /// </summary>
         public Boolean DobaviDB(SqlTransaction trans)
         {
-            Vid_osiguren vo = new Vid_osiguren(iId);
-            if (vo.id != 0)
+            Boolean postoi;
+            if (trans == null)
+                postoi = (new Vid_osiguren(iId)).id != 0;
+            else
+            {
+                SqlCommand provComm = new SqlCommand("select count(*) from vid_osiguren where vo_id = " + iId.ToString(), trans.Connection, trans);
+                try
+                {
+                    postoi = iId != 0 && Convert.ToInt32(provComm.ExecuteScalar()) > 0;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Vid_osiguren::DobaviDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+            }
+            if (postoi)
                 return ObnoviDB(trans);
 
             SqlCommand comm = new SqlCommand();
