@@ -523,6 +523,10 @@ namespace Zaplati.ZPClasses
                         return i;
                     }
                 }
+            if (Count == 0)
+            {
+                return Dobavi(aSchet);
+            }
             if(aSchet.otDen > ((Schetovodna)InnerList[Count-1]).doData.Day)
             {
                 return 0;
