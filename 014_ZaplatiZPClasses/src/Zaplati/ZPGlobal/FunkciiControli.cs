@@ -120,13 +120,13 @@ namespace Zaplati.ZPGlobal
         public static void SumaToString(Object sender, ConvertEventArgs e)
         {
             if (e.DesiredType != typeof(System.String)) return;
-            e.Value = ((decimal)e.Value).ToString("C");
+            e.Value = (e.Value == null || e.Value == DBNull.Value) ? "" : ((decimal)e.Value).ToString("C");
         }
         public static void DecimalToString(Object sender, ConvertEventArgs e)
         {
             if (e.DesiredType != typeof(System.String)) return;
             // At least two decimals and at most five, e.g. 12.5 -> "12.50", 1.234567 -> "1.23457".
-            e.Value = ((decimal)e.Value).ToString("0.00###");
+            e.Value = (e.Value == null || e.Value == DBNull.Value) ? "" : ((decimal)e.Value).ToString("0.00###");
         }
         public static void StringToDecimal(Object sender, ConvertEventArgs e)
         {
