@@ -25,9 +25,9 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.процент:
 					decimal der = 0;
 					// A comma is replaced by a dot before parsing, so "12,5" becomes 12.5 as a
-					// сума and is stored back as "12.50". The parse still uses the current
+					// сума and is stored back as "12.50". The parse uses the invariant
 					// culture.
-					if(Decimal.TryParse(val.Replace(',', '.'), out der)){
+					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out der)){
 						if(eTip == TipDanni.сума)
 							val = der.ToString("0.00");
 						else if(eTip == TipDanni.процент)
@@ -68,10 +68,9 @@ namespace Zaplati.ZPLichenSastav
             val = "00г00м00д";
             return true;
           }
-					// Any of these characters splits the value, so "5г3м12д" gives "5", "3", "12"
-					// and a trailing empty part (4 parts). The empty fourth part fails to parse,
-					// so the value is rejected.
-					string[] par = val.Split(new char[] { ' ', ',', '.', '-', ':', ';', '/', 'г', 'м', 'д', 'ч' });
+					// Any of these characters splits the value and empty parts are dropped, so
+					// "5г3м12д" gives "5", "3" and "12".
+					string[] par = val.Split(new char[] { ' ', ',', '.', '-', ':', ';', '/', 'г', 'м', 'д', 'ч' }, StringSplitOptions.RemoveEmptyEntries);
 					int d=0, m=0, g=0, h=0;
 					if(par.Length == 3 || par.Length == 4){
 						if(Int32.TryParse(par[0], out g) && Int32.TryParse(par[1], out m) && Int32.TryParse(par[2], out d)){
@@ -102,7 +101,7 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.сума:
 				case TipDanni.процент:
 					decimal der = 0;
-					if(Decimal.TryParse(val.Replace(',', '.'), out der))
+					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out der))
 						return der;
 					else
 						return null;
@@ -134,7 +133,7 @@ namespace Zaplati.ZPLichenSastav
             val = "00г00м00д";
             return val;
           }
-					string[] par = val.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'});
+					string[] par = val.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'}, StringSplitOptions.RemoveEmptyEntries);
 					int d=0, m=0, g=0, h=0;
 					if(par.Length == 3 || par.Length == 4){
 						if(Int32.TryParse(par[0], out g) && Int32.TryParse(par[1], out m) && Int32.TryParse(par[2], out d)){
@@ -209,7 +208,7 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.текст:
 					// st2 must be non-null here or ToString throws.
 					if(st2.ToString() == "")
-						return st1.ToString() + " ~";
+						return Convert.ToString(st1) + " ~";
 					else
 						return st2;
 				default:
@@ -316,17 +315,16 @@ namespace Zaplati.ZPLichenSastav
 					String st1 = stoinost.ToString();
 					String st2 = st_sr.ToString();
 					// Both sides are normalised first, so "5 3 12" and "05г03м12д" compare as
-					// equal. This works only when the result splits into exactly 3 parts (the hour
-					// part left as 0); a normalised value with its trailing letter produces extra
-					// parts and no op matches.
+					// equal. Empty parts after splitting are dropped, and the hour part is 0 when
+					// absent.
 					ParseStoinost(ref st1, tip);
 					ParseStoinost(ref st2, tip);
-					string[] par1 = st1.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'});
+					string[] par1 = st1.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'}, StringSplitOptions.RemoveEmptyEntries);
 					int d1=0, m1=0, g1=0, h1=0;
 					if(par1.Length == 3 || par1.Length == 4){
 						if(Int32.TryParse(par1[0], out g1) && Int32.TryParse(par1[1], out m1) && Int32.TryParse(par1[2], out d1)){
 							if(par1.Length != 4 || Int32.TryParse(par1[3], out h1)){
-								string[] par2 = st2.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'});
+								string[] par2 = st2.Split(new char[] {' ', ',', '.', '-', ':', ';','/','г','м','д','ч'}, StringSplitOptions.RemoveEmptyEntries);
 								int d2=0, m2=0, g2=0, h2=0;
 								if(par2.Length == 3 || par2.Length == 4){
 									if(Int32.TryParse(par2[0], out g2) && Int32.TryParse(par2[1], out m2) && Int32.TryParse(par2[2], out d2)){
