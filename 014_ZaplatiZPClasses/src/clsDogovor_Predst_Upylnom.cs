@@ -268,10 +268,12 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public override void getObj(string strItem)
         {
-            if (strItem == "" || !int.TryParse(strItem.Substring(0, 2), out this.iId))
+            int iParsed;
+            if (strItem == "" || !int.TryParse(strItem.Substring(0, 2), out iParsed))
             {
                 return;
             }
+            this.iId = iParsed;
             if (iId < 0)
             {
                 return;
@@ -309,7 +311,7 @@ namespace Zaplati.ZPClasses
                     }
                     this.sKachestvo = sqlRdr["kachestvo"].ToString();
                     this.sLKN = sqlRdr["lkn"].ToString();
-                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString());
+                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     this.sLKIzdOt = sqlRdr["lk_izd_ot"].ToString();
                 }   // if (sqlRdr.Read())
                 else
@@ -632,10 +634,16 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public override void getObj(string strItem)
         {
-            if (strItem == "" || !int.TryParse(strItem.Substring(0, 2), out this.iId))
+            int iParsed;
+            if (strItem == "" || !int.TryParse(strItem.Substring(0, 2), out iParsed))
             {
+                if (strItem != "")
+                {
+                    this.iId = -1;
+                }
                 return;
             }
+            this.iId = iParsed;
             if (iId < 0)
             {
                 return;
@@ -676,9 +684,9 @@ namespace Zaplati.ZPClasses
                     this.sOblast = sqlRdr["oblast"].ToString();
                     this.sStrana = sqlRdr["strana"].ToString();
                     this.sLKN = sqlRdr["lkn"].ToString();
-                    // DateTime.Parse uses the current culture, so the column's text must be in a
-                    // form that culture can read.
-                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString());
+                    // Read back as the month-day-year text that SaveInDB stores, whatever the
+                    // current culture.
+                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     this.sLKIzdOt = sqlRdr["lk_izd_ot"].ToString();
                 }   // if (sqlRdr.Read())
                 else
