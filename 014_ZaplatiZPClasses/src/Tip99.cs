@@ -287,6 +287,9 @@ namespace Zaplati.ZPClasses
                 return;
             }
 
+            // Iztrivame starata korekciq i dobavqme novata
+            this.IztriiDB(null);
+
             // 08.05.2009 - perata 997 da se doba4va v purvata schetovodna, zashtoto sedi v purvata tablica pera
             if (csSchet.ixClSchetovodna > 0)
             {
@@ -299,8 +302,6 @@ namespace Zaplati.ZPClasses
 
             }
 
-            // Iztrivame starata korekciq i dobavqme novata
-            this.IztriiDB(null);
             this.csKorPero = new Pero(kodPero, bKorNach);
             this.fSuma = suma;
             this.bKorNach = bKorNach;
