@@ -238,10 +238,15 @@ namespace Zaplati.ZPClasses
 
         public override void getObj(string strItem)
         {
-            // The first two characters are parsed into iId, so a failed parse or an early return
-            // still changes it. Items shorter than two characters throw here.
-            if (strItem == "" || (!int.TryParse(strItem.Substring(0, 2), out iId)))
+            // The first two characters are parsed into iId; a failed parse leaves -1. Items
+            // shorter than two characters throw here.
+            if (strItem == "")
                 return;
+            if (!int.TryParse(strItem.Substring(0, 2), out iId))
+            {
+                iId = -1;
+                return;
+            }
             if (iId < 0)
                 return;
 
@@ -272,8 +277,8 @@ namespace Zaplati.ZPClasses
                     else
                         bLnch = true;
                     sLKN = r["lkn"].ToString();
-                    // Parsed with the current culture settings.
-                    dtLKIzdNa = DateTime.Parse(r["lk_izd_na"].ToString());
+                    // Read back as the month-day-year text that SaveInDB stores.
+                    dtLKIzdNa = DateTime.Parse(r["lk_izd_na"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     sLKIzdOt = r["lk_izd_ot"].ToString();
                 }
                 else
