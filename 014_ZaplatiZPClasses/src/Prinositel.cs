@@ -308,10 +308,15 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public override void getObj(string strItem)
         {
-            // TryParse writes straight into iId, so a failed parse also changes iId. A
+            // A failed parse leaves iId -1, not the 0 that TryParse writes into it. A
             // one-character string makes Substring throw before the try block.
-            if (strItem == "" || !int.TryParse(strItem.Substring(0, 2), out this.iId))
+            if (strItem == "")
             {
+                return;
+            }
+            if (!int.TryParse(strItem.Substring(0, 2), out this.iId))
+            {
+                this.iId = -1;
                 return;
             }
             if (iId < 0)
@@ -350,7 +355,7 @@ namespace Zaplati.ZPClasses
                         bLnch = true;
                     }
                     this.sLKN = sqlRdr["lkn"].ToString();
-                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString());
+                    this.dtLKIzdNa = DateTime.Parse(sqlRdr["lk_izd_na"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     this.sLKIzdOt = sqlRdr["lk_izd_ot"].ToString();
                     // Only dlajnost is checked for NULL, because it is the one column that may be
                     // empty in stored rows; ToString would also give "" for NULL.
