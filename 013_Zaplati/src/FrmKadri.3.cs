@@ -216,7 +216,8 @@ namespace Zaplati
                     // transaction, and then dropped from memory.
                     for (int i = 0; i < Global.kad.schet.Count; i++)
                     {
-                        Global.kad.schet[i].IztriiDB(sqlTran);
+                        if (!Global.kad.schet[i].IztriiDB(sqlTran))
+                            throw new Exception();
                     }
                     Global.kad.schet.Clear();
 
@@ -229,7 +230,8 @@ namespace Zaplati
 
                     for (int i = 0; i < Global.kad.Count; i++)
                     {
-                        Global.kad[i].IztriiDB(sqlTran);
+                        if (!Global.kad[i].IztriiDB(sqlTran))
+                            throw new Exception();
                     }
 
                     bool delStariSumi = false;
@@ -246,7 +248,8 @@ namespace Zaplati
                     rdr.Close();
                     if (delStariSumi)
                     {
-                        Global.kad.stariSumi.IztriiDB(sqlTran);
+                        if (!Global.kad.stariSumi.IztriiDB(sqlTran))
+                            throw new Exception();
                     }
                     sqlTran.Commit();
                     // The employee list is rebuilt only after the commit, so a failure leaves the
@@ -287,7 +290,8 @@ namespace Zaplati
                     {
                         if (Global.kad[i].dataPromqna >= fDK.from && Global.kad[i].dataPromqna <= fDK.to)
                         {
-                            Global.kad[i].IztriiDB(sqlTran);
+                            if (!Global.kad[i].IztriiDB(sqlTran))
+                                throw new Exception();
                         }
                     }
 
@@ -308,7 +312,8 @@ namespace Zaplati
                         // that overlaps an edge is kept.
                         if (Global.kad.schet[i].otData >= fDK.from && Global.kad.schet[i].doData <= fDK.to)
                         {
-                            Global.kad.schet[i].IztriiPromenena(sqlTran);
+                            if (!Global.kad.schet[i].IztriiPromenena(sqlTran))
+                                throw new Exception();
                         }
                     }
 
