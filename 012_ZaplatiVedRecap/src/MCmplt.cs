@@ -298,7 +298,8 @@ namespace Zaplati.VedRecap
 
                     s[2] = "Променливи бази";
                     worker.ReportProgress(0, s);
-                    pb.KopiraiSlMesec(transB);
+                    if (!pb.KopiraiSlMesec(transB))
+                        throw new PrikliuchvaneException("Грешка при прехвърлянето на променливите бази!");
 
                     s[2] = "Суматори";
                     worker.ReportProgress(0, s);
@@ -389,7 +390,8 @@ namespace Zaplati.VedRecap
                             kads[i].SetUvoDays(1, DateTime.DaysInMonth(
                                 kads[i][0].dataPromqna.Year, kads[i][0].dataPromqna.Month));
 
-                        kads[i][0].DobaviDB(transB);
+                        if (!kads[i][0].DobaviDB(transB))
+                            throw new PrikliuchvaneException("Грешка при прехвърлянето на кадровата информация!");
 
                         s[2] = "Счетоводна информация";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
@@ -400,11 +402,11 @@ namespace Zaplati.VedRecap
 
                         s[2] = "Стари суми";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
-                        kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB);
                         // In December, the row at index 12 is also written after the month row at
                         // index 11.
-                        if (Global.rabMesec.Month == 12)
-                            kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB);
+                        if (!kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB)
+                            || Global.rabMesec.Month == 12 && !kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB))
+                            throw new PrikliuchvaneException("Грешка при записа на старите суми!");
 
 
                         s[2] = "Личен състав";
@@ -430,7 +432,8 @@ namespace Zaplati.VedRecap
                                 && pole.iztochnik.poGodina == (Global.rabMesec.Year - 2))
                                 pole.setStoinost(dob + int.Parse(pole.stoinosti[0]), 0);
 
-                            pole.ZapaziDanni(transB);                            
+                            if (!pole.ZapaziDanni(transB))
+                                throw new PrikliuchvaneException("Грешка при прехвърлянето на личния състав!");
                         }
                     }
 
@@ -732,7 +735,8 @@ namespace Zaplati.VedRecap
 
                         s[2] = "Кадрова информация";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
-                        kads[i].NovStajPComplete(transB);
+                        if (!kads[i].NovStajPComplete(transB))
+                            throw new PrikliuchvaneException("Грешка при записа на стажа!");
 
                         s[2] = "Счетоводна информация";
                         PeroCollection korekcii = schets[i].korekcii.PeraPoTip(TIP_PERO.t99_CORDOP_TYPE);
@@ -749,9 +753,9 @@ namespace Zaplati.VedRecap
 
                         s[2] = "Стари суми";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
-                        kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB);
-                        if (Global.rabMesec.Month == 12)
-                            kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB);
+                        if (!kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB)
+                            || Global.rabMesec.Month == 12 && !kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB))
+                            throw new PrikliuchvaneException("Грешка при записа на старите суми!");
                     }
 
                     transB.Commit();
@@ -853,9 +857,9 @@ namespace Zaplati.VedRecap
 
                         s[2] = "Стари суми";
                         worker.ReportProgress((int)(((float)i + 1) / ((float)kads.Count) * 100), s);
-                        kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB);
-                        if (Global.rabMesec.Month == 12)
-                            kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB);
+                        if (!kads[i].stariSumi[Global.rabMesec.Year][Global.rabMesec.Month - 1].ObnoviDB(transB)
+                            || Global.rabMesec.Month == 12 && !kads[i].stariSumi[Global.rabMesec.Year][12].ObnoviDB(transB))
+                            throw new PrikliuchvaneException("Грешка при записа на старите суми!");
                     }
 
                     transB.Commit();
