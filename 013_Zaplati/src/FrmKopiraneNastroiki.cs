@@ -435,11 +435,13 @@ namespace Zaplati
                                         // templates are copied with Kopirai and written after it,
                                         // in the same transaction.
                                         shSh.schID = 0;
-                                        shSh.DobaviDB(transact);
+                                        if (!shSh.DobaviDB(transact))
+                                            throw new Exception("Грешка при записването на счетоводните схеми!");
                                         foreach(Spravki.SchShablon shS in shSh.shabloni)
                                         {
                                             Spravki.SchShablon shNew = shS.Kopirai();
-                                            shNew.DobaviDB(transact);
+                                            if (!shNew.DobaviDB(transact))
+                                                throw new Exception("Грешка при записването на счетоводните схеми!");
                                         }
                                     }
                                     break;
