@@ -274,20 +274,22 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Equal("Име", Assert.Single(prochetena.poleta).zaglavie);
         }
 
+        // An employee's record from 1 March 2024: id, number, name and salary.
+        internal const string NovKadar = "insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
+            "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
+            "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
+            "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, '2024-03-01', @p1, @p2, " +
+            "'8001010000', 0, '1753-01-01', '1753-01-01', 1, 0, 0, 8, 8, @p3, '1753-01-01', '1753-01-01', '1753-01-01', " +
+            "'1753-01-01', '1753-01-01', 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 12, 10, '')";
+
         // Общи справки, "Справка": one row per employee of the unit whose values meet the columns'
         // conditions, and the totals row of the summed columns.
         [Fact]
         public void GeneralReportListsOnlyEmployeesMeetingTheConditionAndTotalsTheSums()
         {
-            string sql = "insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
-                "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
-                "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
-                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, '2024-03-01', @p1, @p2, " +
-                "'8001010000', 0, '1753-01-01', '1753-01-01', 1, 0, 0, 8, 8, @p3, '1753-01-01', '1753-01-01', '1753-01-01', " +
-                "'1753-01-01', '1753-01-01', 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 12, 10, '')";
-            db.Exec(sql, 811, "5501", "Мария Иванова", 1000m);
-            db.Exec(sql, 812, "5502", "Петър Колев", 800m);
-            db.Exec(sql, 813, "5503", "Анна Димова", 1250.5m);
+            db.Exec(NovKadar, 811, "5501", "Мария Иванова", 1000m);
+            db.Exec(NovKadar, 812, "5502", "Петър Колев", 800m);
+            db.Exec(NovKadar, 813, "5503", "Анна Димова", 1250.5m);
 
             ObstaSpravka os = new ObstaSpravka();
             os.ime = "Възнаграждения";

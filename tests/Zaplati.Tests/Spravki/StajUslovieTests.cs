@@ -31,16 +31,10 @@ namespace Zaplati.Tests.SpravkiTests
         {
             db.Exec("insert into ls_poleta (ls_pole_kod, ls_pole_ime, ls_pole_tip, ls_pole_flags, ls_pole_karton) values (10, 'Трудов стаж', @p0, 0, @p1)",
                 (int)TipDanni.стаж, (int)LKartoni.Kadri);
-            string sql = "insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch, k_dr_chujd, k_lk_izd, " +
-                "k_pol, k_siszap, k_klasove, k_prabd, k_palenrd, k_otvazn, k_data_dog, k_srok_dog, k_dop_sporaz, " +
-                "k_data_zapoved, k_srok_zapoved, k_noidekl, k_bez_so, k_oid, dl_id, gvo_id, gvd_id, kv_grupa_nom, " +
-                "k_osn_dog, uvo_osn, vo_id, k_os_staj_god, k_tr_staj_god, k_otrd) values (@p0, '2024-03-01', @p1, @p2, " +
-                "'8001010000', 0, '1753-01-01', '1753-01-01', 1, 0, 0, 8, 8, 1000, '1753-01-01', '1753-01-01', '1753-01-01', " +
-                "'1753-01-01', '1753-01-01', 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 12, 10, '')";
             foreach (object[] k in new[] { new object[] { 821, "6101", "Мария Иванова", "5г3м12д" },
                 new object[] { 822, "6102", "Петър Колев", "2г11м0д" } })
             {
-                db.Exec(sql, k[0], k[1], k[2]);
+                db.Exec(SpravkiTests.NovKadar, k[0], k[1], k[2], 1000m);
                 LS_pole pole = new KadarCollection((int)k[0], Global.rabMesec).LS[0];
                 Assert.True(pole.setStoinost(k[3], 0) && pole.ZapaziDanni(0));
             }
