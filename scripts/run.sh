@@ -5,12 +5,12 @@
 source "$(dirname "$0")/env.sh"
 prog="${1:?usage: scripts/run.sh Zaplati|DBZaplatiCreate|Platejni|AppServiceUpdate|EnumSqlServers [arguments]}"; shift
 case "$prog" in
-  Zaplati) proj=013_Zaplati/Zaplati.csproj ;;
+  Zaplati) proj=Zaplati/Zaplati.csproj ;;
   # run from Zaplati's folder, where Zaplati reads the conn.ini that DBZaplatiCreate writes
-  DBZaplatiCreate) proj=013_Zaplati/Zaplati.csproj ;;
-  Platejni) proj=007_Platejni/Platejni.csproj ;;
-  AppServiceUpdate) proj=001_AppServiceUpdate/AppServiceUpdate.csproj ;;
-  EnumSqlServers) proj=004_EnumSqlServers/EnumSqlServers.csproj ;;
+  DBZaplatiCreate) proj=Zaplati/Zaplati.csproj ;;
+  Platejni) proj=Platejni/Platejni.csproj ;;
+  AppServiceUpdate) proj=AppServiceUpdate/AppServiceUpdate.csproj ;;
+  EnumSqlServers) proj=EnumSqlServers/EnumSqlServers.csproj ;;
   *) echo "unknown program $prog"; exit 2 ;;
 esac
 need_packages

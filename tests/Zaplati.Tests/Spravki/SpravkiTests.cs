@@ -21,7 +21,7 @@ using Dialogs = Zaplati.Tests.SqlServerLibTests.Dialogs;
 namespace Zaplati.Tests.SpravkiTests
 {
     /// <summary>
-    /// Reports of the Справки menu (part 010) on a company database made by the project's own script on
+    /// Reports of the Справки menu (Zaplati.Spravki) on a company database made by the project's own script on
     /// the SQL Server stand-in (fixture FirmaDB of the ZPClasses tests).
     /// </summary>
     public class SpravkiTests : IClassFixture<FirmaDB>, IDisposable
@@ -340,13 +340,13 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.EndsWith(" 32.00", sw.ToString().TrimEnd().Split('\n')[4].TrimEnd());
         }
 
-        // The templates of part 010's reports (010_ZaplatiSpravki/tpl), found from this source file's folder upwards.
+        // The templates of the reports (Zaplati/tpl), found from this source file's folder upwards.
         static string Shabloni([System.Runtime.CompilerServices.CallerFilePath] string izvor = "")
         {
             for (DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(izvor)); d != null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "010_ZaplatiSpravki", "tpl")))
-                    return Path.Combine(d.FullName, "010_ZaplatiSpravki", "tpl");
-            throw new DirectoryNotFoundException("010_ZaplatiSpravki/tpl");
+                if (Directory.Exists(Path.Combine(d.FullName, "Zaplati", "tpl")))
+                    return Path.Combine(d.FullName, "Zaplati", "tpl");
+            throw new DirectoryNotFoundException("Zaplati/tpl");
         }
 
         // Данъчни справки, "Служебна бележка" for an additional employer's period: the taxable income,

@@ -17,7 +17,7 @@ namespace Zaplati.Tests.VedRecapTests
 {
     /// <summary>
     /// Payroll sheets (Vedomost), top-ups (Doplastane), recapitulations (Rekapt) and overpaid sums (Minus) of
-    /// part 012, on a company database made by the project's own script on the SQL Server stand-in
+    /// Zaplati.VedRecap, on a company database made by the project's own script on the SQL Server stand-in
     /// (fixture FirmaDB of the ZPClasses tests).
     /// </summary>
     public class VedRecapTests : IClassFixture<FirmaDB>
@@ -282,11 +282,11 @@ namespace Zaplati.Tests.VedRecapTests
             db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (1, N'Работници и служители')");
             db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (12, N'Членове на кооперации')");
 
-            // The template of the report (012_ZaplatiVedRecap/tpl), found from this source file's folder upwards.
+            // The template of the report (Zaplati/tpl), found from this source file's folder upwards.
             string tpl = null;
             for (DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(IzvorenFail())); tpl == null && d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "012_ZaplatiVedRecap", "tpl", "OsDAvans.tpl")))
-                    tpl = Path.Combine(d.FullName, "012_ZaplatiVedRecap", "tpl", "OsDAvans.tpl");
+                if (File.Exists(Path.Combine(d.FullName, "Zaplati", "tpl", "OsDAvans.tpl")))
+                    tpl = Path.Combine(d.FullName, "Zaplati", "tpl", "OsDAvans.tpl");
             string papka = Path.Combine(Path.GetTempPath(), "osdavans" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(papka);
             File.Copy(tpl, Path.Combine(papka, "OsDAvans.tpl"));

@@ -242,10 +242,10 @@ namespace Zaplati.Tests.ZPClassesTests
             // The reports read their template from, and write their file to, the current folder.
             Directory.CreateDirectory(papka);
             DirectoryInfo d = new DirectoryInfo(predi);
-            while (!Directory.Exists(Path.Combine(d.FullName, "010_ZaplatiSpravki")))
+            while (!Directory.Exists(Path.Combine(d.FullName, "Zaplati", "tpl")))
                 d = d.Parent;
             foreach (string tpl in new[] { "notedod.tpl", "payhlp.tpl", "bolnudo.tpl" })
-                File.Copy(Path.Combine(d.FullName, "010_ZaplatiSpravki", "tpl", tpl), Path.Combine(papka, tpl));
+                File.Copy(Path.Combine(d.FullName, "Zaplati", "tpl", tpl), Path.Combine(papka, tpl));
             Environment.CurrentDirectory = papka;
         }
 

@@ -89,7 +89,7 @@ namespace Zaplati.ZPClasses
         t98_CORRECT_TYPE	                       =98,
         t99_CORDOP_TYPE	                           =99,
         /// <summary>
-        /// Types named by the payroll and recapitulation code (012) with no stored type number:
+        /// Types named by the payroll and recapitulation code (Zaplati.VedRecap) with no stored type number:
         /// 1001 and up lie outside every pero_tip in use, so no stored item has these types.
         /// </summary>
         Glavnici                                   =1001,

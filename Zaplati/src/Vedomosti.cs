@@ -88,7 +88,7 @@ namespace Zaplati
         /// </summary>
         MAX,
         /// <summary>
-        /// Variants named by the recapitulation and ОсД 'Аванс' code (012) that no item can be
+        /// Variants named by the recapitulation and ОсД 'Аванс' code (Zaplati.VedRecap) that no item can be
         /// given (Pero.lstOsD offers none of them): past MAX, so no stored Tip96/Tip97 variant
         /// matches them and Tip96 yields 0 for them.
         /// </summary>
