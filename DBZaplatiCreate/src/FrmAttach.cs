@@ -92,7 +92,7 @@ namespace DBZaplatiCreate
         /// </summary>
         private int DobaviPredpriqtie()
         {
-            bool MasterExist, SQLAuth;
+            bool MainExists, SQLAuth;
             Server databaseServer;
             string org;
             StringCollection paths;
@@ -105,7 +105,7 @@ namespace DBZaplatiCreate
             try
             {
                 //------------------------------- svyrzvane i autentifikaciq
-                MasterExist = false;
+                MainExists = false;
                 SQLAuth = false;
                 paths = new StringCollection();
 
@@ -125,8 +125,8 @@ namespace DBZaplatiCreate
                 }
                 SqlCmd = "";
                 //------------------------------- proverka za sushtestvuvane na glavnata baza
-                MasterExist = databaseServer.Databases["ZWinMainDB"] != null;
-                if (MasterExist)
+                MainExists = databaseServer.Databases["ZWinMainDB"] != null;
+                if (MainExists)
                 {
                     connForCreate = new ServerConnection(sServer, sLogin, sPassword);
                 }
@@ -135,7 +135,7 @@ namespace DBZaplatiCreate
                     connForCreate = new ServerConnection(sServer);
                 }
                 //------------------------------- ako ne sushtestva, se suzdava
-                if (!MasterExist)
+                if (!MainExists)
                 {
                     sCreateDB = Properties.Resources.DBZaplatiMain;
                     masterDB = databaseServer.Databases["master"];
