@@ -92,7 +92,7 @@ namespace DBZaplatiCreate
         /// </summary>
         private int DobaviPredpriqtie()
         {
-            bool MainExists, SQLAuth;
+            bool MainExists, IntegratedAuth;
             Server databaseServer;
             string org;
             StringCollection paths;
@@ -106,13 +106,13 @@ namespace DBZaplatiCreate
             {
                 //------------------------------- svyrzvane i autentifikaciq
                 MainExists = false;
-                SQLAuth = false;
+                IntegratedAuth = false;
                 paths = new StringCollection();
 
                 try
                 {
                     // Tries the entered login first. If it cannot connect, the fallback is
-                    // integrated Windows authentication, and SQLAuth = true means the login must
+                    // integrated Windows authentication, and IntegratedAuth = true means the login must
                     // then be created and granted rights.
                     databaseServer = new Server(new ServerConnection(sServer, sLogin, sPassword));
                     databaseServer.ConnectionContext.Connect();
@@ -121,7 +121,7 @@ namespace DBZaplatiCreate
                 {
                     databaseServer = new Server(sServer);
                     databaseServer.ConnectionContext.Connect();
-                    SQLAuth = true;
+                    IntegratedAuth = true;
                 }
                 SqlCmd = "";
                 //------------------------------- proverka za sushtestvuvane na glavnata baza
@@ -140,7 +140,7 @@ namespace DBZaplatiCreate
                     sCreateDB = Properties.Resources.DBZaplatiMain;
                     masterDB = databaseServer.Databases["master"];
                     masterDB.ExecuteNonQuery(sCreateDB);
-                    if (SQLAuth)
+                    if (IntegratedAuth)
                     {
                         SqlCmd = "if not exists (select * from dbo.syslogins where loginname = '" +
                             SqlStr(sLogin) + "')\r\ncreate login " + SqlIdent(sLogin) + " with password = '" + SqlStr(sPassword) +
@@ -233,7 +233,7 @@ namespace DBZaplatiCreate
                         SqlCmd = "insert into dostap values('" + SqlStr(sLogin) + "', '" + SqlStr(org) + "', 0, 0, 0)";
                         dbZworkMain.ExecuteNonQuery(SqlCmd);
                         //--------------------------------- ako sme sql autentifikaciq dobavqme de user oshte i v tezi bazi danni
-                        if (SQLAuth)
+                        if (IntegratedAuth)
                         {
                             // Names go through QUOTENAME inside the dynamic SQL so they are used
                             // as identifiers in the attached database.
