@@ -261,31 +261,31 @@ GO";
                     defdb = srv.Databases["ZWinMainDB"];
                     defdb.ExecuteNonQuery(string.Format("insert into potrebitel values('{0}')", SqlText(sLogin)));
                 }
-                Database db1 = srv.Databases["ZWinMainDB"];
+                Database dbMain = srv.Databases["ZWinMainDB"];
                 // prowerqwame dali tabelata ne sydyrja predpriqtieto
-                DataSet dsPredpr = db1.ExecuteWithResults("select predpriqtie from predpriqtiq where predpriqtie = '" + SqlText(predpr) + "'");
+                DataSet dsPredpr = dbMain.ExecuteWithResults("select predpriqtie from predpriqtiq where predpriqtie = '" + SqlText(predpr) + "'");
                 // A duplicate company name returns -1 before anything is inserted or created.
                 if (dsPredpr.Tables.Count > 0 && dsPredpr.Tables[0].Rows.Count > 0)
                 {
                     MessageBox.Show(this, "Предприятието '" + predpr + "' вече съществува!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return -1;
                 }
-                db1.ExecuteNonQuery(string.Format("insert into predpriqtiq values('{0}', '{1}')", SqlText(predpr), novoImeDB));
+                dbMain.ExecuteNonQuery(string.Format("insert into predpriqtiq values('{0}', '{1}')", SqlText(predpr), novoImeDB));
                     
                 string cmd2 = DBZaplatiCreate.Properties.Resources.DBZaplati;
                 // Every occurrence of "DBZaplati" in the script is replaced with the new database
                 // name.
                 cmd2 = cmd2.Replace("DBZaplati", novoImeDB);
-                db1.ExecuteNonQuery(cmd2);
+                dbMain.ExecuteNonQuery(cmd2);
 
                 srv.ConnectionContext.Disconnect();
                 // Reconnects for the same reason, so that srv.Databases[novoImeDB] below finds the
                 // database created by cmd2.
                 srv = new Server(conCmd);
                 srv.ConnectionContext.Connect();
-                db1 = srv.Databases["ZWinMainDB"];
+                dbMain = srv.Databases["ZWinMainDB"];
                 cmdTxt = "insert into dostap values('" + SqlText(sLogin) + @"', '" + SqlText(predpr) + @"', 0, 0, 0)";
-                db1.ExecuteNonQuery(cmdTxt);
+                dbMain.ExecuteNonQuery(cmdTxt);
                 
                 if (bIntegratedAuth)
                 {
@@ -306,7 +306,7 @@ execute sp_executesql @cmd
 ";
                     // ContinueOnError lets the remaining role grants run even if one statement
                     // fails.
-                    db1.ExecuteNonQuery(cmdTxt, ExecutionTypes.ContinueOnError);
+                    dbMain.ExecuteNonQuery(cmdTxt, ExecutionTypes.ContinueOnError);
                 }
                 // dobavqme zapis v bulstat i oid
                 if (!bImport)
