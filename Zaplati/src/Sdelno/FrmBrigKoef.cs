@@ -205,11 +205,11 @@ namespace Sdelno
                     int koefCln = dgvKoef.Columns["ColumnK" + kb.ID].Index;
                     if (((KoeficientBrig)dgvKoef.Columns[koefCln].Tag).kOtraboteniDni)
                     {
-                        int otrabDni = new Grafik(kvp.Key, Global.rabMesec).rabDni;
+                        int rabDni = new Grafik(kvp.Key, Global.rabMesec).rabDni;
                         int otrDni= KadarCollection.GetOtrDni(kvp.Key,1,DateTime.DaysInMonth(Global.rabMesec.Year,Global.rabMesec.Month),Global.rabMesec);
                         // Worked days over scheduled working days, to 3 places, e.g. 20 / 22 =
                         // 0.909.
-                        dgvKoef[koefCln, index].Value =kb.koeficient = (float)Math.Round((float)otrDni / (float)otrabDni, 3, MidpointRounding.AwayFromZero);
+                        dgvKoef[koefCln, index].Value =kb.koeficient = (float)Math.Round((float)otrDni / (float)rabDni, 3, MidpointRounding.AwayFromZero);
                     }
                     else if (((KoeficientBrig)dgvKoef.Columns[koefCln].Tag).kBrojSlujiteli)
                     {
