@@ -165,7 +165,7 @@ namespace Sdelno
                             sekcia.Add("|                        Бригада                       |Коефициент|      Сума      |  Поръчка   |");
                             sekcia.Add("-------------------------------------------------------------------------------------------------");
 
-                            int lastBrigDen = 0;
+                            int lastBrigID = 0;
                             foreach (var brig in brigSumi)
                             {
                                 // A row's amount is counted when it starts a new brigID or lacks
@@ -173,7 +173,7 @@ namespace Sdelno
                                 // with that flag set is shown with dashes and not summed. Repeats
                                 // are caught only against the row just before, so the order of
                                 // brigSumi matters.
-                                if (lastBrigDen == 0 || brig.brigID != lastBrigDen || (brig.flagove & (int)BrigSumaDanni.Flagove.NjamaAgeDate) == 0)
+                                if (lastBrigID == 0 || brig.brigID != lastBrigID || (brig.flagove & (int)BrigSumaDanni.Flagove.NjamaAgeDate) == 0)
                                 {
                                     sekcia.Add(string.Format("|{0, -54}|{1, 10:F2}|{2, 12:F2} лв.|{3, 12}|", brig.brigada, brig.koef, brig.suma, brig.porachka));
                                     suma += brig.suma;
@@ -183,9 +183,9 @@ namespace Sdelno
                                     sekcia.Add(string.Format("|{0, -54}|{1, 10}|{2, 12}    |{3, 12}|", brig.brigada, "-", "-", brig.porachka));
                                 }
 
-                                if (brig.brigID != lastBrigDen) razlDniBrig++;
+                                if (brig.brigID != lastBrigID) razlDniBrig++;
 
-                                lastBrigDen = brig.brigID;
+                                lastBrigID = brig.brigID;
                             }
 
                             brojDni += razlDniBrig;
