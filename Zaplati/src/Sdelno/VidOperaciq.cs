@@ -112,7 +112,7 @@ namespace Sdelno
             }
         }
 
-        public static void OpersniVidOperacii()
+        public static void OpresniVidOperacii()
         {
             vidoveOperacii.Clear();
             List<VidOperaciq> vidove = new List<VidOperaciq>();
