@@ -254,7 +254,7 @@ namespace Sdelno
             sumList.Add(-504, new Sumator(-504, true, Global.rabMesec));
             sumList.Add(-513, new Sumator(-513, true, Global.rabMesec));
             sumList.Add(-512, new Sumator(-512, true, Global.rabMesec));
-            sumList.Add(-508, new Sumator(-508, true, Global.rabMesec));
+            sumList.Add(Konstanti.OsZOSumator, new Sumator(Konstanti.OsZOSumator, true, Global.rabMesec));
             sumList.Add(-503, new Sumator(-503, true, Global.rabMesec));
             // DOO, DZPO, ZO and sumDOD form the employee side of the report; PB, PFSO, UD, TPB,
             // PFDO and GVRS form the employer side, as laid out in the table at the end.
@@ -340,7 +340,7 @@ namespace Sdelno
                         if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                             PFDO += Math.Round(vhOsnovni * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                     }
-                    foreach (Pero p in sumList[-508].pera)
+                    foreach (Pero p in sumList[Konstanti.OsZOSumator].pera)
                     {
                         Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
                         // UD entries are matched on VidOsD.OblagS, not on VidOsD.FRZ like the
@@ -449,7 +449,7 @@ namespace Sdelno
                             if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                                 PFDO += Math.Round(hOsn * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                         }
-                        foreach (Pero p in sumList[-508].pera)
+                        foreach (Pero p in sumList[Konstanti.OsZOSumator].pera)
                         {
                             Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
                             if (udPero != null && udPero.variant == VidOsD.OblagS)
@@ -551,7 +551,7 @@ namespace Sdelno
                     if (pfdoPero != null && pfdoPero.variant == VidOsD.FRZ)
                         PFDO += Math.Round(vhOsnovni * pfdoPero.procent / 100, 2, MidpointRounding.AwayFromZero);
                 }
-                foreach (Pero p in sumList[-508].pera)
+                foreach (Pero p in sumList[Konstanti.OsZOSumator].pera)
                 {
                     Tip97 udPero = shet.pera[p.kodPero, false] as Tip97;
                     if (udPero != null && udPero.variant == VidOsD.OblagS)
