@@ -27,8 +27,7 @@ namespace Sdelno
 
         private void bOK_Click(object sender, EventArgs e)
         {
-            string kod = this.Text;
-            FrmInfoEkran f = new FrmInfoEkran(kod, new SpravkaMetod(Spravka), new object[] { eZveno.Text }, new string[] { "Операция:", "Служител:" });
+            FrmInfoEkran f = new FrmInfoEkran(this.Text, new SpravkaMetod(Spravka), new object[] { eZveno.Text }, new string[] { "Операция:", "Служител:" });
             f.progressBar.Visible = false;
             f.ShowDialog(this);
             if (f.prekasvane)
