@@ -112,11 +112,11 @@ namespace Sdelno
 
                     if ((paramCK & 0x4) == 0)
                     {
-                        List<Zarabotka> zarabotki1 =
+                        List<Zarabotka> zarabotkiZaKadar =
                             Zarabotka.ZarabotkiZaKadar(kadri[i].kadID, Global.rabMesec, conn);
                         // Sorting by day lets the period loop stop at the first earning past the
                         // period end.
-                        zarabotki1.Sort(Zarabotka.SortiranePoDen);
+                        zarabotkiZaKadar.Sort(Zarabotka.SortiranePoDen);
                         NazUvoPeriodCollection uvolneni =
                             new NazUvoPeriodCollection(kadri[i].kadID);
 
@@ -145,13 +145,13 @@ namespace Sdelno
                             List<int> denove = new List<int>();
                             if (zarabotki)
                             {
-                                for (int j = 0; j < zarabotki1.Count && zarabotki1[j].dataOt.Day <= den2; ++j)
+                                for (int j = 0; j < zarabotkiZaKadar.Count && zarabotkiZaKadar[j].dataOt.Day <= den2; ++j)
                                 {
-                                    if (zarabotki1[j].dataOt.Day >= den1)
+                                    if (zarabotkiZaKadar[j].dataOt.Day >= den1)
                                     {
-                                        smetna += zarabotki1[j].smetnataSuma;
-                                        if (!denove.Contains(zarabotki1[j].dataOt.Day))
-                                            denove.Add(zarabotki1[j].dataOt.Day);
+                                        smetna += zarabotkiZaKadar[j].smetnataSuma;
+                                        if (!denove.Contains(zarabotkiZaKadar[j].dataOt.Day))
+                                            denove.Add(zarabotkiZaKadar[j].dataOt.Day);
                                     }
                                 }
                             }
@@ -199,18 +199,18 @@ namespace Sdelno
                     {                        
                         // File mode writes whole-month totals, one line per employee, without
                         // splitting into periods.
-                        List<Zarabotka> zarabotki1 =
+                        List<Zarabotka> zarabotkiZaKadar =
                             Zarabotka.ZarabotkiZaKadar(kadri[i].kadID, Global.rabMesec, conn);
                         decimal smetna = 0;
                         int br = 0;
                         List<int> denove = new List<int>();
                         if (zarabotki)
                         {
-                            for (int j = 0; j < zarabotki1.Count; ++j)
+                            for (int j = 0; j < zarabotkiZaKadar.Count; ++j)
                             {
-                                smetna += zarabotki1[j].smetnataSuma;
-                                if (!denove.Contains(zarabotki1[j].dataOt.Day))
-                                    denove.Add(zarabotki1[j].dataOt.Day);
+                                smetna += zarabotkiZaKadar[j].smetnataSuma;
+                                if (!denove.Contains(zarabotkiZaKadar[j].dataOt.Day))
+                                    denove.Add(zarabotkiZaKadar[j].dataOt.Day);
                             }
                         }
                         br += denove.Count;
