@@ -23,9 +23,9 @@ namespace Sdelno
         // събмит на формата
         private void bOK_Click(object sender, EventArgs e)
         {
-            KadriPoRedCollection ageList = new KadriPoRedCollection(eZveno.Text, Global.rabMesec, false,0);
+            KadriPoRedCollection kadri = new KadriPoRedCollection(eZveno.Text, Global.rabMesec, false,0);
 
-            if (ageList.Count == 0)
+            if (kadri.Count == 0)
             {
                 MessageBox.Show("Звено '" + eZveno.Text + "' не съществува в м. "+ Global.rabMesec.ToString("MMM, yyyyг."), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // bOK carries DialogResult.OK. Resetting it to None keeps the form open so the
@@ -35,7 +35,7 @@ namespace Sdelno
                 return;
             }
 
-            FrmInfoEkran ie = new FrmInfoEkran(this.Text, new SpravkaMetod(Spravka), ageList, eZveno.Text);
+            FrmInfoEkran ie = new FrmInfoEkran(this.Text, new SpravkaMetod(Spravka), kadri, eZveno.Text);
             ie.ShowDialog(this);
 
             if (ie.prekasvane)
@@ -59,7 +59,7 @@ namespace Sdelno
         /// </summary>
         void Spravka(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
         {
-            KadriPoRedCollection ageList = param[0] as KadriPoRedCollection;
+            KadriPoRedCollection kadri = param[0] as KadriPoRedCollection;
             string zveno = param[1] as string;
 
             using (SqlConnection connection = new SqlConnection(Global.strPredprConn))
@@ -95,7 +95,7 @@ namespace Sdelno
                     decimal sumaTotal = 0;
                     int brojDniTotal = 0;
 
-                    for (int i = 0; i < ageList.Count; i++)
+                    for (int i = 0; i < kadri.Count; i++)
                     {
                         if (worker.CancellationPending)
                         {
@@ -105,14 +105,14 @@ namespace Sdelno
 
                         // The float cast avoids integer division. The 3rd of 4 employees reports
                         // (3/4)*100 = 75.
-                        worker.ReportProgress((int)(((float)i + 1) / ageList.Count * 100), ageList[i]);
+                        worker.ReportProgress((int)(((float)i + 1) / kadri.Count * 100), kadri[i]);
                         Application.DoEvents();
 
                         decimal suma = 0;
                         int brojDni = 0;
 
                         // транзакции
-                        List<Zarabotka> transList = Zarabotka.ZarabotkiZaKadar(ageList[i].kadID, Global.rabMesec, connection);
+                        List<Zarabotka> transList = Zarabotka.ZarabotkiZaKadar(kadri[i].kadID, Global.rabMesec, connection);
                         // Sorting only orders the printed rows by day. The distinct-day count does
                         // not depend on it.
                         transList.Sort(Zarabotka.SortiranePoDen);
@@ -120,12 +120,12 @@ namespace Sdelno
 
                         List<string> sekcia = new List<string>();
                         sekcia.Add("\r\n-------------------------------------------------------------------------------------------------");
-                        sekcia.Add(string.Format("Служител: {0, -35} Сл. №: {1, -12}", ageList[i].ime, ageList[i].kadSlNo));
+                        sekcia.Add(string.Format("Служител: {0, -35} Сл. №: {1, -12}", kadri[i].ime, kadri[i].kadSlNo));
 
-                        int otrDni = KadarCollection.GetOtrDni(ageList[i].kadID, 1, monthEnd.Day, Global.rabMesec);
+                        int otrDni = KadarCollection.GetOtrDni(kadri[i].kadID, 1, monthEnd.Day, Global.rabMesec);
                         // The doubled braces leave a literal {0:D2} in this line. It is filled
                         // with the day count only when the card is written.
-                        sekcia.Add(string.Format("Длъжност: {0, -35} Отр. дни: {{0:D2}}", KadarCollection.GetDlajnostDB(ageList[i].kadID, Global.rabMesec), otrDni));
+                        sekcia.Add(string.Format("Длъжност: {0, -35} Отр. дни: {{0:D2}}", KadarCollection.GetDlajnostDB(kadri[i].kadID, Global.rabMesec), otrDni));
                         sekcia.Add("-------------------------------------------------------------------------------------------------");
 
                         // от транзакции
@@ -154,7 +154,7 @@ namespace Sdelno
                         }
 
                         // от бригади
-                        List<BrigSumaDanni> brigSumi = BrigadaKoef.SumiZaKadar(ageList[i].kadID, brigKoefs);
+                        List<BrigSumaDanni> brigSumi = BrigadaKoef.SumiZaKadar(kadri[i].kadID, brigKoefs);
 
                         if (brigSumi.Count > 0)
                         {
@@ -216,7 +216,7 @@ namespace Sdelno
                             brojDniTotal += brojDni;
 
                             if (brojDni != otrDni)
-                                MessageBox.Show("Дните от заработки на служителя се различават от дните по календар!", ageList[i].kadSlNo + ": " + ageList[i].ime, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show("Дните от заработки на служителя се различават от дните по календар!", kadri[i].kadSlNo + ": " + kadri[i].ime, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                         }
 
