@@ -88,10 +88,10 @@ namespace Sdelno
                     cmd.Parameters.AddWithValue("@kod", kodo);
 
                     SqlDataReader r = cmd.ExecuteReader();
-                    List<string> param2 = new List<string>();
-                    param2.Add("");
-                    param2.Add("");
-                    param2.Add("");
+                    List<string> labels = new List<string>();
+                    labels.Add("");
+                    labels.Add("");
+                    labels.Add("");
 
                     Dictionary<int, DanniSpravka> porachki = new Dictionary<int, DanniSpravka>();
 
@@ -108,10 +108,10 @@ namespace Sdelno
                             return;
                         }
 
-                        param2[0] = r["op_operaciq"].ToString();
-                        param2[1] = k.ime;
+                        labels[0] = r["op_operaciq"].ToString();
+                        labels[1] = k.ime;
 
-                        worker.ReportProgress(0, param2);
+                        worker.ReportProgress(0, labels);
                         Application.DoEvents();
 
                         DanniSpravka ds;
