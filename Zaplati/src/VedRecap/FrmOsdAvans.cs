@@ -204,7 +204,7 @@ namespace Zaplati.VedRecap
         {
             KadriPoRedCollection kadriPoRedCollection = (KadriPoRedCollection)param[0];
             //  &1 - rbAvans
-            bool flag = ((int)param[1] & 1) != 0;
+            bool rejimAvans = ((int)param[1] & 1) != 0;
             //  &2 - ckbKor
             bool corr99 = ((int)param[1] & 2) != 0;
             List<Pero> avansi = (List<Pero>)param[3];
@@ -214,8 +214,8 @@ namespace Zaplati.VedRecap
             FrmOsdAvans.DanniOsd danniOsd = new FrmOsdAvans.DanniOsd();
             Sumator sumator = new Sumator(-513, true, Global.rabMesec);
 
-            ulong num = 0UL;
-            decimal d = 0.0M;
+            ulong broi = 0UL;
+            decimal avansOsD = 0.0M;
             for (int i = 0; i < kadriPoRedCollection.Count; i++)
             {
                 if (worker.CancellationPending)
@@ -235,44 +235,44 @@ namespace Zaplati.VedRecap
                 schetovodna.ownerKad = kadarCollection;
                 schetovodna.SmetniSumi();
                 // For VO ids 21, 23 and 27, zo stays 0 for this employee.
-                bool flag2 = kadarCollection[schetovodna.doData].VO.id == 21 || kadarCollection[schetovodna.doData].VO.id == 23 || kadarCollection[schetovodna.doData].VO.id == 27;
+                bool bezZo = kadarCollection[schetovodna.doData].VO.id == 21 || kadarCollection[schetovodna.doData].VO.id == 23 || kadarCollection[schetovodna.doData].VO.id == 27;
                 // An empty list means every advance on the record counts, matching the hint text
                 // on the form.
                 if (avansi.Count == 0)
                 {
-                    d = schetovodna.OsD(schetovodna.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
+                    avansOsD = schetovodna.OsD(schetovodna.SumaPoTip(TIP_PERO.t42_AVANS_TYPE));
                 }
                 else
                 {
                     decimal sumaAvansi = 0.0M;
-                    decimal d2 = 0.0M;
+                    decimal posledenAvans = 0.0M;
                     for (int j = 0; j < avansi.Count; j++)
                     {
                         if (schetovodna.pera[avansi[j].kodPero, false] != null)
                         {
-                            d2 = schetovodna.pera[avansi[j].kodPero, false].zakraglenaSumaPero;
-                            sumaAvansi += d2;
+                            posledenAvans = schetovodna.pera[avansi[j].kodPero, false].zakraglenaSumaPero;
+                            sumaAvansi += posledenAvans;
                         }
                     }
                     // Keeps only the part of the insurable income that belongs to the last advance
                     // found on the record. Example: advances of 100 and 150 give sumaAvansi = 250.
-                    // If OsD(250) = 300, then d = 300 - 250 + 150 = 200.
-                    d = schetovodna.OsD(sumaAvansi) - sumaAvansi + d2;
+                    // If OsD(250) = 300, then avansOsD = 300 - 250 + 150 = 200.
+                    avansOsD = schetovodna.OsD(sumaAvansi) - sumaAvansi + posledenAvans;
                     // The subtraction can go negative, so it is clamped at zero.
-                    if (d < 0.0M)
+                    if (avansOsD < 0.0M)
                     {
-                        d = 0.0M;
+                        avansOsD = 0.0M;
                     }
                 }
                 // In advance mode, employees with less than 0.01 are still counted in
                 // broiSlujiteli but add nothing to the totals.
-                if (flag && d < 0.01M)
+                if (rejimAvans && avansOsD < 0.01M)
                 {
-                    num += 1UL;
+                    broi += 1UL;
                 }
                 else
                 {
-                    bool flag3 = false;
+                    bool imaKorekciaOsD = false;
                     // gv is filled only when one of the sumator's codes is present on the record
                     // as a KorekciaOsD item.
                     for (int k = 0; k < sumator.pera.Count; k++)
@@ -280,31 +280,31 @@ namespace Zaplati.VedRecap
                         Pero pero = schetovodna.pera[sumator.pera[k].kodPero, false];
                         if (pero != null && pero.tipPero == TIP_PERO.KorekciaOsD)
                         {
-                            flag3 = true;
+                            imaKorekciaOsD = true;
                             break;
                         }
                     }
                     decimal zo = 0.0M;
                     decimal sumaOsD = 0.0M;
                     decimal gv = 0.0M;
-                    if (flag)
+                    if (rejimAvans)
                     {
                         // With bezSO set, the employee contributes nothing to SO or GV, but can
                         // still contribute to zo.
                         if (!kadarCollection[schetovodna.doData].bezSO)
                         {
-                            sumaOsD = d;
+                            sumaOsD = avansOsD;
                         }
                         if (!kadarCollection[schetovodna.doData].bezSO)
                         {
-                            if (flag3)
+                            if (imaKorekciaOsD)
                             {
-                                gv = d;
+                                gv = avansOsD;
                             }
                         }
-                        if (!flag2)
+                        if (!bezZo)
                         {
-                            zo = d;
+                            zo = avansOsD;
                         }
                     }
                     else
@@ -312,53 +312,53 @@ namespace Zaplati.VedRecap
                         if (!kadarCollection[schetovodna.doData].bezSO)
                         {
                             // Remainder mode takes the full amount for the month and subtracts the
-                            // advance part d. corr99 affects only this branch, which is why ckbKor
+                            // advance part avansOsD. corr99 affects only this branch, which is why ckbKor
                             // is enabled only for rbFrz.
-                            sumaOsD = schetovodna.SumaOsD(VidOsD.Vsichko, corr99) - d;
+                            sumaOsD = schetovodna.SumaOsD(VidOsD.Vsichko, corr99) - avansOsD;
                         }
                         if (!kadarCollection[schetovodna.doData].bezSO)
                         {
-                            if (flag3)
+                            if (imaKorekciaOsD)
                             {
                                 // The fund sum is capped at maxOsd before the advance part is
                                 // removed.
-                                gv = Math.Min(schetovodna.maxOsd, schetovodna.fFrzSuma) - d;
+                                gv = Math.Min(schetovodna.maxOsd, schetovodna.fFrzSuma) - avansOsD;
                             }
                         }
-                        if (!flag2)
+                        if (!bezZo)
                         {
-                            zo = schetovodna.SumaOsD(VidOsD.F, corr99) - d;
+                            zo = schetovodna.SumaOsD(VidOsD.F, corr99) - avansOsD;
                         }
                     }
                     danniOsd.sumaZO += zo;
-                    decimal[] array2 = new decimal[2];
-                    decimal[] array;
+                    decimal[] noviSumiSO = new decimal[2];
+                    decimal[] sumiSO;
                     if (danniOsd.dicSO.ContainsKey(kadarCollection[schetovodna.doData].VO.id))
                     {
-                        array = danniOsd.dicSO[kadarCollection[schetovodna.doData].VO.id];
+                        sumiSO = danniOsd.dicSO[kadarCollection[schetovodna.doData].VO.id];
                         if (kadarCollection.predi60)
                         {
-                            array[0] += sumaOsD;
+                            sumiSO[0] += sumaOsD;
                         }
                         else
                         {
-                            array[1] += sumaOsD;
+                            sumiSO[1] += sumaOsD;
                         }
-                        danniOsd.dicSO[kadarCollection[schetovodna.doData].VO.id] = array;
+                        danniOsd.dicSO[kadarCollection[schetovodna.doData].VO.id] = sumiSO;
                     }
                     else
                     {
                         if (kadarCollection.predi60)
                         {
-                            array2[0] = sumaOsD;
-                            array2[1] = 0.0M;
+                            noviSumiSO[0] = sumaOsD;
+                            noviSumiSO[1] = 0.0M;
                         }
                         else
                         {
-                            array2[0] = 0.0M;
-                            array2[1] = sumaOsD;
+                            noviSumiSO[0] = 0.0M;
+                            noviSumiSO[1] = sumaOsD;
                         }
-                        danniOsd.dicSO.Add(kadarCollection[schetovodna.doData].VO.id, array2);
+                        danniOsd.dicSO.Add(kadarCollection[schetovodna.doData].VO.id, noviSumiSO);
                     }
                     // Every processed VO id gets an entry, even when gv is 0, so the GV table
                     // lists the same types as the SO table.
@@ -372,10 +372,10 @@ namespace Zaplati.VedRecap
                     {
                         danniOsd.dicGV.Add(kadarCollection[schetovodna.doData].VO.id, gv);
                     }
-                    num += 1UL;
+                    broi += 1UL;
                 }
             }
-            danniOsd.broiSlujiteli = (int)num;
+            danniOsd.broiSlujiteli = (int)broi;
             FrmOsdAvans.DanniOsd obj;
             Monitor.Enter(obj = this.danniOsd);
             try
