@@ -59,9 +59,7 @@ namespace Zaplati.VedRecap
                 {
                     if (osd.dicGV.ContainsKey(keyValuePair.Key))
                     {
-                        Dictionary<int, decimal> dictionary;
-                        int index;
-                        (dictionary = osd.dicGV)[index = keyValuePair.Key] = dictionary[index] + keyValuePair.Value;
+                        osd.dicGV[keyValuePair.Key] += keyValuePair.Value;
                     }
                     else
                     {
@@ -364,9 +362,7 @@ namespace Zaplati.VedRecap
                     // lists the same types as the SO table.
                     if (danniOsd.dicGV.ContainsKey(kadarCollection[schetovodna.doData].VO.id))
                     {
-                        Dictionary<int, decimal> dictionary;
-                        int index;
-                        (dictionary = danniOsd.dicGV)[index = kadarCollection[schetovodna.doData].VO.id] = dictionary[index] + gv;
+                        danniOsd.dicGV[kadarCollection[schetovodna.doData].VO.id] += gv;
                     }
                     else
                     {
