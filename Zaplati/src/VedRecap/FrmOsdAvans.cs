@@ -425,16 +425,16 @@ namespace Zaplati.VedRecap
                 streamWriter.WriteLine("\r\n\r\n" + Podelenie.ImePodelenie(this.eZveno.Text, Global.rabMesec, true) + "\r\n");
                 // Template sections are read strictly in this order: SO row, SO total, ZO, GV row,
                 // GV total, trailer. The calls below must match the template.
-                string text2 = tplFile.SledvastFormat(streamWriter);
-                decimal d = 0.0M;
-                decimal d2 = 0.0M;
+                string format = tplFile.SledvastFormat(streamWriter);
+                decimal obsto = 0.0M;
+                decimal obstoOstanali = 0.0M;
                 foreach (KeyValuePair<int, decimal[]> keyValuePair in this.danniOsd.dicSO)
                 {
-                    d += keyValuePair.Value[0];
-                    d2 += keyValuePair.Value[1];
+                    obsto += keyValuePair.Value[0];
+                    obstoOstanali += keyValuePair.Value[1];
                     // Row placeholders are {0} VO id, {1} type name, {2} index-0 sum and {3}
                     // index-1 sum.
-                    streamWriter.WriteLine(text2, new object[]
+                    streamWriter.WriteLine(format, new object[]
                     {
                         keyValuePair.Key,
                         new Vid_osiguren(keyValuePair.Key).ime,
@@ -442,18 +442,18 @@ namespace Zaplati.VedRecap
                         keyValuePair.Value[1]
                     });
                 }
-                text2 = tplFile.SledvastFormat(streamWriter);
-                streamWriter.WriteLine(text2, d, d2);
+                format = tplFile.SledvastFormat(streamWriter);
+                streamWriter.WriteLine(format, obsto, obstoOstanali);
                 streamWriter.WriteLine(tplFile.SledvastFormat(streamWriter), this.danniOsd.sumaZO);
-                text2 = tplFile.SledvastFormat(streamWriter);
-                d = 0.0M;
+                format = tplFile.SledvastFormat(streamWriter);
+                obsto = 0.0M;
                 foreach (KeyValuePair<int, decimal> keyValuePair in this.danniOsd.dicGV)
                 {
-                    d += keyValuePair.Value;
-                    streamWriter.WriteLine(text2, keyValuePair.Key, new Vid_osiguren(keyValuePair.Key).ime, keyValuePair.Value);
+                    obsto += keyValuePair.Value;
+                    streamWriter.WriteLine(format, keyValuePair.Key, new Vid_osiguren(keyValuePair.Key).ime, keyValuePair.Value);
                 }
-                text2 = tplFile.SledvastFormat(streamWriter);
-                streamWriter.WriteLine(text2, d);
+                format = tplFile.SledvastFormat(streamWriter);
+                streamWriter.WriteLine(format, obsto);
                 // The trailer is written as is, with no format arguments.
                 streamWriter.Write(tplFile.SledvastFormat());
                 streamWriter.Write(DanniRab.DlLicaText(text.Length));
