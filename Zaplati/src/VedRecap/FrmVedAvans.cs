@@ -140,10 +140,10 @@ namespace Zaplati.VedRecap
                 return;
             }
             Pero pero = (Pero)this.cbAvans.SelectedItem;
-            int num;
+            int razredka;
             // Spacing is the number of blank lines after each row and must be 0 to 6; the text box
             // holds one character.
-            if (!int.TryParse(this.eRazredka.Text, out num) || (num < 0) || (num > 6))
+            if (!int.TryParse(this.eRazredka.Text, out razredka) || (razredka < 0) || (razredka > 6))
             {
                 MessageBox.Show(this, "Невалидна стойност за разредка!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.eRazredka.Focus();
@@ -153,13 +153,13 @@ namespace Zaplati.VedRecap
             // Settings are saved before the staff lookup, so they persist even when no staff are
             // found.
             this.nastr.iAvKod = pero.kodPero;
-            this.nastr.iRazredka = num;
+            this.nastr.iRazredka = razredka;
             this.nastr.bKasovo = this.ckbKasovo.Checked;
             this.nastr.bPrazna = this.ckbPrazna.Checked;
             this.nastr.Zapazvane();
             List<int> kadri_id = Schetovodna.KadriSKod(this.eZveno.Text, Global.rabMesec, pero.peroId, "", null);
-            KadriPoRedCollection param0 = new KadriPoRedCollection(kadri_id, Global.rabMesec, 0);
-            if (param0.Count == 0)
+            KadriPoRedCollection kadriPoRed = new KadriPoRedCollection(kadri_id, Global.rabMesec, 0);
+            if (kadriPoRed.Count == 0)
             {
                 MessageBox.Show(this, "Не са открити служители с аванс по избраното перо!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.eZveno.Focus();
@@ -168,27 +168,27 @@ namespace Zaplati.VedRecap
             }
             // The three options travel as one int in the worker's parameters: 1 means next month,
             // 2 a blank form, 4 cash-payment filtering.
-            int param1 = 0;
+            int opcii = 0;
             if (this.rbSledvastMes.Checked)
             {
-                param1 |= 1;
+                opcii |= 1;
             }
             if (this.ckbPrazna.Checked)
             {
-                param1 |= 2;
+                opcii |= 2;
             }
             if (this.ckbKasovo.Checked)
             {
-                param1 |= 4;
+                opcii |= 4;
             }
             // The order of this array must match the indexes that Vedomost reads: 0 staff, 1
             // option mask, 2 item, 3 spacing, 4 unit text.
             FrmInfoEkran frmInfoEkran = new FrmInfoEkran("Ведомост 'Аванс'", new SpravkaMetod(this.Vedomost), new object[]
             {
-                param0,
-                param1,
+                kadriPoRed,
+                opcii,
                 pero,
-                num,
+                razredka,
                 this.eZveno.Text
             }, new string[]
             {
@@ -215,50 +215,50 @@ namespace Zaplati.VedRecap
             // below also uses to read it.
             StreamWriter streamWriter = new StreamWriter("Avans.ref", false, Encoding.GetEncoding(1251));
             Pero pero = (Pero)param[2];
-            bool flag = ((int)param[1] & 1) == 1;
-            bool flag2 = (((int)param[1] & 2) != 0);
-            bool flag3 = (((int)param[1] & 4) != 0);
-            int num = (int)param[3];
-            string text = (string)param[4];
-            string text2 = "   №  Служебен №                 Име                    Сума       Подпис  ";
-            string text3 = "Ведомост 'Аванс' за месец {0}";
+            bool sledvastMes = ((int)param[1] & 1) == 1;
+            bool prazna = (((int)param[1] & 2) != 0);
+            bool kasovo = (((int)param[1] & 4) != 0);
+            int razredka = (int)param[3];
+            string zveno = (string)param[4];
+            string antet = "   №  Служебен №                 Име                    Сума       Подпис  ";
+            string zaglavieFormat = "Ведомост 'Аванс' за месец {0}";
             // Bit 1 of the option mask shifts the heading month by 0 or 1. For example, a working
             // month of March gives a heading of April when "next month" is chosen.
-            string text4 = string.Format(text3, Global.rabMesec.AddMonths((int)param[1] & 1).ToString("MMM, yyyyг."));
-            streamWriter.WriteLine(text4);
+            string zaglavie = string.Format(zaglavieFormat, Global.rabMesec.AddMonths((int)param[1] & 1).ToString("MMM, yyyyг."));
+            streamWriter.WriteLine(zaglavie);
             // Underlines the heading to its exact length.
-            for (int i = 0; i < text4.Length; i++)
+            for (int i = 0; i < zaglavie.Length; i++)
             {
                 streamWriter.Write("=");
             }
-            streamWriter.WriteLine("\r\n\r\n" + Podelenie.ImePodelenie(text, Global.rabMesec, true) + "\r\n");
-            streamWriter.WriteLine(text2);
-            for (int i = 0; i < text2.Length; i++)
+            streamWriter.WriteLine("\r\n\r\n" + Podelenie.ImePodelenie(zveno, Global.rabMesec, true) + "\r\n");
+            streamWriter.WriteLine(antet);
+            for (int i = 0; i < antet.Length; i++)
             {
                 streamWriter.Write("_");
             }
             streamWriter.WriteLine("\r\n");
-            decimal num2 = 0m;
-            decimal num3 = 0m;
-            string empty = string.Empty;
+            decimal suma = 0m;
+            decimal obsto = 0m;
+            string sql = string.Empty;
             // Bit 1 also picks the amount column: double2 for next month, double1 otherwise.
             // Single quotes in the unit text are doubled so it stays inside the LIKE literal. The
             // kadri subquery takes the latest staff record dated before the account's end date.
-            empty = string.Format("select k_slno, k_ime, {0} from kadri k inner join schetovodna s on k.kad_id = s.kad_id and s.rab_mesec = '{1}' and s.flag & 2 = {2} and k_data_promqna = (select max(k_data_promqna) from kadri where kad_id = s.kad_id and k_data_promqna < s.do_data) inner join schet_pera sp on sp.schet_id = s.schet_id and sp.pero_id = {3} where k_slno like '{4}%'", flag ? "double2" : "double1", Global.rabMesec.ToString("MM-dd-yyyy"), Global.promBaziRMesec.izvajdaneKorekcii ? 2 : 0, pero.peroId, (text ?? string.Empty).Replace("'", "''"));
-            if (flag3)
+            sql = string.Format("select k_slno, k_ime, {0} from kadri k inner join schetovodna s on k.kad_id = s.kad_id and s.rab_mesec = '{1}' and s.flag & 2 = {2} and k_data_promqna = (select max(k_data_promqna) from kadri where kad_id = s.kad_id and k_data_promqna < s.do_data) inner join schet_pera sp on sp.schet_id = s.schet_id and sp.pero_id = {3} where k_slno like '{4}%'", sledvastMes ? "double2" : "double1", Global.rabMesec.ToString("MM-dd-yyyy"), Global.promBaziRMesec.izvajdaneKorekcii ? 2 : 0, pero.peroId, (zveno ?? string.Empty).Replace("'", "''"));
+            if (kasovo)
             {
                 // With cash filtering on, any account that also carries an item of pero_tip 49 is
                 // dropped.
-                empty += " and not exists(select schet_id from schet_pera where pero_id in (select pero_id from pera where pero_tip = 49) and schet_id = sp.schet_id)";
+                sql += " and not exists(select schet_id from schet_pera where pero_id in (select pero_id from pera where pero_tip = 49) and schet_id = sp.schet_id)";
             }
-            empty += " order by k_slno";
-            List<string> list = new List<string>();
-            list.Add("Извличане на данни");
-            list.Add("");
-            list.Add("");
-            worker.ReportProgress(0, list);
-            DataTable dataTable = SqlServerQuery.ExecuteReader(Global.strPredprConn, empty);
-            list[0] = "Запис";
+            sql += " order by k_slno";
+            List<string> progres = new List<string>();
+            progres.Add("Извличане на данни");
+            progres.Add("");
+            progres.Add("");
+            worker.ReportProgress(0, progres);
+            DataTable dataTable = SqlServerQuery.ExecuteReader(Global.strPredprConn, sql);
+            progres[0] = "Запис";
             for (int i = 0; i < dataTable.Rows.Count; i++)
             {
                 DataRow dataRow = dataTable.Rows[i];
@@ -269,49 +269,49 @@ namespace Zaplati.VedRecap
                     streamWriter.Close();
                     return;
                 }
-                list[1] = dataRow[0].ToString();
-                list[2] = dataRow[1].ToString();
+                progres[1] = dataRow[0].ToString();
+                progres[2] = dataRow[1].ToString();
                 // Progress is a percentage of rows handled, e.g. row 3 of 12 gives 25.
-                worker.ReportProgress((int)(((float)(i + 1) / (float)dataTable.Rows.Count) * 100f), list);
-                num2 = (decimal)dataRow[2];
+                worker.ReportProgress((int)(((float)(i + 1) / (float)dataTable.Rows.Count) * 100f), progres);
+                suma = (decimal)dataRow[2];
                 // Amounts under 0.01 are not printed and not totalled. The row number still comes
                 // from the query index, so skipped rows leave gaps in the numbering.
-                if (!(num2 < 0.01m))
+                if (!(suma < 0.01m))
                 {
-                    string text5 = dataRow[1].ToString();
+                    string ime = dataRow[1].ToString();
                     // Names are cut to 35 characters to fit the fixed-width name column.
-                    text5 = ((text5.Length > 35) ? text5.Remove(35) : text5);
-                    if (flag2)
+                    ime = ((ime.Length > 35) ? ime.Remove(35) : ime);
+                    if (prazna)
                     {
-                        streamWriter.WriteLine("{0,4} {1,-12} {2,-35}   ........   ........", i + 1, dataRow[0], text5);
+                        streamWriter.WriteLine("{0,4} {1,-12} {2,-35}   ........   ........", i + 1, dataRow[0], ime);
                     }
                     else
                     {
-                        streamWriter.WriteLine("{0,4} {1,-12} {2,-35} {3,12:F2} ........", i + 1, dataRow[0], text5, num2);
+                        streamWriter.WriteLine("{0,4} {1,-12} {2,-35} {3,12:F2} ........", i + 1, dataRow[0], ime, suma);
                     }
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < razredka; j++)
                     {
                         streamWriter.WriteLine();
                     }
-                    num3 += num2;
+                    obsto += suma;
                 }
             }
-            for (int i = 0; i < text2.Length; i++)
+            for (int i = 0; i < antet.Length; i++)
             {
                 streamWriter.Write("_");
             }
             // A blank form prints no amounts, so it also gets no total.
-            if (flag2)
+            if (prazna)
             {
                 streamWriter.WriteLine("\r\n");
-                streamWriter.Write(DanniRab.DlLicaText(text2.Length));
+                streamWriter.Write(DanniRab.DlLicaText(antet.Length));
                 streamWriter.Close();
                 return;
             }
             // The row layout is 4+1+12+1+35 = 53 characters before the amount. Right-aligning
             // "Общо:" to 53 therefore puts the total under the amount column.
-            streamWriter.WriteLine("\r\n{0, 53} {1, 12:F2}", "Общо:", num3);
-            streamWriter.Write(DanniRab.DlLicaText(text2.Length));
+            streamWriter.WriteLine("\r\n{0, 53} {1, 12:F2}", "Общо:", obsto);
+            streamWriter.Write(DanniRab.DlLicaText(antet.Length));
             streamWriter.Close();
         }
 
