@@ -12,7 +12,7 @@ namespace Zaplati.VedRecap
 	public class Minus : OperaciiDB2
 	{
 		int iKadID;
-		decimal sSuma;
+		decimal fSuma;
 		DateTime dOtMesec;
 		TipMinus enTipMinus;
 		string sBelejki;
@@ -29,11 +29,11 @@ namespace Zaplati.VedRecap
 			VazstanovenaSumaBanka=3
 		}
 
-		public Minus(int selectedKadID, DateTime mesec, decimal s, TipMinus tip, string bel)
+		public Minus(int selectedKadID, DateTime mesec, decimal suma, TipMinus tip, string bel)
 		{
 			iKadID = selectedKadID;
 			dOtMesec = mesec;
-			sSuma = s;
+			fSuma = suma;
 			enTipMinus = tip;
 			sBelejki = bel;
 		}
@@ -45,7 +45,7 @@ namespace Zaplati.VedRecap
 		{
 			iKadID = ns.kadID;
 			dOtMesec = mesec;
-			sSuma = ns.suma;
+			fSuma = ns.suma;
 			enTipMinus = TipMinus.NadvzetaSuma;
 		}
 
@@ -63,8 +63,8 @@ namespace Zaplati.VedRecap
 
 		public decimal suma
 		{
-			get {return sSuma;}
-			set {sSuma = value;}
+			get {return fSuma;}
+			set {fSuma = value;}
 		}
 
 		public TipMinus tipMinus
@@ -88,7 +88,7 @@ namespace Zaplati.VedRecap
 			// employee, sum, month, type, notes.
 			sqlCmd.CommandText = "insert into nadvzeti_sumi values (@kadID, @suma, @mesec, @tip, @belejki)";
 			sqlCmd.Parameters.AddWithValue("@kadID", iKadID);
-			sqlCmd.Parameters.AddWithValue("@suma", sSuma);
+			sqlCmd.Parameters.AddWithValue("@suma", fSuma);
 			// The month is sent as "MM-dd-yyyy" text, for example 03-01-2024, so the server
 			// converts the string; the delete and update below use the same format, so a row
 			// matches only on the same date.
@@ -147,7 +147,7 @@ namespace Zaplati.VedRecap
 			// The notes are part of the match, so an object whose notes differ from the stored row
 			// updates nothing and still returns true.
 			sqlCmd.CommandText = "update nadvzeti_sumi set ns_suma = @suma where kad_id = @kadID and ns_mesec = @mesec and ns_tip = @tip and ns_belejki = @belejki";
-			sqlCmd.Parameters.AddWithValue("@suma", sSuma);
+			sqlCmd.Parameters.AddWithValue("@suma", fSuma);
 			sqlCmd.Parameters.AddWithValue("@kadID", iKadID);
 			sqlCmd.Parameters.AddWithValue("@mesec", dOtMesec.ToString("MM-dd-yyyy"));
 			sqlCmd.Parameters.AddWithValue("@tip", (int)enTipMinus);
