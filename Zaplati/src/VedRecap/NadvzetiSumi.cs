@@ -11,14 +11,14 @@ namespace Zaplati.VedRecap
 		int iKadID;
 		string sIme;
 		string sSlNo;
-		decimal sSuma;
+		decimal fSuma;
 
 		public NadvzetiSumi(int kadID, string ime, string slNo, decimal suma)
 		{
 			iKadID = kadID;
 			sIme = ime;
 			sSlNo = slNo;
-			sSuma = suma;
+			fSuma = suma;
 		}
 
 		public int kadID
@@ -38,7 +38,7 @@ namespace Zaplati.VedRecap
 
 		public decimal suma
 		{
-			get {return sSuma;}
+			get {return fSuma;}
 		}
 
 		/// <summary>
