@@ -219,7 +219,7 @@ namespace Zaplati.NoiNap {
 				MessageBox.Show(this, "Не сте избрали длъжностно лице!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			string výtréchenFájlRabDni = "pril15.ref";
+			string sPril15Ref = "pril15.ref";
 			TplFile TPLFile = new TplFile(prilTpl);
 			if (TPLFile.KraiNaFile) {
 				MessageBox.Show("Файлът 'pril15.tpl' не беше намерен!", "Грешка при отваряне на файл", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -228,7 +228,7 @@ namespace Zaplati.NoiNap {
 			}
 
 			// The file is written in code page 1251 and shown below with the same encoding.
-			using (StreamWriter streamWriter1 = new StreamWriter(výtréchenFájlRabDni, false, Encoding.GetEncoding(1251))) {
+			using (StreamWriter streamWriter1 = new StreamWriter(sPril15Ref, false, Encoding.GetEncoding(1251))) {
 				// Each SledvastFormat call moves to the next format line of the template, so the
 				// calls below must follow the template's line order exactly.
 				string line = TPLFile.SledvastFormat(streamWriter1);
@@ -311,7 +311,7 @@ namespace Zaplati.NoiNap {
 			TPLFile.Close();
 			GC.Collect();
 
-            new Pechat.FrmDocument(výtréchenFájlRabDni, Encoding.GetEncoding(1251)) { MdiParent = Owner, Text = "Приложение №15" }.Show();
+            new Pechat.FrmDocument(sPril15Ref, Encoding.GetEncoding(1251)) { MdiParent = Owner, Text = "Приложение №15" }.Show();
    		}
 
 		// изчисляване на отработените дни/часове за всеки месец през който е отсъстващ"
