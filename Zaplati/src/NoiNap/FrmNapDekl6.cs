@@ -1458,8 +1458,8 @@ namespace Zaplati.NoiNap
 					
 				for (int j = 0; j < vidOs.Length; j++)
 				{
-					int photo = vidOs[j];
-					bool prsam = (photo == 21 || photo == 23 || photo == 27);
+					int vidOsKod = vidOs[j];
+					bool prsam = (vidOsKod == 21 || vidOsKod == 23 || vidOsKod == 27);
 
 					if (vidOs[j] == -1)
 					{
@@ -1635,7 +1635,7 @@ namespace Zaplati.NoiNap
 								}
 
 								// -509 and -510 are skipped for types 21, 23, 27 and 85.
-								if (!prsam && photo != 85)
+								if (!prsam && vidOsKod != 85)
 								{
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-509], -509);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-510], -510);
@@ -1730,7 +1730,7 @@ namespace Zaplati.NoiNap
 									// The amount passes through sc.OsD before the rates are
 									// applied.
 									avans = sc.OsD(avans);
-									if (photo == 27)
+									if (vidOsKod == 27)
 										zapisi[tekZapisIx].doo += VnoskaAvans(avans, sc, sumki[-502]);
 									else
 									{
@@ -1740,7 +1740,7 @@ namespace Zaplati.NoiNap
 
 									zapisi[tekZapisIx].upf += VnoskaAvans(avans, sc, sumki[-501]);
 									
-									if (photo == 27)
+									if (vidOsKod == 27)
 										zapisi[tekZapisIx].dzpo += VnoskaAvans(avans, sc, sumki[-505]);
 									else
 										zapisi[tekZapisIx].dzpo += VnoskaAvans(avans, sc, sumki[-504]);
