@@ -1179,10 +1179,10 @@ namespace Zaplati.NoiNap
 
 			// Selection sort of the marked columns by payment date, then by month.
 			DateTime tekDataPlastane = DateTime.MaxValue, tekMesec = DateTime.MaxValue;
-			int nay_malaklisasdata = -1;
+			int nayRannaIx = -1;
 			for (int j = 0; j < zapisiNap.Count; j++)
 			{
-				nay_malaklisasdata = -1;
+				nayRannaIx = -1;
 				tekDataPlastane = tekMesec = DateTime.MaxValue;
 				for (int k = j; k < zapisiNap.Count; k++)
 				{
@@ -1192,14 +1192,14 @@ namespace Zaplati.NoiNap
 						{
 							tekDataPlastane = zapisiNap[k].dataPlastane;
 							tekMesec = zapisiNap[k].mesec;
-							nay_malaklisasdata = k;
+							nayRannaIx = k;
 						}
 					}
 				}
-				if (nay_malaklisasdata >= 0)
+				if (nayRannaIx >= 0)
 				{
-					D6Danni tmp = zapisiNap[nay_malaklisasdata];
-					zapisiNap[nay_malaklisasdata] = zapisiNap[j];
+					D6Danni tmp = zapisiNap[nayRannaIx];
+					zapisiNap[nayRannaIx] = zapisiNap[j];
 					zapisiNap[j] = tmp;
 				}
 			}
