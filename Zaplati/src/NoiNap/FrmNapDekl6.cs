@@ -1158,11 +1158,11 @@ namespace Zaplati.NoiNap
 
 			TplFile tf;
 			// Сеги трябва да сложим празни данни, където няма данни, така че целите запиши да се запишат
-			int Brgan = zapisiNap.Count / 4 + (zapisiNap.Count % 4 > 0 ? 1 : 0);
+			int broiRedove = zapisiNap.Count / 4 + (zapisiNap.Count % 4 > 0 ? 1 : 0);
 			// A true entry marks a column with a payment date. Slots past the last column pad the
 			// count to a multiple of four; e.g. 5 columns give 8 slots, 3 of them false.
-			bool[] praznoRed = new bool[Brgan*4];
-			for (int j = 0; j < Brgan * 4; j++)
+			bool[] praznoRed = new bool[broiRedove*4];
+			for (int j = 0; j < broiRedove * 4; j++)
 			{
 				if (j < zapisiNap.Count)
 				{
