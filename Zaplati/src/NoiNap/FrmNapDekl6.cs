@@ -2103,8 +2103,8 @@ namespace Zaplati.NoiNap
 				sw.WriteLine(podr, "", sumobsdoo, sumobsupf, sumobsdzpo, sumobsppf, sumobszo, sumobsgv, sumobsdod, sumobsdod2);
 				sw.WriteLine("\r\n");
 
-				decimal idd, isz, dzo, dpp, iz, ioo, iu, iod2;
-				idd = isz = dzo = dpp = iz = ioo = iu = iod2 = 0;
+				decimal itogoDzpo, itogoPpf, itogoZo, itogoDod, itogoGv, itogoDoo, itogoUpf, itogoDod2;
+				itogoDzpo = itogoPpf = itogoZo = itogoDod = itogoGv = itogoDoo = itogoUpf = itogoDod2 = 0;
 				// Only for corrections of a past month. Each later month up to tekMesec gets one
 				// row; the DOD columns stay zero.
 				if (ckbKorekcii.Checked && d != Global.tekMesec)
@@ -2193,7 +2193,7 @@ namespace Zaplati.NoiNap
 							sw.WriteLine(podr, dt.ToString("MM-yyyy"), sumobsdoo, sumobsupf, sumobsdzpo, sumobsppf, sumobszo, sumobsgv, sumobsdod, sumobsdod2);
 							sw.WriteLine();
 
-							ioo += sumobsdoo; iu += sumobsupf; idd += sumobsdzpo; isz += sumobsppf; dzo += sumobszo; iz += sumobsgv; dpp += sumobsdod; iod2 += sumobsdod2;
+							itogoDoo += sumobsdoo; itogoUpf += sumobsupf; itogoDzpo += sumobsdzpo; itogoPpf += sumobsppf; itogoZo += sumobszo; itogoGv += sumobsgv; itogoDod += sumobsdod; itogoDod2 += sumobsdod2;
 						}
 					}
 					catch (Exception exc)
@@ -2213,7 +2213,7 @@ namespace Zaplati.NoiNap
 
 					for (int i = 0; i < 131; i++) sw.Write("-");
 					sw.WriteLine();
-					sw.WriteLine(podr, "ОБЩО:", ioo, iu, idd, isz, dzo, iz, dpp, iod2);
+					sw.WriteLine(podr, "ОБЩО:", itogoDoo, itogoUpf, itogoDzpo, itogoPpf, itogoZo, itogoGv, itogoDod, itogoDod2);
 				}
 				sw.Close();
 
