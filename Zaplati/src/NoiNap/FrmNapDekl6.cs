@@ -1695,7 +1695,7 @@ namespace Zaplati.NoiNap
 								}
 							}
 						}
-						else if ((int)zapisi[tekZapisIx].vidPlastane == 0)
+						else if ((int)zapisi[tekZapisIx].vidPlastane == (int)D6VidPlastane.Аванс)
 						{
 							// Advance column: the advance amount is read from the item with code
 							// pk_izplKod.
