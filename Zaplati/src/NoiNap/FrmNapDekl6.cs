@@ -1423,7 +1423,7 @@ namespace Zaplati.NoiNap
 			sumki.Add(-504, new Sumator(-504, true, Global.rabMesec));
 			sumki.Add(-106, new Sumator(-106, true, Global.rabMesec));
 			sumki.Add(-503, new Sumator(-503, true, Global.rabMesec));
-			sumki.Add(-508, new Sumator(-508, true, Global.rabMesec));
+			sumki.Add(Konstanti.OsZOSumator, new Sumator(Konstanti.OsZOSumator, true, Global.rabMesec));
 			sumki.Add(-511, new Sumator(-511, true, Global.rabMesec));
 			sumki.Add(-509, new Sumator(-509, true, Global.rabMesec));
 			sumki.Add(-510, new Sumator(-510, true, Global.rabMesec));
@@ -1625,13 +1625,13 @@ namespace Zaplati.NoiNap
 								{
 									zapisi[tekZapisIx].zo += sc.SumaPoTip(TIP_PERO.t47_ZO_TYPE);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-105], -105);
-									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-508], -508);
+									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[Konstanti.OsZOSumator], Konstanti.OsZOSumator);
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-511], -511);
 								}
 								else
 								{
 									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-116], -116);
-									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[-508], -508);
+									zapisi[tekZapisIx].zo += sc.SumaSumator(sumki[Konstanti.OsZOSumator], Konstanti.OsZOSumator);
 								}
 
 								// -509 and -510 are skipped for types 21, 23, 27 and 85.
@@ -1746,7 +1746,7 @@ namespace Zaplati.NoiNap
 										zapisi[tekZapisIx].dzpo += VnoskaAvans(avans, sc, sumki[-504]);
 
 									zapisi[tekZapisIx].ppf += VnoskaAvans(avans, sc, sumki[-503]);
-									zapisi[tekZapisIx].zo += VnoskaAvans(avans, sc, sumki[-508]);
+									zapisi[tekZapisIx].zo += VnoskaAvans(avans, sc, sumki[Konstanti.OsZOSumator]);
 									zapisi[tekZapisIx].gv += VnoskaAvans(avans, sc, sumki[-513]);
 								}
 							}
@@ -2172,7 +2172,7 @@ namespace Zaplati.NoiNap
 							if (rez == null || rez.ToString() == "") sumobsppf = 0;
 							else sumobsppf = decimal.Parse(rez.ToString());
 
-							stt = (-105).ToString() + "," + (-508).ToString() + "," + (-511).ToString() + "," + (-509).ToString() + "," + (-510).ToString();
+							stt = (-105).ToString() + "," + Konstanti.OsZOSumator.ToString() + "," + (-511).ToString() + "," + (-509).ToString() + "," + (-510).ToString();
 							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobszo = 0;
