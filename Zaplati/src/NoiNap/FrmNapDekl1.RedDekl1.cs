@@ -71,7 +71,7 @@ namespace Zaplati.NoiNap
                     zo = schet.SumaPoTip(TIP_PERO.t47_ZO_TYPE) + schet.SumaSumator(null, -105) + schet.SumaSumator(null, -511);
                 else
                     zo = schet.SumaSumator(sum116, -116);
-                zo += schet.SumaSumator(null, -508) + schet.SumaSumator(null, -509) + schet.SumaSumator(null, -510);
+                zo += schet.SumaSumator(null, Konstanti.OsZOSumator) + schet.SumaSumator(null, -509) + schet.SumaSumator(null, -510);
                 dod = schet.SumaPoTip(TIP_PERO.t40_DOD_TYPE) + schet.SumaPoTip(TIP_PERO.t41_DODI_TYPE);
             }
 
