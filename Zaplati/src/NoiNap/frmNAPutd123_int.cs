@@ -203,41 +203,41 @@ namespace Zaplati.NoiNap
 
         private void RedUved(KadarPoRed kpr, int vidDanni, int osnovanie, string novBulstat, string novoIme, DateTime dataPromqna, StreamWriter fileUved)
         {
-            string kavi = ",";
+            string razdelitel = ",";
             // вид на представянето на данните
-            fileUved.Write(vidDanni + kavi);
+            fileUved.Write(vidDanni + razdelitel);
             // основание
-            fileUved.Write(osnovanie + kavi);
+            fileUved.Write(osnovanie + razdelitel);
             // булСтат
-            fileUved.Write("\"" + rab.bulstat + "\"" + kavi);
+            fileUved.Write("\"" + rab.bulstat + "\"" + razdelitel);
             // нов БулСтат
-            fileUved.Write("\"" + novBulstat + "\"" + kavi);
+            fileUved.Write("\"" + novBulstat + "\"" + razdelitel);
             // дата на промяна на работодателя
-            fileUved.Write(dataPromqna.ToString("dd") + kavi);
-            fileUved.Write(dataPromqna.ToString("MM") + kavi);
-            fileUved.Write(dataPromqna.ToString("yyyy") + kavi);
+            fileUved.Write(dataPromqna.ToString("dd") + razdelitel);
+            fileUved.Write(dataPromqna.ToString("MM") + razdelitel);
+            fileUved.Write(dataPromqna.ToString("yyyy") + razdelitel);
             // ЕГН
-            fileUved.Write("\"" + kpr.EGN + "\"" + kavi);
+            fileUved.Write("\"" + kpr.EGN + "\"" + razdelitel);
             // данните се отнасят за
             int otnaseZa = (kpr.flagLnch == 0) ? 0 : 2;
-            fileUved.Write(otnaseZa + kavi);
+            fileUved.Write(otnaseZa + razdelitel);
             // име на лицето
             // малко име
             string imeLice = Kadar.MalkoIme(kpr.ime).ToUpper();
             // Each name part is capped at 25 characters after upper-casing.
             if (imeLice.Length > 25)
                 imeLice = imeLice.Remove(25);
-            fileUved.Write("\"" + imeLice + "\"" + kavi);
+            fileUved.Write("\"" + imeLice + "\"" + razdelitel);
             // презиме
             imeLice = Kadar.Prezime(kpr.ime).ToUpper();
             if (imeLice.Length > 25)
                 imeLice = imeLice.Remove(25);
-            fileUved.Write("\"" + imeLice + "\"" + kavi);
+            fileUved.Write("\"" + imeLice + "\"" + razdelitel);
             // фамилия
             imeLice = Kadar.Familia(kpr.ime).ToUpper();
             if (imeLice.Length > 25)
                 imeLice = imeLice.Remove(25);
-            fileUved.Write("\"" + imeLice + "\"" + kavi);
+            fileUved.Write("\"" + imeLice + "\"" + razdelitel);
             // The last field carries no trailing comma.
             fileUved.Write("\"121277044\"");
             fileUved.WriteLine();
