@@ -304,7 +304,7 @@ namespace Zaplati.NoiNap
 
         private void bDisketa_Click(object sender, EventArgs e)
         {
-            List<D6Danni> txt = new List<D6Danni>();
+            List<D6Danni> izbrani = new List<D6Danni>();
             int god = 0;
             // The first real selected row fixes the year, since a DateTime year is never 0. Any
             // row from another year aborts before the window opens. If only the new row is
@@ -323,11 +323,11 @@ namespace Zaplati.NoiNap
                         MessageBox.Show(this, "Не можете да подавате в една декларация данни от различни години!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
-                    txt.Add((D6Danni)bsPoleta[dgvDanni.SelectedRows[a].Index]);
+                    izbrani.Add((D6Danni)bsPoleta[dgvDanni.SelectedRows[a].Index]);
                 }
             }
             // The window opens modally, owned by this form's owner.
-            new FrmNapDekl6(txt).ShowDialog(this.Owner);
+            new FrmNapDekl6(izbrani).ShowDialog(this.Owner);
         }
 
         private void bHelp_Click(object sender, EventArgs e)
