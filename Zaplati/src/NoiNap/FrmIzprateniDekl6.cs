@@ -315,8 +315,7 @@ namespace Zaplati.NoiNap
                 {
                     if (god == 0)
                     {
-                        DateTime dat = ((D6Danni)bsPoleta[dgvDanni.SelectedRows[a].Index]).mesec;
-                        god = dat.Year;
+                        god = ((D6Danni)bsPoleta[dgvDanni.SelectedRows[a].Index]).mesec.Year;
                     }
                     else if (god != ((D6Danni)bsPoleta[dgvDanni.SelectedRows[a].Index]).mesec.Year)
                     {
