@@ -217,9 +217,8 @@ namespace Zaplati.NoiNap
             // Кода на нужната дата
             int kDato = rbPredi.Checked ? 0 : (rbPrez.Checked ? 1 : 3);
 
-            SpravkaMetod sm = new SpravkaMetod(Uved);
             FrmInfoEkran frmInfo = new FrmInfoEkran(
-                "Трудови договори", sm,
+                "Трудови договори", new SpravkaMetod(Uved),
                 new object[] { kadCol, vidDanni, ckbPotv.Checked, kDato, cbTipDok.SelectedIndex + 1, otData, doData, stringPK, sender == bSpravka });
 
             frmInfo.ShowDialog(this);
