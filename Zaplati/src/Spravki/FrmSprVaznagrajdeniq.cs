@@ -686,10 +686,10 @@ namespace Zaplati.Spravki
                             // 50.13.
                             if (vValuta)
                             {
-                                oblagaema = Math.Round((decimal) (oblagaema / kurs), 2, MidpointRounding.AwayFromZero);
-                                bolnichni = Math.Round((decimal) (bolnichni / kurs), 2, MidpointRounding.AwayFromZero);
-                                mesMaiki = Math.Round((decimal) (mesMaiki / kurs), 2, MidpointRounding.AwayFromZero);
-                                mesPomosti = Math.Round((decimal) (mesPomosti / kurs), 2, MidpointRounding.AwayFromZero);
+                                oblagaema = Math.Round(oblagaema / kurs, 2, MidpointRounding.AwayFromZero);
+                                bolnichni = Math.Round(bolnichni / kurs, 2, MidpointRounding.AwayFromZero);
+                                mesMaiki = Math.Round(mesMaiki / kurs, 2, MidpointRounding.AwayFromZero);
+                                mesPomosti = Math.Round(mesPomosti / kurs, 2, MidpointRounding.AwayFromZero);
                             }
                             else
                             {
@@ -700,7 +700,7 @@ namespace Zaplati.Spravki
                             }
                             // The row total adds the already rounded parts, so it equals the sum
                             // of the printed columns.
-                            obsto = Math.Round((decimal) (((oblagaema + bolnichni) + mesMaiki) + mesPomosti), 2, MidpointRounding.AwayFromZero);
+                            obsto = Math.Round(((oblagaema + bolnichni) + mesMaiki) + mesPomosti, 2, MidpointRounding.AwayFromZero);
                             // The argument order must match the placeholders of the month-row
                             // format: month, taxable, sick base, maternity, allowances, currency,
                             // total, paid months.
@@ -715,7 +715,7 @@ namespace Zaplati.Spravki
                             line = file.SledvastFormat(output);
                             // The grand total is built from rounded row values, not from the raw
                             // amounts.
-                            obsto = Math.Round((decimal) (((obstoOblagaema + obstoBolnichni) + maiki) + pomosti), 2, MidpointRounding.AwayFromZero);
+                            obsto = Math.Round(((obstoOblagaema + obstoBolnichni) + maiki) + pomosti, 2, MidpointRounding.AwayFromZero);
                             output.WriteLine(line, new object[] { obstoOblagaema, obstoBolnichni, maiki, pomosti, valuta, obsto });
                         }
                         file.SledvastFormat(output);
