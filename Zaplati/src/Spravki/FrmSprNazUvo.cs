@@ -471,15 +471,15 @@ namespace Zaplati.Spravki
 						// closes both connections.
 						if (worker.CancellationPending) { e.Cancel = true; return; }
 
-						worker.ReportProgress(0, new KadarPoRed(((sprRed)arrRed[i]).kSlNo, ((sprRed)arrRed[i]).kIme, ((sprRed)arrRed[i]).kEGN, (byte)0, new DateTime(1753, 1, 1)));
+						worker.ReportProgress(0, new KadarPoRed(((sprRed)arrRed[i]).kSlNo, ((sprRed)arrRed[i]).kIme, ((sprRed)arrRed[i]).kEGN, (byte)0, Konstanti.NullDate));
 
 						DateTime kNaz = new DateTime(((sprRed)arrRed[i]).kNaz.Ticks), kUvo = new DateTime(((sprRed)arrRed[i]).kUvo.Ticks);
 
 						// The dates 1753-01-01 and 9998-12-31 are printed as "няма" instead of a
 						// date.
 						sr.WriteLine(fmtStr, i + 1, ((sprRed)arrRed[i]).kSlNo, ((sprRed)arrRed[i]).kIme, ((sprRed)arrRed[i]).kEGN,
-							kNaz == new DateTime(1753, 1, 1) || kNaz == new DateTime(9998, 12, 31) ? "няма" : kNaz.ToString("dd.MM.yyyy"),
-							kUvo == new DateTime(1753, 1, 1) || kUvo == new DateTime(9998, 12, 31) ? "няма" : kUvo.ToString("dd.MM.yyyy"),
+							kNaz == Konstanti.NullDate || kNaz == Konstanti.EndDate ? "няма" : kNaz.ToString("dd.MM.yyyy"),
+							kUvo == Konstanti.NullDate || kUvo == Konstanti.EndDate ? "няма" : kUvo.ToString("dd.MM.yyyy"),
 							((sprRed)arrRed[i]).VO, ((sprRed)arrRed[i]).kDlajnost);
 					}
 				}
