@@ -294,7 +294,7 @@ namespace Zaplati.Spravki
                 DateTime dtUvolnen = kad.nuCollection.GetDateUvo((DateTime)param[2]);
                 // DateTime's default 01.01.0001 from GetDateUvo means no dismissal date, so a
                 // dotted blank is printed instead.
-                writer.WriteLine(str, kad[kad.Count - 1].nkid.kod, kad[kad.Count - 1].nkpd.kod, kad[kad.Count - 1].pol == 1 ? " " : "а ", dtUvolnen == new DateTime(1,1,1) ? ".........." : dtUvolnen.ToString("dd.MM.yyyy"));
+                writer.WriteLine(str, kad[kad.Count - 1].nkid.kod, kad[kad.Count - 1].nkpd.kod, kad[kad.Count - 1].pol == 1 ? " " : "а ", dtUvolnen == Konstanti.NullDateNazUvo ? ".........." : dtUvolnen.ToString("dd.MM.yyyy"));
 
                 str = tpl.SledvastFormat(writer);
                 int totalRabDni = 0;
