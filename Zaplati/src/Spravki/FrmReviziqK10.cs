@@ -768,7 +768,7 @@ public class FrmReviziqK10 : Form
         DateTime nachalo = (DateTime)param[5];
         DanniRev danni = new DanniRev();
 
-        Sumator sumRl = new Sumator(-508, true, mesec);
+        Sumator sumRl = new Sumator(Konstanti.OsZOSumator, true, mesec);
         Sumator sumDop = new Sumator(-510, true, mesec);
         Sumator sumRl2 = new Sumator(-509, true, mesec);
         Sumator sumRl3 = new Sumator(-511, true, mesec);
