@@ -398,7 +398,7 @@ namespace Zaplati.Spravki
          Dictionary<int, Dictionary<string, decimal>> _dictKadri = new Dictionary<int, Dictionary<string, decimal>>();
 
          Schetovodna scht;
-         int razdelFlags = 0;
+         int peroIx = 0;
          for (int i = 0; i < kprc.Count; i++)
          {
             if (worker.CancellationPending)
@@ -419,7 +419,7 @@ namespace Zaplati.Spravki
                _dictKadri.Add(kprc[i].kadID, _dictKadr);
             else
                _dictKadr = _dictKadri[kprc[i].kadID];
-            razdelFlags = 0;
+            peroIx = 0;
 
             SchetovodnaCollection scc;
             // In Obshta mode records are found by person ID. Otherwise they are found by service
@@ -443,25 +443,25 @@ namespace Zaplati.Spravki
             scht.dogovorenaRZ = dogRZ;
 
             scht.SmetniSumi();
-            razdelFlags = 0;
-            for (; razdelFlags < pera.Count; razdelFlags++)
+            peroIx = 0;
+            for (; peroIx < pera.Count; peroIx++)
             {
-               if (pera[razdelFlags].tipPero != TIP_PERO.t99_CORDOP_TYPE)
+               if (pera[peroIx].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                {
                   // An item missing from the regular list is looked up among absences. If neither
                   // has it, only the corrections count.
-                  Pero peroSchet = scht.pera[pera[razdelFlags].kodPero, pera[razdelFlags].nachislenie];
+                  Pero peroSchet = scht.pera[pera[peroIx].kodPero, pera[peroIx].nachislenie];
                   if (peroSchet == null)
-                     peroSchet = scht.otsastviq[pera[razdelFlags].kodPero, pera[razdelFlags].nachislenie];
+                     peroSchet = scht.otsastviq[pera[peroIx].kodPero, pera[peroIx].nachislenie];
 
                   // Accruals are keyed by the bare code and deductions by the code with a leading
                   // minus, e.g. deduction 15 gives "-15". ZapisSpravka reads the same keys.
-                  string key = (pera[razdelFlags].nachislenie == false ? "-" : "") + pera[razdelFlags].kodPero.ToString();
+                  string key = (pera[peroIx].nachislenie == false ? "-" : "") + pera[peroIx].kodPero.ToString();
                   decimal val = 0m;
 
                   // The return value, not only the ref argument, becomes the correction amount
                   // added to this month's sum.
-                  val = scht.KorekciiPoKod(pera[razdelFlags].kodPero, pera[razdelFlags].nachislenie, otMes, SravnenieData.ravno, out val);
+                  val = scht.KorekciiPoKod(pera[peroIx].kodPero, pera[peroIx].nachislenie, otMes, SravnenieData.ravno, out val);
 
                   if (_dictKadr.ContainsKey(key))
                      _dictKadr[key] += (peroSchet != null ? peroSchet.zakraglenaSumaPero : 0) + val;
@@ -487,7 +487,7 @@ namespace Zaplati.Spravki
                         {
                            if (pero.sumira == true)
                            {
-                              string key = pera[razdelFlags].kodPero.ToString() + "-1";
+                              string key = pera[peroIx].kodPero.ToString() + "-1";
                               if (_dictKadr.ContainsKey(key))
                                  _dictKadr[key] += pero.zakraglenaSumaPero;
                               else
@@ -495,7 +495,7 @@ namespace Zaplati.Spravki
                            }
                            else
                            {
-                              string key = pera[razdelFlags].kodPero.ToString() + "-3";
+                              string key = pera[peroIx].kodPero.ToString() + "-3";
                               if (_dictKadr.ContainsKey(key))
                                  _dictKadr[key] += pero.zakraglenaSumaPero;
                               else
@@ -506,7 +506,7 @@ namespace Zaplati.Spravki
                         {
                            if (pero.sumira == true)
                            {
-                              string key = pera[razdelFlags].kodPero.ToString() + "-2";
+                              string key = pera[peroIx].kodPero.ToString() + "-2";
                               if (_dictKadr.ContainsKey(key))
                                  _dictKadr[key] += pero.zakraglenaSumaPero;
                               else
@@ -514,7 +514,7 @@ namespace Zaplati.Spravki
                            }
                            else
                            {
-                              string key = pera[razdelFlags].kodPero.ToString() + "-4";
+                              string key = pera[peroIx].kodPero.ToString() + "-4";
                               if (_dictKadr.ContainsKey(key))
                                  _dictKadr[key] += pero.zakraglenaSumaPero;
                               else
