@@ -358,10 +358,10 @@ namespace Zaplati.Spravki
 
          for (int i = 1; i < zvena.Count; i++)
          {
-            KadriPoRedCollection temp = new KadriPoRedCollection(zvena[i], Global.rabMesec, true, 0);
-            for (int j = 0; j < temp.Count; j++)
+            KadriPoRedCollection kadriZveno = new KadriPoRedCollection(zvena[i], Global.rabMesec, true, 0);
+            for (int j = 0; j < kadriZveno.Count; j++)
             {
-               kadriPoRed.Dobavi(temp[j]);
+               kadriPoRed.Dobavi(kadriZveno[j]);
             }
          }
 
