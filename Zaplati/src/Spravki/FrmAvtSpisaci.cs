@@ -800,8 +800,7 @@ namespace Zaplati.Spravki
          lstPodeleniq.AddRange(eZveno.Text.Split(new char[] { ';' },
             StringSplitOptions.RemoveEmptyEntries));
 
-         Type t = typeof(Podelenie);
-         FrmIzborString frmIzbor = new FrmIzborString(t, new object[] { lstPodeleniq, true });
+         FrmIzborString frmIzbor = new FrmIzborString(typeof(Podelenie), new object[] { lstPodeleniq, true });
          frmIzbor.ShowDialog(this);
 
          eZveno.Text = "";
