@@ -116,9 +116,9 @@ namespace Zaplati.Spravki
 			// or the export is aborted.
 			nastr.Zapazvane();
 
-			KadriPoRedCollection tmpCol = new KadriPoRedCollection(eZveno.Text, Global.rabMesec, true, 0);
+			KadriPoRedCollection kadri = new KadriPoRedCollection(eZveno.Text, Global.rabMesec, true, 0);
 			// An empty staff list for the unit is treated as a unit that does not exist.
-			if (tmpCol.Count == 0)
+			if (kadri.Count == 0)
 			{
 				MessageBox.Show(this, "Не съществува такова звено!", this.Text,
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -127,7 +127,7 @@ namespace Zaplati.Spravki
 			}
 			FrmInfoEkran frmEkran = new FrmInfoEkran("Схема: " + eImeShema.Text,
 				new SpravkaMetod(this.Export),
-				new object[] { tmpCol, lstShemi, eZveno.Text },
+				new object[] { kadri, lstShemi, eZveno.Text },
 				new string[] { "Схема:", "Шаблон:", "Служител:" });
 			frmEkran.ShowDialog(this);
 			if (frmEkran.prekasvane)
