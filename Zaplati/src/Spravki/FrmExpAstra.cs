@@ -168,16 +168,16 @@ namespace Zaplati.Spravki
 							// Templates with no computed sum are left out of the file.
 							if (!SchShemiExportBase.dicShablonSuma.ContainsKey(lstShemi[indShema].shabloni[indShablon].shabID))
 								continue;
-							SchShablon tmpSh = lstShemi[indShema].shabloni[indShablon];
+							SchShablon sh = lstShemi[indShema].shabloni[indShablon];
 							// Indexes 0..8 are read below, so at least nine entries are needed.
 							// Entry 0 is cut to 10 characters and the others to 12.
-							List<string> lstDebit = tmpSh.AnalitichnostiDebit(8);
+							List<string> lstDebit = sh.AnalitichnostiDebit(8);
 							if (lstDebit[0].Length > 10)
 								lstDebit[0] = lstDebit[0].Remove(10);
 							for (int k = 1; k < 9; k++)
 								if (lstDebit[k].Length > 12)
 									lstDebit[k] = lstDebit[k].Remove(12);
-							List<string> lstKredit = tmpSh.AnalitichnostiKredit(8);
+							List<string> lstKredit = sh.AnalitichnostiKredit(8);
 							if (lstKredit[0].Length > 10)
 								lstKredit[0] = lstKredit[0].Remove(10);
 							for (int k = 1; k < 9; k++)
