@@ -86,7 +86,7 @@ namespace Zaplati.Tests.ZaplatiTests
             Assert.Equal(new object[] { "<Нова стойност>", "основно", "средно", "висше" }, izbor.ToArray());
         }
 
-        // Issue 35: the middle one of three values deleted with Изтрий leaves the other two, renumbered, and
+        // The middle one of three values deleted with Изтрий leaves the other two, renumbered, and
         // a blank row, where a new value is a new row (not one over Полувисше). The nomenclature is made and
         // deleted here, for the test above counts the company's nomenclatures.
         [Fact]
