@@ -375,7 +375,7 @@ namespace Zaplati
                 o = cm.ExecuteScalar();
                 // A warning is shown only when a version row exists and differs from the expected
                 // text. With no row, nothing is shown.
-                if (o != null && o.ToString() != "14.1.0.1")
+                if (o != null && o.ToString() != FrmAbout.DBVersiq)
                 {
                     MessageBox.Show(this, "Версията на базата данни на предприятието не съвпада с версията на програмата!\n" +
                         "Това може да доведе до грешки при работата на програмата!", this.Text,
