@@ -117,7 +117,7 @@ namespace Zaplati
 
                     string strIBAN = KadarCollection.GetIBANDB(kadri[i].kadID, Global.rabMesec);
                     string strBIC = IBAN.GetBIC(strIBAN);
-                    string aaa = "";
+                    string strBanka = "";
 
                     // The percentage is taken from the 1-based position. With 4 employees, the
                     // first reports 25 and the last reports 100.
@@ -126,7 +126,7 @@ namespace Zaplati
 
                     // SmetniSuma can change strIBAN and strBIC through ref, so the IBAN is checked
                     // only after the amount has been calculated.
-                    decimal iznos = SmetniSuma(glavnei, sledvastei, rbPlastane.Name, kadri[i].kadID, Global.rabMesec, ref strIBAN, ref strBIC, ref aaa);
+                    decimal iznos = SmetniSuma(glavnei, sledvastei, rbPlastane.Name, kadri[i].kadID, Global.rabMesec, ref strIBAN, ref strBIC, ref strBanka);
                     // Employees with no IBAN, or with an amount under 0.01, are skipped without
                     // taking a number, so the row numbers stay continuous.
                     if (strIBAN == "" || iznos < (decimal)0.01)     // ако няма точен IBAN или сметнатата сума е нула, не го включваме, да не се оплещяват нещата тука
