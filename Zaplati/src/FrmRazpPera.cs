@@ -147,15 +147,15 @@ namespace Zaplati
 		{
             // Arrays are sized from each dictionary's key count and sorted by code before the
             // collections are built.
-            Pero[] a1 = new Pero[Pero.nachisleniq.Keys.Count];
-            Pero.nachisleniq.Values.CopyTo(a1, 0);
-            Array.Sort(a1, SravniPero);
-            peraNach = new PeroCollection(a1, false);
+            Pero[] nachMasiv = new Pero[Pero.nachisleniq.Keys.Count];
+            Pero.nachisleniq.Values.CopyTo(nachMasiv, 0);
+            Array.Sort(nachMasiv, SravniPero);
+            peraNach = new PeroCollection(nachMasiv, false);
 
-            Pero[] a2 = new Pero[Pero.udrajki.Keys.Count];
-            Pero.udrajki.Values.CopyTo(a2, 0);
-            Array.Sort(a2, SravniPero);
-            peraUdr = new PeroCollection(a2, false);
+            Pero[] udrMasiv = new Pero[Pero.udrajki.Keys.Count];
+            Pero.udrajki.Values.CopyTo(udrMasiv, 0);
+            Array.Sort(udrMasiv, SravniPero);
+            peraUdr = new PeroCollection(udrMasiv, false);
 
 			lstNach.BeginUpdate();
 			peraNach.PopalniSpisak( lstNach.Items );
