@@ -470,10 +470,10 @@ namespace Zaplati
                 }
             }
 
-            FrmGrSmianaSlNo grftFrm = new FrmGrSmianaSlNo();
-            grftFrm.MdiParent = this;
-            grftFrm.Show();
-            grftFrm.WindowState = FormWindowState.Normal;
+            FrmGrSmianaSlNo grSmianaFrm = new FrmGrSmianaSlNo();
+            grSmianaFrm.MdiParent = this;
+            grSmianaFrm.Show();
+            grSmianaFrm.WindowState = FormWindowState.Normal;
         }
 
         private void RazpServMI_Click(object sender, EventArgs e)
