@@ -88,12 +88,12 @@ namespace Zaplati
             // Types 0, 1, 2, 6 and 7 pick codes. All others ask for a count of attachments.
             switch (td.tip)
             {
-                case 0:
+                case TIP_DOK.DISK_35:
                     FrmBolnPril f1 = new FrmBolnPril(eKodove.Text, td);
                     if (f1.ShowDialog() == DialogResult.OK)
                         eKodove.Text = f1.kodove;
                     break;
-                case 1:
+                case TIP_DOK.BREM_410:
                     FrmBolnPril f2 = new FrmBolnPril(eKodove.Text, td);
                     if (f2.ShowDialog() == DialogResult.OK)
                         eKodove.Text = f2.kodove;
@@ -103,12 +103,12 @@ namespace Zaplati
                     if (f3.ShowDialog() == DialogResult.OK)
                         eKodove.Text = f3.kodove;
                     break;
-                case 6:
+                case TIP_DOK.BTA_15:
                     FrmBolnPril f6 = new FrmBolnPril(eKodove.Text, td);
                     if (f6.ShowDialog() == DialogResult.OK)
                         eKodove.Text = f6.kodove;
                     break;
-                case 7:
+                case TIP_DOK.BTA_410:
                     FrmBolnPril f7 = new FrmBolnPril(eKodove.Text, td);
                     if (f7.ShowDialog() == DialogResult.OK)
                         eKodove.Text = f7.kodove;
