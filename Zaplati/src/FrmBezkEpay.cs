@@ -587,7 +587,7 @@ namespace Zaplati
                 Application.DoEvents();
                 // 1753-01-01 is treated as a missing birth date. Such an employee is reported and
                 // left out, because the 1960 split below cannot be decided for them.
-                if (lstKadri[i].dataRajdane == new DateTime(1753, 1, 1))
+                if (lstKadri[i].dataRajdane == Konstanti.NullDate)
                 {
                     MessageBox.Show("Невалидна дата на раждане, служителят " + lstKadri[i] + ", сл.№ " + 
                         lstKadri[i].kadSlNo + ", ЕГН " + lstKadri[i].EGN + " се пропуска!",
