@@ -197,7 +197,7 @@ namespace Zaplati
 
                 // A birth date of 1 Jan 1753 marks a missing date. Such an employee gets a warning
                 // and adds nothing to any paragraph.
-                if (kadri[idxK].dataRajdane == new DateTime(1753, 1, 1))
+                if (kadri[idxK].dataRajdane == Konstanti.NullDate)
                 {
                     MessageBox.Show("Невалидна дата на раждане, служителят " + kadri[idxK] +
                         ", сл.№ " + kadri[idxK].kadSlNo + ", ЕГН " + kadri[idxK].EGN + " се пропуска!",
