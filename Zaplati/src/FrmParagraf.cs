@@ -216,8 +216,8 @@ namespace Zaplati
             var pc = new PeroCollection(TipPeroCollection.vsichki);
             // peraCB and cbPera.Items must stay in the same order, because bDobaviPero_Click looks
             // items up in peraCB by the combo's index.
-            peraCB = new PeroCollection(pc.PeraPoTip((TIP_PERO)20, (TIP_PERO)21, (TIP_PERO)22, (TIP_PERO)23, (TIP_PERO)24,
-                (TIP_PERO)25, (TIP_PERO)26, (TIP_PERO)27, (TIP_PERO)30, (TIP_PERO)31),false);
+            peraCB = new PeroCollection(pc.PeraPoTip(TIP_PERO.t20_BOLN_TYPE, TIP_PERO.t21_TZ_TYPE, TIP_PERO.t22_GLD23G_TYPE, TIP_PERO.t23_BREMIR_TYPE, TIP_PERO.t24_GLD2G_TYPE,
+                TIP_PERO.t25_BOLNR_TYPE, TIP_PERO.t26_BOLN26_TYPE, TIP_PERO.t27_BOLN27_TYPE, TIP_PERO.t30_TIP30_TYPE, TIP_PERO.t31_TIP31_TYPE),false);
             peraCB.Dobavi(pc.NachUdr(false));
             peraCB.PopalniSpisak(cbPera.Items);
             Paragraf.PopalniSpisak(cbParag.Items,Global.rabMesec);
