@@ -865,9 +865,9 @@ namespace Zaplati
 					try
 					{
 						cn.Open();
-						object objectobj = cmd.ExecuteScalar();
-						if ( objectobj != null )
-							NachaloPB = DateTime.Parse( objectobj.ToString() );
+						object nachaloPBObj = cmd.ExecuteScalar();
+						if ( nachaloPBObj != null )
+							NachaloPB = DateTime.Parse( nachaloPBObj.ToString() );
 					}
 					catch ( Exception ex )
 					{
