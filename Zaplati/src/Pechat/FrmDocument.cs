@@ -1114,12 +1114,12 @@ namespace Zaplati.Pechat
 
         protected void DoCalcPages(object richTB)
         {
-            IntPtr rtf = (IntPtr)richTB;
+            IntPtr rtbHandle = (IntPtr)richTB;
             try
             {
                 Invoke((MethodInvoker)delegate
                 {
-                    prSettings.PagesCount(rtf, rtbText);
+                    prSettings.PagesCount(rtbHandle, rtbText);
                     ssPagesCount.Text = prSettings.pages.Count.ToString();
                 });
             }
