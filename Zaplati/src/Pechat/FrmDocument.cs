@@ -510,7 +510,7 @@ namespace Zaplati.Pechat
                     Win32GDI.GetTextMetrics(hDC, tm);
                     // Row pitch for condensed output is the GDI font height plus its external
                     // leading, not fnt.GetHeight.
-                    int motaHeight = tm.tmHeight + tm.tmExternalLeading;
+                    int lineHeight = tm.tmHeight + tm.tmExternalLeading;
                     while (i < endLine)
                     {
                         if (i > totalLines)
@@ -519,8 +519,8 @@ namespace Zaplati.Pechat
                             break;
                         }
                         line = lines[i].Replace("\f", "");
-                        lineYPos = topMargin + (i - startLine) * motaHeight;
-                        RECT rc = new RECT(new Rectangle((int)leftMargin, (int)lineYPos, width, motaHeight));
+                        lineYPos = topMargin + (i - startLine) * lineHeight;
+                        RECT rc = new RECT(new Rectangle((int)leftMargin, (int)lineYPos, width, lineHeight));
                         rc.Left = rc.Left * Win32GDI.GetDeviceCaps(hDC, (int)DeviceCap.LOGPIXELSX) / 72;
                         Win32GDI.DrawText(hDC, line, line.Length, rc, 0);
                         i++;
