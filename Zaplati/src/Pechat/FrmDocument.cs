@@ -666,10 +666,10 @@ namespace Zaplati.Pechat
             lines = eDocument.Lines;
 
             // The preview joins the same MDI parent and does not block the editor.
-            PrintPreviewDialog pages = new PrintPreviewDialog();
-            pages.MdiParent = MdiParent;
-            pages.Document = printPreviewDoc;
-            pages.Show();
+            PrintPreviewDialog previewDialog = new PrintPreviewDialog();
+            previewDialog.MdiParent = MdiParent;
+            previewDialog.Document = printPreviewDoc;
+            previewDialog.Show();
         }
 
         protected virtual void printDoc_BeginPrint(object sender, PrintEventArgs e)
