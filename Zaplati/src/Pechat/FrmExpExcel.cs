@@ -511,7 +511,7 @@ namespace Zaplati.Pechat {
 			pText.Refresh();
 		}
 
-		private void DrawRTBLines() {
+		private void DrawSplitLines() {
 			Graphics g = pText.CreateGraphics();
 
 			for ( int i = 0; i < trackTicks; i++ ) {
@@ -544,7 +544,7 @@ namespace Zaplati.Pechat {
 				e.Graphics.DrawString( lines[vScroll.Value + i].Substring( hScroll.Value ), pText.Font, Brushes.Black, 0, charHeight * i, StringFormat.GenericTypographic );
 			}
 
-			DrawRTBLines();
+			DrawSplitLines();
 		}
 
 		private void hScroll_Scroll( object sender, ScrollEventArgs e ) {
