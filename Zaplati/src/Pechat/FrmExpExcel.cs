@@ -316,8 +316,7 @@ namespace Zaplati.Pechat {
 				RazdeliPoShirina();
 			}
 
-			DialogResult retVal = sfdSaveFile.ShowDialog( this );
-			if ( retVal != DialogResult.OK ) {
+			if ( sfdSaveFile.ShowDialog( this ) != DialogResult.OK ) {
 				this.DialogResult = DialogResult.None;
 				return;
 			}
