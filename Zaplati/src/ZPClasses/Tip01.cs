@@ -253,42 +253,42 @@ namespace Zaplati.ZPClasses
 			int day = csSchet.doData.Day;
 			if (iOtDen > 0 && !csSchet.dogovorenaRZ)
 			{
-				int num = csSchet.grafik.RabDniPeriod(csSchet.otDen, day);
+				int rabDniPeriod = csSchet.grafik.RabDniPeriod(csSchet.otDen, day);
 				// In a full month, worked days equal working days. Otherwise they come from the
 				// staff records for the sheet's day range.
-				int num2 = (csSchet.palenMesec ? num : KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, csSchet.otDen, day, csSchet.rabMesec));
+				int otrDniPeriod = (csSchet.palenMesec ? rabDniPeriod : KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, csSchet.otDen, day, csSchet.rabMesec));
 				// Returning here avoids dividing by zero when the period has no working days. In
 				// that case nothing is added to fSumaOZ.
-				if (num == 0)
+				if (rabDniPeriod == 0)
 				{
 					return 0m;
 				}
-				int num3 = csSchet.grafik.RabDniPeriod(iOtDen, day);
-				int num4 = num - num3;
-				int num5 = (csSchet.palenMesec ? num3 : KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, iOtDen, day, csSchet.rabMesec));
-				int num6 = num2 - num5;
+				int rabDniOtPromqna = csSchet.grafik.RabDniPeriod(iOtDen, day);
+				int rabDniPrediPromqna = rabDniPeriod - rabDniOtPromqna;
+				int otrDniOtPromqna = (csSchet.palenMesec ? rabDniOtPromqna : KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, iOtDen, day, csSchet.rabMesec));
+				int otrDniPrediPromqna = otrDniPeriod - otrDniOtPromqna;
 				// This adds the full-month entitlement to fSumaOZ, split by working days before
-				// and from the change day. Example: base 2200, changed 3300, num 22, num3 10, num4
-				// 12 gives 2200/22*12 + 3300/22*10 = 1200 + 1500 = 2700.
-				decimal d = Math.Round(fOsnovnaSuma / (decimal)num * (decimal)num4 + fIzmenenaSuma / (decimal)num * (decimal)num3, 2, MidpointRounding.AwayFromZero);
+				// and from the change day. Example: base 2200, changed 3300, rabDniPeriod 22,
+				// rabDniOtPromqna 10, rabDniPrediPromqna 12 gives 2200/22*12 + 3300/22*10 = 1200 + 1500 = 2700.
+				decimal d = Math.Round(fOsnovnaSuma / (decimal)rabDniPeriod * (decimal)rabDniPrediPromqna + fIzmenenaSuma / (decimal)rabDniPeriod * (decimal)rabDniOtPromqna, 2, MidpointRounding.AwayFromZero);
 				csSchet.fSumaOZ += d;
-				// The returned amount uses worked days (num6 before, num5 from the change day)
-				// over the same divisor num. Example: 9 and 8 worked days with the numbers above
+				// The returned amount uses worked days (otrDniPrediPromqna before, otrDniOtPromqna
+				// from the change day) over the same divisor rabDniPeriod. Example: 9 and 8 worked days with the numbers above
 				// give 900 + 1200 = 2100.
-				return Math.Round(fOsnovnaSuma / (decimal)num * (decimal)num6 + fIzmenenaSuma / (decimal)num * (decimal)num5, 2, MidpointRounding.AwayFromZero);
+				return Math.Round(fOsnovnaSuma / (decimal)rabDniPeriod * (decimal)otrDniPrediPromqna + fIzmenenaSuma / (decimal)rabDniPeriod * (decimal)otrDniOtPromqna, 2, MidpointRounding.AwayFromZero);
 			}
-			decimal d2 = 0m;
+			decimal sumaMesec = 0m;
 			// With agreed work time and a change day, the changed amount replaces the base for the
 			// whole month.
-			d2 = ((csSchet.dogovorenaRZ && iOtDen > 0) ? fIzmenenaSuma : fOsnovnaSuma);
-			csSchet.fSumaOZ += d2;
+			sumaMesec = ((csSchet.dogovorenaRZ && iOtDen > 0) ? fIzmenenaSuma : fOsnovnaSuma);
+			csSchet.fSumaOZ += sumaMesec;
 			if (!csSchet.palenMesec)
 			{
 				// Example: 1000 over 20 working days with 15 worked days gives 750. This result is
 				// not rounded, unlike the prorated path.
-				return d2 / (decimal)csSchet.grafik.rabDni * (decimal)KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, csSchet.otDen, day, csSchet.rabMesec);
+				return sumaMesec / (decimal)csSchet.grafik.rabDni * (decimal)KadarCollection.GetOtrDni(csSchet.schetovodni.kadID, csSchet.otDen, day, csSchet.rabMesec);
 			}
-			return d2;
+			return sumaMesec;
 		}
 
 		// When moving to next month, a pending change becomes the new base and the change is
