@@ -261,37 +261,37 @@ namespace Zaplati.ZPClasses
             // RazpredeliDniMG leaves uncovered is paid at the Tip11 daily rate.
             if (y is Tip11)
             {
-                Tip11 tip112 = (Tip11)y;
-                for (byte u = 0; u < tip112.broi; u++) //изчисляване на сумата
+                Tip11 tip11 = (Tip11)y;
+                for (byte u = 0; u < tip11.broi; u++) //изчисляване на сумата
                 {
-                    int dniU = tip112[u].dniSchet; //дниля, дните през дадения мд в днл.
+                    int dniU = tip11[u].dniSchet; //дниля, дните през дадения мд в днл.
                     //разпределяме дните по месеци, взети от тип 11, 
                     //които са защитени с "реалната" ср.заплата
-                    dniU = tip112.RazpredeliDniMG(dniU, tip112[u].dniMG, u);
+                    dniU = tip11.RazpredeliDniMG(dniU, tip11[u].dniMG, u);
                     dniPero1 += dniU;
 
                     // Days per prior year add up over all periods and are priced later with deni.
                     for (int f = 0; f < 3; f++)
-                        dnimg[f] = dnimg[f] + tip112[u].dniMG[f];
+                        dnimg[f] = dnimg[f] + tip11[u].dniMG[f];
 
                     // проверка за тест от рода 0 часа чинове*0 дни = 0лв. или 
                     //Ако има непокрити дни пропорционално
                     if (dniU != 0)
-                        sumaPero1 += (decimal)dniU * tip112.Tip11SumaDen(tip112[u].otData,
-                            tip112[u].indexirane, 10, true);
+                        sumaPero1 += (decimal)dniU * tip11.Tip11SumaDen(tip11[u].otData,
+                            tip11[u].indexirane, 10, true);
                 }
             }
             else
                 if (y is Tip16)
                 {
-                    Tip16 tip167 = (Tip16)y;
+                    Tip16 tip16 = (Tip16)y;
 
                     // Tip16: days not assigned to any prior year count as uncovered and are priced
                     // at the current daily rate.
-                    dniPero1 = tip167.dniPero;
+                    dniPero1 = tip16.dniPero;
 
                     // проверка за единствен случай от един ден - 03.08.2009
-                    if (tip167.minGodina == 2009 && t.Year - 3 > 2009 &&
+                    if (tip16.minGodina == 2009 && t.Year - 3 > 2009 &&
                         csSchet.clStariSumi[2009] != null)
                     {
                         decimal razp = csSchet.clStariSumi[2009][12].plOtpDni > 0 ?
@@ -305,8 +305,8 @@ namespace Zaplati.ZPClasses
 
                     for (int i = 0; i < 3; i++)
                     {
-                        dnimg[i] = dnimg[i] + tip167.dniMG[i];
-                        dniPero1 = dniPero1 - tip167.dniMG[i];
+                        dnimg[i] = dnimg[i] + tip16.dniMG[i];
+                        dniPero1 = dniPero1 - tip16.dniMG[i];
                     }
 
                     // проверка за тест от рода 0 часа чинове*0 дни = 0лв.
@@ -316,8 +316,8 @@ namespace Zaplati.ZPClasses
                 else return 0;
 
             //показваме изчислената сума за плащане по това перо
-            decimal role1;
-            role1 = sumaPero1;
+            decimal izchislenaSuma;
+            izchislenaSuma = sumaPero1;
 
             // iDniPero ends as the uncovered days plus all days assigned to prior years, so it
             // counts every paid day.
@@ -327,14 +327,14 @@ namespace Zaplati.ZPClasses
             // 165.00 = 285.00.
             for (int i = 0; i < 3; i++)
             {
-                role1 += dnimg[i] * deni[i];
+                izchislenaSuma += dnimg[i] * deni[i];
                 iDniPero += dnimg[i];
             }
 
-            role1 = Math.Round(role1, 2, MidpointRounding.AwayFromZero);
+            izchislenaSuma = Math.Round(izchislenaSuma, 2, MidpointRounding.AwayFromZero);
 
             //връщаме резултата от метода
-            return Math.Round(y.zakraglenaSumaPero - role1 + korekcii,
+            return Math.Round(y.zakraglenaSumaPero - izchislenaSuma + korekcii,
                 2, MidpointRounding.AwayFromZero);
         }
         #endregion
