@@ -345,8 +345,8 @@ namespace Zaplati.ZPClasses
 
 		protected override void ObrabotiDanni()
 		{
-			decimal result = 0m;
-			if (!decimal.TryParse(textBox1.Text, out result) || result < 0m)
+			decimal novaOsnovnaSuma = 0m;
+			if (!decimal.TryParse(textBox1.Text, out novaOsnovnaSuma) || novaOsnovnaSuma < 0m)
 			{
 				MessageBox.Show(form, "Въвели сте некоректна стойност за 'Основна сума'!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				textBox1.Focus();
@@ -354,16 +354,16 @@ namespace Zaplati.ZPClasses
 			}
 			else
 			{
-				fOsnovnaSuma = result;
+				fOsnovnaSuma = novaOsnovnaSuma;
 				if (csSchet != null)
 				{
-					if (!decimal.TryParse(textBox2.Text, out var result2) || result2 < 0m)
+					if (!decimal.TryParse(textBox2.Text, out var novaIzmenenaSuma) || novaIzmenenaSuma < 0m)
 					{
 						MessageBox.Show(form, "Въвели сте некоректна стойност за 'Изменена сума'!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						textBox2.Focus();
 						form.DialogResult = DialogResult.None;
 					}
-					else if (!int.TryParse(textBox3.Text, out var result3) || (result3 <= csSchet.otDen && result3 != 0) || result3 > csSchet.doData.Day || (result3 == 0 && result2 > 0m))
+					else if (!int.TryParse(textBox3.Text, out var novOtDen) || (novOtDen <= csSchet.otDen && novOtDen != 0) || novOtDen > csSchet.doData.Day || (novOtDen == 0 && novaIzmenenaSuma > 0m))
 					{
 						MessageBox.Show(form, "Въвели сте некоректна стойност за 'От ден'!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						textBox3.Focus();
@@ -373,8 +373,8 @@ namespace Zaplati.ZPClasses
 					{
 						// Nothing is stored until all three fields pass. A failed field sets
 						// DialogResult.None so the dialog stays open.
-						fIzmenenaSuma = result2;
-						iOtDen = result3;
+						fIzmenenaSuma = novaIzmenenaSuma;
+						iOtDen = novOtDen;
 						// If the sheet already holds this item, the row is updated; otherwise it
 						// is inserted. A failed write closes the dialog with Cancel.
 						if (schetovodna.pera.SadarjaPero(this))
