@@ -393,7 +393,7 @@ namespace Zaplati.ZPClasses
                         {
                             Dobavi(Kp);
                         }
-                        else if (Kp.dataPromqna > ((KadarPoRed)this[index]).dataPromqna) // zamenq s 
+                        else if (Kp.dataPromqna > this[index].dataPromqna) // zamenq s 
                         {
                             RemoveAt(index);
                             InnerList.Add(Kp);
@@ -511,7 +511,7 @@ namespace Zaplati.ZPClasses
                         {
                             Dobavi(Kp);
                         }
-                        else if (Kp.dataPromqna > ((KadarPoRed)this[index]).dataPromqna) // zamenq s 
+                        else if (Kp.dataPromqna > this[index].dataPromqna) // zamenq s 
                         {
                             RemoveAt(index);
                             InnerList.Add(Kp);
@@ -652,10 +652,10 @@ namespace Zaplati.ZPClasses
 
         public int Dobavi(KadarPoRed value)
         {
-            int index = InnerList.IndexOf((KadarPoRed)value);
+            int index = InnerList.IndexOf(value);
             if (index > -1)
             {
-                if (value.dataPromqna > ((KadarPoRed)this[index]).dataPromqna) // zamenq s 
+                if (value.dataPromqna > this[index].dataPromqna) // zamenq s 
                 {
                     RemoveAt(index);
                 }
