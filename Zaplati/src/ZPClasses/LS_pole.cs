@@ -266,7 +266,7 @@ namespace Zaplati.ZPClasses
           {
             clLichenSastav = value;
             // Setting the collection also ties the field to that collection's employee.
-            iKad_id = (Int64)value.kadID;
+            iKad_id = value.kadID;
           }
         }
 
