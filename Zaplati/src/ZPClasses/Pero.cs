@@ -1307,7 +1307,7 @@ namespace Zaplati.ZPClasses
                 {
                     // Built with the no-database constructor, so flags come from the type alone
                     // and the flag value is 0, not the stored pero_flag.
-                    Pero pero = new Pero(dr[2].ToString(), (TIP_PERO)(int)dr.GetInt32(3), (int)dr[1], (((byte)dr[4]) == 1), 0);
+                    Pero pero = new Pero(dr[2].ToString(), (TIP_PERO)dr.GetInt32(3), (int)dr[1], (((byte)dr[4]) == 1), 0);
                     pero.iPero_id = (int)dr[0];
 
                     if (pero.nachislenie)
