@@ -75,7 +75,7 @@ namespace Zaplati.ZPClasses
         {
             SqlCommand cmd = new SqlCommand();
             if (trans == null)
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -115,7 +115,7 @@ namespace Zaplati.ZPClasses
         {
             SqlCommand cmd = new SqlCommand();
             if (trans == null)
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -150,7 +150,7 @@ namespace Zaplati.ZPClasses
 
             SqlCommand cmd = new SqlCommand();
             if (trans == null)
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -234,14 +234,14 @@ namespace Zaplati.ZPClasses
 
             if (!decimal.TryParse(textBox1.Text, out x) || x < 0)
             {
-                MessageBox.Show(form, (string)"Въвели сте некоректен процент!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(form, "Въвели сте некоректен процент!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 form.DialogResult = DialogResult.None;
                 textBox1.Focus();
                 return;
             }
             if (!decimal.TryParse(textBox2.Text, out y) || y < 0)
             {
-                MessageBox.Show(form, (string)"Въвели сте некоректен процент!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(form, "Въвели сте некоректен процент!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 form.DialogResult = DialogResult.None;
                 textBox2.Focus();
                 return;
@@ -272,7 +272,7 @@ namespace Zaplati.ZPClasses
         protected override void ZarediDanniSchet()
         {
             bSmetnataSuma = csSchet.prikliucheniSumi;
-            SqlConnection conn = new SqlConnection((string)Global.strPredprConn);
+            SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             cmd.CommandText = "select double1, double2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
@@ -349,7 +349,7 @@ namespace Zaplati.ZPClasses
             // sh_id 0 means no template, so only the base data is loaded.
             if (sh_id == 0)
                 return;
-            SqlConnection conn = new SqlConnection((string)Global.strPredprConn);
+            SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             cmd.CommandText = "select double1, double2 from shablon_pera where pero_id = @pero_id and sh_id = @sh_id";
