@@ -75,7 +75,7 @@ namespace Zaplati.ZPClasses
         {
             SqlCommand cmd = new SqlCommand();
             if( trans == null )
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -114,7 +114,7 @@ namespace Zaplati.ZPClasses
         {
             SqlCommand cmd = new SqlCommand();
             if (trans == null)
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -149,7 +149,7 @@ namespace Zaplati.ZPClasses
 
             SqlCommand cmd = new SqlCommand();
             if (trans == null)
-                cmd.Connection = new SqlConnection((string)Global.strPredprConn);
+                cmd.Connection = new SqlConnection(Global.strPredprConn);
             else
                 cmd.Connection = trans.Connection;
             cmd.Transaction = trans;
@@ -195,7 +195,7 @@ namespace Zaplati.ZPClasses
         protected override void ZarediDanniSchet()
         {
             bSmetnataSuma = csSchet.prikliucheniSumi;
-            SqlConnection conn = new SqlConnection((string)Global.strPredprConn);
+            SqlConnection conn = new SqlConnection(Global.strPredprConn);
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
             cmd.CommandText = "select string1, string2, double4, int4 from schet_pera where pero_id = @pero_id and schet_id = @schet_id";
@@ -311,7 +311,7 @@ namespace Zaplati.ZPClasses
             {
                 IBAN iban = new IBAN(sIBAN);
                 if (!iban.IsIbanCorrect())
-                    MessageBox.Show(form, (string)"Невалиден IBAN!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(form, "Невалиден IBAN!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             sBIC = textBox2.Text;
             sBanka = textBox3.Text;
