@@ -172,7 +172,7 @@ namespace Zaplati.ZPClasses
                 // missing.
                 if (this.csSchet.pera[this.iKodP, false] == null)
                 {
-                    Pero bufPero = (Pero)Kopirane<Pero>.Kopirai(p);
+                    Pero bufPero = Kopirane<Pero>.Kopirai(p);
 
                     bufPero.schetovodna = this.csSchet;
                     bufPero.nachislenie = false;
