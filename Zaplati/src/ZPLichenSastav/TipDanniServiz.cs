@@ -196,12 +196,12 @@ namespace Zaplati.ZPLichenSastav
           if (st2 == null || st2.ToString() == "") st2 = 0;
           Object ob;
           try {
-            ob = (int)Convert.ToInt32(st1) + (int)Convert.ToInt32(st2);
+            ob = Convert.ToInt32(st1) + Convert.ToInt32(st2);
           }
           catch (FormatException) {
             MessageBox.Show(st2.ToString() + " е невалидна стойност за целочислено поле!", 
               "TipDanniServiz::SborPoleta", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            ob = (int)Convert.ToInt32(st1);
+            ob = Convert.ToInt32(st1);
           }
           return ob;
         case TipDanni.маска:
