@@ -54,7 +54,7 @@ namespace Zaplati.ZPClasses
         {
             sBulstat = "";
             sPredpriqtie = "";
-            dData_promqna = new DateTime(1753, 1, 1);
+            dData_promqna = Konstanti.NullDate;
         }
 
         public string bulstat

@@ -1052,7 +1052,7 @@ namespace Zaplati.ZPClasses
 			{
 				// Entries without a salary account have no start date; the value here is the
 				// lowest date SQL Server datetime accepts.
-				dNach = new DateTime(1753, 1, 1);
+				dNach = Konstanti.NullDate;
 			}
 			if (!rdr.IsDBNull(rdr.GetOrdinal("date3")))
 			{

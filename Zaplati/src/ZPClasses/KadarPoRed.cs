@@ -85,7 +85,7 @@ namespace Zaplati.ZPClasses
             sKadSlNo = "";
             // 1753-01-01 is the lowest value SQL Server's datetime accepts, so this default can
             // still be passed as a parameter.
-            dDataPromqna = new DateTime(1753, 1, 1);
+            dDataPromqna = Konstanti.NullDate;
         }
 
         public KadarPoRed(string aKadSlNo, string aIme, string aEGN, byte lnch, DateTime rajdane)
@@ -96,7 +96,7 @@ namespace Zaplati.ZPClasses
             sEGN = aEGN;
             iFlLnch = lnch;
             dDataRajdane = rajdane;
-            dDataPromqna = new DateTime(1753, 1, 1);
+            dDataPromqna = Konstanti.NullDate;
         }
 
         public KadarPoRed(int aKadID, string aKadSlNo, DateTime aDataPromqna, string aIme, string aEGN, byte lnch, DateTime rajdane)

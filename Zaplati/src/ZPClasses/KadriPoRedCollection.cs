@@ -61,7 +61,7 @@ namespace Zaplati.ZPClasses
                             str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                         if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
-                            datChujd = new DateTime(1753,1,1);
+                            datChujd = ZPGlobal.Konstanti.NullDate;
                         }
                     }
                     KadarPoRed kp = new KadarPoRed( iKadID,
@@ -180,7 +180,7 @@ namespace Zaplati.ZPClasses
                             str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                         if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
-                            datChujd = new DateTime(1753, 1, 1);
+                            datChujd = ZPGlobal.Konstanti.NullDate;
                         }
                     }
                     KadarPoRed kp = new KadarPoRed(iKadID,
@@ -281,7 +281,7 @@ namespace Zaplati.ZPClasses
                             str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                         if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                         {
-                            datChujd = new DateTime(1753, 1, 1);
+                            datChujd = ZPGlobal.Konstanti.NullDate;
                         }
                     }
                     KadarPoRed kp = new KadarPoRed(iKadID,
@@ -378,7 +378,7 @@ namespace Zaplati.ZPClasses
                                 str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                             if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
-                                datChujd = new DateTime(1753, 1, 1);
+                                datChujd = ZPGlobal.Konstanti.NullDate;
                             }
                         }
                         KadarPoRed Kp = new KadarPoRed(int.Parse(myReader["kad_id"].ToString()),
@@ -496,7 +496,7 @@ namespace Zaplati.ZPClasses
                                 str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                             if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
-                                datChujd = new DateTime(1753, 1, 1);
+                                datChujd = ZPGlobal.Konstanti.NullDate;
                             }
                         }
                         KadarPoRed Kp = new KadarPoRed(int.Parse(myReader["kad_id"].ToString()),
@@ -610,7 +610,7 @@ namespace Zaplati.ZPClasses
                                 str_egn = "20" + str_egn.Remove(2) + (mm - 40).ToString("00") + str_egn.Substring(4);
                             if (!DateTime.TryParseExact(str_egn, str_egn.Length == 8 ? "yyyyMMdd" : "yyMMdd", null, DateTimeStyles.None, out datChujd))
                             {
-                                datChujd = new DateTime(1753, 1, 1);
+                                datChujd = ZPGlobal.Konstanti.NullDate;
                             }
                         }
                         KadarPoRed Kp = new KadarPoRed(int.Parse(myReader["kad_id"].ToString()),
@@ -670,7 +670,7 @@ namespace Zaplati.ZPClasses
         public int IndexOf(int aKadID)
         {
             KadarPoRed k = new KadarPoRed(aKadID, "", 
-                new DateTime(1753,1,1), "", "", (byte)0, new DateTime(1753,1,1));
+                ZPGlobal.Konstanti.NullDate, "", "", (byte)0, ZPGlobal.Konstanti.NullDate);
             return List.IndexOf(k);
         }
 

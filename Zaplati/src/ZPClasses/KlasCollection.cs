@@ -33,7 +33,7 @@ namespace Zaplati.ZPClasses
 			{
 				// On a load failure the month becomes 1753-01-01, the SQL datetime minimum, and
 				// the list keeps whatever rows were read before the error.
-				dRabMesec = new DateTime(1753,1,1);
+				dRabMesec = ZPGlobal.Konstanti.NullDate;
 				MessageBox.Show(ex.Message, "KlasCollection(mes, conn)", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}

@@ -82,7 +82,7 @@ namespace Zaplati.ZPClasses
             get
             {
                 string rez = "";
-                if (dtLKIzdNa > new DateTime(1753,1,1))
+                if (dtLKIzdNa > ZPGlobal.Konstanti.NullDate)
                     rez = dtLKIzdNa.ToShortDateString();
                 return rez;
             }

@@ -359,7 +359,7 @@ namespace Zaplati.ZPClasses
                     // A missing start date is replaced with 1753-01-01, so the absence is treated
                     // as open from the earliest date SQL datetime can hold.
                     if (reader.IsDBNull(1)) //Bez datata "Do"
-                        danni = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)reader[2], (DateTime)reader[3]);
+                        danni = new DanniOtsastvie(Konstanti.NullDate, (DateTime)reader[2], (DateTime)reader[3]);
                     else
                         danni = new DanniOtsastvie((DateTime)reader[1], (DateTime)reader[2], (DateTime)reader[3]);
 
@@ -430,7 +430,7 @@ namespace Zaplati.ZPClasses
                     danni = null;
 
                     if (reader.IsDBNull(1)) //Bez datata "Do"
-                        danni = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)reader[2], (DateTime)reader[3]);
+                        danni = new DanniOtsastvie(Konstanti.NullDate, (DateTime)reader[2], (DateTime)reader[3]);
                     else
                         danni = new DanniOtsastvie((DateTime)reader[1], (DateTime)reader[2], (DateTime)reader[3]);
 
@@ -649,7 +649,7 @@ namespace Zaplati.ZPClasses
 					"Otsastvie::NachalenMesecOtsastvie", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			// This static version returns a literal 1753-01-01 where the instance version returns
 			// Konstanti.NullDate. Tip11SumaDen compares the result with Konstanti.NullDate.
-			return new DateTime(1753, 1, 1);
+			return Konstanti.NullDate;
 		}
         #endregion
 

@@ -100,7 +100,7 @@ namespace Zaplati.ZPClasses
             // sick-leave start. The certificate fields stay hidden for months before 2007, for a
             // set start before 2007, and for an unset start when the absence began before 2007.
             if (csSchet.rabMesec.Year >= 2007 && 
-                !(danniOts.nachaloParvBoln.Year < 2007 && (!danniOts.nachaloParvBoln.Equals(new DateTime(1753, 1, 1)) || danniOts.otData.Year < 2007)))
+                !(danniOts.nachaloParvBoln.Year < 2007 && (!danniOts.nachaloParvBoln.Equals(Konstanti.NullDate) || danniOts.otData.Year < 2007)))
             {
                 label2.Text = "Серия и № на б.л.: ";
                 label2.Show();
@@ -470,7 +470,7 @@ namespace Zaplati.ZPClasses
                 {
                     // Rows come ordered by date2, so periods load in start order. The first date
                     // is always 1753-01-01 for this type.
-                    DanniOtsastvie dtOs = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)rdrr[1], (DateTime)rdrr[2]);
+                    DanniOtsastvie dtOs = new DanniOtsastvie(Konstanti.NullDate, (DateTime)rdrr[1], (DateTime)rdrr[2]);
                     dtOs.otsID = (long)rdrr[0];
                     dtOs.smqtaneSuma222 = ((int)rdrr[3] == 1);
                     // double1 is turned into a decimal through its string form.
@@ -516,7 +516,7 @@ namespace Zaplati.ZPClasses
                 iDniPero = 0;
                 while (rdrr.Read())
                 {
-                    DanniOtsastvie dtOs = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)rdrr[1], (DateTime)rdrr[2]);
+                    DanniOtsastvie dtOs = new DanniOtsastvie(Konstanti.NullDate, (DateTime)rdrr[1], (DateTime)rdrr[2]);
                     dtOs.otsID = (long)rdrr[0];
                     dtOs.smqtaneSuma222 = ((int)rdrr[3] == 1);
                     dtOs.suma222 = decimal.Parse(rdrr[4].ToString());

@@ -20,7 +20,7 @@ namespace Zaplati.ZPClasses
             sEgn = "";
             bLnch = false;
             sLKN = "";
-            dtLKIzdNa = new DateTime(1753, 1, 1);
+            dtLKIzdNa = Konstanti.NullDate;
             sLKIzdOt = "";
         }
 
@@ -166,7 +166,7 @@ namespace Zaplati.ZPClasses
                     sEgn = "";
                     bLnch = false;
                     sLKN = "";
-                    dtLKIzdNa = new DateTime(1753, 1, 1);
+                    dtLKIzdNa = Konstanti.NullDate;
                     sLKIzdOt = "";
                 }
             }

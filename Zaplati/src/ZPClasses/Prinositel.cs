@@ -23,7 +23,7 @@ namespace Zaplati.ZPClasses
             this.sLKN = "";
             // 1753-01-01 is the earliest date SQL Server's datetime type accepts, so an unset
             // issue date can still be saved.
-            this.dtLKIzdNa = new DateTime(1753, 1, 1);
+            this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
             this.sLKIzdOt = "";
             this.sDlajnost = "";
         }
@@ -189,7 +189,7 @@ namespace Zaplati.ZPClasses
                 this.sEgn = "";
                 this.bLnch = false;
                 this.sLKN = "";
-                this.dtLKIzdNa = new DateTime(1753, 1, 1);
+                this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
                 this.sLKIzdOt = "";
             }
             catch (System.Exception ex)

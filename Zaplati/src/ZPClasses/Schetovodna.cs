@@ -2219,7 +2219,7 @@ namespace Zaplati.ZPClasses
                 {
                     Tip99 PeroC = clKorekcii[i] as Tip99;
                     if (SMR.SadarjaPero(PeroC.korPero.kodPero, PeroC.korPero.nachislenie)
-                        && (otMes == new DateTime(1753, 1, 1) || otMes == ((Tip99)clKorekcii[i]).mesec))
+                        && (otMes == Konstanti.NullDate || otMes == ((Tip99)clKorekcii[i]).mesec))
                     {
                         suma += clKorekcii[i].zakraglenaSumaPero;
                     }

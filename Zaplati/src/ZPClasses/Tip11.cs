@@ -400,7 +400,7 @@ namespace Zaplati.ZPClasses
                 while (dataReader.Read())
                 {
                     // 1753-01-01 is the earliest date SQL Server's datetime type accepts.
-                    DanniOtsastvie danniOts = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)dataReader[1], (DateTime)dataReader[2]);
+                    DanniOtsastvie danniOts = new DanniOtsastvie(Konstanti.NullDate, (DateTime)dataReader[1], (DateTime)dataReader[2]);
                     danniOts.otsID = (long)dataReader[0];
 
                     danniOts.indexirane = ((int)dataReader[3] == 1 ? true : false);
@@ -448,7 +448,7 @@ namespace Zaplati.ZPClasses
                 fSumaPero = 0;
                 while (dataReader.Read())
                 {
-                    DanniOtsastvie danniOts = new DanniOtsastvie(new DateTime(1753, 1, 1), (DateTime)dataReader[1], (DateTime)dataReader[2]);
+                    DanniOtsastvie danniOts = new DanniOtsastvie(Konstanti.NullDate, (DateTime)dataReader[1], (DateTime)dataReader[2]);
                     danniOts.otsID = (long)dataReader[0];
 
                     danniOts.indexirane = ((int)dataReader[3] == 1 ? true : false);

@@ -26,7 +26,7 @@ namespace Zaplati.ZPClasses
 			this.enTipPero = TIP_PERO.t18_PREMIA_TYPE;
 			// 1 January 1753 is the smallest value the SQL Server datetime type accepts, used here
 			// as the empty date.
-			this.dOtData = this.dDoData = new DateTime(1753, 1, 1);
+			this.dOtData = this.dDoData = Konstanti.NullDate;
 			this.fSuma = 0;
 		}
 

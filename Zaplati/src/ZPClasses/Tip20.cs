@@ -57,7 +57,7 @@ namespace Zaplati.ZPClasses
                 // A nachaloParvBoln of 1 January 1753 counts as not set, and the item's own start
                 // date is used instead.
                 DateTime startSd =
-                    this[i].nachaloParvBoln != new DateTime(1753, 1, 1) ? this[i].nachaloParvBoln.AddDays(0) : this[i].otData.AddDays(0);
+                    this[i].nachaloParvBoln != Konstanti.NullDate ? this[i].nachaloParvBoln.AddDays(0) : this[i].otData.AddDays(0);
                 DateTime nmos = NachalenMesecOtsastvie(startSd, 0);
 
                 // From 2007 on, fZOObez builds up toward a cap of twice minOsd. A full month of
@@ -481,7 +481,7 @@ namespace Zaplati.ZPClasses
                 // that began before 2007. This condition must stay the same as the one in
                 // ObrabotiDanni.
                 if (this.csSchet.rabMesec.Year >= 2007 && !(this.danniOts.nachaloParvBoln.Year < 2007
-                        && (!this.danniOts.nachaloParvBoln.Equals(new DateTime(1753, 1, 1))
+                        && (!this.danniOts.nachaloParvBoln.Equals(Konstanti.NullDate)
                         || this.danniOts.otData.Year < 2007)))
                 {
                     label2.Text = "Серия и № на б.л.: "; label2.Show();
@@ -584,7 +584,7 @@ namespace Zaplati.ZPClasses
             // This condition must stay the same as the one in InitDialog that shows the
             // certificate fields.
             if (this.csSchet != null && this.csSchet.rabMesec.Year >= 2007 && !(this.danniOts.nachaloParvBoln.Year < 2007
-                        && (!this.danniOts.nachaloParvBoln.Equals(new DateTime(1753, 1, 1))
+                        && (!this.danniOts.nachaloParvBoln.Equals(Konstanti.NullDate)
                         || this.danniOts.otData.Year < 2007)))
             {
                 this.danniOts.dnevnikZapis.kadID = this.csSchet.schetovodni.kadID;

@@ -342,7 +342,7 @@ namespace Zaplati.ZPClasses
             // when the period itself began in 2007 or later. ObrabotiDanni uses the same test.
             if (csSchet.rabMesec.Year >= 2007 &&
                 (danniOts.nachaloParvBoln.Year >= 2007 ||
-                 danniOts.nachaloParvBoln.Equals(new DateTime(1753, 1, 1)) && danniOts.otData.Year >= 2007))
+                 danniOts.nachaloParvBoln.Equals(Konstanti.NullDate) && danniOts.otData.Year >= 2007))
             {
                 label4.Text = "Кодове на прил.: ";
                 label4.Show();
@@ -439,7 +439,7 @@ namespace Zaplati.ZPClasses
 
             if (csSchet.rabMesec.Year >= 2007 &&
                 (danniOts.nachaloParvBoln.Year >= 2007 ||
-                 danniOts.nachaloParvBoln.Equals(new DateTime(1753, 1, 1)) && danniOts.otData.Year >= 2007))
+                 danniOts.nachaloParvBoln.Equals(Konstanti.NullDate) && danniOts.otData.Year >= 2007))
             {
                 // The document type is 3 when checkBox2 is checked, otherwise 2; an unset month
                 // defaults to Global.tekMesec.

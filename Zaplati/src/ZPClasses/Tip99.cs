@@ -188,7 +188,7 @@ namespace Zaplati.ZPClasses
             label3.Show();
             // 1753-01-01 is the smallest SQL Server datetime and marks an unset month here, so the
             // box is left empty instead of showing "01-53г.".
-            if (this.dMesec != new DateTime(1753, 1, 1))
+            if (this.dMesec != Konstanti.NullDate)
             {
                 textBox3.Text = this.dMesec.ToString("MM-yy") + "г.";
             }

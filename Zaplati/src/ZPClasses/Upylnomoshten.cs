@@ -51,7 +51,7 @@ namespace Zaplati.ZPClasses
             sOblast = "";
             sStrana= "";
             sLKN = "";
-            dtLKIzdNa = new DateTime(1753,1,1);
+            dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
             sLKIzdOt = "";
         }
 
@@ -216,7 +216,7 @@ namespace Zaplati.ZPClasses
                     sOblast = "";
                     sStrana="";
                     sLKN = "";
-                    dtLKIzdNa = new DateTime(1753, 1, 1);
+                    dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
                     sLKIzdOt = "";
                 }
             }

@@ -24,7 +24,7 @@ namespace Zaplati.ZPClasses
             this.sLKN = "";
             // 1753-01-01 is the lowest value SQL Server's datetime type accepts, used as the "not
             // set" date.
-            this.dtLKIzdNa = new DateTime(1753, 1, 1);
+            this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
             this.sLKIzdOt = "";
         }
 
@@ -182,7 +182,7 @@ namespace Zaplati.ZPClasses
                 this.bLnch = false;
                 this.sKachestvo = "";
                 this.sLKN = "";
-                this.dtLKIzdNa = new DateTime(1753, 1, 1);
+                this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
                 this.sLKIzdOt = "";
             }
             catch (System.Exception ex)
@@ -362,7 +362,7 @@ namespace Zaplati.ZPClasses
             this.sStrana = "";
             this.sLKN = "";
             // The datetime minimum of 1753-01-01 stands for a date that has not been entered.
-            this.dtLKIzdNa = new DateTime(1753, 1, 1);
+            this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
             this.sLKIzdOt = "";
         }
 
@@ -548,7 +548,7 @@ namespace Zaplati.ZPClasses
                 this.sOblast = "";
                 this.sStrana = "";
                 this.sLKN = "";
-                this.dtLKIzdNa = new DateTime(1753, 1, 1);
+                this.dtLKIzdNa = ZPGlobal.Konstanti.NullDate;
                 this.sLKIzdOt = "";
             }
             catch (System.Exception ex)

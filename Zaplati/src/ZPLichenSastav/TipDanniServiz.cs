@@ -118,7 +118,7 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.дата:
           // An empty date becomes 1 Jan 1753, which is the same value ProverkaUslovie uses in
           // place of a null date.
-          if (val == "") return new DateTime(1753, 1, 1);
+          if (val == "") return Konstanti.NullDate;
 					// Unlike the ref overload, dates are parsed with the Bulgarian date format
 					// instead of the current culture.
 					DateTimeFormatInfo defFormat = new System.Globalization.CultureInfo("bg-BG").DateTimeFormat;
@@ -223,7 +223,7 @@ namespace Zaplati.ZPLichenSastav
 
 			switch(tip){
 				case TipDanni.дата:
-          if (st_sr == null) st_sr = new DateTime(1753, 1, 1);
+          if (st_sr == null) st_sr = Konstanti.NullDate;
 					if( ((DateTime)stoinost > (DateTime)st_sr) && (op == ">") )
 						return true;
 					if( ((DateTime)stoinost >= (DateTime)st_sr) && (op == ">=") )
