@@ -695,9 +695,9 @@ namespace Zaplati.ZPClasses
                 case TIP_PERO.t23_BREMIR_TYPE:
                     // The count is inclusive of both ends. For example, a start on 1 January and
                     // an end on 15 May is 135 days and does not warn.
-                    if ((pData - nachParv).Days + 1 > 135
+                    if ((pData - nachParv).Days + 1 > Konstanti.dniBremennostRajdane
                         && arrOts[otsix].vidBrem == VidBremennost.do135dni)
-                        MessageBox.Show("Отпускът по майчинство надхвърля " + 135 + " дни!"
+                        MessageBox.Show("Отпускът по майчинство надхвърля " + Konstanti.dniBremennostRajdane + " дни!"
                             , palnoIme, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     break;
                 case TIP_PERO.t25_BOLNR_TYPE:
