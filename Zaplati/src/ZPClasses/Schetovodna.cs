@@ -1961,9 +1961,9 @@ namespace Zaplati.ZPClasses
             for (int i = 0; i < clTmp.Count; i++)
             {
                 suma += clTmp[i].zakraglenaSumaPero;
-                decimal s98titype = 0;
-                KorekciiPoKod(clTmp[i].kodPero, clTmp[i].nachislenie, out s98titype);
-                suma += s98titype;
+                decimal s98 = 0;
+                KorekciiPoKod(clTmp[i].kodPero, clTmp[i].nachislenie, out s98);
+                suma += s98;
             }
             return Math.Round(suma, 2, MidpointRounding.AwayFromZero);
         }
