@@ -158,7 +158,7 @@ namespace Zaplati.ZPClasses
             Type[] types = a.GetTypes();
 
             // Only GrupiDanni values 0 through 9 get a top-level node, minus the excluded ones.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < (int)GrupiDanni.MAX; i++)
             {
                 if (!propuskaniGrupi.Contains((GrupiDanni)i))
                 {
