@@ -137,20 +137,20 @@ namespace Zaplati.ZPClasses
 		}
 		protected override void ObrabotiDanni()
 		{
-			decimal temp1, temp2;
+			decimal novaOsnovnaSuma, novaIzmenenaSuma;
 			decimal proc = 0;
 
 			System.Windows.Forms.MessageBoxButtons mbButtons = System.Windows.Forms.MessageBoxButtons.OK;
 			System.Windows.Forms.MessageBoxIcon mbIcon = System.Windows.Forms.MessageBoxIcon.Exclamation;
 
-			if (!decimal.TryParse(textBox1.Text, out temp1) || temp1 < 0)
+			if (!decimal.TryParse(textBox1.Text, out novaOsnovnaSuma) || novaOsnovnaSuma < 0)
 			{
 				System.Windows.Forms.MessageBox.Show(form, "Въвели сте некоректна стойност за 'Основна сума'!", form.Text, mbButtons, mbIcon);
 				textBox1.Focus();
 				form.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
 			}
-			csT1.osnovnaSuma = temp1;
+			csT1.osnovnaSuma = novaOsnovnaSuma;
 
 			if(!decimal.TryParse(textBox4.Text, out proc) || proc < 0)
 			{
@@ -164,20 +164,20 @@ namespace Zaplati.ZPClasses
 			// Without an account (template editing) only the base amount and percent are asked for
 			// and kept.
 			if (csSchet == null) return;
-			if (!decimal.TryParse(textBox2.Text, out temp2) || temp2 < 0)
+			if (!decimal.TryParse(textBox2.Text, out novaIzmenenaSuma) || novaIzmenenaSuma < 0)
 			{
 				System.Windows.Forms.MessageBox.Show(form, "Въвели сте некоректна стойност за 'Изменена сума'!", form.Text, mbButtons, mbIcon);
 				textBox2.Focus();
 				form.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
 			}
-			int temp3;
+			int novOtDen;
 			// Day 0 means no change and is accepted only when the changed amount is 0; otherwise
 			// the day must lie after the account's start day and before its end day. E.g. for an
 			// account from day 1 to day 30, days 2 to 29 pass.
-			if (!int.TryParse(textBox3.Text, out temp3) ||
-				(temp3 <= csSchet.otDen && temp3 != 0) ||
-				(temp3 >= csSchet.doData.Day || (temp3 == 0 && temp2 > 0)))
+			if (!int.TryParse(textBox3.Text, out novOtDen) ||
+				(novOtDen <= csSchet.otDen && novOtDen != 0) ||
+				(novOtDen >= csSchet.doData.Day || (novOtDen == 0 && novaIzmenenaSuma > 0)))
 			{
 				System.Windows.Forms.MessageBox.Show(form, "Въвели сте некоректна стойност за 'От ден'!", form.Text, mbButtons, mbIcon);
 				textBox3.Focus();
@@ -186,9 +186,9 @@ namespace Zaplati.ZPClasses
 			}
 			// The values go into csT1 only after every field has passed, so a rejected entry
 			// leaves the stored change amount and day as they were.
-			csT1.osnovnaSuma = temp1;
-			csT1.izmenenaSuma = temp2;
-			csT1.otDen = temp3;
+			csT1.osnovnaSuma = novaOsnovnaSuma;
+			csT1.izmenenaSuma = novaIzmenenaSuma;
+			csT1.otDen = novOtDen;
 
 			if(csSchet != null)
 			{
