@@ -286,40 +286,40 @@ namespace Zaplati.ZPGlobal
                 drabnaChast = strSuma.Substring(strSuma.IndexOf(".") + 1, 2);
             }
             string result = "";
-            string s1 = ""; string s2 = ""; string s3 = ""; string s4 = "";
+            string milioni = ""; string hiliadi = ""; string edinici = ""; string s4 = "";
             if (suma >= 1000000)   // 1M i poveche
             {
-                s1 += Cifri((long)suma / 1000000, false, false);     // Broi milionite v sumata
+                milioni += Cifri((long)suma / 1000000, false, false);     // Broi milionite v sumata
                 if ((celaChast / 1000000) == 1) // Ima 1 milion: "1 милион"
-                    s1 += " милион ";
+                    milioni += " милион ";
                 else                        //  Ima poveche ot ezin milion: "X милиона"
-                    s1 += " милиона ";
+                    milioni += " милиона ";
                 // Leave only the part below a million for the thousands and units.
                 celaChast %= 1000000;
             }
             if (celaChast < 1000)
             {
-                s2 = "";
+                hiliadi = "";
             }
             else
             {
                 if (celaChast / 1000 == 1)      // Ima 1 hiliada: "хиляда"
-                    s2 += "хиляда";
+                    hiliadi += "хиляда";
                 else if (celaChast / 1000 == 2) // Ima 2 hiliadi
-                    s2 += "две хиляди";
+                    hiliadi += "две хиляди";
                 else
                 {
                     // The feminine forms are needed before "хиляди", e.g. 21000 -> "двадесет и
                     // една хиляди".
-                    s2 += Cifri(celaChast / 1000, (suma >= 1000000), true);     // Broi hiliadite v saymata
-                    s2 += " хиляди";                  //  Ima poveche ot dve hiliadi: "X hiliadi"
+                    hiliadi += Cifri(celaChast / 1000, (suma >= 1000000), true);     // Broi hiliadite v saymata
+                    hiliadi += " хиляди";                  //  Ima poveche ot dve hiliadi: "X hiliadi"
                 }
                 celaChast %= 1000;
             }
             // big when over 1000, so "и" links the units to the thousands.
-            s3 = Cifri(celaChast, (suma > 1000), false);
+            edinici = Cifri(celaChast, (suma > 1000), false);
 
-            result = string.Format(formatSuma, s1, s2, s3, drabnaChast);
+            result = string.Format(formatSuma, milioni, hiliadi, edinici, drabnaChast);
             return result;
         }
         /// <summary>
