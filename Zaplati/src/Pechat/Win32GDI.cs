@@ -197,7 +197,7 @@ namespace Zaplati.Pechat
 
 			// при samoIzchislenie текст только измеряется (wParam = 0),
 			// иначе он выводится на устройство (wParam = 1)
-			int samoIzch = samoIzchislenie ? 0 : 1;
+			int render = samoIzchislenie ? 0 : 1;
 			// The struct is copied into unmanaged memory because SendMessage takes lParam as a raw
 			// pointer. The block is freed right after the call, which works only because
 			// SendMessage returns after the control has finished with the struct.
@@ -208,7 +208,7 @@ namespace Zaplati.Pechat
 			// wParam 0 only measures the range and wParam 1 renders it onto hdc. The return value
 			// is the index of the first character that did not fit, so a caller printing several
 			// pages passes it back as charFrom for the next page.
-			int result = Win32GDI.SendMessage(rtbHandle, EM_FORMATRANGE, samoIzch, lparam);
+			int result = Win32GDI.SendMessage(rtbHandle, EM_FORMATRANGE, render, lparam);
 			// If SendMessage throws, this line is skipped and the block is not freed, since there
 			// is no try/finally.
 			Marshal.FreeCoTaskMem(lparam);
