@@ -242,8 +242,8 @@ namespace Zaplati.Pechat
                 r = new Rectangle(0, 0, 827, 1169);
                 // In landscape the page height is the short A4 side (827), so the rectangle's
                 // Width is taken here.
-                int width = ZPGlobal.Global.usrSettings.pageOrientation ? r.Width : r.Height;
-                return (int)((width - pTop - pBottom) / fnt.GetHeight());
+                int height = ZPGlobal.Global.usrSettings.pageOrientation ? r.Width : r.Height;
+                return (int)((height - pTop - pBottom) / fnt.GetHeight());
             }
         }
 
