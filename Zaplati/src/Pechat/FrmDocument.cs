@@ -816,12 +816,12 @@ namespace Zaplati.Pechat
                     // found at x = 0 on the caret's y.
                     col = position - eDocument.GetCharIndexFromPosition(pt);
 
-                    int iBrNa4 = 0;
-                    iBrNa4 = eDocument.Text.Substring(0,position).Split(new char[] {'\f'}).Length - 1;
+                    int iBrNoviStranici = 0;
+                    iBrNoviStranici = eDocument.Text.Substring(0,position).Split(new char[] {'\f'}).Length - 1;
 
                     // Each form feed before the caret is taken off the row. Row 130 (0-based) with
                     // two form feeds before it becomes 128, shown as 129.
-                    line -= iBrNa4;
+                    line -= iBrNoviStranici;
 
                     if (line < 0 || line > eDocument.Lines.Length)
                         return;
