@@ -434,18 +434,18 @@ namespace Zaplati.Pechat {
 		private void RazdeliPoSimvol() {
 			for ( int i = 0; i < lines.Length; i++ ) {
 				int index = 0;
-				String temp = lines[i];
+				String rest = lines[i];
 				lstData.Add( new List<string>() );
 				while ( true ) {
 					int iTab = -1;
 					int iSim = -1;
 					int sepLen = 1;
 
-					if ( ckbTab.Checked && temp.Contains( "\t" ) ) {
-						iTab = temp.IndexOf( "\t" );
+					if ( ckbTab.Checked && rest.Contains( "\t" ) ) {
+						iTab = rest.IndexOf( "\t" );
 					}
 					if ( ckbSimvol.Checked && eSimvol.Text.Length > 0 ) {
-						iSim = temp.IndexOf( eSimvol.Text );
+						iSim = rest.IndexOf( eSimvol.Text );
 						if ( iSim >= 0 ) {
 							sepLen = eSimvol.Text.Length;
 							if ( iSim > iTab && iTab > -1 ) {
@@ -467,13 +467,13 @@ namespace Zaplati.Pechat {
 						lstData[i].Add( "" );
 					}
 
-					String val = temp.Length > iSim ? temp.Remove( iSim ) : temp;
+					String val = rest.Length > iSim ? rest.Remove( iSim ) : rest;
 					lstData[i][index] = val;
-					if ( temp.Length > iSim ) {
-						temp = temp.Substring( iSim + sepLen );
+					if ( rest.Length > iSim ) {
+						rest = rest.Substring( iSim + sepLen );
 					}
 					else {
-						temp = temp.Substring( iSim );
+						rest = rest.Substring( iSim );
 					}
 
 					index++;
@@ -485,7 +485,7 @@ namespace Zaplati.Pechat {
 					lstData[i].Add( "" );
 				}
 
-				lstData[i][index] = temp;
+				lstData[i][index] = rest;
 			}
 		}
 
