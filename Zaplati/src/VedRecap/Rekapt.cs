@@ -746,9 +746,9 @@ namespace Zaplati.VedRecap
                         {
                             // A new key is made for the swap so the element being moved is not
                             // changed through a shared reference.
-                            RekaptDanniKliuch rrr = new RekaptDanniKliuch(list[k].peroID, list[k].procent);
+                            RekaptDanniKliuch rdkKopie = new RekaptDanniKliuch(list[k].peroID, list[k].procent);
                             list[k] = list[k + 1];
-                            list[k + 1] = rrr;
+                            list[k + 1] = rdkKopie;
                         }
 
 
