@@ -20,7 +20,7 @@ namespace Zaplati.VedRecap
         /// </summary>
         private void PechatObsta()
         {
-            int   sysdan = 0;
+            int   antShirina = 0;
             string podzv;
             DateTime stMesec = Global.rabMesec;
             // Int32.Parse throws on text that is not a number. Unlike bDobavi_Click, this path
@@ -89,7 +89,7 @@ namespace Zaplati.VedRecap
                                   : "; Родени след 1959г.)"))
                             + "\r\n\r\n" + podzv);
 
-                    // sysdan is set through out by every paragraph and keeps the last one's
+                    // antShirina is set through out by every paragraph and keeps the last one's
                     // width. Only p == 0 marks the first paragraph, which lets Izvejdane treat the
                     // first block differently.
                     for (int p = 0; p < lstParag.Count; p++)
@@ -98,11 +98,11 @@ namespace Zaplati.VedRecap
                             ckbOsd.Checked,
                             ckbNuleviRedove.Checked, p == 0,
                             razredka,
-                            out sysdan));
+                            out antShirina));
 
-                    // sysdan has been filled by the paragraph loop above and is printed once,
+                    // antShirina has been filled by the paragraph loop above and is printed once,
                     // after all paragraphs.
-                    wr.Write(DanniRab.DlLicaText(sysdan));
+                    wr.Write(DanniRab.DlLicaText(antShirina));
                 }
             }
             else
@@ -183,12 +183,12 @@ namespace Zaplati.VedRecap
                                 zkpo.stoinost = (int) Math.Round(new PromBazi(obsta.rabMesec).procentZKPO * 100);
                         }
 
-                        // RekaptString returns sysdan through its out parameter, and DlLicaText on
+                        // RekaptString returns antShirina through its out parameter, and DlLicaText on
                         // the next line prints it.
                         wr.Write(obsta.RekaptString(ckbKatPers.Checked, ckbOsd.Checked, 
                             ckbNuleviRedove.Checked, ckbNCC19.Checked, ckbRezervaPO.Checked, 
-                            razredka, out sysdan));
-                        wr.Write(DanniRab.DlLicaText(sysdan));
+                            razredka, out antShirina));
+                        wr.Write(DanniRab.DlLicaText(antShirina));
                     }
                 }
                 else if (rbDif.Checked)
@@ -223,8 +223,8 @@ namespace Zaplati.VedRecap
 
                         wr.Write(obsta.RekaptString(ckbKatPers.Checked, ckbOsd.Checked, 
                             ckbNuleviRedove.Checked, ckbNCC19.Checked, ckbRezervaPO.Checked,
-                            razredka, out sysdan));
-                        wr.Write(DanniRab.DlLicaText(sysdan));
+                            razredka, out antShirina));
+                        wr.Write(DanniRab.DlLicaText(antShirina));
                     }
                 }
                 else if (rbPeriod.Checked)
@@ -252,12 +252,12 @@ namespace Zaplati.VedRecap
                                 + "\r\n\r\n" + podzv);
 
                         // This reset is overwritten by the out argument below.
-                        sysdan = 0;
+                        antShirina = 0;
 
                         wr.Write(obsta.RekaptString(ckbKatPers.Checked, ckbOsd.Checked, 
                             ckbNuleviRedove.Checked, ckbNCC19.Checked, ckbRezervaPO.Checked, 
-                            razredka, out sysdan));
-                        wr.Write(DanniRab.DlLicaText(sysdan));
+                            razredka, out antShirina));
+                        wr.Write(DanniRab.DlLicaText(antShirina));
                     }
                 }
                 else if (rbKor.Checked)
@@ -284,13 +284,13 @@ namespace Zaplati.VedRecap
 
                         wr.WriteLine("\r\n" + podzv);
 
-                        sysdan = 0;
+                        antShirina = 0;
 
                         wr.Write(obsta.RekaptString(
                             ckbKatPers.Checked, ckbOsd.Checked, ckbNuleviRedove.Checked, 
                             ckbNCC19.Checked, ckbRezervaPO.Checked, 
-                            razredka, out sysdan));
-                        wr.Write(DanniRab.DlLicaText(sysdan));
+                            razredka, out antShirina));
+                        wr.Write(DanniRab.DlLicaText(antShirina));
                     }
                 }
             }
