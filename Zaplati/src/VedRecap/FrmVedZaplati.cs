@@ -1215,16 +1215,16 @@ namespace Zaplati.VedRecap
             {
                 case 0: // Пълна
                     // 164 matches the width of the blocks Palna draws.
-                    int V = 164;
-                    for (int i = 0; i < V; i++) antet.Append("-");
+                    int shirina = 164;
+                    for (int i = 0; i < shirina; i++) antet.Append("-");
                     antet.Append("\r\n");
                     antet.AppendFormat("{0,10}Име,{0,30}Начисления{0,39}Удръжки{0,41}Сума за    П о д п и с:\r\n", "");
                     antet.AppendFormat("{0,8}длъжност{0,124}получаване\r\n", "");
-                    for (int i = 0; i < V; i++) antet.Append("-");
+                    for (int i = 0; i < shirina; i++) antet.Append("-");
                     antet.Append("\r\n");
                     this.red += 4;
                     write.Write(antet.ToString());
-                    return V;
+                    return shirina;
                 case 1: // Фишове
                     write.WriteLine();
                     this.red += 1;
