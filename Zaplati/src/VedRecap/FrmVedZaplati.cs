@@ -1302,18 +1302,18 @@ namespace Zaplati.VedRecap
             palna += string.Format("   * Всичко удръжки {0,21} {1,9:F2}     {2,9:F2}", "", ved.obstoUdrajki, (ved.obstoNachisleniq - ved.obstoUdrajki));
             red++;
             palna += string.Format("\r\n{0,-32} ", ime);
-            int iu = 0, am = 0;
+            int iu = 0, iNach = 0;
             if (ved.nachisleniq.Count > 0)
             {
-                palna += string.Format(" {0,3} {1,-23} {2,-12} {3,9:F}", ved.nachisleniq[am].kod,
-                    ved.nachisleniq[am].ime.Length > 23 ? ved.nachisleniq[am].ime.Remove(23) : ved.nachisleniq[am].ime,
-                    ved.nachisleniq[am].danni.Length > 12 ? ved.nachisleniq[am].danni.Remove(12) : ved.nachisleniq[am].danni,
-                    ved.nachisleniq[am].suma);
-                am++;
+                palna += string.Format(" {0,3} {1,-23} {2,-12} {3,9:F}", ved.nachisleniq[iNach].kod,
+                    ved.nachisleniq[iNach].ime.Length > 23 ? ved.nachisleniq[iNach].ime.Remove(23) : ved.nachisleniq[iNach].ime,
+                    ved.nachisleniq[iNach].danni.Length > 12 ? ved.nachisleniq[iNach].danni.Remove(12) : ved.nachisleniq[iNach].danni,
+                    ved.nachisleniq[iNach].suma);
+                iNach++;
             }
             palna += string.Format("     (Дан.осн.= {0,7:F2} лв.) {1,38} ............\r\n", ved.danOsnova, "");
             red += 2;
-            for (; iu < ved.udrajki.Count || am < ved.nachisleniq.Count || red <= 8; red++)
+            for (; iu < ved.udrajki.Count || iNach < ved.nachisleniq.Count || red <= 8; red++)
             {
                 switch (red)
                 {
@@ -1338,13 +1338,13 @@ namespace Zaplati.VedRecap
                         palna += string.Format("{0,33}", "");
                         break;
                 }
-                if (am < ved.nachisleniq.Count)
+                if (iNach < ved.nachisleniq.Count)
                 {
-                    palna += string.Format(" {0,3} {1,-23} {2,-12} {3,9:F}", ved.nachisleniq[am].kod,
-                        ved.nachisleniq[am].ime.Length > 23 ? ved.nachisleniq[am].ime.Remove(23) : ved.nachisleniq[am].ime,
-                        ved.nachisleniq[am].danni.Length > 12 ? ved.nachisleniq[am].danni.Remove(12) : ved.nachisleniq[am].danni,
-                        ved.nachisleniq[am].suma);
-                    am++;
+                    palna += string.Format(" {0,3} {1,-23} {2,-12} {3,9:F}", ved.nachisleniq[iNach].kod,
+                        ved.nachisleniq[iNach].ime.Length > 23 ? ved.nachisleniq[iNach].ime.Remove(23) : ved.nachisleniq[iNach].ime,
+                        ved.nachisleniq[iNach].danni.Length > 12 ? ved.nachisleniq[iNach].danni.Remove(12) : ved.nachisleniq[iNach].danni,
+                        ved.nachisleniq[iNach].suma);
+                    iNach++;
                 }
                 else
                 {
