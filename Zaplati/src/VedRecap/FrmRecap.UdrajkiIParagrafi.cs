@@ -523,13 +523,13 @@ namespace Zaplati.VedRecap
                             {
                                 if (par.ImaVO(otMesec[k]))
                                 {
-                                    List<string> proci = new List<string>();
-                                    proci.Add(mesec.ToString("MMM, yyyyг."));
-                                    proci.Add(par.ime);
-                                    proci.Add(listKad[j].kadSlNo + ", " + listKad[j].ime);
+                                    List<string> progres = new List<string>();
+                                    progres.Add(mesec.ToString("MMM, yyyyг."));
+                                    progres.Add(par.ime);
+                                    progres.Add(listKad[j].kadSlNo + ", " + listKad[j].ime);
                                     // Progress is measured over employees only, so it restarts for
                                     // each paragraph and month. Employee 5 of 10 reports 50.
-                                    worker.ReportProgress((int)((float)(j + 1) / (float)listKad.Count * 100), proci);
+                                    worker.ReportProgress((int)((float)(j + 1) / (float)listKad.Count * 100), progres);
                                     Application.DoEvents();
                                     SchetovodnaCollection schetovodni;
                                     if (Global.usrSettings.rejimSpravki == RejimSpravki.slujitel)
