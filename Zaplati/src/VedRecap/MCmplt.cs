@@ -701,9 +701,9 @@ namespace Zaplati.VedRecap
                                 ((Tip99)psch[0].korekcii[psch[0].korekcii.IndexOf(tKor)]).suma += udrajki[j].suma;
                         }
                     }
-                    catch (Exception adb)
+                    catch (Exception ex)
                     {
-                        MessageBox.Show(adb.Message, txt, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(ex.Message, txt, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return false;
                     }
 
