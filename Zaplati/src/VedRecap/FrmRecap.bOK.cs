@@ -471,9 +471,9 @@ namespace Zaplati.VedRecap
                             // gets the percentage as its value instead of a difference, since
                             // subtracting two equal percentages would print zero. The percentage
                             // is kept in hundredths, so e.g. 0.4 becomes 40.
-                            foreach (int rek in globDif.kategorii)
+                            foreach (int kgp in globDif.kategorii)
                             {
-                                RekaptDanni rD = globDif[RekElementi.SOC_ZKPO, rek, new RekaptDanniKliuch(21, 0)];
+                                RekaptDanni rD = globDif[RekElementi.SOC_ZKPO, kgp, new RekaptDanniKliuch(21, 0)];
                                 if (rD != null)
                                     rD.stoinost = (int)Math.Round(new PromBazi(globDif.rabMesec).procentZKPO * 100);
                             }
