@@ -171,13 +171,13 @@ namespace Zaplati.VedRecap
         {
             #region NCC19_OsD + NCC19_OsVn
 
-            PeroCollection col15 = schet.osigNCC19;
+            PeroCollection colNCC19 = schet.osigNCC19;
             // Shared across iterations and passed by ref, so each item's correction call starts
             // from the value left by the previous one.
             decimal korPl = 0.0M;
-            for (int i = 0; i < col15.Count; i++)
+            for (int i = 0; i < colNCC19.Count; i++)
             {
-                Tip93 p = (Tip93)col15[i];
+                Tip93 p = (Tip93)colNCC19[i];
                 RekaptDanniKliuch rckOsD = new RekaptDanniKliuch(p.pero12.peroId, p.procent);
 
                 if (!rekap[RekElementi.NCC19_OsD, kgp_nom].ContainsKey(rckOsD))
