@@ -219,10 +219,10 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public override bool Equals(object obj)
         {
-            Nkpd apoo = obj as Nkpd;
-            if (((Object)apoo == null) || Convert.IsDBNull(obj))
+            Nkpd nkpd = obj as Nkpd;
+            if (((Object)nkpd == null) || Convert.IsDBNull(obj))
                 return false;
-            else if (sKod == apoo.sKod && iGodina == apoo.iGodina)
+            else if (sKod == nkpd.sKod && iGodina == nkpd.iGodina)
                 return true;
             else return false;
         }
