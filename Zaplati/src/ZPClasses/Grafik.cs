@@ -459,7 +459,7 @@ namespace Zaplati.ZPClasses
 
 
 
-            List<Grafik> gralfici = new List<Grafik>();
+            List<Grafik> grafici = new List<Grafik>();
 
 
 
@@ -501,10 +501,10 @@ namespace Zaplati.ZPClasses
 
                         string grafik = dr["gr_grafik"].ToString();
 
-                        gralfici.Add(new Grafik(dt, ime, grafik, rs, rab, pochiva, opisanie));
+                        grafici.Add(new Grafik(dt, ime, grafik, rs, rab, pochiva, opisanie));
                         // The source id is kept so it can be reported as the "old" id next to the
                         // newly inserted one.
-                        gralfici[gralfici.Count - 1].iGr_id = grID;
+                        grafici[grafici.Count - 1].iGr_id = grID;
                     }
                 dr.Close();
 
@@ -512,14 +512,14 @@ namespace Zaplati.ZPClasses
                 // because all of them move to the same month.
                 string calendar = FrmKalendar.GetCalendar(trans, mes.AddMonths(1));
 
-                for (int i = 0; i < gralfici.Count; i++)
+                for (int i = 0; i < grafici.Count; i++)
                 {
                     // Only a pure shift rotation (no rs, and both rab and pochiva set) is carried
                     // over into the next month. Any other schedule is reset to the plain calendar,
                     // and its rab and pochiva are cleared.
-                    if (gralfici[i].iRs == 0 && gralfici[i].iRab > 0 && gralfici[i].iPochiva > 0)
+                    if (grafici[i].iRs == 0 && grafici[i].iRab > 0 && grafici[i].iPochiva > 0)
                     {
-                        string[] grafMasiv = gralfici[i].sGrafik.EndsWith(";") ? gralfici[i].sGrafik.Substring(0, gralfici[i].sGrafik.Length - 1).Split(';') : gralfici[i].sGrafik.Split(';');
+                        string[] grafMasiv = grafici[i].sGrafik.EndsWith(";") ? grafici[i].sGrafik.Substring(0, grafici[i].sGrafik.Length - 1).Split(';') : grafici[i].sGrafik.Split(';');
                         string[] calMasiv = calendar.EndsWith(";") ? calendar.Substring(0, calendar.Length - 1).Split(';') : calendar.Split(';');
 
                         
@@ -529,7 +529,7 @@ namespace Zaplati.ZPClasses
 
                         // Length of one rotation cycle. For example, rab = 2 and pochiva = 2 gives
                         // smqna = 4, so the pattern repeats every four days as "*;*;-;-;".
-                        int smqna = gralfici[i].iRab + gralfici[i].iPochiva;
+                        int smqna = grafici[i].iRab + grafici[i].iPochiva;
                         // This finds the first rest-to-work boundary ("-" followed by "*") in this
                         // month followed by next month, so the new pattern starts at the beginning
                         // of a work block. If there is no such boundary, j ends at Count and every
@@ -548,10 +548,10 @@ namespace Zaplati.ZPClasses
                             // The cycle is rebuilt from index 0 at that boundary. Positions
                             // 0..rab-1 of each cycle are "*" and the rest are "-". For example,
                             // with rab 2 and pochiva 1 this gives "*,*,-,*,*,-".
-                            newGrafik[j] = j % smqna < gralfici[i].iRab ? "*" : "-";
+                            newGrafik[j] = j % smqna < grafici[i].iRab ? "*" : "-";
                         }
 
-                        gralfici[i].sGrafik = "";
+                        grafici[i].sGrafik = "";
 
                         // Only the last calMasiv.Length entries are kept, which is next month's
                         // day count. This works only while the list has not been cut below that
@@ -559,26 +559,26 @@ namespace Zaplati.ZPClasses
                         // throws.
                         for (j = newGrafik.Count - calMasiv.Length; j < newGrafik.Count; j++)
                         {
-                            gralfici[i].sGrafik += newGrafik[j] + ";";
+                            grafici[i].sGrafik += newGrafik[j] + ";";
                         }
 
                     }
                     else
                     {
-                        gralfici[i].iRab = gralfici[i].iPochiva = 0;
-                        gralfici[i].sGrafik = calendar;
+                        grafici[i].iRab = grafici[i].iPochiva = 0;
+                        grafici[i].sGrafik = calendar;
                     }
 
 
                     cmd.CommandText = string.Format("INSERT INTO grafik (gr_rab_mesec, " +
                             "gr_ime, gr_grafik, gr_opisanie, gr_rs, gr_rab, gr_pochiva) " +
                             "VALUES ('{0}', @ime, @grafik, @opisanie, {1}, {2}, {3})",
-                            gralfici[i].dRab_mesec.ToString("MM-dd-yyyy"),
-                                gralfici[i].iRs, gralfici[i].iRab, gralfici[i].iPochiva);
+                            grafici[i].dRab_mesec.ToString("MM-dd-yyyy"),
+                                grafici[i].iRs, grafici[i].iRab, grafici[i].iPochiva);
                     cmd.Parameters.Clear();
-                    cmd.Parameters.AddWithValue("@ime", gralfici[i].sIme ?? "");
-                    cmd.Parameters.AddWithValue("@grafik", gralfici[i].sGrafik ?? "");
-                    cmd.Parameters.AddWithValue("@opisanie", gralfici[i].sOpisanie ?? "");
+                    cmd.Parameters.AddWithValue("@ime", grafici[i].sIme ?? "");
+                    cmd.Parameters.AddWithValue("@grafik", grafici[i].sGrafik ?? "");
+                    cmd.Parameters.AddWithValue("@opisanie", grafici[i].sOpisanie ?? "");
 
                     cmd.ExecuteNonQuery();
 
@@ -588,7 +588,7 @@ namespace Zaplati.ZPClasses
                     cmd.CommandText = "SELECT @@IDENTITY";
 
                     int newGrID = int.Parse(cmd.ExecuteScalar().ToString());
-                    cngIDs.Add(new OldNewGrafik(gralfici[i].gr_id, newGrID));
+                    cngIDs.Add(new OldNewGrafik(grafici[i].gr_id, newGrID));
                 }
 
             }
