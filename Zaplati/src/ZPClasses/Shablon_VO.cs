@@ -28,11 +28,11 @@ namespace Zaplati.ZPClasses
         public Shablon_VO(Int32 id)
         {
             SqlConnection predprConn = new SqlConnection(Global.strPredprConn);
-            SqlCommand predrpComm = new SqlCommand("select * from shablon_vo where sh_id = " + id.ToString(), predprConn);
+            SqlCommand predprComm = new SqlCommand("select * from shablon_vo where sh_id = " + id.ToString(), predprConn);
             try
             {
                 predprConn.Open();
-                SqlDataReader rdr = predrpComm.ExecuteReader();
+                SqlDataReader rdr = predprComm.ExecuteReader();
                 if (!rdr.HasRows)
                 {
                     iSh_id = -1;
@@ -67,12 +67,12 @@ namespace Zaplati.ZPClasses
         public Shablon_VO(String sh)
         {
             SqlConnection predprConn = new SqlConnection(Global.strPredprConn);
-            SqlCommand predrpComm = new SqlCommand("select * from shablon_vo where shablon = @shablon", predprConn);
-            predrpComm.Parameters.AddWithValue("@shablon", sh ?? "");
+            SqlCommand predprComm = new SqlCommand("select * from shablon_vo where shablon = @shablon", predprConn);
+            predprComm.Parameters.AddWithValue("@shablon", sh ?? "");
             try
             {
                 predprConn.Open();
-                SqlDataReader rdr = predrpComm.ExecuteReader();
+                SqlDataReader rdr = predprComm.ExecuteReader();
                 if (!rdr.HasRows)
                 {
                     iSh_id = -1;
@@ -200,12 +200,12 @@ namespace Zaplati.ZPClasses
             SqlConnection predprConn = new SqlConnection(Global.strPredprConn);
             // The month is passed as a date parameter, so it must match
             // sh_rab_mesec exactly, including the day.
-            SqlCommand predrpComm = new SqlCommand("select * from shablon_vo where sh_rab_mesec = @mes order by shablon", predprConn);
-            predrpComm.Parameters.AddWithValue("@mes", mes.Date);
+            SqlCommand predprComm = new SqlCommand("select * from shablon_vo where sh_rab_mesec = @mes order by shablon", predprConn);
+            predprComm.Parameters.AddWithValue("@mes", mes.Date);
             try
             {
                 predprConn.Open();
-                SqlDataReader rdr = predrpComm.ExecuteReader();
+                SqlDataReader rdr = predprComm.ExecuteReader();
                 while (rdr.Read())
                 {
                     spisak.Add(new Shablon_VO(rdr));
