@@ -423,8 +423,8 @@ namespace Zaplati.ZPClasses
         protected override void ObrabotiDanni()
         {
             // 1. въведената сума не е валидна
-            decimal kop0 = 0;
-            if (!decimal.TryParse(textBox4.Text, out kop0))
+            decimal suma = 0;
+            if (!decimal.TryParse(textBox4.Text, out suma))
             {
                 MessageBox.Show(form, "Въвели сте некоректна сума!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // None keeps the dialog open so the sum can be corrected.
@@ -436,7 +436,7 @@ namespace Zaplati.ZPClasses
             // Stored before the csSchet check, so the choice is kept even when no accounting month
             // is loaded.
             danniOts.smqtaneSuma222 = (comboBox1.SelectedIndex == 0);
-            danniOts.suma222 = kop0;
+            danniOts.suma222 = suma;
 
             // не е задължително да има разчетен месец
             if (csSchet == null)
