@@ -728,11 +728,11 @@ namespace Zaplati.ZPClasses
 		/// <returns></returns>
 		public PeroCollection NachUdr(bool nach)
 		{
-			PeroCollection respc = new PeroCollection();
+			PeroCollection pc = new PeroCollection();
 			for (int i = 0; i < Count; i++)
 				if ((this[i].nachislenie == true && nach != false) || (!this[i].nachislenie && !nach))
-					respc.Dobavi(this[i]);
-			return respc;
+					pc.Dobavi(this[i]);
+			return pc;
 		}
 	}
 }
