@@ -569,16 +569,16 @@ namespace Zaplati.ZPClasses
         protected override void ObrabotiDanni()
         {
             base.ObrabotiDanni();
-            DateTime rnb;
+            DateTime nachaloParvBoln;
             // The primary start must parse and must not be after the item's start. DialogResult
             // None keeps the form open.
-            if (!DateTime.TryParse(this.textBox1.Text, out rnb) || rnb > this.danniOts.otData)
+            if (!DateTime.TryParse(this.textBox1.Text, out nachaloParvBoln) || nachaloParvBoln > this.danniOts.otData)
             {
                 MessageBox.Show(form, "Невалидна дата за начало на първичен болничен!", form.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.form.DialogResult = DialogResult.None; this.textBox1.Focus();
                 return;
             }
-            this.danniOts.nachaloParvBoln = rnb;
+            this.danniOts.nachaloParvBoln = nachaloParvBoln;
             Int32 vl;
             Single sngVal;
             // This condition must stay the same as the one in InitDialog that shows the
