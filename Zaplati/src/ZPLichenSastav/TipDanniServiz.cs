@@ -23,17 +23,17 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.десетичен:
 				case TipDanni.сума:
 				case TipDanni.процент:
-					decimal der = 0;
+					decimal dec = 0;
 					// A comma is replaced by a dot before parsing, so "12,5" becomes 12.5 as a
 					// сума and is stored back as "12.50". The parse uses the invariant
 					// culture.
-					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out der)){
+					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out dec)){
 						if(eTip == TipDanni.сума)
-							val = der.ToString("0.00");
+							val = dec.ToString("0.00");
 						else if(eTip == TipDanni.процент)
-							val = der.ToString("0.000");
+							val = dec.ToString("0.000");
 						else
-              val = der.ToString();
+              val = dec.ToString();
 						return true;
 					}
 					else
@@ -44,20 +44,20 @@ namespace Zaplati.ZPLichenSastav
 					return true;
 				case TipDanni.код:
 				case TipDanni.целочислен:
-					int brt = 0;
-					if(Int32.TryParse(val, out brt))
+					int cislo = 0;
+					if(Int32.TryParse(val, out cislo))
 						return true;
 					else
 						return false;
 				case TipDanni.дата:
           if (val == "") return true;
-					DateTime tim = DateTime.Today;
-					if (DateTime.TryParse(val, out tim)) {
+					DateTime dt = DateTime.Today;
+					if (DateTime.TryParse(val, out dt)) {
               // The three sentinel dates are shown as an empty field.
-              if (tim == Konstanti.EndDate || tim == Konstanti.NullDateNazUvo || tim == Konstanti.NullDate)
+              if (dt == Konstanti.EndDate || dt == Konstanti.NullDateNazUvo || dt == Konstanti.NullDate)
                   val = "";
               else
-                val = tim.ToString("dd.MM.yyyyг.");
+                val = dt.ToString("dd.MM.yyyyг.");
 						  return true;
 					}
           else
@@ -100,9 +100,9 @@ namespace Zaplati.ZPLichenSastav
 				case TipDanni.десетичен:
 				case TipDanni.сума:
 				case TipDanni.процент:
-					decimal der = 0;
-					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out der))
-						return der;
+					decimal dec = 0;
+					if(Decimal.TryParse(val.Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out dec))
+						return dec;
 					else
 						return null;
 				case TipDanni.маска:
@@ -110,9 +110,9 @@ namespace Zaplati.ZPLichenSastav
 					return val;
 				case TipDanni.код:
 				case TipDanni.целочислен:
-					int brt = 0;
-					if(Int32.TryParse(val, out brt))
-						return brt;
+					int cislo = 0;
+					if(Int32.TryParse(val, out cislo))
+						return cislo;
 					else
 						return null;
 				case TipDanni.дата:
@@ -122,10 +122,10 @@ namespace Zaplati.ZPLichenSastav
 					// Unlike the ref overload, dates are parsed with the Bulgarian date format
 					// instead of the current culture.
 					DateTimeFormatInfo defFormat = new System.Globalization.CultureInfo("bg-BG").DateTimeFormat;
-					DateTime tim = new DateTime();
+					DateTime dt = new DateTime();
 					
-					if(DateTime.TryParse(val, defFormat, System.Globalization.DateTimeStyles.None, out tim))
-						return tim;
+					if(DateTime.TryParse(val, defFormat, System.Globalization.DateTimeStyles.None, out dt))
+						return dt;
 					else
 						return null;
 				case TipDanni.стаж:
