@@ -800,13 +800,13 @@ namespace Zaplati.ZPClasses
                  Konstanti.NullDate.ToString("MM-dd-yyyy"), clSchet.kadID, dRabMesec.ToString("MM-dd-yyyy"), clSchet.promBazi.izvajdaneKorekcii ? 2 : 0);
              try
              {
-                 SqlDataReader drdr = comm.ExecuteReader();
+                 SqlDataReader dr = comm.ExecuteReader();
                  int kod = 0;
-                 while (drdr.Read())
+                 while (dr.Read())
                  {
-                     kod = (int)drdr[0];
+                     kod = (int)dr[0];
 
-                     switch ((int)drdr[1])
+                     switch ((int)dr[1])
                      {
                          case 11:
                              Tip11 T11 = new Tip11(kod, this);
@@ -934,7 +934,7 @@ namespace Zaplati.ZPClasses
                              break;
                      }
                  }
-                 drdr.Close();
+                 dr.Close();
              }
              catch (Exception r)
              {
