@@ -463,25 +463,25 @@ namespace Zaplati.ZPClasses
             try
             {
                 connZap.Open();
-                SqlDataReader rdrr = cmdZap.ExecuteReader();
+                SqlDataReader rdr = cmdZap.ExecuteReader();
                 fSumaPero = 0;
                 iDniPero = 0;
-                while (rdrr.Read())
+                while (rdr.Read())
                 {
                     // Rows come ordered by date2, so periods load in start order. The first date
                     // is always 1753-01-01 for this type.
-                    DanniOtsastvie dtOs = new DanniOtsastvie(Konstanti.NullDate, (DateTime)rdrr[1], (DateTime)rdrr[2]);
-                    dtOs.otsID = (long)rdrr[0];
-                    dtOs.smqtaneSuma222 = ((int)rdrr[3] == 1);
+                    DanniOtsastvie dtOs = new DanniOtsastvie(Konstanti.NullDate, (DateTime)rdr[1], (DateTime)rdr[2]);
+                    dtOs.otsID = (long)rdr[0];
+                    dtOs.smqtaneSuma222 = ((int)rdr[3] == 1);
                     // double1 is turned into a decimal through its string form.
-                    dtOs.suma222 = decimal.Parse(rdrr[4].ToString());
+                    dtOs.suma222 = decimal.Parse(rdr[4].ToString());
                     // The stored sum and days (double4, int4) are used only when the month's sums
                     // are approved and double4 is not null. Only these rows feed fSumaPero and
                     // iDniPero.
-                    if (this.csSchet.prikliucheniSumi && !rdrr.IsDBNull(5))
+                    if (this.csSchet.prikliucheniSumi && !rdr.IsDBNull(5))
                     {
-                        dtOs.suma = (decimal)rdrr[5];
-                        dtOs.dniMes = (int)rdrr[6];
+                        dtOs.suma = (decimal)rdr[5];
+                        dtOs.dniMes = (int)rdr[6];
                         fSumaPero += dtOs.suma;
                         iDniPero += dtOs.dniMes;
                     }
