@@ -192,21 +192,21 @@ namespace Zaplati.ZPClasses
         }
 
         // Before 2001 the tax base is the taxable sum less allowed expenses. From 2001 on it is
-        // csSchet.danOsnova. Example with a taxable sum of 1000, expenses 10% and tax 10%: paem =
-        // 100, tax = (1000 - 100) * 10 / 100 = 90.00.
+        // csSchet.danOsnova. Example with a taxable sum of 1000, expenses 10% and tax 10%:
+        // sumaRazhodi = 100, tax = (1000 - 100) * 10 / 100 = 90.00.
         protected override decimal SmetniSuma()
         {
             base.SmetniSuma();
 
             // The expense amount is added to fNamalqvaneOblS on every call, so each recomputation
             // adds it again to the sheet's running reduction.
-            decimal paem = csSchet.oblagaemaSuma * fPriznatiRazhodi / 100;
-            csSchet.fNamalqvaneOblS += paem;
+            decimal sumaRazhodi = csSchet.oblagaemaSuma * fPriznatiRazhodi / 100;
+            csSchet.fNamalqvaneOblS += sumaRazhodi;
 
-            // Months before 2001-01-01 use the older base. Later months ignore paem in the result,
-            // though it is still added to the sheet above.
+            // Months before 2001-01-01 use the older base. Later months ignore sumaRazhodi in
+            // the result, though it is still added to the sheet above.
             if (csSchet.rabMesec < new DateTime(2001, 1, 1))
-                return Math.Round((csSchet.oblagaemaSuma - paem) * fDodProcent / 100, 2, MidpointRounding.AwayFromZero);
+                return Math.Round((csSchet.oblagaemaSuma - sumaRazhodi) * fDodProcent / 100, 2, MidpointRounding.AwayFromZero);
             else
                 return Math.Round((csSchet.danOsnova) * fDodProcent / 100, 2, MidpointRounding.AwayFromZero);
         }
@@ -428,13 +428,13 @@ namespace Zaplati.ZPClasses
         {
             get
             {
-                decimal paem = csSchet.oblagaemaSuma * fPriznatiRazhodi / 100;
+                decimal sumaRazhodi = csSchet.oblagaemaSuma * fPriznatiRazhodi / 100;
                 switch (index)
                 {
                     // The pre-2001 base here matches the base used in SmetniSuma, so the column
                     // shows what the percentage was applied to.
                     case 0: if (csSchet.rabMesec < new DateTime(2001, 1, 1))
-                                return Math.Round((csSchet.oblagaemaSuma ) - paem, 2, MidpointRounding.AwayFromZero);
+                                return Math.Round((csSchet.oblagaemaSuma ) - sumaRazhodi, 2, MidpointRounding.AwayFromZero);
                             else
                                 return Math.Round(csSchet.danOsnova, 2, MidpointRounding.AwayFromZero);
                     case 1: return fDodProcent;
