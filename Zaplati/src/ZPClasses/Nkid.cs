@@ -28,18 +28,18 @@ namespace Zaplati.ZPClasses
             sTip = "nkid";
 
             SqlConnection Konekcija = new SqlConnection(Global.strMainConn);
-            SqlCommand Temp = new SqlCommand();
+            SqlCommand comm = new SqlCommand();
 
-            Temp.Connection=Konekcija;
+            comm.Connection=Konekcija;
 
-            Temp.CommandText="select nkid_ime from nkid where nkid_kod = @kod and nk_godina = @godina";
-            Temp.Parameters.AddWithValue("@kod", sKod ?? "");
-            Temp.Parameters.AddWithValue("@godina", iGodina);
+            comm.CommandText="select nkid_ime from nkid where nkid_kod = @kod and nk_godina = @godina";
+            comm.Parameters.AddWithValue("@kod", sKod ?? "");
+            comm.Parameters.AddWithValue("@godina", iGodina);
 
             try
             {
                 Konekcija.Open();
-                object imePom = Temp.ExecuteScalar();
+                object imePom = comm.ExecuteScalar();
 
                 if (imePom != null)
                 {
@@ -171,30 +171,30 @@ namespace Zaplati.ZPClasses
                 return ObnoviDB(trans);
             }
             // Column order must match the table: code, name, year.
-            SqlCommand Temp = new SqlCommand("insert into nkid values(@kod, @ime, @godina)");
-            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
-            Temp.Parameters.AddWithValue("@ime", this.sIme ?? "");
-            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+            SqlCommand comm = new SqlCommand("insert into nkid values(@kod, @ime, @godina)");
+            comm.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            comm.Parameters.AddWithValue("@ime", this.sIme ?? "");
+            comm.Parameters.AddWithValue("@godina", this.iGodina);
             // Without a transaction the command gets its own connection and closes it in finally;
             // with one, the caller's connection is used and left open for the caller to commit or
             // roll back.
             if (trans == null)
             {
-                Temp.Connection = new SqlConnection(Global.strMainConn);
+                comm.Connection = new SqlConnection(Global.strMainConn);
             }
             else
             {
-                Temp.Transaction = trans;
-                Temp.Connection = trans.Connection;
+                comm.Transaction = trans;
+                comm.Connection = trans.Connection;
             }
 
             try
             {
-                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                if (comm.Connection.State == System.Data.ConnectionState.Closed)
                 {
-                    Temp.Connection.Open();
+                    comm.Connection.Open();
                 }
-                Temp.ExecuteNonQuery();
+                comm.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -205,7 +205,7 @@ namespace Zaplati.ZPClasses
             {
                 if (trans == null)
                 {
-                    Temp.Connection.Close();
+                    comm.Connection.Close();
                 }
             }
             return true;
@@ -217,26 +217,26 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public bool IztriiDB(SqlTransaction trans)
         {
-            SqlCommand Temp = new SqlCommand("delete from nkid where nkid_kod = @kod"
+            SqlCommand comm = new SqlCommand("delete from nkid where nkid_kod = @kod"
                                              + " and nk_godina = @godina");
-            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
-            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+            comm.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            comm.Parameters.AddWithValue("@godina", this.iGodina);
             if (trans == null)
             {
-                Temp.Connection = new SqlConnection(Global.strMainConn);
+                comm.Connection = new SqlConnection(Global.strMainConn);
             }
             else
             {
-                Temp.Transaction = trans;
-                Temp.Connection = trans.Connection;
+                comm.Transaction = trans;
+                comm.Connection = trans.Connection;
             }
             try
             {
-                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                if (comm.Connection.State == System.Data.ConnectionState.Closed)
                 {
-                    Temp.Connection.Open();
+                    comm.Connection.Open();
                 }
-                Temp.ExecuteNonQuery();
+                comm.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -247,7 +247,7 @@ namespace Zaplati.ZPClasses
             {
                 if (trans == null)
                 {
-                    Temp.Connection.Close();
+                    comm.Connection.Close();
                 }
             }
             return true;
@@ -260,29 +260,29 @@ namespace Zaplati.ZPClasses
         /// </summary>
         public bool ObnoviDB(SqlTransaction trans)
         {
-            SqlCommand Temp = new SqlCommand();
+            SqlCommand comm = new SqlCommand();
             if (trans == null)
             {
-                Temp.Connection = new SqlConnection(Global.strMainConn);
+                comm.Connection = new SqlConnection(Global.strMainConn);
             }
             else
             {
-                Temp.Transaction = trans;
-                Temp.Connection = trans.Connection;
+                comm.Transaction = trans;
+                comm.Connection = trans.Connection;
             }
-            Temp.CommandText = "update nkid set nkid_ime = @ime" + " where nkid_kod = @kod"
+            comm.CommandText = "update nkid set nkid_ime = @ime" + " where nkid_kod = @kod"
                                + " and nk_godina = @godina";
-            Temp.Parameters.AddWithValue("@ime", this.sIme ?? "");
-            Temp.Parameters.AddWithValue("@kod", this.sKod ?? "");
-            Temp.Parameters.AddWithValue("@godina", this.iGodina);
+            comm.Parameters.AddWithValue("@ime", this.sIme ?? "");
+            comm.Parameters.AddWithValue("@kod", this.sKod ?? "");
+            comm.Parameters.AddWithValue("@godina", this.iGodina);
 
             try
             {
-                if (Temp.Connection.State == System.Data.ConnectionState.Closed)
+                if (comm.Connection.State == System.Data.ConnectionState.Closed)
                 {
-                    Temp.Connection.Open();
+                    comm.Connection.Open();
                 }
-                Temp.ExecuteNonQuery();
+                comm.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -293,7 +293,7 @@ namespace Zaplati.ZPClasses
             {
                 if (trans == null)
                 {
-                    Temp.Connection.Close();
+                    comm.Connection.Close();
                 }
             }
             return true;
