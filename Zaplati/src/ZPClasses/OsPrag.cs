@@ -363,7 +363,7 @@ namespace Zaplati.ZPClasses
             };
             // The month's last day, which is 30 or 31 and 28 or 29 in February. Only the year and
             // month of mes matter.
-            DateTime after = new DateTime(mes.Year, mes.Month, DateTime.DaysInMonth(mes.Year, mes.Month));
+            DateTime kraiMesec = new DateTime(mes.Year, mes.Month, DateTime.DaysInMonth(mes.Year, mes.Month));
             try
             {
                 conn.Open();
@@ -371,7 +371,7 @@ namespace Zaplati.ZPClasses
                 // up to month end, the threshold in force in the month.
                 comm.CommandText = "select kv_grupa_nom, oid_kod, prag_min_osd, prag_data_ot from pragove p where oid_kod = @oid and prag_data_ot in ( select max(p2.prag_data_ot) from pragove p2 where p2.oid_kod = p.oid_kod and p2.kv_grupa_nom = p.kv_grupa_nom and prag_data_ot <= @after)";
                 comm.Parameters.AddWithValue("@oid", oid_kod);
-                comm.Parameters.AddWithValue("@after", after);
+                comm.Parameters.AddWithValue("@after", kraiMesec);
                 SqlDataReader rdr = comm.ExecuteReader();
                 while (rdr.Read())
                 {
