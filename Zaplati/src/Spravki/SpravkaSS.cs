@@ -158,7 +158,7 @@ namespace Zaplati.Spravki
             KadriPoRedCollection kadri = (KadriPoRedCollection)param[0];
             int kad = 0;
             PrintSettings.CalcDefLinesPerPage();
-            StariSumiCollection suli;
+            StariSumiCollection ssc;
             decimal[] pos;
             decimal[] obsto = new decimal[IndicesCnt()];
             decimal col;
@@ -176,7 +176,7 @@ namespace Zaplati.Spravki
                 worker.ReportProgress((int)((float)(i + 1) / kadri.Count * 100f), kadri[i]);
                 Application.DoEvents();
 
-                suli = new StariSumiCollection(kadri[i].kadID);
+                ssc = new StariSumiCollection(kadri[i].kadID);
                 pos = new decimal[IndicesCnt()];
                 col = 0;
 
@@ -202,9 +202,9 @@ namespace Zaplati.Spravki
                         // Month rows are 0-based, so month M reads row M-1. For fields where
                         // Sumira13Red is true, January also adds row 12 of the previous year, a
                         // thirteenth row past December, when that year exists.
-                        col = suli[dat.Year][dat.Month - 1][(StariSumiPole)Index(j)];
-                        if (dat.Month == 1 && StariSumiRed.Sumira13Red((StariSumiPole)Index(j)) && suli[dat.Year - 1] != null)
-                            col += suli[dat.Year - 1][12][(StariSumiPole)Index(j)];
+                        col = ssc[dat.Year][dat.Month - 1][(StariSumiPole)Index(j)];
+                        if (dat.Month == 1 && StariSumiRed.Sumira13Red((StariSumiPole)Index(j)) && ssc[dat.Year - 1] != null)
+                            col += ssc[dat.Year - 1][12][(StariSumiPole)Index(j)];
                         if (!bObsto) file.Write("{0,14:F2}", col);
                         pos[j] += col;
                     }
