@@ -132,25 +132,25 @@ namespace Zaplati.Spravki
             System.IO.StreamWriter file = new System.IO.StreamWriter("OsRef.ref", false,
                 System.Text.Encoding.GetEncoding(1251));
 
-            string img = "Справка 'Стари суми'";
-            file.WriteLine(img);
-            for (int i = 0; i < img.Length; i++) file.Write('=');
+            string zaglavie = "Справка 'Стари суми'";
+            file.WriteLine(zaglavie);
+            for (int i = 0; i < zaglavie.Length; i++) file.Write('=');
             if (datOt == datDo)
                 file.WriteLine("\r\nЗа м. " + datOt.ToString("MMM, yyyyг."));
             else
                 file.WriteLine("\r\nЗа периода " + datOt.ToString("MMM, yyyyг.") + " - " +
                     datDo.ToString("MMM, yyyyг."));
             file.WriteLine("\r\n" + Podelenie.ImePodelenie((string)param[4], Global.rabMesec, true));
-            img = Antetka(bObsto);
+            zaglavie = Antetka(bObsto);
             int razmer = 0;
             if (bObsto)
             {
                 // The rule width is the length of the first header line only, not the whole
                 // three-line header.
-                razmer = (img.IndexOf("\r\n") >= 0 ? img.Remove(img.IndexOf("\r\n")).Length : img.Length);
+                razmer = (zaglavie.IndexOf("\r\n") >= 0 ? zaglavie.Remove(zaglavie.IndexOf("\r\n")).Length : zaglavie.Length);
                 for (int i = 0; i < razmer; i++) file.Write('_');
                 file.WriteLine("\r\n");
-                file.WriteLine(img);
+                file.WriteLine(zaglavie);
                 for (int i = 0; i < razmer; i++) file.Write('_');
                 file.WriteLine();
             }
@@ -182,13 +182,13 @@ namespace Zaplati.Spravki
 
                 if (!bObsto)
                 {
-                    img = Antetka(bObsto);
-                    razmer = (img.IndexOf("\r\n") >= 0 ?
-                        img.Remove(img.IndexOf("\r\n")).Length : img.Length);
+                    zaglavie = Antetka(bObsto);
+                    razmer = (zaglavie.IndexOf("\r\n") >= 0 ?
+                        zaglavie.Remove(zaglavie.IndexOf("\r\n")).Length : zaglavie.Length);
                     file.WriteLine("\r\n{0,4}. {1}, сл.No: {2}", i + 1, kadri[i].ime, kadri[i].kadSlNo);
                     for (int j = 0; j < razmer; j++) file.Write('_');
                     file.WriteLine();
-                    file.WriteLine(img);
+                    file.WriteLine(zaglavie);
                     for (int j = 0; j < razmer; j++) file.Write('_');
                     file.WriteLine();
                 }
