@@ -286,7 +286,7 @@ namespace Zaplati.Spravki
             string[] poleta = new StariSumiRed().poleta;
             
             int ix, sp;
-            string image, left;
+            string chast, left;
             for(int i = 0; i < IndicesCnt(); i++)
             {
                 ix = Index(i);
@@ -297,40 +297,40 @@ namespace Zaplati.Spravki
                 if (poleta[ix].Length >= 14 &&
                     (sp = poleta[ix].Substring(0, 13).LastIndexOf(' ')) >= 0)
                 {
-                    image = poleta[ix].Remove(sp);
+                    chast = poleta[ix].Remove(sp);
                     // The padding centres the text. For a 9-character piece, left is (14-9)/2 = 2
                     // spaces and the right padding is 14-9-2 = 3.
-                    left = string.Format("{0," + (14 - image.Length) / 2 + "}", "");
-                    ret += left + image + string.Format("{0," + (14 - image.Length - left.Length) + "}", "");
+                    left = string.Format("{0," + (14 - chast.Length) / 2 + "}", "");
+                    ret += left + chast + string.Format("{0," + (14 - chast.Length - left.Length) + "}", "");
                     int j = poleta[ix].Substring(sp,
                         13 + sp > poleta[ix].Length ? poleta[ix].Length - sp : 13).LastIndexOf(' ');
                     if (j > 0)
                     {
-                        image = poleta[ix].Substring(sp).Remove(j);
-                        left = string.Format("{0," + (14 - image.Length) / 2 + "}", "");
-                        red1 += left + image + string.Format("{0," + (14 - image.Length - left.Length) + "}", "");
+                        chast = poleta[ix].Substring(sp).Remove(j);
+                        left = string.Format("{0," + (14 - chast.Length) / 2 + "}", "");
+                        red1 += left + chast + string.Format("{0," + (14 - chast.Length - left.Length) + "}", "");
                     }
                     else
                     {
                         // With no further space, the rest of the name, cut to 13 characters, goes
                         // on the second line and the third line stays blank.
-                        image = (poleta[ix].Substring(sp).Length > 13 ?
+                        chast = (poleta[ix].Substring(sp).Length > 13 ?
                             poleta[ix].Substring(sp).Remove(13) : poleta[ix].Substring(sp));
-                        left = string.Format("{0," + (14 - image.Length) / 2 + "}", "");
-                        red1 += left + image + string.Format("{0," + (14 - image.Length - left.Length) + "}", "");
+                        left = string.Format("{0," + (14 - chast.Length) / 2 + "}", "");
+                        red1 += left + chast + string.Format("{0," + (14 - chast.Length - left.Length) + "}", "");
                         red2 += string.Format("{0,14}", "");
                         continue;
                     }
-                    image = (poleta[ix].Substring(sp + j).Length > 13 ?
+                    chast = (poleta[ix].Substring(sp + j).Length > 13 ?
                         poleta[ix].Substring(sp + j).Remove(13) : poleta[ix].Substring(sp + j));
-                    left = string.Format("{0," + (14 - image.Length) / 2 + "}", "");
-                    red2 += left + image + string.Format("{0," + (14 - image.Length - left.Length) + "}", "");
+                    left = string.Format("{0," + (14 - chast.Length) / 2 + "}", "");
+                    red2 += left + chast + string.Format("{0," + (14 - chast.Length - left.Length) + "}", "");
                 }
                 else
                 {
-                    image = poleta[ix].Length > 13 ? poleta[ix].Remove(13) : poleta[ix];
-                    left = string.Format("{0," + (14 - image.Length) / 2 + "}", "");
-                    ret += left + image + string.Format("{0," + (14 - image.Length - left.Length) + "}", "");
+                    chast = poleta[ix].Length > 13 ? poleta[ix].Remove(13) : poleta[ix];
+                    left = string.Format("{0," + (14 - chast.Length) / 2 + "}", "");
+                    ret += left + chast + string.Format("{0," + (14 - chast.Length - left.Length) + "}", "");
                     red1 += string.Format("{0,14}", "");
                     red2 += string.Format("{0,14}", "");
                 }
