@@ -377,12 +377,12 @@ namespace Zaplati.Spravki
 					danni.sumaRezerva = Math.Round(sumaOtp * danni.dniRezerva, 2, MidpointRounding.AwayFromZero);
 					// The cast truncates: 20 days in month 7 gives 11.67, counted as 11. With 4
 					// days used in month 6, 10 - 4 = 6 days.
-					int neniznMini = (int)rezGod - lSPlatenOtpusk.izpolzvan;
+					int neizpolzvaniDni = (int)rezGod - lSPlatenOtpusk.izpolzvan;
 					// If leave used already covers what has accrued, the unused days and amount
 					// stay 0.
-					if (neniznMini > 0)
+					if (neizpolzvaniDni > 0)
 					{
-						danni.dniNPO = neniznMini;
+						danni.dniNPO = neizpolzvaniDni;
 						danni.sumaNPO = Math.Round(sumaOtp * danni.dniNPO, 2, MidpointRounding.AwayFromZero);
 					}
 					resultats.Add(kprc[i].kadID, danni);
