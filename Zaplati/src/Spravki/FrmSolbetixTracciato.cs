@@ -335,8 +335,8 @@ namespace Zaplati.Spravki
                         imaOstatakDni = ostavastiDniMG.Sum();
                         LSPlatenOtpusk plaOtp = new LSPlatenOtpusk(kad, Global.rabMesec.Year);
                         double polPoPoln = plaOtp.polagast / 12d;
-                        double natPoPoln = polPoPoln * Global.rabMesec.Month;
-                        imaOstatakDni += (int)Math.Round(Math.Max(natPoPoln - plaOtp.izpolzvan, 0d), 0, MidpointRounding.AwayFromZero);
+                        double natrupanDoMesec = polPoPoln * Global.rabMesec.Month;
+                        imaOstatakDni += (int)Math.Round(Math.Max(natrupanDoMesec - plaOtp.izpolzvan, 0d), 0, MidpointRounding.AwayFromZero);
                         swFile.Write("{0};{1};{2};{3};{4};{5};{6};",
                             "", (int)(kad[0].prodRabDen / kad.palenRabDen * 100)
                         , "D", kad.LS[poleMestorabota.kod, poleMestorabota.karton].stoinosti[0], imaOstatakDni, "", ""
