@@ -442,7 +442,7 @@ namespace Zaplati.Spravki
 
 			// These two settings are forced to "False" and "1" for this run. They are restored and
 			// saved in finally, even after an error or a cancel.
-			string excvar = Global.appSettings.configuration.AppSettings.Settings[ "ParalelnoIzch" ].Value;
+			string paralelnoIzch = Global.appSettings.configuration.AppSettings.Settings[ "ParalelnoIzch" ].Value;
 			string broinishka = Global.appSettings.configuration.AppSettings.Settings[ "BroiNishki" ].Value;
 			
 			FrmInfoEkran ie;
@@ -476,7 +476,7 @@ namespace Zaplati.Spravki
 			}
 			finally
 			{
-				Global.appSettings.configuration.AppSettings.Settings[ "ParalelnoIzch" ].Value = excvar;
+				Global.appSettings.configuration.AppSettings.Settings[ "ParalelnoIzch" ].Value = paralelnoIzch;
 				Global.appSettings.configuration.AppSettings.Settings[ "BroiNishki" ].Value = broinishka;
 				Global.appSettings.configuration.Save();
 			}
