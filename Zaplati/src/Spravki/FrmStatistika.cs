@@ -739,7 +739,7 @@ namespace Zaplati.Spravki
 
                 // Hire and dismissal dates are taken as of the last day of the month.
                 // DateTime.MinValue means the person has no such date.
-                DateTime napusna = kadarCol.nuCollection.GetDateNaz(new DateTime(currMes.Year, currMes.Month, DateTime.DaysInMonth(currMes.Year, currMes.Month)));
+                DateTime naznachena = kadarCol.nuCollection.GetDateNaz(new DateTime(currMes.Year, currMes.Month, DateTime.DaysInMonth(currMes.Year, currMes.Month)));
                 DateTime uvolnena = kadarCol.nuCollection.GetDateUvo(new DateTime(currMes.Year, currMes.Month, DateTime.DaysInMonth(currMes.Year, currMes.Month)));
 
                 Schetovodna schetovodna = null;
@@ -803,9 +803,9 @@ namespace Zaplati.Spravki
 
                 // Counted at the start of the month: hired before the 1st and not dismissed before
                 // the 1st.
-                if (napusna < currMes)
+                if (naznachena < currMes)
                 {
-                    if (napusna != DateTime.MinValue)
+                    if (naznachena != DateTime.MinValue)
                     {
                         if (((uvolnena == DateTime.MinValue) || (uvolnena >= currMes)))
                         { 
@@ -816,7 +816,7 @@ namespace Zaplati.Spravki
                 
 
                 //Pristigasht choveci
-                if ((napusna.Month == currMes.Month) && (napusna.Year == currMes.Year))
+                if ((naznachena.Month == currMes.Month) && (naznachena.Year == currMes.Year))
                 {
                     danniMes.prieti[voTable]++;
                 }
@@ -833,7 +833,7 @@ namespace Zaplati.Spravki
                 // full-day hours set) whose base pay equals min_zap.
                 if (uvolnena == DateTime.MinValue)
                 {
-                    if (napusna != DateTime.MinValue)
+                    if (naznachena != DateTime.MinValue)
                     {
                         danniMes.kraiMesec[0, voTable]++;
                         if ((kadarCol[0].prodRabDen < kadarCol.palenRabDen))
@@ -870,12 +870,12 @@ namespace Zaplati.Spravki
                         continue;
                     }
 
-                    if (napusna >= currMes.AddMonths(1))
+                    if (naznachena >= currMes.AddMonths(1))
                     {
                         continue;
                     }
 
-                    if (napusna == DateTime.MinValue)
+                    if (naznachena == DateTime.MinValue)
                     {
                         continue;
                     }
