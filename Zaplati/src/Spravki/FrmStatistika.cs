@@ -1300,7 +1300,7 @@ namespace Zaplati.Spravki
 
                 NazUvoPeriodCollection nuPeriodi = new NazUvoPeriodCollection(kad.kadID);
                 DateTime mesecEnd = new DateTime(currMes.Year, currMes.Month, DateTime.DaysInMonth(currMes.Year, currMes.Month));
-                DateTime napusna = nuPeriodi.GetDateNaz(mesecEnd);
+                DateTime naznachena = nuPeriodi.GetDateNaz(mesecEnd);
                 DateTime uvolnena = nuPeriodi.GetDateUvo(mesecEnd);
 
                 // Skipped when dismissed before the month, but only for a real dismissal date
@@ -1308,7 +1308,7 @@ namespace Zaplati.Spravki
                 if ((uvolnena < currMes) && (uvolnena > Konstanti.NullDate))
                     continue;
 
-                if (napusna > mesecEnd)
+                if (naznachena > mesecEnd)
                     continue;
 
                 decimal sred = 0;
@@ -1402,15 +1402,15 @@ namespace Zaplati.Spravki
                 }
 
                 // dvijenie
-                if ((currMes.Month == 1) && (napusna < currMes))
+                if ((currMes.Month == 1) && (naznachena < currMes))
                 {
-                    if (napusna != DateTime.MinValue)
+                    if (naznachena != DateTime.MinValue)
                     {
                         danniMes.dvijenie[0]++;
                     }
                 }
 
-                if ((napusna.Month == currMes.Month) && (napusna.Year == currMes.Year))
+                if ((naznachena.Month == currMes.Month) && (naznachena.Year == currMes.Year))
                 {
                     danniMes.dvijenie[1]++;
                     // dvijenie[2] counts hires with no prior service (days, months and years all
@@ -1430,7 +1430,7 @@ namespace Zaplati.Spravki
                 {
                     // Counted at year end when never dismissed, or when the last dismissal is
                     // older than the current hire.
-                    if ((uvolnena == DateTime.MinValue) || (uvolnena < napusna))
+                    if ((uvolnena == DateTime.MinValue) || (uvolnena < naznachena))
                     {
                         danniMes.dvijenie[4]++;
                     }
