@@ -970,7 +970,7 @@ namespace Zaplati.Spravki
 
                 //SUMI
                 // Osnovna zaplata
-                decimal nap = schetovodna.SumaPoTip(TIP_PERO.t01_OZ1_TYPE) +
+                decimal osn = schetovodna.SumaPoTip(TIP_PERO.t01_OZ1_TYPE) +
                     schetovodna.SumaPoTip(TIP_PERO.t02_OZ2_TYPE) +
                     schetovodna.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP) +
                     schetovodna.SumaPoTip(TIP_PERO.NESASTESTVUVAST_TIP);
@@ -985,9 +985,9 @@ namespace Zaplati.Spravki
                 decimal dov = schetovodna.SumaSumator(sumDoplDop, sumDoplDop.kod, false, true);
 
                 // Suma za vsichki zaplati
-                decimal all = nap + pre + plo + dov;
+                decimal all = osn + pre + plo + dov;
 
-                danniMes.osn_zap[voTable] += nap;
+                danniMes.osn_zap[voTable] += osn;
                 danniMes.premii[voTable] += pre;
                 danniMes.platen_otp[voTable] += plo;
                 danniMes.dop_vazn[voTable] += dov;
