@@ -462,7 +462,7 @@ namespace Zaplati.Spravki
                         }
 
                         int brojPoRaboteni = 0;
-                        int brojPoRabotenm = 0;
+                        int brojPoRaboteniVPerioda = 0;
                         // The string has one entry per day separated by ';', where index i is day
                         // i+1. Empty, "x", "114" and "116" entries are not counted. The first
                         // counter covers the whole month, the second only dateFrom..dateTo.
@@ -474,7 +474,7 @@ namespace Zaplati.Spravki
                                 brojPoRaboteni++;
                                 if (i + 1 >= dateFrom && i + 1 <= dateTo)
                                 {
-                                    brojPoRabotenm++;
+                                    brojPoRaboteniVPerioda++;
                                 }
                             }
                         }
@@ -491,7 +491,7 @@ namespace Zaplati.Spravki
 
                         // koe is the share of the month's counted days that fall inside the row.
                         // Example: 10 of 20 gives 0.5 × osd.
-                        decimal koe = brojPoRaboteni > 0 ? (decimal)brojPoRabotenm / (decimal)brojPoRaboteni : 0;
+                        decimal koe = brojPoRaboteni > 0 ? (decimal)brojPoRaboteniVPerioda / (decimal)brojPoRaboteni : 0;
                         totalMesec += tekOsnBol;
                         totalMesec += kad.stariSumi[dt.Year][dt.Month - 1].osd * koe;
                         // The month's income is capped at maxOsd from the first accounting record.
