@@ -78,18 +78,18 @@ namespace Zaplati.Spravki
                     return;
                 }
 
-                using (StreamWriter File = new StreamWriter(FrmForma76.sprFN, false, Encoding.GetEncoding(1251)))
+                using (StreamWriter sw = new StreamWriter(FrmForma76.sprFN, false, Encoding.GetEncoding(1251)))
                 {
-                    File.WriteLine("ПРИСЪСТВЕН ЛИСТ ЗА м." + Global.rabMesec.ToString("MMM, yyyy") + " г.");
-                    File.WriteLine("\r\n" + Podelenie.ImePodelenie(zv, Global.rabMesec, true) + "\r\n");
+                    sw.WriteLine("ПРИСЪСТВЕН ЛИСТ ЗА м." + Global.rabMesec.ToString("MMM, yyyy") + " г.");
+                    sw.WriteLine("\r\n" + Podelenie.ImePodelenie(zv, Global.rabMesec, true) + "\r\n");
 
-                    File.WriteLine("Легенда: Н - НЕРАБОТЕН ДЕН; ОП - ПЛАТЕН ОТПУСК;");
-                    File.WriteLine("         ОМ - ОТПУСК ПО МАЙЧИНСТВО; ОБ - ОТПУСК ПО БОЛЕСТ; ОН - НЕПЛАТЕН ОТПУСК");
-                    File.WriteLine("         ОЧ - ОТРАБОТЕНИ ЧАСОВЕ; ИТ - ЧАСОВЕ ИЗВ. ТРУД; НТ - ЧАСОВЕ НОЩЕН ТРУД.\r\n");
+                    sw.WriteLine("Легенда: Н - НЕРАБОТЕН ДЕН; ОП - ПЛАТЕН ОТПУСК;");
+                    sw.WriteLine("         ОМ - ОТПУСК ПО МАЙЧИНСТВО; ОБ - ОТПУСК ПО БОЛЕСТ; ОН - НЕПЛАТЕН ОТПУСК");
+                    sw.WriteLine("         ОЧ - ОТРАБОТЕНИ ЧАСОВЕ; ИТ - ЧАСОВЕ ИЗВ. ТРУД; НТ - ЧАСОВЕ НОЩЕН ТРУД.\r\n");
 
                     Grafik g = new Grafik(Global.rabMesec);
                     int rabDni = g.rabDni;
-                    File.WriteLine("Брой работни дни - {0}\r\n", rabDni.ToString("00"));
+                    sw.WriteLine("Брой работни дни - {0}\r\n", rabDni.ToString("00"));
 
                     string header = string.Format("  № |{0}|{1}|",
                         Zaplati.ZPGlobal.ObstiFunkcii.CenterText("Сл. №", 12), Zaplati.ZPGlobal.ObstiFunkcii.CenterText("Име", 35));
@@ -111,11 +111,11 @@ namespace Zaplati.Spravki
                     float izvChasSum = 0f;
                     float nocnoChasSum = 0f;
 
-                    File.WriteLine(header);
+                    sw.WriteLine(header);
                     // The underline matches the header length exactly.
                     for (int i = 0; i < header.Length; i++)
-                        File.Write("_");
-                    File.WriteLine();
+                        sw.Write("_");
+                    sw.WriteLine();
 
                     int nomer = 1;
                     for (int i = 0; i < zveno.Count; i++)
@@ -252,10 +252,10 @@ namespace Zaplati.Spravki
                             otrabotenoKadur.ToString("00"), platenOtpKad.ToString("00"), otpKadMag.ToString("00"),
                             osOtpKad.ToString("00"), neplatenOtpKad.ToString("00"), nerabotnoKadur.ToString("00"),
                             otrabotenChasovKad.ToString("000.00"), rab_den_chas.ToString("000.00"), nochniChasove.ToString("000.00"));
-                        File.WriteLine(record);
+                        sw.WriteLine(record);
 
-                        for (int j = 0; j < header.Length; j++) File.Write("_");
-                        File.WriteLine();
+                        for (int j = 0; j < header.Length; j++) sw.Write("_");
+                        sw.WriteLine();
 
                         otrSum += otrabotenoKadur;
                         nerabSum += nerabotnoKadur;
@@ -279,9 +279,9 @@ namespace Zaplati.Spravki
                         otrSum.ToString("00"), platOtp.ToString("00"), otpMag.ToString("00"),
                         osOtp.ToString("00"), neplOtp.ToString("00"), nerabSum.ToString("00"),
                         otrChasSum.ToString("000.00"), izvChasSum.ToString("000.00"), nocnoChasSum.ToString("000.00"));
-                    File.WriteLine(itog);
-                    for (int i = 0; i < header.Length; i++) File.Write("_");
-                    File.WriteLine();
+                    sw.WriteLine(itog);
+                    for (int i = 0; i < header.Length; i++) sw.Write("_");
+                    sw.WriteLine();
                 }
             }
         }
