@@ -553,7 +553,7 @@ namespace Zaplati.Spravki
       {
          string filestr = "ALST" + pera[0].kodPero.ToString("000") + ".ref";
 
-         using (StreamWriter sr = new StreamWriter(filestr, false, Encoding.GetEncoding(1251)))
+         using (StreamWriter sw = new StreamWriter(filestr, false, Encoding.GetEncoding(1251)))
          {
             string s = "";
             if (pera[0].tipPero != TIP_PERO.t99_CORDOP_TYPE)
@@ -562,48 +562,48 @@ namespace Zaplati.Spravki
             {
                // A correction item takes four heading lines and, in the table, four columns, one
                // per suffix "-1" to "-4".
-               sr.WriteLine("Суми по код: {0,3}.{1} (нач.)", pera[0].kodPero, pera[0].imePero);
-               sr.WriteLine("{0,16}.{1} (удр.)", pera[0].kodPero, pera[0].imePero);
-               sr.WriteLine("{0,12}~{1,3}.{2} (нач.)", "", pera[0].kodPero, pera[0].imePero);
+               sw.WriteLine("Суми по код: {0,3}.{1} (нач.)", pera[0].kodPero, pera[0].imePero);
+               sw.WriteLine("{0,16}.{1} (удр.)", pera[0].kodPero, pera[0].imePero);
+               sw.WriteLine("{0,12}~{1,3}.{2} (нач.)", "", pera[0].kodPero, pera[0].imePero);
                s = string.Format("{0,12}~{1,3}.{2} (удр.)", "", pera[0].kodPero, pera[0].imePero);
             }
 
             int maxImeLen = s.Length;
-            sr.WriteLine(s);
+            sw.WriteLine(s);
             for (int i = 1; i < pera.Count; i++)
             {
                if (pera[i].tipPero != TIP_PERO.t99_CORDOP_TYPE)
                   s = string.Format("{0,16}.{1}", pera[i].kodPero, pera[i].imePero);
                else
                {
-                  sr.WriteLine("{0,16}.{1} (нач.)", pera[i].kodPero, pera[i].imePero);
-                  sr.WriteLine("{0,16}.{1} (удр.)", pera[i].kodPero, pera[i].imePero);
-                  sr.WriteLine("{0,12}~{1,3}.{2} (нач.)", "", pera[i].kodPero, pera[i].imePero);
+                  sw.WriteLine("{0,16}.{1} (нач.)", pera[i].kodPero, pera[i].imePero);
+                  sw.WriteLine("{0,16}.{1} (удр.)", pera[i].kodPero, pera[i].imePero);
+                  sw.WriteLine("{0,12}~{1,3}.{2} (нач.)", "", pera[i].kodPero, pera[i].imePero);
                   s = string.Format("{0,12}~{1,3}.{2} (удр.)", "", pera[i].kodPero, pera[i].imePero);
                }
 
                if (s.Length > maxImeLen)
                   maxImeLen = s.Length;
 
-               sr.WriteLine(s);
+               sw.WriteLine(s);
             }
 
             // The underline length counts only the lines built in s.
             for (int i = 0; i < maxImeLen; i++)
-               sr.Write('=');
+               sw.Write('=');
            
 
             // A single month is named alone; otherwise the report shows the start and end months.
-            sr.WriteLine("\r\nЗа {0}", otMes == doMes ? ("м. " + otMes.ToString("MMM, yyyyг.")) :
+            sw.WriteLine("\r\nЗа {0}", otMes == doMes ? ("м. " + otMes.ToString("MMM, yyyyг.")) :
                                                        ("периода " + otMes.ToString("MMM,yyyyг. - ") + doMes.ToString("MMM-yyyyг.")));
-            sr.WriteLine();
+            sw.WriteLine();
 
             for (int i = 0; i < zveno.Count; i++)
             {
-               sr.WriteLine(Podelenie.ImePodelenie(zveno[i], doMes, true));
+               sw.WriteLine(Podelenie.ImePodelenie(zveno[i], doMes, true));
             }
 
-            sr.WriteLine();
+            sw.WriteLine();
 
             // Each regular item adds one 12-wide column and each correction item adds four.
             string naslov = " No     Сл. No    " + ObstiFunkcii.CenterText("Име", 27) + "Сума код:";
@@ -616,9 +616,9 @@ namespace Zaplati.Spravki
                             " " + ObstiFunkcii.CenterText("~" + pera[i].kodPero + "(нач.)", 12) + " " + ObstiFunkcii.CenterText("~" + pera[i].kodPero + "(удр.)", 12);
             }
 
-            sr.WriteLine(naslov);
+            sw.WriteLine(naslov);
             for (int i = 0; i < naslov.Length; i++)
-               sr.Write('_');
+               sw.Write('_');
 
             // One slot per item, plus three slots shared by every correction item. For a
             // correction item, slot j holds its "-1" sums, and the last three slots hold the "-2",
@@ -714,32 +714,32 @@ namespace Zaplati.Spravki
 
                if (!vsichkoNula)
                {
-                  sr.Write(line);
+                  sw.Write(line);
                   lineNo++;
                   printNo++;
                }
             }
 
-            sr.WriteLine();
+            sw.WriteLine();
             for (int i = 0; i < naslov.Length; i++)
-               sr.Write('_');
+               sw.Write('_');
 
             //Изчисляване на общи суми
-            sr.Write("\r\n{0, 54}", "ОБЩО:");
+            sw.Write("\r\n{0, 54}", "ОБЩО:");
             decimal vsichko = 0m;
             for (int i = 0; i < pera.Count; i++)
             {
                if (pera[i].tipPero == TIP_PERO.t99_CORDOP_TYPE)
                {
-                  sr.Write(" {0, 12:F2}", itogi[i]);
-                  sr.Write(" {0, 12:F2}", itogi[pera.Count]);
-                  sr.Write(" {0, 12:F2}", itogi[pera.Count + 1]);
-                  sr.Write(" {0, 12:F2}", itogi[pera.Count + 2]);
+                  sw.Write(" {0, 12:F2}", itogi[i]);
+                  sw.Write(" {0, 12:F2}", itogi[pera.Count]);
+                  sw.Write(" {0, 12:F2}", itogi[pera.Count + 1]);
+                  sw.Write(" {0, 12:F2}", itogi[pera.Count + 2]);
                   vsichko += itogi[i] + itogi[pera.Count] + itogi[pera.Count + 1] + itogi[pera.Count + 2];
                }
                else
                {
-                  sr.Write(" {0, 12:F2}", itogi[i]);
+                  sw.Write(" {0, 12:F2}", itogi[i]);
                   vsichko += itogi[i];
                }
             }
@@ -747,9 +747,9 @@ namespace Zaplati.Spravki
             // The grand total adds every column and is written only when there is more than one
             // item.
             if (pera.Count > 1)
-               sr.WriteLine("\r\n\r\n{0, 54} {1, 12:F2}", "ВСИЧКО:", vsichko);
+               sw.WriteLine("\r\n\r\n{0, 54} {1, 12:F2}", "ВСИЧКО:", vsichko);
 
-            sr.Write(DanniRab.DlLicaText(naslov.Length));            
+            sw.Write(DanniRab.DlLicaText(naslov.Length));            
          }        
 
          return true;
