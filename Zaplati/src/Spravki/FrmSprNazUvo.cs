@@ -460,10 +460,10 @@ namespace Zaplati.Spravki
 				// order.
 				arrRed.Sort(new sprRedComparer());
 
-				using (StreamWriter sr = new StreamWriter(sRefNazUvo, false, Encoding.GetEncoding(1251)))
+				using (StreamWriter sw = new StreamWriter(sRefNazUvo, false, Encoding.GetEncoding(1251)))
 				{
-					sr.WriteLine(pOt.ToString("dd.MM.yyyy") + " - " + pDo.ToString("dd.MM.yyyy"));
-					sr.WriteLine("           Сл. номер   Име                                                  ЕГН          От           До           СО   Длъжност");
+					sw.WriteLine(pOt.ToString("dd.MM.yyyy") + " - " + pDo.ToString("dd.MM.yyyy"));
+					sw.WriteLine("           Сл. номер   Име                                                  ЕГН          От           До           СО   Длъжност");
 
 					for (int i = 0; i < arrRed.Count; i++)
 					{
@@ -477,7 +477,7 @@ namespace Zaplati.Spravki
 
 						// The dates 1753-01-01 and 9998-12-31 are printed as "няма" instead of a
 						// date.
-						sr.WriteLine(fmtStr, i + 1, ((sprRed)arrRed[i]).kSlNo, ((sprRed)arrRed[i]).kIme, ((sprRed)arrRed[i]).kEGN,
+						sw.WriteLine(fmtStr, i + 1, ((sprRed)arrRed[i]).kSlNo, ((sprRed)arrRed[i]).kIme, ((sprRed)arrRed[i]).kEGN,
 							kNaz == Konstanti.NullDate || kNaz == Konstanti.EndDate ? "няма" : kNaz.ToString("dd.MM.yyyy"),
 							kUvo == Konstanti.NullDate || kUvo == Konstanti.EndDate ? "няма" : kUvo.ToString("dd.MM.yyyy"),
 							((sprRed)arrRed[i]).VO, ((sprRed)arrRed[i]).kDlajnost);
