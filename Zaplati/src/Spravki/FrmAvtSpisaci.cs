@@ -294,9 +294,9 @@ namespace Zaplati.Spravki
             for (int i = 0; i < zvena.Count; i++)
             {
                globalDictKadri.Clear();
-               var kod3 = new List<string>();
-               kod3.Add(zvena[i]);
-               Spravka(pera, otmes, domes, flags, zaglavie, kod3);
+               var ednoZveno = new List<string>();
+               ednoZveno.Add(zvena[i]);
+               Spravka(pera, otmes, domes, flags, zaglavie, ednoZveno);
             }
          }
          else
