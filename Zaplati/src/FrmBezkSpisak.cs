@@ -68,7 +68,7 @@ namespace Zaplati
             // and indices 5 and 7 are not used here.
             KadriPoRedCollection kadri = (KadriPoRedCollection)param[0];
             RadioButton rbPlastane = (RadioButton)param[1];
-            Pero glavnei = (Pero)param[2];
+            Pero peroBezk = (Pero)param[2];
             Pero sledvastei = (Pero)param[8];
             string strHostEGN = (string)param[3];
             string fileName = (string)param[4];
@@ -86,7 +86,7 @@ namespace Zaplati
             using (StreamWriter fout = new StreamWriter(fileName, false, Encoding.GetEncoding(iEncCodePage)))
             {
                 strForm = tplFile.SledvastFormat(fout);
-                string line = string.Format(strForm, glavnei.imePero, Global.rabMesec.ToString("MM.yyyy г."));
+                string line = string.Format(strForm, peroBezk.imePero, Global.rabMesec.ToString("MM.yyyy г."));
                 fout.WriteLine(line);
                 // The underline gets one '=' per character of the heading line, so it always
                 // matches the formatted heading's width.
@@ -126,7 +126,7 @@ namespace Zaplati
 
                     // SmetniSuma can change strIBAN and strBIC through ref, so the IBAN is checked
                     // only after the amount has been calculated.
-                    decimal iznos = SmetniSuma(glavnei, sledvastei, rbPlastane.Name, kadri[i].kadID, Global.rabMesec, ref strIBAN, ref strBIC, ref strBanka);
+                    decimal iznos = SmetniSuma(peroBezk, sledvastei, rbPlastane.Name, kadri[i].kadID, Global.rabMesec, ref strIBAN, ref strBIC, ref strBanka);
                     // Employees with no IBAN, or with an amount under 0.01, are skipped without
                     // taking a number, so the row numbers stay continuous.
                     if (strIBAN == "" || iznos < (decimal)0.01)     // ако няма точен IBAN или сметнатата сума е нула, не го включваме, да не се оплещяват нещата тука
