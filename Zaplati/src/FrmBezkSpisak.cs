@@ -178,11 +178,11 @@ namespace Zaplati
             // is created.
             if (lstParagrafi.Count == 0)
                 return false;
-            // There is one running sum per paragraph. The index of sbAmDankras always matches the
+            // There is one running sum per paragraph. The index of sumiParagrafi always matches the
             // index of lstParagrafi.
-            List<decimal> sbAmDankras = new List<decimal>(lstParagrafi.Count + 1);
+            List<decimal> sumiParagrafi = new List<decimal>(lstParagrafi.Count + 1);
             for (int i = 0; i < lstParagrafi.Count; i++)
-                sbAmDankras.Add(0);
+                sumiParagrafi.Add(0);
 
             for (int idxK = 0; idxK < kadri.Count; idxK++)
             {
@@ -231,14 +231,14 @@ namespace Zaplati
                         continue;
                     lstParagrafi[i].SmetniParagraf(sch, vidPlastane == 1, true, sch.rabMesec);
                     if (vidPlastane != 2)
-                        sbAmDankras[ i ] += lstParagrafi[i].obstoOsigAvans;
+                        sumiParagrafi[ i ] += lstParagrafi[i].obstoOsigAvans;
                     else
-                        sbAmDankras[ i ] += lstParagrafi[i].obstoOsigOstatak;
+                        sumiParagrafi[ i ] += lstParagrafi[i].obstoOsigOstatak;
                 }
             }
 
-            for (int i = 0; i < sbAmDankras.Count; i++)
-                total += sbAmDankras[i];
+            for (int i = 0; i < sumiParagrafi.Count; i++)
+                total += sumiParagrafi[i];
 
             // The totals are checked before the output file is opened, so a run with nothing to
             // pay leaves any existing file untouched.
@@ -281,11 +281,11 @@ namespace Zaplati
                 // For example, with lpp = 60, the format is re-read after 51 rows.
                 int curLinesOnPage = 9;             // текущ брой редове на страницата - след заглавния блок
 
-                for (int i = 0; i < sbAmDankras.Count; i++)
+                for (int i = 0; i < sumiParagrafi.Count; i++)
                 {
                     // Paragraphs whose sum is 0.01 or less get no row, although they are still
                     // part of the total.
-                    if (sbAmDankras[i] <= (decimal)0.01)
+                    if (sumiParagrafi[i] <= (decimal)0.01)
                         continue;
 
                     // ако е прехвърлена долната бариера на страницата, да се вмъкне отново форматиращия ред
@@ -300,7 +300,7 @@ namespace Zaplati
                     }
 
                     fout.WriteLine(strForm,
-                         ++filled, lstParagrafi[i].ime + " - " + lstParagrafi[i].osnovanieBezkasovo, lstParagrafi[i].iban, sbAmDankras[i]);
+                         ++filled, lstParagrafi[i].ime + " - " + lstParagrafi[i].osnovanieBezkasovo, lstParagrafi[i].iban, sumiParagrafi[i]);
                     curLinesOnPage++;
                 }
 
