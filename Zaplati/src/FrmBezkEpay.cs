@@ -172,7 +172,7 @@ namespace Zaplati
             string platec = (string)param[6];
             string bulstat = (string)param[7];
             StringCollection stringCol = new StringCollection();
-            StreamWriter stram = null;
+            StreamWriter sw = null;
             
             TplFile platehno = new TplFile(FrmBezkSpisak.sTplBPL);
             string red;
@@ -187,30 +187,30 @@ namespace Zaplati
 
             // The summary list is written with the code page set in FrmBezkasovo_Load (1251), the
             // same one used for the payment file.
-            stram = new StreamWriter(FrmBezkSpisak.sRefFN, false, Encoding.GetEncoding(iEncCodePage));
-            red = platehno.SledvastFormat(stram);
+            sw = new StreamWriter(FrmBezkSpisak.sRefFN, false, Encoding.GetEncoding(iEncCodePage));
+            red = platehno.SledvastFormat(sw);
             string txt = String.Format(red, perRabKrai.imePero, Global.rabMesec.ToString("MM.yyyy г."));
-            stram.WriteLine(txt);
+            sw.WriteLine(txt);
             // The underline is as long as the formatted title, one '=' for each character.
             for (int i = 0; i < txt.Length; i++)
-                stram.Write("=");
-            stram.WriteLine();
+                sw.Write("=");
+            sw.WriteLine();
 
-            red = platehno.SledvastFormat(stram);
-            stram.WriteLine(red, Podelenie.ImePodelenie(platec, Global.rabMesec, true));
+            red = platehno.SledvastFormat(sw);
+            sw.WriteLine(red, Podelenie.ImePodelenie(platec, Global.rabMesec, true));
 
             platehno.Define("CONT");
             string vidPlashtane = VidPlastaneText((RadioButton)param[1]);
-            red = platehno.SledvastFormat(stram);
-            stram.WriteLine(red, vidPlashtane);
-            red = platehno.SledvastFormat(stram);
+            red = platehno.SledvastFormat(sw);
+            sw.WriteLine(red, vidPlashtane);
+            red = platehno.SledvastFormat(sw);
 
             decimal obstaSuma = 0;
             for (int i = 0; i < lstKadri.Count; i++)
             {
                 if (worker.CancellationPending)
                 {
-                    stram.Close();
+                    sw.Close();
                     platehno.Close();
                     e.Cancel = true;
                     return false;
@@ -234,7 +234,7 @@ namespace Zaplati
 
                 // The list row number is stringCol.Count + 1 taken before this recipient's record
                 // is added, so the rows run 1, 2, 3 with no gaps even when recipients are skipped.
-                stram.WriteLine(red, stringCol.Count + 1, lstKadri[i].ime, ibanSL, suma);
+                sw.WriteLine(red, stringCol.Count + 1, lstKadri[i].ime, ibanSL, suma);
                 obstaSuma += suma;
 
                 switch (banka)
@@ -261,7 +261,7 @@ namespace Zaplati
                     // When the bank has no record builder, the list file is closed half written
                     // and no payment file is produced.
                     default:
-                        stram.Close();
+                        sw.Close();
                         platehno.Close();
                         return false;
                 }
@@ -273,7 +273,7 @@ namespace Zaplati
                 MessageBox.Show("Няма служители за безкасово плащане!", "Безкасово плащане",
                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 DialogResult = DialogResult.None;
-                stram.Close(); 
+                sw.Close(); 
                 platehno.Close();
                 return false;
             }
@@ -281,14 +281,14 @@ namespace Zaplati
             {
                 // The list file is closed before the payment file is opened, and that file is only
                 // created once at least one record exists.
-                red = platehno.SledvastFormat(stram);
+                red = platehno.SledvastFormat(sw);
                 string suma = String.Format(red, obstaSuma);
-                stram.WriteLine(suma);
-                stram.Write(DanniRab.DlLicaText(suma.Length));
-                stram.Close();
+                sw.WriteLine(suma);
+                sw.Write(DanniRab.DlLicaText(suma.Length));
+                sw.Close();
                 platehno.Close();
 
-                stram = new StreamWriter(finfile, false, Encoding.GetEncoding(iEncCodePage));
+                sw = new StreamWriter(finfile, false, Encoding.GetEncoding(iEncCodePage));
                 try
                 {
                     // OBB has no header case here, so its file holds only the pipe-delimited
@@ -296,26 +296,26 @@ namespace Zaplati
                     switch (banka)
                     {
                         case "ДСК":
-                            stram.Write(DCKZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
+                            sw.Write(DCKZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
                             break;
                         case "КРЕДИ АГРИКОЛ":
                         case "РАЙФАЙЗЕН БАНК":
                         case "УниКредит Булбанк":
-                            stram.Write(ObstZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
+                            sw.Write(ObstZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
                             break;
                         case "ПРОКРЕДИТ БАНК":
-                            stram.Write(PRCZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
+                            sw.Write(PRCZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
                             break;
                     }
                     foreach (string s in stringCol)
                     {
-                        stram.Write(s);
+                        sw.Write(s);
                     }
                 }
                 finally
                 {
-                    if (stram != null)
-                        stram.Dispose();
+                    if (sw != null)
+                        sw.Dispose();
                 }
                 MessageBox.Show("Брой записи: " + stringCol.Count +
                 ";\r\nОбща сума: " + obstaSuma.ToString("0.00"), "Безкасово плащане",
@@ -658,7 +658,7 @@ namespace Zaplati
             }
             else
             {
-                StreamWriter stram = new StreamWriter(file, false, Encoding.GetEncoding(iEncCodePage));
+                StreamWriter sw = new StreamWriter(file, false, Encoding.GetEncoding(iEncCodePage));
                 try
                 {
                     // Only DSK gets a header line here; every other bank receives just the
@@ -666,21 +666,21 @@ namespace Zaplati
                     switch (banka)
                     {
                         case "ДСК":
-                            stram.Write(DCKZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
+                            sw.Write(DCKZaglavenRed(stringCol.Count, obstaSuma, datePlashtane));
                             break;
                         default:
                             break;
                     }
                     foreach (string s in stringCol)
                     {
-                        stram.Write(s);
+                        sw.Write(s);
                     }
-                stram.Close();
+                sw.Close();
                 }
                 finally
                 {
-                    if (stram != null)
-                        stram.Dispose();
+                    if (sw != null)
+                        sw.Dispose();
                 }
                 MessageBox.Show("Брой записи: " + stringCol.Count +
                 ";\r\nОбща сума: " + obstaSuma.ToString("0.00"), "Безкасово плащане",
