@@ -28,25 +28,25 @@ namespace Zaplati
                 DialogResult = DialogResult.None;
                 return;
             }
-            decimal oral, orad, order, kr, orP;
+            decimal otStaj, doStaj, prez, kr, procent;
             int i;
             // A step of zero or less would keep the loop below from ever passing the end
             // seniority.
-            if ((!Decimal.TryParse(eOt.Text, out oral)) || (!Decimal.TryParse(eDo.Text, out orad)) || (!Decimal.TryParse(ePrez.Text, out order)) || (!Decimal.TryParse(eKoef.Text, out kr)) || (!Decimal.TryParse(eOtProcent.Text, out orP)) || (!Int32.TryParse(eKat.Text, out i)) || (order <= 0))
+            if ((!Decimal.TryParse(eOt.Text, out otStaj)) || (!Decimal.TryParse(eDo.Text, out doStaj)) || (!Decimal.TryParse(ePrez.Text, out prez)) || (!Decimal.TryParse(eKoef.Text, out kr)) || (!Decimal.TryParse(eOtProcent.Text, out procent)) || (!Int32.TryParse(eKat.Text, out i)) || (prez <= 0))
             {
                 MessageBox.Show(this, "Въвели сте некоректни данни!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 DialogResult = DialogResult.None;
                 return;
             }
             Cursor = Cursors.WaitCursor;
-            KlasCollection kao = new KlasCollection();
+            KlasCollection klasove = new KlasCollection();
             // Both ends are inclusive. Example: from 0 to 10 by 5, starting at 2% with coefficient
             // 1.5, gives 0→2%, 5→3.5%, 10→5%. If from exceeds to, no brackets are made, yet the
             // delete below still runs.
-            for (decimal ii = oral; ii <= orad; ii += order)
+            for (decimal ii = otStaj; ii <= doStaj; ii += prez)
             {
-                kao.Dobavi(new KlasStaj(ii, i, orP, Global.rabMesec));
-                orP += kr;
+                klasove.Dobavi(new KlasStaj(ii, i, procent, Global.rabMesec));
+                procent += kr;
             }
             using(SqlConnection conn = new SqlConnection(Global.strPredprConn))
             {
@@ -70,9 +70,9 @@ namespace Zaplati
                 command.Parameters.AddWithValue("@rabMesec", Global.rabMesec.Date);
                 command.Parameters.AddWithValue("@kategoriq", i);
                 command.ExecuteNonQuery();
-                for (int ii = 0; ii < kao.Count; ii++)
+                for (int ii = 0; ii < klasove.Count; ii++)
                 {
-                    if (!kao[ii].DobaviDB(tr))
+                    if (!klasove[ii].DobaviDB(tr))
                         return;
                 }
                 tr.Commit();
