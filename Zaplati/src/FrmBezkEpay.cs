@@ -336,7 +336,7 @@ namespace Zaplati
 
         private object ObstZaglavenRed(int broi, decimal obstaSuma, DateTime data)
         {
-            string StobstenRed = "{{1:F01{0}XXXX0000000000}}"
+            string zaglavenRed = "{{1:F01{0}XXXX0000000000}}"
                 + "{{2:I198{1}XXXXN0000}}"
                 + "{{4:\r\n"
                 + ":20:{2}{3:D10}\r\n"
@@ -347,7 +347,7 @@ namespace Zaplati
 
             // The reference is the payment date followed by a 10-digit counter fixed at 1, for
             // example "250131" + "0000000001". This is the number the single records start above.
-            return string.Format(StobstenRed, sBIC, sBIC, data.ToString("yyMMdd"), 1, broi, obstaSuma.ToString().Replace('.', ','));
+            return string.Format(zaglavenRed, sBIC, sBIC, data.ToString("yyMMdd"), 1, broi, obstaSuma.ToString().Replace('.', ','));
         }
 
         private object PRCZaglavenRed(int broi, decimal obstaSuma, DateTime data)
@@ -453,7 +453,7 @@ namespace Zaplati
 
         private object DCKZaglavenRed(int broi, decimal obstaSuma, DateTime data)
         {
-            string StobstenRed = "{{1:F01{0}XXXX0000000000}}"
+            string zaglavenRed = "{{1:F01{0}XXXX0000000000}}"
                 + "{{2:I198{1}XXXXN0000}}"
                 + "{{4:\r\n"
                 + ":20:{2}{3:D10}\r\n"
@@ -462,7 +462,7 @@ namespace Zaplati
                 + ":B1T:{5:D10}BGN{6}\r\n"
                 + "-}}\u000C";
 
-            return string.Format(StobstenRed, sBIC, sBIC, data.ToString("yyMMdd"), 1, data.ToString("yyMMdd"), broi, obstaSuma.ToString().Replace('.', ','));
+            return string.Format(zaglavenRed, sBIC, sBIC, data.ToString("yyMMdd"), 1, data.ToString("yyMMdd"), broi, obstaSuma.ToString().Replace('.', ','));
         }
 
         private string DCKEdinichenRed(KadarPoRed kad, decimal suma,
