@@ -445,10 +445,10 @@ namespace Zaplati
             frmIzbSt.ShowDialog(this);
 
             eZvena.Text = "";
-            foreach (String deleq in lstPodeleniq)
+            foreach (String podelenie in lstPodeleniq)
             {
                 // The ";" separator matches the split used when loading.
-                eZvena.Text += deleq + ";";
+                eZvena.Text += podelenie + ";";
             }
         }
 
