@@ -355,12 +355,12 @@ namespace Zaplati
             // logging off.
             if (Global.logDir.Length > 0)
             {
-            StreamWriter sr = new StreamWriter(Global.logDir + System.DateTime.Now.ToString("yyyyMMdd") + ".klg", true
+            StreamWriter sw = new StreamWriter(Global.logDir + System.DateTime.Now.ToString("yyyyMMdd") + ".klg", true
                                     , System.Text.Encoding.Unicode);
             
-            sr.Write(strLogIztr);
-            sr.Flush();
-            sr.Close();        
+            sw.Write(strLogIztr);
+            sw.Flush();
+            sw.Close();        
             }
 
             // After a whole-month delete the list can be shorter, so the index is clamped to the
