@@ -106,8 +106,7 @@ namespace Zaplati
                 // written as "00. name" (see the item text below). For example, "05. ..." parses
                 // to 5.
                 ZPClasses.Dlajnost Nova = new ZPClasses.Dlajnost(0, eIme.Text, int.Parse(cbKat.Text.Remove(2)));
-                bool A = Nova.DobaviDB(null);
-                if (A)
+                if (Nova.DobaviDB(null))
                 {
                     i = new ListViewItem(new string[] { Nova.ime, Nova.kgp.nom.ToString("00") + ". " + Nova.kgp.ime});
                     i.Tag = Nova.Id;
