@@ -192,41 +192,41 @@ namespace Zaplati
 		private void FrmDanniRab_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			//Проверка за нови данни
-			DanniRab xobj = new DanniRab();
-			// oid and oidIme are read-only on the form and are not copied into xobj.
-			xobj.addressCor = eAdrKor.Text;
-			xobj.addressReg = eAdrReg.Text;
-			xobj.bulstat = eRabBulstat.Text;
-			xobj.companyName = eRabIme.Text;
-			xobj.dlajnost1 = eDlaj1.Text;
-			xobj.dlajnost2 = eDlaj2.Text;
-			xobj.dlajnost3 = eDlaj3.Text;
-			xobj.dlajnost4 = eDlaj4.Text;
-			xobj.dlIme1 = eDLIme1.Text;
-			xobj.dlIme2 = eDLIme2.Text;
-			xobj.dlIme3 = eDLIme3.Text;
-			xobj.dlIme4 = eDLIme4.Text;
-			xobj.email = eEmail.Text;
-			xobj.garVzemania = ckbGV.Checked;
-			xobj.gsm = eGSM.Text;
-			xobj.nasm = cbNasm.Text;
-			xobj.osigKasa = ckbOsigKasa.Checked;
-			xobj.biujPredpr = ckbBiujPredpr.Checked;
-			xobj.phone = eTelefon.Text;
-			xobj.pk = ePK.Text;
-			xobj.raion = cbRaion.Text;
-			xobj.tpNoiIme = cbTpNoi.Text;
-			xobj.tpNoiKod = eTpNoiKod.Text;
+			DanniRab novDRab = new DanniRab();
+			// oid and oidIme are read-only on the form and are not copied into novDRab.
+			novDRab.addressCor = eAdrKor.Text;
+			novDRab.addressReg = eAdrReg.Text;
+			novDRab.bulstat = eRabBulstat.Text;
+			novDRab.companyName = eRabIme.Text;
+			novDRab.dlajnost1 = eDlaj1.Text;
+			novDRab.dlajnost2 = eDlaj2.Text;
+			novDRab.dlajnost3 = eDlaj3.Text;
+			novDRab.dlajnost4 = eDlaj4.Text;
+			novDRab.dlIme1 = eDLIme1.Text;
+			novDRab.dlIme2 = eDLIme2.Text;
+			novDRab.dlIme3 = eDLIme3.Text;
+			novDRab.dlIme4 = eDLIme4.Text;
+			novDRab.email = eEmail.Text;
+			novDRab.garVzemania = ckbGV.Checked;
+			novDRab.gsm = eGSM.Text;
+			novDRab.nasm = cbNasm.Text;
+			novDRab.osigKasa = ckbOsigKasa.Checked;
+			novDRab.biujPredpr = ckbBiujPredpr.Checked;
+			novDRab.phone = eTelefon.Text;
+			novDRab.pk = ePK.Text;
+			novDRab.raion = cbRaion.Text;
+			novDRab.tpNoiIme = cbTpNoi.Text;
+			novDRab.tpNoiKod = eTpNoiKod.Text;
 
-			if (xobj != dRab)
+			if (novDRab != dRab)
 			{
 				if (MessageBox.Show("Желаете ли да запазите направените промени?", "Данни работодател",
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
-					if (xobj.SaveInDB()) 
+					if (novDRab.SaveInDB()) 
 					{
 						// Keep a copy so later checks compare against what was just saved.
-						dRab = xobj.Clone();
+						dRab = novDRab.Clone();
 					}
 				}
 			}
