@@ -86,8 +86,8 @@ namespace Zaplati
             bool rez = false;
             if (!formEnabled) { return false; }
 
-            float pen = fKad.OwnerCollection.palenRabDen;
-            try { pen = float.Parse(ePalenRabDen.Text); }
+            float prd = fKad.OwnerCollection.palenRabDen;
+            try { prd = float.Parse(ePalenRabDen.Text); }
             catch { }
 
             float osch = fKad.OwnerCollection.osStajChas;
@@ -148,7 +148,7 @@ namespace Zaplati
             if (fKad.OwnerCollection.osStajMes != osm) { prPole += string.Format("\r\nОсигурителен стаж месеци:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.osStajMes, osm); rez = true; }
             if (fKad.OwnerCollection.osStajGod != osg) { prPole += string.Format("\r\nОсигурителен стаж години:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.osStajGod, osg); rez = true; }
             if (fKad.OwnerCollection.osStajChasPMes != ospmes) { prPole += string.Format("\r\nОсигурителен стаж предходен месец:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.osStajChasPMes, ospmes); rez = true; }
-            if (fKad.OwnerCollection.palenRabDen != pen) { prPole += string.Format("\r\nПълен работен ден:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.palenRabDen, pen); rez = true; }
+            if (fKad.OwnerCollection.palenRabDen != prd) { prPole += string.Format("\r\nПълен работен ден:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.palenRabDen, prd); rez = true; }
             if (fKad.OwnerCollection.trStajDni != trsdni) { prPole += string.Format("\r\nТрудов стаж дни:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.trStajDni, trsdni); rez = true; }
             if (fKad.OwnerCollection.trStajMes != trsmes) { prPole += string.Format("\r\nТрудов стаж месеци:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.trStajMes, trsmes); rez = true; }
             if (fKad.OwnerCollection.trStajGod != trsgod) { prPole += string.Format("\r\nТрудов стаж години:\r\n стара стойност {0}\r\n нова стойност {1}", fKad.OwnerCollection.trStajGod, trsgod); rez = true; }
