@@ -102,7 +102,7 @@ namespace Zaplati {
             PeroCollection pc = (PeroCollection)param[1];
             // cbRodeni.SelectedIndex is unboxed straight into FilterRodeni, so the combo's item
             // order must match that enum's values.
-            FilterRodeni razobr = (FilterRodeni)param[2];
+            FilterRodeni rodeni = (FilterRodeni)param[2];
             int voId = (int)param[3];
             FilterUvolneni filterUvolneni = (FilterUvolneni)param[4];
 
@@ -246,7 +246,7 @@ namespace Zaplati {
                         // it reports 33, 66 and 100.
                         worker.ReportProgress((int)(((float)(i + 1) / (float)kadri.Count) * 100f), kadri[i]);
 
-                        if (razobr != FilterRodeni.bezuslovno) {
+                        if (rodeni != FilterRodeni.bezuslovno) {
                             // 1753-01-01 is the SQL Server datetime minimum and marks a birth date
                             // that could not be determined. The user decides per employee whether
                             // to include them.
@@ -257,9 +257,9 @@ namespace Zaplati {
                             else {
                                 // Приди1960 skips anyone born from 1960 on; След1959 skips anyone
                                 // born up to 1959.
-                                if (razobr == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
+                                if (rodeni == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
                                     continue;
-                                if (razobr == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
+                                if (rodeni == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
                                     continue;
                             }
                         }
@@ -431,7 +431,7 @@ namespace Zaplati {
             // Employee and period selection is the same as in DobaviPera; only the write differs.
             string slno = (string)param[0];
             PeroCollection pc = (PeroCollection)param[1];
-            FilterRodeni razobr = (FilterRodeni)param[2];
+            FilterRodeni rodeni = (FilterRodeni)param[2];
             int voId = (int)param[3];
             FilterUvolneni filterUvolneni = (FilterUvolneni)param[4];
 
@@ -546,15 +546,15 @@ namespace Zaplati {
                         }
                         worker.ReportProgress((int)(((float)(i + 1) / (float)kadri.Count) * 100f), kadri[i]);
 
-                        if (razobr != FilterRodeni.bezuslovno) {
+                        if (rodeni != FilterRodeni.bezuslovno) {
                             if (kadri[i].dataRajdane == new DateTime(1753, 1, 1)) {
                                 if (MessageBox.Show("Невалидно егн, не може да се определи датата на раждане!\n Искате ли да добавите перата?", "Име: " + kadri[i].ime + ", сл. номер: " + kadri[i].kadSlNo, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                                     continue;
                             }
                             else {
-                                if (razobr == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
+                                if (rodeni == FilterRodeni.predi60 && kadri[i].dataRajdane.Year > 1959)
                                     continue;
-                                if (razobr == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
+                                if (rodeni == FilterRodeni.sled59 && kadri[i].dataRajdane.Year < 1960)
                                     continue;
                             }
                         }
