@@ -556,7 +556,7 @@ namespace Zaplati
         protected override bool FileOsigurovki(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
         {
             KadriPoRedCollection lstKadri = (KadriPoRedCollection)param[0];
-            short rod = (short)param[1];
+            short vidPlastane = (short)param[1];
             string file = (string)param[2];
             DateTime datePlashtane = (DateTime)param[3];
             string platec = (string)param[5];
@@ -616,13 +616,13 @@ namespace Zaplati
                     if ((lstKadri[i].dataRajdane.Year < 1960)
                         && (stoinosti[j].rodeni == FilterRodeni.sled59))
                         continue;
-                    // rod == 2 takes every paragraph and adds the remainder, while the other
+                    // vidPlastane == 2 takes every paragraph and adds the remainder, while the other
                     // values take only paragraphs that contain an advance and add the advance
                     // part.
-                    if ((rod == 2) || (stoinosti[j].SadarjaAvans()))
+                    if ((vidPlastane == 2) || (stoinosti[j].SadarjaAvans()))
                     {
-                        stoinosti[j].SmetniParagraf(schet, (rod == 1), true, schet.rabMesec);
-                        if (rod != 2)
+                        stoinosti[j].SmetniParagraf(schet, (vidPlastane == 1), true, schet.rabMesec);
+                        if (vidPlastane != 2)
                         {
                             totalbyParag[j] += stoinosti[j].obstoOsigAvans;
                         }
