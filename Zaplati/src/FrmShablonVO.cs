@@ -546,8 +546,8 @@ namespace Zaplati
             Shablon_VO.PopalniSpisak(lstShabloni.Items, Global.rabMesec);
 
             cbVO.Items.Clear();
-            VOCollection vision = new VOCollection(true);
-            vision.PopylniListControl(cbVO.Items);
+            VOCollection voc = new VOCollection(true);
+            voc.PopylniListControl(cbVO.Items);
         }
 
         private void eIme_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
