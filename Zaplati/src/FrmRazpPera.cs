@@ -464,40 +464,40 @@ namespace Zaplati
                 // FindString matches by prefix, so the code is right-aligned to three characters
                 // to match the start of a row. For example, code 7 searches for "  7". Found means
                 // the item is edited; -1 means a new item is added.
-                int nachixd = lstNach.FindString(string.Format("{0, 3}", kodPero));
-                if (nachixd == -1)
+                int nachIx = lstNach.FindString(string.Format("{0, 3}", kodPero));
+                if (nachIx == -1)
                 {
                     Pero nachana = new Pero(eImeNach.Text, tipPero, kodPero, true, 0);
                     if (nachana.DobaviDB(null))
                     {
-                        nachixd = lstNach.Items.Add(nachana.palnoIme);
-                        peraNach.Insert(nachixd, nachana);
+                        nachIx = lstNach.Items.Add(nachana.palnoIme);
+                        peraNach.Insert(nachIx, nachana);
                         Pero.nachisleniq.Add(nachana.kodPero, nachana);
                     }
                 }
                 else
                 {
                     // Ако типът му е променен, да се провери дали перото е ползвано през този месец
-                    if (tipPero != peraNach[nachixd].tipPero)
+                    if (tipPero != peraNach[nachIx].tipPero)
                     {
-                        DateTime mes = peraNach[nachixd].IzpolzvaSeSchet();
+                        DateTime mes = peraNach[nachIx].IzpolzvaSeSchet();
                         // Anything above NullDate plus one month is a real month of use.
                         if (mes > Konstanti.NullDate.AddMonths(1))
                         {
-                            MessageBox.Show(this, "Перото се използва в месец " + mes.ToString("MM-yyyyг.") + " и типът му не може да бъде променен!", peraNach[nachixd].palnoIme, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(this, "Перото се използва в месец " + mes.ToString("MM-yyyyг.") + " и типът му не може да бъде променен!", peraNach[nachIx].palnoIme, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
                         }
                     }
-                    peraNach[nachixd].imePero = eImeNach.Text;
-                    peraNach[nachixd].kodPero = kodPero;
-                    peraNach[nachixd].tipPero = tipPero;
-                    peraNach[nachixd].ZadaiFlagove();
-                    peraNach[nachixd].ObnoviDB(null);
-                    lstNach.Items[nachixd] = peraNach[nachixd].palnoIme;
+                    peraNach[nachIx].imePero = eImeNach.Text;
+                    peraNach[nachIx].kodPero = kodPero;
+                    peraNach[nachIx].tipPero = tipPero;
+                    peraNach[nachIx].ZadaiFlagove();
+                    peraNach[nachIx].ObnoviDB(null);
+                    lstNach.Items[nachIx] = peraNach[nachIx].palnoIme;
                     // The indexer overwrites the existing entry for this code.
-                    Pero.nachisleniq[kodPero] = peraNach[nachixd];
+                    Pero.nachisleniq[kodPero] = peraNach[nachIx];
                 }
-                lstNach.SelectedIndex = nachixd;
+                lstNach.SelectedIndex = nachIx;
             }
             else
             {
@@ -561,38 +561,38 @@ namespace Zaplati
                     Pero.nachisleniq.Add(nachana.kodPero, nachana);
                 }
 
-                int udrixd = lstUdr.FindString(string.Format("{0, 3}", kodPero));
-                if (udrixd == -1)
+                int udrIx = lstUdr.FindString(string.Format("{0, 3}", kodPero));
+                if (udrIx == -1)
                 {
                     Pero udrana = new Pero(eImeUdr.Text, tipPero, kodPero, false, 0);
                     if (udrana.DobaviDB(null))
                     {
-                        udrixd = lstUdr.Items.Add(udrana.palnoIme);
-                        peraUdr.Insert(udrixd, udrana);
+                        udrIx = lstUdr.Items.Add(udrana.palnoIme);
+                        peraUdr.Insert(udrIx, udrana);
                         Pero.udrajki.Add(udrana.kodPero, udrana);
                     }
                 }
                 else
                 {
                     // Ако типът му е променен, да се провери дали перото е ползвано през този месец
-                    if (tipPero != peraUdr[udrixd].tipPero)
+                    if (tipPero != peraUdr[udrIx].tipPero)
                     {
-                        DateTime mes = peraUdr[udrixd].IzpolzvaSeSchet();
+                        DateTime mes = peraUdr[udrIx].IzpolzvaSeSchet();
                         if (mes > Konstanti.NullDate.AddMonths(1))
                         {
-                            MessageBox.Show(this, "Перото се използва в месец " + mes.ToString("MM-yyyyг.") + " и типът му не може да бъде променен!", peraUdr[udrixd].palnoIme, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(this, "Перото се използва в месец " + mes.ToString("MM-yyyyг.") + " и типът му не може да бъде променен!", peraUdr[udrIx].palnoIme, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
                         }
                     }
-                    peraUdr[udrixd].imePero = eImeUdr.Text;
-                    peraUdr[udrixd].kodPero = kodPero;
-                    peraUdr[udrixd].tipPero = tipPero;
-                    peraUdr[udrixd].ZadaiFlagove();
-                    peraUdr[udrixd].ObnoviDB(null);
-                    lstUdr.Items[udrixd] = peraUdr[udrixd].palnoIme;
-                    Pero.udrajki[kodPero] = peraUdr[udrixd];
+                    peraUdr[udrIx].imePero = eImeUdr.Text;
+                    peraUdr[udrIx].kodPero = kodPero;
+                    peraUdr[udrIx].tipPero = tipPero;
+                    peraUdr[udrIx].ZadaiFlagove();
+                    peraUdr[udrIx].ObnoviDB(null);
+                    lstUdr.Items[udrIx] = peraUdr[udrIx].palnoIme;
+                    Pero.udrajki[kodPero] = peraUdr[udrIx];
                 }
-                lstUdr.SelectedIndex = udrixd;
+                lstUdr.SelectedIndex = udrIx;
             }
             // Runs only when the save reaches this point; the early returns skip it.
             Schetovodna.ResetSmqtaneSchet(-1, Global.rabMesec);
