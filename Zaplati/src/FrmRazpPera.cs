@@ -244,16 +244,16 @@ namespace Zaplati
                 // too.
                 if ((delp.tipPero == TIP_PERO.t32_TIP32_TYPE) || (delp.tipPero == TIP_PERO.t33_TIP33_TYPE))
                 {
-                    Pero udrana = peraUdr[delp.kodPero, false];
-                    if (udrana != null)
+                    Pero udrPero = peraUdr[delp.kodPero, false];
+                    if (udrPero != null)
                     {
-                        if (udrana.IztriiDB(null) == true)
+                        if (udrPero.IztriiDB(null) == true)
                         {
                             Pero.udrajki.Remove(delp.kodPero);
-                            peraUdr.IztriiPoStoinost(udrana);
+                            peraUdr.IztriiPoStoinost(udrPero);
                             // Row positions are found by the full text, because the partner's
                             // index in lstUdr is not known here.
-                            lstUdr.Items.RemoveAt(lstUdr.FindStringExact(udrana.palnoIme));
+                            lstUdr.Items.RemoveAt(lstUdr.FindStringExact(udrPero.palnoIme));
                         }
                         else
                             return;
@@ -344,14 +344,14 @@ namespace Zaplati
                 {
                     // Mirror of the earnings delete: the matching earning with the same code goes
                     // first, and a failed delete keeps this deduction.
-                    Pero nachana = peraNach[delp.kodPero, true];
-                    if (nachana != null)
+                    Pero nachPero = peraNach[delp.kodPero, true];
+                    if (nachPero != null)
                     {
-                        if (nachana.IztriiDB(null) == true)
+                        if (nachPero.IztriiDB(null) == true)
                         {
                             Pero.nachisleniq.Remove(delp.kodPero);
-                            peraNach.IztriiPoStoinost(nachana);
-                            lstNach.Items.RemoveAt(lstNach.FindStringExact(nachana.palnoIme));
+                            peraNach.IztriiPoStoinost(nachPero);
+                            lstNach.Items.RemoveAt(lstNach.FindStringExact(nachPero.palnoIme));
             }
 						else
 							return;
@@ -450,15 +450,15 @@ namespace Zaplati
                         MessageBox.Show(this, "Пера от тип " + (int)tipPero + " се добавят едновременно като начисление и удръжка с еднакъв код, а удръжка с код " + kodPero + " вече съществува!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
-                    Pero udrana = new Pero(eImeNach.Text, tipPero, kodPero, false, 0);
-                    if (!udrana.DobaviDB(null))
+                    Pero udrPero = new Pero(eImeNach.Text, tipPero, kodPero, false, 0);
+                    if (!udrPero.DobaviDB(null))
                         return;
                     // Items.Add on a sorted list box returns the position where the row landed.
                     // Inserting into peraUdr at that same index keeps the collection aligned with
                     // the list.
-                    int index = lstUdr.Items.Add(udrana.palnoIme);
-                    peraUdr.Insert(index, udrana);
-                    Pero.udrajki.Add(udrana.kodPero, udrana);
+                    int index = lstUdr.Items.Add(udrPero.palnoIme);
+                    peraUdr.Insert(index, udrPero);
+                    Pero.udrajki.Add(udrPero.kodPero, udrPero);
                 }
 
                 // FindString matches by prefix, so the code is right-aligned to three characters
@@ -467,12 +467,12 @@ namespace Zaplati
                 int nachIx = lstNach.FindString(string.Format("{0, 3}", kodPero));
                 if (nachIx == -1)
                 {
-                    Pero nachana = new Pero(eImeNach.Text, tipPero, kodPero, true, 0);
-                    if (nachana.DobaviDB(null))
+                    Pero nachPero = new Pero(eImeNach.Text, tipPero, kodPero, true, 0);
+                    if (nachPero.DobaviDB(null))
                     {
-                        nachIx = lstNach.Items.Add(nachana.palnoIme);
-                        peraNach.Insert(nachIx, nachana);
-                        Pero.nachisleniq.Add(nachana.kodPero, nachana);
+                        nachIx = lstNach.Items.Add(nachPero.palnoIme);
+                        peraNach.Insert(nachIx, nachPero);
+                        Pero.nachisleniq.Add(nachPero.kodPero, nachPero);
                     }
                 }
                 else
@@ -553,23 +553,23 @@ namespace Zaplati
                         MessageBox.Show(this, "Пера от тип " + (int)tipPero + " се добавят едновременно като начисление и удръжка с еднакъв код, а начисление с код " + kodPero + " вече съществува!", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
-                    Pero nachana = new Pero(eImeUdr.Text, tipPero, kodPero, true, 0);
-                    if (!nachana.DobaviDB(null))
+                    Pero nachPero = new Pero(eImeUdr.Text, tipPero, kodPero, true, 0);
+                    if (!nachPero.DobaviDB(null))
                         return;
-                    int index = lstNach.Items.Add(nachana.palnoIme);
-                    peraNach.Insert(index, nachana);
-                    Pero.nachisleniq.Add(nachana.kodPero, nachana);
+                    int index = lstNach.Items.Add(nachPero.palnoIme);
+                    peraNach.Insert(index, nachPero);
+                    Pero.nachisleniq.Add(nachPero.kodPero, nachPero);
                 }
 
                 int udrIx = lstUdr.FindString(string.Format("{0, 3}", kodPero));
                 if (udrIx == -1)
                 {
-                    Pero udrana = new Pero(eImeUdr.Text, tipPero, kodPero, false, 0);
-                    if (udrana.DobaviDB(null))
+                    Pero udrPero = new Pero(eImeUdr.Text, tipPero, kodPero, false, 0);
+                    if (udrPero.DobaviDB(null))
                     {
-                        udrIx = lstUdr.Items.Add(udrana.palnoIme);
-                        peraUdr.Insert(udrIx, udrana);
-                        Pero.udrajki.Add(udrana.kodPero, udrana);
+                        udrIx = lstUdr.Items.Add(udrPero.palnoIme);
+                        peraUdr.Insert(udrIx, udrPero);
+                        Pero.udrajki.Add(udrPero.kodPero, udrPero);
                     }
                 }
                 else
