@@ -619,8 +619,8 @@ namespace Zaplati
 			// "-" stands for "no unit yet", so unit codes must never equal "-".
 			string pod = "-";
 
-			int poducet = 0, pocel = 0;
-			decimal pofinil = 0, pofinit = 0, pocfinl = 0, pocfinb = 0;
+			int broiPod = 0, broiObsto = 0;
+			decimal osnZapPod = 0, klasPod = 0, osnZapObsto = 0, klasObsto = 0;
 
 			foreach (RedStatno red in globalRes)
 			{
@@ -634,9 +634,9 @@ namespace Zaplati
 						// and bonus sums go in their own columns, with their total in the last
 						// column.
 						dgv.Rows.Add("", "", "", "", 
-							poducet, "", "", 
-							pofinil.ToString("0.00"), "", "", "", pofinit.ToString("0.00"), 
-							(pofinil + pofinit).ToString("0.00"));
+							broiPod, "", "", 
+							osnZapPod.ToString("0.00"), "", "", "", klasPod.ToString("0.00"), 
+							(osnZapPod + klasPod).ToString("0.00"));
 						dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 					}
 
@@ -644,14 +644,14 @@ namespace Zaplati
 
 					dgv.Rows.Add("", Podelenie.ImePodelenie(pod, edtpData.data, false));
 
-					pocel += poducet; 
-					poducet = 0;
+					broiObsto += broiPod; 
+					broiPod = 0;
 
-					pocfinl += pofinil;
-					pofinil = 0;
+					osnZapObsto += osnZapPod;
+					osnZapPod = 0;
 
-					pocfinb += pofinit;
-					pofinit = 0;
+					klasObsto += klasPod;
+					klasPod = 0;
 				}
 				dgv.Rows.Add(i++,
 					red.dlajnost,
@@ -663,27 +663,27 @@ namespace Zaplati
 					red.minOsd.ToString("0.00"), red.staj, red.procentKlas.ToString("0.00"),
 					Math.Round(red.osn_zap * red.procentKlas / 100, 2, MidpointRounding.AwayFromZero).ToString("0.00"),
 					red.bruto.ToString("0.00"));
-				poducet++;
+				broiPod++;
 
-				pofinil += red.osn_zap;
+				osnZapPod += red.osn_zap;
 				// Bonuses are rounded one row at a time, the same way as in the gross, so the
 				// subtotals match the sum of the rows shown.
-				pofinit += Math.Round(red.osn_zap * red.procentKlas / 100, 2, MidpointRounding.AwayFromZero);
+				klasPod += Math.Round(red.osn_zap * red.procentKlas / 100, 2, MidpointRounding.AwayFromZero);
 			}
 			dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 			dgv.Rows.Add("", "", "", "", 
-				poducet, "", "", 
-				pofinil.ToString("0.00"), "", "", "", pofinit.ToString("0.00"),
-				(pofinil + pofinit).ToString("0.00"));
+				broiPod, "", "", 
+				osnZapPod.ToString("0.00"), "", "", "", klasPod.ToString("0.00"),
+				(osnZapPod + klasPod).ToString("0.00"));
 			dgv.Rows[dgv.Rows.Count - 1].Tag = "razdelitel";
 
-			pocel += poducet;
-			pocfinl += pofinil;
-			pocfinb += pofinit;
+			broiObsto += broiPod;
+			osnZapObsto += osnZapPod;
+			klasObsto += klasPod;
 			dgv.Rows.Add("", "Общо:", "", "",
-				pocel, "", "",
-				pocfinl.ToString("0.00"), "", "", "", pocfinb.ToString("0.00"),
-				(pocfinl + pocfinb).ToString("0.00"));
+				broiObsto, "", "",
+				osnZapObsto.ToString("0.00"), "", "", "", klasObsto.ToString("0.00"),
+				(osnZapObsto + klasObsto).ToString("0.00"));
 		}
 
 		private void bHelp_Click(object sender, EventArgs e)
