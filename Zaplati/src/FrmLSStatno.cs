@@ -430,11 +430,11 @@ namespace Zaplati
 									else
 										rs.minOsd = dicMinPrag[(int)sqlReader["k_oid"]][(int)sqlReader["kv_grupa_nom"]];
 
-									int bd = 1;
+									int kategoriq = 1;
 									// Service is converted to decimal years. For example, 10
 									// years, 6 months and 73 days gives 10 + 6/12 + 73/365 = 10.7.
 									decimal staj = sqlReader.IsDBNull(sqlReader.GetOrdinal("k_tr_staj_god")) ? 0m : (int)sqlReader["k_tr_staj_god"] + (decimal)(int)sqlReader["k_tr_staj_mes"] / 12 + (decimal)(int)sqlReader["k_tr_staj_dni"] / 365;
-									rs.procentKlas = prk.Procent(staj, bd);
+									rs.procentKlas = prk.Procent(staj, kategoriq);
 
 									// The bonus is rounded to cents, away from zero, before it is
 									// added. For example, 1000.00 at 12.5% gives 125.00 and a
