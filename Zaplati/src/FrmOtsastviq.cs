@@ -1693,12 +1693,12 @@ namespace Zaplati
 			int[] ostatak = new int[3];
 			Tip11.OstavastiDniMG( ostatak, schet, 3 );
 
-      LSPlatenOtpusk objPhotpusk = new LSPlatenOtpusk(kad, 2009);
+      LSPlatenOtpusk lsPO = new LSPlatenOtpusk(kad, 2009);
 			string showStr = string.Format( "За {0}г.:  {1} дни;\nза {2}г.:  {3} дни;\nза {4}г.:  {5} дни.\n", 
 				Global.rabMesec.Year - 1, ostatak[0], Global.rabMesec.Year - 2, ostatak[1], Global.rabMesec.Year - 3, ostatak[2] );
       // From 2013 on, a positive balance left from 2009 is also listed.
-      if (Global.rabMesec.Year >= 2013 && objPhotpusk.ostatak > 0)
-        showStr += String.Format("\nЗа 2009г.: {0} дни.", objPhotpusk.ostatak);
+      if (Global.rabMesec.Year >= 2013 && lsPO.ostatak > 0)
+        showStr += String.Format("\nЗа 2009г.: {0} дни.", lsPO.ostatak);
 			MessageBox.Show( this, showStr, "Незиползвани дни платен отпуск от минали години", MessageBoxButtons.OK, MessageBoxIcon.Information );
 		}
 
