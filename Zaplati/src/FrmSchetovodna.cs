@@ -1290,9 +1290,9 @@ namespace Zaplati
 					// Clamps the absence to the working month: a start before the month gives day
 					// 1 and an end after it gives the last day, so an absence from the 25th of the
 					// previous month to the 5th clears days 1 to 5.
-					int otr = os[ix].otData < schet.rabMesec ? 1 : os[ix].otData.Day;
+					int denOt = os[ix].otData < schet.rabMesec ? 1 : os[ix].otData.Day;
 
-					int dor = os[ix].doData > (new DateTime(schet.rabMesec.Year, schet.rabMesec.Month,
+					int denDo = os[ix].doData > (new DateTime(schet.rabMesec.Year, schet.rabMesec.Month,
 						DateTime.DaysInMonth(schet.rabMesec.Year, schet.rabMesec.Month))) ?
 						DateTime.DaysInMonth(schet.rabMesec.Year, schet.rabMesec.Month) :
 						os[ix].doData.Day;
@@ -1317,7 +1317,7 @@ namespace Zaplati
                     // otraboteniDni holds one ';'-separated slot per day, and slot k is day k+1,
                     // so the code is removed only from the days the absence covered.
                     string[] ottmp = schet.ownerKad.otraboteniDni.Split(';');
-					for (int k = otr-1; k < dor; k++ )
+					for (int k = denOt-1; k < denDo; k++ )
                         ottmp[k] = ottmp[k].Replace(sp.pero.kodPero.ToString(), "");
 
 					schet.ownerKad.SetOtrDni(Grafik.MasivKamString(ottmp));
