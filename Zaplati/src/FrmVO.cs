@@ -91,31 +91,31 @@ namespace Zaplati
 
         private void bZapazi_Click(object sender, EventArgs e)
         {
-            int a=0;
+            int kod=0;
             try
             {
                 // Empty or non-numeric text throws FormatException; the message is shown and
                 // nothing is saved.
-                a=int.Parse(eKod.Text);
+                kod=int.Parse(eKod.Text);
             }
             catch (FormatException)
             {
                 MessageBox.Show(this, "Кодът на вида осигурен трябва да е число!", "Вид осигурен", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }            
-            Vid_osiguren vo = new Vid_osiguren(a,eIme.Text);
+            Vid_osiguren vo = new Vid_osiguren(kod,eIme.Text);
             vo.DobaviDB(null);
 
             // FindString matches by prefix, and the zero-padded code starts every item, so a hit
             // means this code is already listed and its text is replaced.
-            int i = lstVo.FindString(a.ToString("00"));
+            int i = lstVo.FindString(kod.ToString("00"));
             if (i == -1)
             {
-                lstVo.Items.Add(a.ToString("00")+".    "+eIme.Text);
+                lstVo.Items.Add(kod.ToString("00")+".    "+eIme.Text);
             }
             else
             {
-                lstVo.Items[i] = a.ToString("00") + ".    " + eIme.Text;
+                lstVo.Items[i] = kod.ToString("00") + ".    " + eIme.Text;
             }
         }
     }
