@@ -26,12 +26,12 @@ namespace Zaplati
         /// </summary>
         private int tekKod = 0;
 
-        public FrmZapovedOtp(KadarCollection kad, DanniOtsastvie dots, Pero p)
+        public FrmZapovedOtp(KadarCollection kad, DanniOtsastvie danni, Pero p)
         {
             InitializeComponent();
 
             clKad = kad;
-            danniOts = dots;
+            danniOts = danni;
 
             otsastvie = (Otsastvie)Pero.ClasPoTip(p.tipPero, p.peroId);
             // An absence starting within or before the working month takes schet[0]. A later start
