@@ -1786,15 +1786,15 @@ namespace Zaplati
 			}
 			else
 			{
-				List<DanniOtsastvie> list1 = new List<DanniOtsastvie>();
-				List<Pero> list2 = new List<Pero>();
+				List<DanniOtsastvie> danni = new List<DanniOtsastvie>();
+				List<Pero> pera = new List<Pero>();
 
 				for (int i = 0; i < lbOtsastviq.SelectedIndices.Count; i++)
 				{
-					list1.Add(arrOts[lbOtsastviq.SelectedIndices[i]]);
-					list2.Add(Pero.nachisleniq[arrOtsKod[lbOtsastviq.SelectedIndices[i]]]);
+					danni.Add(arrOts[lbOtsastviq.SelectedIndices[i]]);
+					pera.Add(Pero.nachisleniq[arrOtsKod[lbOtsastviq.SelectedIndices[i]]]);
 				}
-				FrmZapovedOtp frmZapovOtp = new FrmZapovedOtp(kad, list1, list2);
+				FrmZapovedOtp frmZapovOtp = new FrmZapovedOtp(kad, danni, pera);
 				frmZapovOtp.ShowDialog(this);
 			}
 
