@@ -247,8 +247,7 @@ namespace Zaplati
                         case TipDanni.дата:
                             // The letter is written as the RTF hex escape of its windows-1251 code
                             // so it survives in the RTF output.
-                            string pdBG = p.stoinosti[promNom - 1].Replace("г", "\\'e3");
-                            sTekLS += pdBG;
+                            sTekLS += p.stoinosti[promNom - 1].Replace("г", "\\'e3");
                             break;
                         case TipDanni.десетичен:
                         case TipDanni.целочислен:
