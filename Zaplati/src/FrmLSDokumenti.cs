@@ -346,8 +346,7 @@ namespace Zaplati
                             case TipDanni.дата: // датите
                                 // Only the listed Cyrillic letters become RTF hex escapes. All
                                 // other characters of these values are written as they are.
-                                string txtTemp = pole.stoinosti[l - 1].Replace("г", @"\'e3");
-                                poleMaketRez += txtTemp;
+                                poleMaketRez += pole.stoinosti[l - 1].Replace("г", @"\'e3");
                                 break;
                             case TipDanni.целочислен: // numeric
                             case TipDanni.текст: // text
