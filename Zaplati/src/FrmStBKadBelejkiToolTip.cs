@@ -38,13 +38,13 @@ namespace Zaplati
             // Grows 5 px per step while moving the top up 5 px, so the bottom edge stays fixed.
             // From the designer height of 15 this takes 41 steps to reach 220. The sleeps block
             // the message loop, so Refresh is needed to paint each step.
-            int yy = Size.Height;
+            int visochina = Size.Height;
             while (Size.Height < 220)
             {
-                yy += 5;
+                visochina += 5;
                 y -= 5;
                 Location = new Point(x, y);
-                Size = new Size(Size.Width, yy);
+                Size = new Size(Size.Width, visochina);
                 Refresh();
                 Thread.Sleep(2);
             }
@@ -78,13 +78,13 @@ namespace Zaplati
         /// </summary>
         public void CloseForm()
         {
-            int y1 = Size.Height;
+            int visochina = Size.Height;
             while (Size.Height > 5)
             {
-                y1 -= 5;
+                visochina -= 5;
                 y += 5;
                 Location = new Point(x, y);
-                Size = new Size(Size.Width, y1);
+                Size = new Size(Size.Width, visochina);
                 Refresh();
                 Thread.Sleep(1);
             }
