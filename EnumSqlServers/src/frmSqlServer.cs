@@ -528,8 +528,8 @@ namespace EnumSqlServers
 			{
 				if (!SPL.IsSystemObject || this.ckbSistemni.Checked)
 				{
-					StringCollection ifSP = SPL.Script(options);
-					foreach (string str in ifSP) { file.WriteLine(str); }
+					StringCollection script = SPL.Script(options);
+					foreach (string str in script) { file.WriteLine(str); }
 					file.WriteLine("GO"); file.WriteLine();
 				}
 				ProgresKomponent(++iCounter);
@@ -541,8 +541,8 @@ namespace EnumSqlServers
 			{
 				if (!IFU.IsSystemObject || this.ckbSistemni.Checked)
 				{
-					StringCollection ifIFU = IFU.Script(options);
-					foreach (string str in ifIFU) { file.WriteLine(str); }
+					StringCollection script = IFU.Script(options);
+					foreach (string str in script) { file.WriteLine(str); }
 					file.WriteLine("GO"); file.WriteLine();
 				}
 				ProgresKomponent(++iCounter);
@@ -554,8 +554,8 @@ namespace EnumSqlServers
 			{
 				if (!database_trigger.IsSystemObject || this.ckbSistemni.Checked)
 				{
-					StringCollection triggersc = database_trigger.Script(options);
-					foreach (string str in triggersc) { file.WriteLine(str); }
+					StringCollection script = database_trigger.Script(options);
+					foreach (string str in script) { file.WriteLine(str); }
 					file.WriteLine("GO"); file.WriteLine();
 				}
 				ProgresKomponent(++iCounter);
