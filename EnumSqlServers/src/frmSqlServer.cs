@@ -537,11 +537,11 @@ namespace EnumSqlServers
 
 			ImeKomponent("Потребителски функции"); ProgresKomponent(0); iCounter = 0;
 			MaxKomponent(dbSelected.UserDefinedFunctions.Count);
-			foreach (UserDefinedFunction IFU in dbSelected.UserDefinedFunctions)
+			foreach (UserDefinedFunction UDF in dbSelected.UserDefinedFunctions)
 			{
-				if (!IFU.IsSystemObject || this.ckbSistemni.Checked)
+				if (!UDF.IsSystemObject || this.ckbSistemni.Checked)
 				{
-					StringCollection script = IFU.Script(options);
+					StringCollection script = UDF.Script(options);
 					foreach (string str in script) { file.WriteLine(str); }
 					file.WriteLine("GO"); file.WriteLine();
 				}
