@@ -659,8 +659,7 @@ namespace Zaplati
                         }
                         continue;
                     }
-                    int pkst = Pero.NachUdr((TIP_PERO)tip);
-                    switch (pkst)
+                    switch (Pero.NachUdr((TIP_PERO)tip))
                     {
                         case 1:
                         case 4:
