@@ -317,16 +317,16 @@ namespace Zaplati.NoiNap {
 		// изчисляване на отработените дни/часове за всеки месец през който е отсъстващ"
 		private List<DnevnikZapis.DanniPeriodBolnichen> SmetniPeriodi() {
 			List<DnevnikZapis.DanniPeriodBolnichen> list = new List<DnevnikZapis.DanniPeriodBolnichen>();
-			DateTime danni = dnZapis.nachalo;
+			DateTime otData = dnZapis.nachalo;
 			Kadar k = kadar[dnZapis.nachalo];
 			// One row per calendar month, from nachalo up to the day before naRabota. For example,
 			// nachalo 20 Jan and naRabota 5 Mar in a non-leap year give Jan 20–31, Feb 1–28 and
 			// Mar 1–4. The do-while always yields at least one row.
 			do{
 				DnevnikZapis.DanniPeriodBolnichen dpb = new DnevnikZapis.DanniPeriodBolnichen();
-				dpb.mesec = new DateTime(danni.Year, danni.Month, 1);	//първи ден на месеца
-				dpb.otDen = danni.Day;
-				DateTime naRabotaTekMesec = new DateTime(danni.Year, danni.Month, 1).AddMonths(1).AddDays(-1);	//последен ден на месеца
+				dpb.mesec = new DateTime(otData.Year, otData.Month, 1);	//първи ден на месеца
+				dpb.otDen = otData.Day;
+				DateTime naRabotaTekMesec = new DateTime(otData.Year, otData.Month, 1).AddMonths(1).AddDays(-1);	//последен ден на месеца
 				// The last month stops on the day before the return to work rather than at month
 				// end.
 				if (dnZapis.naRabota <= naRabotaTekMesec) naRabotaTekMesec = dnZapis.naRabota.AddDays(-1);
@@ -338,15 +338,15 @@ namespace Zaplati.NoiNap {
 				// earlier ones from the days stored for the employee. Both strings are split on
 				// ';' and indexed by day minus one. Each entry holding "*" or "$" counts as one
 				// worked day.
-				if (danni > new DateTime(Global.tekMesec.Year, Global.tekMesec.Month, DateTime.DaysInMonth(Global.tekMesec.Year, Global.tekMesec.Month))) {
-					string sofdniTekKal = FrmKalendar.GetCalendar((SqlTransaction)null, danni); //календар
+				if (otData > new DateTime(Global.tekMesec.Year, Global.tekMesec.Month, DateTime.DaysInMonth(Global.tekMesec.Year, Global.tekMesec.Month))) {
+					string sofdniTekKal = FrmKalendar.GetCalendar((SqlTransaction)null, otData); //календар
 					string[] kalendar = sofdniTekKal.Split(new char[] { ';' });
-					for (int i = danni.Day - 1; i < naRabotaTekMesec.Day; i++)
+					for (int i = otData.Day - 1; i < naRabotaTekMesec.Day; i++)
 						if (kalendar[i].Contains("*") || kalendar[i].Contains("$")) otrDni++;
 				} else {
-					string sofdniDBMes = KadarCollection.GetOtrDniDB((int)kadar.kadID, danni); //DB
+					string sofdniDBMes = KadarCollection.GetOtrDniDB((int)kadar.kadID, otData); //DB
 					string[] otrDniDBMes = sofdniDBMes.Split(new char[] { ';' });
-					for (int i = danni.Day - 1; i < naRabotaTekMesec.Day; i++)
+					for (int i = otData.Day - 1; i < naRabotaTekMesec.Day; i++)
 						if (otrDniDBMes[i].Contains("*") || otrDniDBMes[i].Contains("$")) otrDni++;
 				}
 				// Type 16 reports hours as worked days times daily hours, rounded half away from
@@ -355,8 +355,8 @@ namespace Zaplati.NoiNap {
 				list.Add(dpb);
 				// The next pass starts on the 1st of the following month; reaching naRabota ends
 				// the loop.
-				danni = naRabotaTekMesec.AddDays(1);
-			} while(danni < dnZapis.naRabota);
+				otData = naRabotaTekMesec.AddDays(1);
+			} while(otData < dnZapis.naRabota);
 			return list;
 		}
 
