@@ -1648,7 +1648,7 @@ namespace Zaplati.NoiNap
 								// switched there and restored below.
 								if (zapisi[tekZapisIx].vidPlastane == D6VidPlastane.Изплатени || zapisi[tekZapisIx].vidPlastane == D6VidPlastane.Доп_плащане)
 								{
-									int j_old = tekZapisIx;
+									int tz_ix = tekZapisIx;
 									if (zapisi[tekZapisIx].dataPlastane >= new DateTime(2014, 1, 1))
 										tekZapisIx = DanniIx(zapisi, zapisi[tekZapisIx].mesec, zapisi[tekZapisIx].dataPlastane, D6VidPlastane.ДОД, false);
 
@@ -1691,7 +1691,7 @@ namespace Zaplati.NoiNap
 									if (zapisi[tekZapisIx].mesec < Global.tekMesec)
 										zapisi[tekZapisIx].dod -= KorDodNM(zapisi[tekZapisIx].mesec, ekip[i].kadID);
 									
-									tekZapisIx = j_old;
+									tekZapisIx = tz_ix;
 								}
 							}
 						}
