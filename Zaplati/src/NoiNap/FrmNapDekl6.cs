@@ -2146,34 +2146,34 @@ namespace Zaplati.NoiNap
 						for (; dt <= Global.tekMesec; dt = dt.AddMonths(1))
 						{
 							sumobsdod2 = sumobsdod = sumobsgv = sumobszo = sumobsppf = sumobsdzpo = sumobsupf = sumobsdoo = 0;
-							string stt = "";
+							string sumKodove = "";
 
-							stt = (-103).ToString() + "," + (-500).ToString() + "," + (-104).ToString() + "," + (-502).ToString() + "," + (-108).ToString() + "," + (-512).ToString() + "," + (-507).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-103).ToString() + "," + (-500).ToString() + "," + (-104).ToString() + "," + (-502).ToString() + "," + (-108).ToString() + "," + (-512).ToString() + "," + (-507).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							object rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobsdoo = 0;
 							else sumobsdoo = decimal.Parse(rez.ToString());
 
-							stt = (-501).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-501).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobsupf = 0;
 							else sumobsupf = decimal.Parse(rez.ToString());
 
-							stt = (-106).ToString() + "," + (-107).ToString() + "," + (-504).ToString() + "," + (-505).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-106).ToString() + "," + (-107).ToString() + "," + (-504).ToString() + "," + (-505).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobsdzpo = 0;
 							else sumobsdzpo = decimal.Parse(rez.ToString());
 
-							stt = (-503).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-503).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobsppf = 0;
 							else sumobsppf = decimal.Parse(rez.ToString());
 
-							stt = (-105).ToString() + "," + Konstanti.OsZOSumator.ToString() + "," + (-511).ToString() + "," + (-509).ToString() + "," + (-510).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-105).ToString() + "," + Konstanti.OsZOSumator.ToString() + "," + (-511).ToString() + "," + (-509).ToString() + "," + (-510).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobszo = 0;
 							else sumobszo = decimal.Parse(rez.ToString());
@@ -2184,8 +2184,8 @@ namespace Zaplati.NoiNap
 							if (rez == null || rez.ToString() == "") sumobszo += 0;
 							else sumobszo += decimal.Parse(rez.ToString());
 
-							stt = (-513).ToString();
-							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), stt);
+							sumKodove = (-513).ToString();
+							cmd.CommandText = string.Format(s, kad_id, dt.ToString("MM-dd-yyyy"), d.ToString("MM-dd-yyyy"), sumKodove);
 							rez = cmd.ExecuteScalar();
 							if (rez == null || rez.ToString() == "") sumobsgv = 0;
 							else sumobsgv = decimal.Parse(rez.ToString());
