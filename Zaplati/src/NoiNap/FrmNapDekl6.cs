@@ -1161,19 +1161,19 @@ namespace Zaplati.NoiNap
 			int broiRedove = zapisiNap.Count / 4 + (zapisiNap.Count % 4 > 0 ? 1 : 0);
 			// A true entry marks a column with a payment date. Slots past the last column pad the
 			// count to a multiple of four; e.g. 5 columns give 8 slots, 3 of them false.
-			bool[] praznoRed = new bool[broiRedove*4];
+			bool[] imaDanni = new bool[broiRedove*4];
 			for (int j = 0; j < broiRedove * 4; j++)
 			{
 				if (j < zapisiNap.Count)
 				{
 					if (zapisiNap[j].dataPlastane == Konstanti.NullDate)
-						praznoRed[j] = false;
+						imaDanni[j] = false;
 					else
-						praznoRed[j] = true;
+						imaDanni[j] = true;
 				}
 				else
 				{
-					praznoRed[j] = false;
+					imaDanni[j] = false;
 				}
 			}
 
@@ -1186,7 +1186,7 @@ namespace Zaplati.NoiNap
 				tekDataPlastane = tekMesec = DateTime.MaxValue;
 				for (int k = j; k < zapisiNap.Count; k++)
 				{
-					if (praznoRed[k])
+					if (imaDanni[k])
 					{
 						if (zapisiNap[k].dataPlastane < tekDataPlastane || zapisiNap[k].dataPlastane == tekDataPlastane && zapisiNap[k].mesec < tekMesec)
 						{
@@ -1222,10 +1222,10 @@ namespace Zaplati.NoiNap
 			{
 				// Mixing regular and correction columns in one record only triggers the warning;
 				// writing continues.
-				if ((praznoRed[j] && zapisiNap[j].korekcii != koregirasht) ||
-					(praznoRed[j+1] && zapisiNap[j+1].korekcii != koregirasht) ||
-					(praznoRed[j+2] && zapisiNap[j+2].korekcii != koregirasht) ||
-					(praznoRed[j+3] && zapisiNap[j+3].korekcii != koregirasht))
+				if ((imaDanni[j] && zapisiNap[j].korekcii != koregirasht) ||
+					(imaDanni[j+1] && zapisiNap[j+1].korekcii != koregirasht) ||
+					(imaDanni[j+2] && zapisiNap[j+2].korekcii != koregirasht) ||
+					(imaDanni[j+3] && zapisiNap[j+3].korekcii != koregirasht))
 				{
 					MessageBox.Show(this, "В избраните за запис декларации №6 има редовни и коригиращи декларации!\nАко декларациите са със задължения за един и същи месец е по-добре коригиращите декларации да се изпращат отделно, за да е сигурно, че няма да има грешка в поредността на приемането на декларациите." +
 						"\nМожете да подготвите отделни декларации от Изпратени данни за Декларация №6.", Text,
@@ -1247,29 +1247,29 @@ namespace Zaplati.NoiNap
 					s = tf.SledvastFormat(f);
 					f.WriteLine(s, rab.email, rab.phone, rab.gsm);
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] ? zapisiNap[j].korekcii ? "1" : "0" : "", praznoRed[j+1] ? zapisiNap[j+1].korekcii ? "1" : "0" : "", praznoRed[j+2] ? zapisiNap[j+2].korekcii ? "1" : "0" : "", praznoRed[j+3] ? zapisiNap[j+3].korekcii ? "1" : "0" : "");
+					f.WriteLine(s, imaDanni[j] ? zapisiNap[j].korekcii ? "1" : "0" : "", imaDanni[j+1] ? zapisiNap[j+1].korekcii ? "1" : "0" : "", imaDanni[j+2] ? zapisiNap[j+2].korekcii ? "1" : "0" : "", imaDanni[j+3] ? zapisiNap[j+3].korekcii ? "1" : "0" : "");
 					s = tf.SledvastFormat(f);
 					// DOD columns show the month of their payment date; other columns show their
 					// declared month.
-					f.WriteLine(s, praznoRed[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("MM/yyyyг.") : zapisiNap[j].mesec.ToString("MM/yyyyг.")) : "", praznoRed[j] ? zapisiNap[j].KodPlastaneNAP().ToString() : "", praznoRed[j+1] ? ((zapisiNap[j+1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+1].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+1].mesec.ToString("MM/yyyyг.")) : "", praznoRed[j+1] ? zapisiNap[j+1].KodPlastaneNAP().ToString() : "", praznoRed[j+2] ? ((zapisiNap[j+2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+2].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+2].mesec.ToString("MM/yyyyг.")) : "", praznoRed[j+2] ? zapisiNap[j+2].KodPlastaneNAP().ToString() : "", praznoRed[j+3] ? ((zapisiNap[j+3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+3].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+3].mesec.ToString("MM/yyyyг.")) : "", praznoRed[j+3] ? zapisiNap[j+3].KodPlastaneNAP().ToString() : "");
+					f.WriteLine(s, imaDanni[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("MM/yyyyг.") : zapisiNap[j].mesec.ToString("MM/yyyyг.")) : "", imaDanni[j] ? zapisiNap[j].KodPlastaneNAP().ToString() : "", imaDanni[j+1] ? ((zapisiNap[j+1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+1].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+1].mesec.ToString("MM/yyyyг.")) : "", imaDanni[j+1] ? zapisiNap[j+1].KodPlastaneNAP().ToString() : "", imaDanni[j+2] ? ((zapisiNap[j+2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+2].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+2].mesec.ToString("MM/yyyyг.")) : "", imaDanni[j+2] ? zapisiNap[j+2].KodPlastaneNAP().ToString() : "", imaDanni[j+3] ? ((zapisiNap[j+3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j+3].dataPlastane.ToString("MM/yyyy") : zapisiNap[j+3].mesec.ToString("MM/yyyyг.")) : "", imaDanni[j+3] ? zapisiNap[j+3].KodPlastaneNAP().ToString() : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoDoo > 0 ? zapisiNap[j].obstoDoo.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoDoo > 0 ? zapisiNap[j+1].obstoDoo.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoDoo > 0 ? zapisiNap[j+2].obstoDoo.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoDoo > 0 ? zapisiNap[j+3].obstoDoo.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoDoo > 0 ? zapisiNap[j].obstoDoo.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoDoo > 0 ? zapisiNap[j+1].obstoDoo.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoDoo > 0 ? zapisiNap[j+2].obstoDoo.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoDoo > 0 ? zapisiNap[j+3].obstoDoo.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoUpf > 0 ? zapisiNap[j].obstoUpf.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoUpf > 0 ? zapisiNap[j+1].obstoUpf.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoUpf > 0 ? zapisiNap[j+2].obstoUpf.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoUpf > 0 ? zapisiNap[j+3].obstoUpf.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoUpf > 0 ? zapisiNap[j].obstoUpf.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoUpf > 0 ? zapisiNap[j+1].obstoUpf.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoUpf > 0 ? zapisiNap[j+2].obstoUpf.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoUpf > 0 ? zapisiNap[j+3].obstoUpf.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoDzpo > 0 ? zapisiNap[j].obstoDzpo.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoDzpo > 0 ? zapisiNap[j+1].obstoDzpo.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoDzpo > 0 ? zapisiNap[j+2].obstoDzpo.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoDzpo > 0 ? zapisiNap[j+3].obstoDzpo.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoDzpo > 0 ? zapisiNap[j].obstoDzpo.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoDzpo > 0 ? zapisiNap[j+1].obstoDzpo.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoDzpo > 0 ? zapisiNap[j+2].obstoDzpo.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoDzpo > 0 ? zapisiNap[j+3].obstoDzpo.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoPpf > 0 ? (zapisiNap[j].ppf + zapisiNap[j].dopDanni.ppf).ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoPpf > 0 ? (zapisiNap[j+1].ppf + zapisiNap[j+1].dopDanni.ppf).ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoPpf > 0 ? (zapisiNap[j+2].ppf + zapisiNap[j+2].dopDanni.ppf).ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoPpf > 0 ? (zapisiNap[j+3].ppf + zapisiNap[j+3].dopDanni.ppf).ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoPpf > 0 ? (zapisiNap[j].ppf + zapisiNap[j].dopDanni.ppf).ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoPpf > 0 ? (zapisiNap[j+1].ppf + zapisiNap[j+1].dopDanni.ppf).ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoPpf > 0 ? (zapisiNap[j+2].ppf + zapisiNap[j+2].dopDanni.ppf).ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoPpf > 0 ? (zapisiNap[j+3].ppf + zapisiNap[j+3].dopDanni.ppf).ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoZo > 0 ? zapisiNap[j].obstoZo.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoZo > 0 ? zapisiNap[j+1].obstoZo.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoZo > 0 ? zapisiNap[j+2].obstoZo.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoZo > 0 ? zapisiNap[j+3].obstoZo.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoZo > 0 ? zapisiNap[j].obstoZo.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoZo > 0 ? zapisiNap[j+1].obstoZo.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoZo > 0 ? zapisiNap[j+2].obstoZo.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoZo > 0 ? zapisiNap[j+3].obstoZo.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoGV > 0 ? zapisiNap[j].obstoGV.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoGV > 0 ? zapisiNap[j+1].obstoGV.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoGV > 0 ? zapisiNap[j+2].obstoGV.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoGV > 0 ? zapisiNap[j+3].obstoGV.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoGV > 0 ? zapisiNap[j].obstoGV.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoGV > 0 ? zapisiNap[j+1].obstoGV.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoGV > 0 ? zapisiNap[j+2].obstoGV.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoGV > 0 ? zapisiNap[j+3].obstoGV.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoDod > 0 ? zapisiNap[j].obstoDod.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoDod > 0 ? zapisiNap[j+1].obstoDod.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoDod > 0 ? zapisiNap[j+2].obstoDod.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoDod > 0 ? zapisiNap[j+3].obstoDod.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoDod > 0 ? zapisiNap[j].obstoDod.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoDod > 0 ? zapisiNap[j+1].obstoDod.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoDod > 0 ? zapisiNap[j+2].obstoDod.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoDod > 0 ? zapisiNap[j+3].obstoDod.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, praznoRed[j] && zapisiNap[j].obstoDod2 > 0 ? zapisiNap[j].obstoDod2.ToString("0.00") : "", praznoRed[j+1] && zapisiNap[j+1].obstoDod2 > 0 ? zapisiNap[j+1].obstoDod2.ToString("0.00") : "", praznoRed[j+2] && zapisiNap[j+2].obstoDod2 > 0 ? zapisiNap[j+2].obstoDod2.ToString("0.00") : "", praznoRed[j+3] && zapisiNap[j+3].obstoDod2 > 0 ? zapisiNap[j+3].obstoDod2.ToString("0.00") : "");
+					f.WriteLine(s, imaDanni[j] && zapisiNap[j].obstoDod2 > 0 ? zapisiNap[j].obstoDod2.ToString("0.00") : "", imaDanni[j+1] && zapisiNap[j+1].obstoDod2 > 0 ? zapisiNap[j+1].obstoDod2.ToString("0.00") : "", imaDanni[j+2] && zapisiNap[j+2].obstoDod2 > 0 ? zapisiNap[j+2].obstoDod2.ToString("0.00") : "", imaDanni[j+3] && zapisiNap[j+3].obstoDod2 > 0 ? zapisiNap[j+3].obstoDod2.ToString("0.00") : "");
 					s = tf.SledvastFormat(f);
-					f.WriteLine(s, (praznoRed[j]) ? zapisiNap[j].dataPlastane.ToString("dd/MM/yyyyг.") : "", (praznoRed[j+1]) ? zapisiNap[j + 1].dataPlastane.ToString("dd/MM/yyyyг.") : "", (praznoRed[j+2]) ? zapisiNap[j + 2].dataPlastane.ToString("dd/MM/yyyyг.") : "", (praznoRed[j+3]) ? zapisiNap[j + 3].dataPlastane.ToString("dd/MM/yyyyг.") : "");
+					f.WriteLine(s, (imaDanni[j]) ? zapisiNap[j].dataPlastane.ToString("dd/MM/yyyyг.") : "", (imaDanni[j+1]) ? zapisiNap[j + 1].dataPlastane.ToString("dd/MM/yyyyг.") : "", (imaDanni[j+2]) ? zapisiNap[j + 2].dataPlastane.ToString("dd/MM/yyyyг.") : "", (imaDanni[j+3]) ? zapisiNap[j + 3].dataPlastane.ToString("dd/MM/yyyyг.") : "");
 					f.WriteLine(tf.PosledniRedove());
 					tf.Close();
 				}
@@ -1306,58 +1306,58 @@ namespace Zaplati.NoiNap
 					f.Write("\"" + rab.gsm + "\",");
 					// An empty slot still writes its comma, so every line has the same field
 					// count.
-					f.Write(praznoRed[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("MM") : zapisiNap[j].mesec.ToString("MM")) + "," : ",");
-					f.Write(praznoRed[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("yyyy") : zapisiNap[j].mesec.ToString("yyyy")) + "," : ",");
-					f.Write(praznoRed[j] ? zapisiNap[j].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
-					f.Write(praznoRed[j] ? (zapisiNap[j].korekcii ? "1," : "0,") : ",");
-					f.Write(praznoRed[j] ? zapisiNap[j].KodPlastaneNAP().ToString() + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoDoo > 0 ? zapisiNap[j].obstoDoo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoUpf > 0 ? zapisiNap[j].obstoUpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoDzpo > 0 ? zapisiNap[j].obstoDzpo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoPpf > 0 ? zapisiNap[j].obstoPpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoZo > 0 ? zapisiNap[j].obstoZo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoGV > 0 ? zapisiNap[j].obstoGV.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoDod > 0 ? zapisiNap[j].obstoDod.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j] && zapisiNap[j].obstoDod2 > 0 ? zapisiNap[j].obstoDod2.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] ? ((zapisiNap[j + 1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 1].dataPlastane.ToString("MM") : zapisiNap[j + 1].mesec.ToString("MM")) + "," : ",");
-					f.Write(praznoRed[j + 1] ? ((zapisiNap[j + 1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 1].dataPlastane.ToString("yyyy") : zapisiNap[j + 1].mesec.ToString("yyyy")) + "," : ",");
-					f.Write(praznoRed[j + 1] ? zapisiNap[j + 1].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
-					f.Write(praznoRed[j + 1] ? (zapisiNap[j + 1].korekcii ? "1," : "0,") : ",");
-					f.Write(praznoRed[j + 1] ? zapisiNap[j + 1].KodPlastaneNAP().ToString() + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoDoo > 0 ? zapisiNap[j + 1].obstoDoo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoUpf > 0 ? zapisiNap[j + 1].obstoUpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoDzpo > 0 ? zapisiNap[j + 1].obstoDzpo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoPpf > 0 ? zapisiNap[j + 1].obstoPpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoZo > 0 ? zapisiNap[j + 1].obstoZo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoGV > 0 ? zapisiNap[j + 1].obstoGV.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoDod > 0 ? zapisiNap[j + 1].obstoDod.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 1] && zapisiNap[j + 1].obstoDod2 > 0 ? zapisiNap[j + 1].obstoDod2.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] ? ((zapisiNap[j + 2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 2].dataPlastane.ToString("MM") : zapisiNap[j + 2].mesec.ToString("MM")) + "," : ",");
-					f.Write(praznoRed[j + 2] ? ((zapisiNap[j + 2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 2].dataPlastane.ToString("yyyy") : zapisiNap[j + 2].mesec.ToString("yyyy")) + "," : ",");
-					f.Write(praznoRed[j + 2] ? zapisiNap[j + 2].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
-					f.Write(praznoRed[j + 2] ? (zapisiNap[j + 2].korekcii ? "1," : "0,") : ",");
-					f.Write(praznoRed[j + 2] ? zapisiNap[j + 2].KodPlastaneNAP().ToString() + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoDoo > 0 ? zapisiNap[j + 2].obstoDoo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoUpf > 0 ? zapisiNap[j + 2].obstoUpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoDzpo > 0 ? zapisiNap[j + 2].obstoDzpo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoPpf > 0 ? zapisiNap[j + 2].obstoPpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoZo > 0 ? zapisiNap[j + 2].obstoZo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoGV > 0 ? zapisiNap[j + 2].obstoGV.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoDod > 0 ? zapisiNap[j + 2].obstoDod.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 2] && zapisiNap[j + 2].obstoDod2 > 0 ? zapisiNap[j + 2].obstoDod2.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] ? ((zapisiNap[j + 3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 3].dataPlastane.ToString("MM") : zapisiNap[j + 3].mesec.ToString("MM")) + "," : ",");
-					f.Write(praznoRed[j + 3] ? ((zapisiNap[j + 3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 3].dataPlastane.ToString("yyyy") : zapisiNap[j + 3].mesec.ToString("yyyy")) + "," : ",");
-					f.Write(praznoRed[j + 3] ? zapisiNap[j + 3].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
-					f.Write(praznoRed[j + 3] ? (zapisiNap[j + 3].korekcii ? "1," : "0,") : ",");
-					f.Write(praznoRed[j + 3] ? zapisiNap[j + 3].KodPlastaneNAP().ToString() + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoDoo > 0 ? zapisiNap[j + 3].obstoDoo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoUpf > 0 ? zapisiNap[j + 3].obstoUpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoDzpo > 0 ? zapisiNap[j + 3].obstoDzpo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoPpf > 0 ? zapisiNap[j + 3].obstoPpf.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoZo > 0 ? zapisiNap[j + 3].obstoZo.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoGV > 0 ? zapisiNap[j + 3].obstoGV.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoDod > 0 ? zapisiNap[j + 3].obstoDod.ToString("0.00") + "," : ",");
-					f.Write(praznoRed[j + 3] && zapisiNap[j + 3].obstoDod2 > 0 ? zapisiNap[j + 3].obstoDod2.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("MM") : zapisiNap[j].mesec.ToString("MM")) + "," : ",");
+					f.Write(imaDanni[j] ? ((zapisiNap[j].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j].dataPlastane.ToString("yyyy") : zapisiNap[j].mesec.ToString("yyyy")) + "," : ",");
+					f.Write(imaDanni[j] ? zapisiNap[j].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
+					f.Write(imaDanni[j] ? (zapisiNap[j].korekcii ? "1," : "0,") : ",");
+					f.Write(imaDanni[j] ? zapisiNap[j].KodPlastaneNAP().ToString() + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoDoo > 0 ? zapisiNap[j].obstoDoo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoUpf > 0 ? zapisiNap[j].obstoUpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoDzpo > 0 ? zapisiNap[j].obstoDzpo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoPpf > 0 ? zapisiNap[j].obstoPpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoZo > 0 ? zapisiNap[j].obstoZo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoGV > 0 ? zapisiNap[j].obstoGV.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoDod > 0 ? zapisiNap[j].obstoDod.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j] && zapisiNap[j].obstoDod2 > 0 ? zapisiNap[j].obstoDod2.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] ? ((zapisiNap[j + 1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 1].dataPlastane.ToString("MM") : zapisiNap[j + 1].mesec.ToString("MM")) + "," : ",");
+					f.Write(imaDanni[j + 1] ? ((zapisiNap[j + 1].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 1].dataPlastane.ToString("yyyy") : zapisiNap[j + 1].mesec.ToString("yyyy")) + "," : ",");
+					f.Write(imaDanni[j + 1] ? zapisiNap[j + 1].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
+					f.Write(imaDanni[j + 1] ? (zapisiNap[j + 1].korekcii ? "1," : "0,") : ",");
+					f.Write(imaDanni[j + 1] ? zapisiNap[j + 1].KodPlastaneNAP().ToString() + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoDoo > 0 ? zapisiNap[j + 1].obstoDoo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoUpf > 0 ? zapisiNap[j + 1].obstoUpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoDzpo > 0 ? zapisiNap[j + 1].obstoDzpo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoPpf > 0 ? zapisiNap[j + 1].obstoPpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoZo > 0 ? zapisiNap[j + 1].obstoZo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoGV > 0 ? zapisiNap[j + 1].obstoGV.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoDod > 0 ? zapisiNap[j + 1].obstoDod.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 1] && zapisiNap[j + 1].obstoDod2 > 0 ? zapisiNap[j + 1].obstoDod2.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] ? ((zapisiNap[j + 2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 2].dataPlastane.ToString("MM") : zapisiNap[j + 2].mesec.ToString("MM")) + "," : ",");
+					f.Write(imaDanni[j + 2] ? ((zapisiNap[j + 2].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 2].dataPlastane.ToString("yyyy") : zapisiNap[j + 2].mesec.ToString("yyyy")) + "," : ",");
+					f.Write(imaDanni[j + 2] ? zapisiNap[j + 2].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
+					f.Write(imaDanni[j + 2] ? (zapisiNap[j + 2].korekcii ? "1," : "0,") : ",");
+					f.Write(imaDanni[j + 2] ? zapisiNap[j + 2].KodPlastaneNAP().ToString() + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoDoo > 0 ? zapisiNap[j + 2].obstoDoo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoUpf > 0 ? zapisiNap[j + 2].obstoUpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoDzpo > 0 ? zapisiNap[j + 2].obstoDzpo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoPpf > 0 ? zapisiNap[j + 2].obstoPpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoZo > 0 ? zapisiNap[j + 2].obstoZo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoGV > 0 ? zapisiNap[j + 2].obstoGV.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoDod > 0 ? zapisiNap[j + 2].obstoDod.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 2] && zapisiNap[j + 2].obstoDod2 > 0 ? zapisiNap[j + 2].obstoDod2.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] ? ((zapisiNap[j + 3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 3].dataPlastane.ToString("MM") : zapisiNap[j + 3].mesec.ToString("MM")) + "," : ",");
+					f.Write(imaDanni[j + 3] ? ((zapisiNap[j + 3].vidPlastane == D6VidPlastane.ДОД) ? zapisiNap[j + 3].dataPlastane.ToString("yyyy") : zapisiNap[j + 3].mesec.ToString("yyyy")) + "," : ",");
+					f.Write(imaDanni[j + 3] ? zapisiNap[j + 3].dataPlastane.ToString("dd/MM/yyyy") + "," : ",");
+					f.Write(imaDanni[j + 3] ? (zapisiNap[j + 3].korekcii ? "1," : "0,") : ",");
+					f.Write(imaDanni[j + 3] ? zapisiNap[j + 3].KodPlastaneNAP().ToString() + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoDoo > 0 ? zapisiNap[j + 3].obstoDoo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoUpf > 0 ? zapisiNap[j + 3].obstoUpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoDzpo > 0 ? zapisiNap[j + 3].obstoDzpo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoPpf > 0 ? zapisiNap[j + 3].obstoPpf.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoZo > 0 ? zapisiNap[j + 3].obstoZo.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoGV > 0 ? zapisiNap[j + 3].obstoGV.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoDod > 0 ? zapisiNap[j + 3].obstoDod.ToString("0.00") + "," : ",");
+					f.Write(imaDanni[j + 3] && zapisiNap[j + 3].obstoDod2 > 0 ? zapisiNap[j + 3].obstoDod2.ToString("0.00") + "," : ",");
 						// Fixed closing field of every line.
 						f.WriteLine("\"121277044\"");
 				}
