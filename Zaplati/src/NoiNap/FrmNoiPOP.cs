@@ -1178,92 +1178,92 @@ namespace Zaplati.NoiNap
                 // Each SledvastFormat result is used as a composite format string with the
                 // arguments that follow. The calls must stay in the placeholder order of
                 // popp07.tpl.
-                string temp;
+                string format;
                 // име на осигурителя
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, rab.companyName);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, rab.companyName);
 
                 // ЕИК
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, rab.bulstat);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, rab.bulstat);
 
                 // адрес
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, rab.addressCor);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, rab.addressCor);
 
                 // телефон
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, rab.phone);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, rab.phone);
 
                 // GSM и e-mail
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, rab.gsm, rab.email);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, rab.gsm, rab.email);
 
                 // име на представителя на осигуреното лице, качество на длъжност              *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, pred.ime, pred.kachestvo);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, pred.ime, pred.kachestvo);
 
                 // ЕГН, номер на лична карта, дата на издаване, кем е издадена за представителя     *
-                temp = tpl.SledvastFormat(wRef);
+                format = tpl.SledvastFormat(wRef);
                 // The issue date is formatted even when it is NullDate, unlike in the POPP file.
-                wRef.WriteLine(temp, pred.egn, pred.lkn, pred.lkIzdNa.ToString("dd.MM.yyyy г."),
+                wRef.WriteLine(format, pred.egn, pred.lkn, pred.lkIzdNa.ToString("dd.MM.yyyy г."),
                     pred.lkIzdOt);
 
                 // брой болнични листове                                                            *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBL);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBL);
 
                 // брой приложения към болнични листове                                             *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBLPril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBLPril);
 
                 // брой заявления за бременност и раждане                                           *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBrem);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBrem);
 
                 // брой приложения към заявления за бременност и раждане                            *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBremPril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBremPril);
 
                 // брой заявления за раждане до 15 дни                                              *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBasta15);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBasta15);
 
                 // брой приложения към заявления за раждане до 15 дни                              *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiB15Pril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiB15Pril);
 
                 // брой заявления за бащинство 410                                                  *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiBasta410);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiBasta410);
 
                 // брой приложения към заявления за бащинство 410                                   *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiB410Pril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiB410Pril);
 
                 // брой заявления за дете                                                           *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiDete);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiDete);
 
                 // брой приложения към заявления за дете                                            *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiDetePril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiDetePril);
 
                 // брой промени                                                                     *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiProm);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiProm);
 
                 // брой приложения към промени                                                      *
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, broiPromPril);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, broiPromPril);
 
                 // Име на приносителя
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, prin.ime);
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, prin.ime);
 
                 // ЕГН, номер на документ за самоличност, дата на издаване и кем е издаден
-                temp = tpl.SledvastFormat(wRef);
-                wRef.WriteLine(temp, prin.egn, prin.lkn, 
+                format = tpl.SledvastFormat(wRef);
+                wRef.WriteLine(format, prin.egn, prin.lkn, 
                     prin.lkIzdNa.ToString("dd.MM.yyyy г."), prin.lkIzdOt.ToUpper());
 
                 wRef.Write(tpl.SledvastFormat());
