@@ -700,53 +700,53 @@ namespace Zaplati.NoiNap
                                        ? Encoding.GetEncoding(1251)
                                        : Encoding.GetEncoding(866);
 
-            using (StreamWriter pytPrp = new StreamWriter(FileProtokol(), false, noiEncoding))
+            using (StreamWriter sw = new StreamWriter(FileProtokol(), false, noiEncoding))
             {
-                string s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.companyName.ToUpper());
+                string s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.companyName.ToUpper());
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.bulstat);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.bulstat);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.nasm.ToUpper());
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.nasm.ToUpper());
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.pk);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.pk);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.addressCor);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.addressCor);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.phone, rab.email);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.phone, rab.email);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, rab.tpNoiIme);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, rab.tpNoiIme);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, broiZapisiRed);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, broiZapisiRed);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, broiZapisiKor);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, broiZapisiKor);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, broiZapisiIztr);
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, broiZapisiIztr);
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, pred.ime.ToUpper());
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, pred.ime.ToUpper());
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
+                s = prpTpl.SledvastFormat(sw).ToUpper();
                 // A missing ID-card issue date is replaced by 13 spaces to keep the letter's
                 // layout.
-                pytPrp.WriteLine(s, pred.egn, pred.lkn, pred.lkIzdNa == Konstanti.NullDate ? "             " : pred.lkIzdNa.ToString("dd.MM.yyyy г."));
+                sw.WriteLine(s, pred.egn, pred.lkn, pred.lkIzdNa == Konstanti.NullDate ? "             " : pred.lkIzdNa.ToString("dd.MM.yyyy г."));
 
-                s = prpTpl.SledvastFormat(pytPrp).ToUpper();
-                pytPrp.WriteLine(s, DateTime.Today.ToString("dd.MM.yyyy г."));
+                s = prpTpl.SledvastFormat(sw).ToUpper();
+                sw.WriteLine(s, DateTime.Today.ToString("dd.MM.yyyy г."));
 
-                prpTpl.SledvastFormat(pytPrp);
+                prpTpl.SledvastFormat(sw);
 
                 prpTpl.Close();
-                pytPrp.Close();
+                sw.Close();
             }
 
             return true;
