@@ -206,7 +206,7 @@ namespace Zaplati.NoiNap
         private void bDobavi_Click(object sender, EventArgs e)
         {
             DnevnikZapisCollection colZap;
-            int brZaireni = 0;
+            int brZapisi = 0;
 
             if (rbZveno.Checked)
                 colZap = new DnevnikZapisCollection(eZveno.Text, Global.rabMesec);
@@ -222,18 +222,18 @@ namespace Zaplati.NoiNap
                 // In journal mode, zapisi holds the caller's list itself, so Sort reorders the
                 // caller's list too.
                 zapisi.Sort();
-                brZaireni = zapisi.Count;
+                brZapisi = zapisi.Count;
             }
             else
             {
                 colZap.Sort();
-                brZaireni = colZap.Count;
+                brZapisi = colZap.Count;
             }
             // nachalo points at the first record appended in this call, so zapisi[nachalo + i]
             // reaches the new records and not the earlier ones. With 30 records already present,
             // the first new one is zapisi[30].
             int nachalo = bOtDnevnik ? 0 : zapisi.Count;
-            for (int i = 0; i < brZaireni; i++)
+            for (int i = 0; i < brZapisi; i++)
             {
                 if (!bOtDnevnik)
                     zapisi.Add(colZap[i]);
