@@ -1030,8 +1030,8 @@ namespace Zaplati.NoiNap
             DateTime sprMes = (DateTime)param[0];
             string searchText = (string)param[1];
             int rejim = 1;
-            int newPero = Pero.PeroIDPoTip(TIP_PERO.t99_CORDOP_TYPE);
-            if (newPero == 0)
+            int korPeroID = Pero.PeroIDPoTip(TIP_PERO.t99_CORDOP_TYPE);
+            if (korPeroID == 0)
             {
                 MessageBox.Show("Липсва перо тип 99 за автоматични корекции от минал месец!",
                     "Декларация №1",
@@ -1041,7 +1041,7 @@ namespace Zaplati.NoiNap
             }
             // Only employees returned by KadriSKod for searchText, sprMes and that pero are
             // processed. An empty list writes nothing but still creates or truncates the files.
-            List<int> kadCodes = Schetovodna.KadriSKod(searchText, sprMes, newPero, "date1", Global.rabMesec);
+            List<int> kadCodes = Schetovodna.KadriSKod(searchText, sprMes, korPeroID, "date1", Global.rabMesec);
             Encoding enc;
             if (Global.appSettings.configuration.AppSettings.Settings["NoiEncoding"].Value == "ANSI")
                 enc = Encoding.GetEncoding(1251);
