@@ -280,8 +280,8 @@ namespace Sdelno
       }
 
       // Orders are appended and the caller's list is not cleared first, so existing items remain.
-      foreach (Porachka maypor in spisak1)
-        spisak.Add(maypor);
+      foreach (Porachka por in spisak1)
+        spisak.Add(por);
     }
   }
 }
