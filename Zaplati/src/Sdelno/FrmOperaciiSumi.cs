@@ -49,7 +49,7 @@ namespace Sdelno
         private void Spravka(BackgroundWorker worker, DoWorkEventArgs e, object[] param)
         {
             // The work unit code from eZveno, passed in from bOK_Click.
-            string kodo = (string)param[0];
+            string zveno = (string)param[0];
             using (SqlConnection conn = new SqlConnection(Global.strPredprConn))
             {
                 try
@@ -67,7 +67,7 @@ namespace Sdelno
                 {
                     sw.WriteLine("Суми по операции за м." + Global.rabMesec.ToString("MMM, yyyy") + " г.");
 
-                    sw.WriteLine("\r\n" + Podelenie.ImePodelenie(kodo, Global.rabMesec, true) + "\r\n");
+                    sw.WriteLine("\r\n" + Podelenie.ImePodelenie(zveno, Global.rabMesec, true) + "\r\n");
 
                     decimal obshtoSuma = 0;
 
@@ -84,8 +84,8 @@ namespace Sdelno
                         " inner join sdelno_razcenki sr on sr.op_id = so.op_id where sr.data_ot in (select  max(data_ot) from sdelno_razcenki where op_id = so.op_id and " +
                         " data_ot <= '{2}')) as tbl on sz.op_id = tbl.op_id where k_data_promqna in (select max(k_data_promqna) from kadri where k_data_promqna <= sz.zar_data_ot and kad_id = k.kad_id) " +
                         " and left(k_slno, {0}) = @kod and zar_rab_mesec = '{2}'" +
-                        " order by tbl.op_kod", kodo.Length, kodo, Global.rabMesec.ToString("MM-dd-yyyy"));
-                    cmd.Parameters.AddWithValue("@kod", kodo);
+                        " order by tbl.op_kod", zveno.Length, zveno, Global.rabMesec.ToString("MM-dd-yyyy"));
+                    cmd.Parameters.AddWithValue("@kod", zveno);
 
                     SqlDataReader r = cmd.ExecuteReader();
                     List<string> labels = new List<string>();
