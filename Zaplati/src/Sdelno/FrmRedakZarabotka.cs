@@ -149,10 +149,10 @@ namespace Sdelno
 
         private void eEdit_Enter(object sender, EventArgs e)
         {
-            TextBox epo = sender as TextBox;
-            if (epo == null)
+            TextBox eEdit = sender as TextBox;
+            if (eEdit == null)
                 return;
-            epo.SelectAll();
+            eEdit.SelectAll();
         }
 
         private void cbOperaciq_Validating(object sender, CancelEventArgs e)
