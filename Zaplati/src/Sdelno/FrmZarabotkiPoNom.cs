@@ -180,8 +180,8 @@ namespace Sdelno
             bZapazi.Enabled = true;
             if (tekZarabotka != null)
             {
-                Zarabotka trz1 = new Zarabotka(tekZarabotka);
-                tekZarabotka = new Zarabotka(trz1);
+                Zarabotka kopie = new Zarabotka(tekZarabotka);
+                tekZarabotka = new Zarabotka(kopie);
             }
         }
 
