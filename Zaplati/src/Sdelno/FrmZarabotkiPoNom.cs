@@ -209,19 +209,19 @@ namespace Sdelno
 
         private void cbOperaciq_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            int op = -1;
+            int kod = -1;
             // Exact text keeps the current choice. Otherwise a typed number is looked up as an
             // operation code, and if several items share it the last one wins.
             if (cbOperaciq.FindStringExact(cbOperaciq.Text) >= 0)
                 return;
-            if (cbOperaciq.Text == "" || !int.TryParse(cbOperaciq.Text, out op))
+            if (cbOperaciq.Text == "" || !int.TryParse(cbOperaciq.Text, out kod))
                 cbOperaciq.SelectedIndex = -1;
             else
             {
                 cbOperaciq.SelectedIndex = -1;
                 for (int i = 0; i < cbOperaciq.Items.Count; i++)
                 {
-                    if (((Operaciq)cbOperaciq.Items[i]).kod == op)
+                    if (((Operaciq)cbOperaciq.Items[i]).kod == kod)
                         cbOperaciq.SelectedIndex = i;
                 }
             }
