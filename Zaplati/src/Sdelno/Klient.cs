@@ -52,9 +52,9 @@ namespace Sdelno
                     ZarediDanni(rdr);
                 }
             }
-            catch (Exception ecx)
+            catch (Exception ex)
             {
-                MessageBox.Show(ecx.Message, "Klient(int)", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Klient(int)", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally 
             {
@@ -188,9 +188,9 @@ namespace Sdelno
                 cm.ExecuteNonQuery();
                 return true;
             }
-            catch (System.Exception ecx)
+            catch (System.Exception ex)
             {
-                MessageBox.Show(ecx.Message, "Klient::IztriiDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Klient::IztriiDB", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             finally
