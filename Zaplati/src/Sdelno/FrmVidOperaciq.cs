@@ -182,13 +182,13 @@ namespace Sdelno
 					MessageBox.Show(this, "Коефициент с това име вече съществува!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
-				VidOperaciq t = (VidOperaciq)lbVid.SelectedItem;
-				t.vid = this.eVidRedac.Text;
-				if (t.ObnoviDB()) {
+				VidOperaciq vop = (VidOperaciq)lbVid.SelectedItem;
+				vop.vid = this.eVidRedac.Text;
+				if (vop.ObnoviDB()) {
 	            	// The item is removed and added again so the list shows the new name; lbVid is
 	            	// unsorted, so it moves to the end.
 	            	lbVid.Items.RemoveAt(lbVid.SelectedIndex);
-	            	lbVid.Items.Add(t);
+	            	lbVid.Items.Add(vop);
 				}
 				this.eVidRedac.Hide();
 				this.CancelButton = this.bZatvori;
