@@ -591,15 +591,15 @@ namespace Sdelno
         /// </summary>
         public static List<BrigadaKoef> KoeficientiBrigadi(List<Brigada> lstBrig)
         {
-            List<BrigadaKoef> schet = new List<BrigadaKoef>();
+            List<BrigadaKoef> lstBrigKoef = new List<BrigadaKoef>();
             BrigadaKoef bkf;
             foreach (Brigada b in lstBrig)
             {
                 bkf = new BrigadaKoef(b);
                 bkf.RazpredeliSumi();
-                schet.Add(bkf);
+                lstBrigKoef.Add(bkf);
             }
-            return schet;
+            return lstBrigKoef;
         }
 
         //сделните суми на кадър по бригади за работния месец
