@@ -377,39 +377,39 @@ namespace Sdelno
                 foreach (System.Windows.Forms.Binding b in c.DataBindings)
                     b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             //наименование
-            System.Windows.Forms.Binding dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "operaciq");
+            System.Windows.Forms.Binding bind = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "operaciq");
             // A control property can hold only one binding, so the old binding is cleared before
             // the new operation is bound.
             this.eOperaciq.DataBindings.Clear();
-            this.eOperaciq.DataBindings.Add(dt);
+            this.eOperaciq.DataBindings.Add(bind);
             //мярка
-            dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "mqrka");
+            bind = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "mqrka");
             this.eMqrka.DataBindings.Clear();
-            this.eMqrka.DataBindings.Add(dt);
+            this.eMqrka.DataBindings.Add(bind);
             //цена
-            dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "razcenka");
+            bind = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "razcenka");
             // The text box holds text and razcenka is decimal, so Parse and Format convert between
             // them. Norma and kod follow the same pattern.
-            dt.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToDecimal);
-            dt.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.DecimalToString);
+            bind.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToDecimal);
+            bind.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.DecimalToString);
             this.eRazcenka.DataBindings.Clear();
-            this.eRazcenka.DataBindings.Add(dt);
+            this.eRazcenka.DataBindings.Add(bind);
             //норма
-            dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "norma");
-            dt.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToDecimal);
-            dt.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.DecimalToString);
+            bind = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "norma");
+            bind.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToDecimal);
+            bind.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.DecimalToString);
             this.eNorma.DataBindings.Clear();
-            this.eNorma.DataBindings.Add(dt);
+            this.eNorma.DataBindings.Add(bind);
             //код
-            dt = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "kod");
-            dt.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToInt);
-            dt.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.IntToString);
+            bind = new System.Windows.Forms.Binding("Text", this.tekOperaciq, "kod");
+            bind.Parse += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.StringToInt);
+            bind.Format += new System.Windows.Forms.ConvertEventHandler(FunkciiControli.IntToString);
             this.eKod.DataBindings.Clear();
-            this.eKod.DataBindings.Add(dt);
+            this.eKod.DataBindings.Add(bind);
             //вид операция
-            dt = new System.Windows.Forms.Binding("SelectedItem", this.tekOperaciq, "vidOperaciq");
+            bind = new System.Windows.Forms.Binding("SelectedItem", this.tekOperaciq, "vidOperaciq");
             this.cbVidOp.DataBindings.Clear();
-            this.cbVidOp.DataBindings.Add(dt);
+            this.cbVidOp.DataBindings.Add(bind);
         }
 
         void bDobavi_Click(object sender, EventArgs e)
