@@ -222,9 +222,9 @@ namespace EnumSqlServers
 		public static void ExecSql(string sql, string dbserver)
 		{
 			Server server = new Server(dbserver);
-			server.ConnectionContext.Connect();
 			try
 			{
+				server.ConnectionContext.Connect();
 		        server.Databases["master"].ExecuteNonQuery(sql);
 			}
 			catch (Exception eXception)
@@ -244,9 +244,9 @@ namespace EnumSqlServers
 		private void LocalExecSql(string sql, string dbserver)
 		{
 			Server server = new Server(dbserver);
-			server.ConnectionContext.Connect();
 			try
 			{
+				server.ConnectionContext.Connect();
 				// Execute script
 		        DataSet ds = server.Databases["master"].ExecuteWithResults(sql);
 

@@ -211,6 +211,21 @@ namespace Zaplati.Tests.EnumSqlServersTests
         }
 
         [Fact]
+        public void RunOnAServerThatDoesNotAnswerShowsTheErrorAndCarriesOn()
+        {
+            using (frmExecSql f = new frmExecSql())
+            {
+                ComboBox cbServeri = Field<ComboBox>(f, "cbServeri");
+                cbServeri.SelectedIndex = cbServeri.Items.Add("127.0.0.1,1");
+                Field<RichTextBox>(f, "eSqlScript").Text = "select 1";
+                List<string> shown = Dialogs.Closing(() => Handler(f, "bIzpalni_Click"));
+                Assert.Equal(2, shown.Count);
+                Assert.StartsWith("Изпълнение на sql скрипт", shown[0]);
+                Assert.Contains("Изпълнението на скрипта приключи!", shown[1]);
+            }
+        }
+
+        [Fact]
         public void ResultsStepThroughEveryResultSetAndBackToTheFirst()
         {
             DataSet ds = new DataSet();
