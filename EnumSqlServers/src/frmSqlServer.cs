@@ -392,7 +392,8 @@ namespace EnumSqlServers
 			serv.SetDefaultInitFields(typeof(UserDefinedFunction), "IsSystemObject");
 			serv.SetDefaultInitFields(typeof(Trigger), "IsSystemObject");
 			serv.SetDefaultInitFields(typeof(User), "IsSystemObject");
-			EnumDB();
+			try { EnumDB(); }
+			catch (System.Exception exp) { this.Cursor = Cursors.Default; DisplayErrorMessage(exp); }
 		}
 
 		private void EnumDB()

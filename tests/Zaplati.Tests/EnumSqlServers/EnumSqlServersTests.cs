@@ -226,6 +226,20 @@ namespace Zaplati.Tests.EnumSqlServersTests
         }
 
         [Fact]
+        public void PickingAServerThatDoesNotAnswerShowsTheError()
+        {
+            using (frmSqlServer f = new frmSqlServer())
+            {
+                ComboBox cbServeri = Field<ComboBox>(f, "cbServeri");
+                int i = cbServeri.Items.Add("127.0.0.1,1");
+                List<string> shown = Dialogs.Closing(() => cbServeri.SelectedIndex = i);
+                Assert.Single(shown);
+                Assert.Contains("Failed to connect to server 127.0.0.1,1.", shown[0]);
+                Assert.Empty(Field<ComboBox>(f, "cbDB").Items);
+            }
+        }
+
+        [Fact]
         public void ResultsStepThroughEveryResultSetAndBackToTheFirst()
         {
             DataSet ds = new DataSet();
