@@ -263,7 +263,8 @@ namespace Sdelno
         cmd.Connection = conn;
         // Each operation gets the rate with the latest data_ot not after Global.rabMesec. Only
         // employee records whose k_data_promqna falls between Global.rabMesec and the earning date
-        // are joined. Dates go in as MM-dd-yyyy text.
+        // are joined, and only staff numbers that start with the team code. Dates go in as
+        // MM-dd-yyyy text.
         cmd.CommandText = String.Format (
                             "select zar_id, zar_data_ot, k_slno, k_ime, op_kod, op_operaciq, " + 
                             "       zar_broi, op_mqrka, zar_suma, zar_flagove, razcenka, porachka_nomer " + 
@@ -281,11 +282,13 @@ namespace Sdelno
                             "  inner join sdelno_porachki sp on sz.porachka_id = sp.porachka_id " + 
                             "where zar_data_ot between '{1}' and '{2}' " + 
                             "      and k_data_promqna between '{0}' and zar_data_ot " + 
+                            "      and k_slno like @zveno + '%' " + 
                             "order by zar_data_ot, k.kad_id", 
           Global.rabMesec.ToString ("MM-dd-yyyy"),
           new DateTime (Global.rabMesec.Year, Global.rabMesec.Month, otDen).ToString ("MM-dd-yyyy"),
           new DateTime (Global.rabMesec.Year, Global.rabMesec.Month, doDen).ToString ("MM-dd-yyyy")
         );
+        cmd.Parameters.AddWithValue("@zveno", zveno);
         SqlDataReader dr = cmd.ExecuteReader ();
         decimal dcStojnost;
         decimal dcBroi;

@@ -374,6 +374,33 @@ namespace Zaplati.Tests.SdelnoTests
         }
 
         [Fact]
+        public void DailyListShowsTheEarningsOfTheTeamEntered()
+        {
+            // Staff numbers 7701 (team 77) and 7801 (team 78), each with an earning on an order on day 3.
+            Operaciq op = NovaOperaciq(71, "Подгъв", 1m);
+            Porachka por = new Porachka();
+            por.nomer = "Н-1";
+            Assert.True(por.DobaviDB());
+            foreach (int kad in new[] { 7701, 7801 })
+            {
+                db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch) values (@p0, @p1, @p2, @p3, '8503120000', 0)",
+                    kad, SdelnoDB.Mesec, kad.ToString(), "Служител " + kad);
+                NovaZarabotka(kad, op, 3, 10m, por);
+            }
+            using (FrmPodnevna frm = new FrmPodnevna())
+            {
+                Forms.Field<TextBox>(frm, "eZveno").Text = "77";
+                Forms.Field<TextBox>(frm, "eOtDen").Text = "1";
+                Forms.Field<TextBox>(frm, "eDoDen").Text = "31";
+                Forms.Click(frm, "bZaredi_Click");
+                List<string> redove = new List<string>();
+                foreach (DataGridViewRow r in Forms.Field<DataGridView>(frm, "dgvResults").Rows)
+                    redove.Add(r.Cells[0].Value + " " + r.Cells[1].Value + " " + r.Cells[7].Value);
+                Assert.Equal(new[] { "03-03-2024 7701 Н-1" }, redove);
+            }
+        }
+
+        [Fact]
         public void TransferWritesEachPeriodsEarningsAndTheTeamShareIntoThePieceWorkItem()
         {
             // Accounting records for days 1-10 and 11-31; a piece-work item (type 10) and a salary item (type 1).
