@@ -267,6 +267,10 @@ namespace Sdelno
                 // order.
                 for (int i = 1; i < dgvKoef.Columns.Count - 2; i++)
                 {
+                    // A kind added after the member's coefficients were set shows an empty cell
+                    // until a value is typed; it stays left out.
+                    if (dgvr.Cells[i].Value == null)
+                        continue;
                     // Rounded to 3 places, the same precision used when computing on load.
                     float koef = (float)Math.Round(float.Parse(dgvr.Cells[i].Value.ToString()), 3, MidpointRounding.AwayFromZero);
                     pk.kadKoeficienti[(int)dgvr.Tag].Add(new KoeficientBrig(((KoeficientBrig)dgvKoef.Columns[i].Tag).ID, koef));

@@ -401,6 +401,23 @@ namespace Zaplati.Tests.SdelnoTests
         }
 
         [Fact]
+        public void SavingTeamCoefficientsLeavesOutAKindAMemberHasNoValueFor()
+        {
+            // The member's seniority value is missing, as for a kind added after the coefficients were set.
+            Porachka por = NovaBrigada("К", 100m, new Dictionary<int, float[]> { { 101, new float[] { 0.5f, 1f, 1f } } });
+            BrigadaKoef bk = Zaredena(por);
+            db.Exec("delete from sdelno_brigada_koef where brp_id = @p0 and koef_id = (select koef_id from sdelno_koef_nom where koef_ime = N'Стаж')",
+                bk.KoeficientiZaPorachka(por.ID).ID);
+            using (FrmBrigKoef frm = new FrmBrigKoef())
+            {
+                frm.Show();
+                Forms.Field<ComboBox>(frm, "cbBrigadi").SelectedItem = bk.brigada;
+                Forms.Click(frm, "bZapazi_Click");
+            }
+            Assert.Equal(2, Zaredena(por).KoeficientiZaPorachka(por.ID).kadKoeficienti[101].Count);
+        }
+
+        [Fact]
         public void TransferWritesEachPeriodsEarningsAndTheTeamShareIntoThePieceWorkItem()
         {
             // Accounting records for days 1-10 and 11-31; a piece-work item (type 10) and a salary item (type 1).
