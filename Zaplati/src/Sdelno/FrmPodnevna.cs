@@ -279,7 +279,7 @@ namespace Sdelno
                             "             from sdelno_razcenki " + 
                             "             where op_id = so.op_id and data_ot <= '{0}')" + 
                             "  ) as tbl on sz.op_id = tbl.op_id " + 
-                            "  inner join sdelno_porachki sp on sz.porachka_id = sp.porachka_id " + 
+                            "  left join sdelno_porachki sp on sz.porachka_id = sp.porachka_id " + 
                             "where zar_data_ot between '{1}' and '{2}' " + 
                             "      and k_data_promqna between '{0}' and zar_data_ot " + 
                             "      and k_slno like @zveno + '%' " + 

@@ -387,6 +387,8 @@ namespace Zaplati.Tests.SdelnoTests
                     kad, SdelnoDB.Mesec, kad.ToString(), "Служител " + kad);
                 NovaZarabotka(kad, op, 3, 10m, por);
             }
+            // An earning entered with no order, on day 5.
+            NovaZarabotka(7701, op, 5, 6m, null);
             using (FrmPodnevna frm = new FrmPodnevna())
             {
                 Forms.Field<TextBox>(frm, "eZveno").Text = "77";
@@ -396,7 +398,7 @@ namespace Zaplati.Tests.SdelnoTests
                 List<string> redove = new List<string>();
                 foreach (DataGridViewRow r in Forms.Field<DataGridView>(frm, "dgvResults").Rows)
                     redove.Add(r.Cells[0].Value + " " + r.Cells[1].Value + " " + r.Cells[7].Value);
-                Assert.Equal(new[] { "03-03-2024 7701 Н-1" }, redove);
+                Assert.Equal(new[] { "03-03-2024 7701 Н-1", "05-03-2024 7701 " }, redove);
             }
         }
 
