@@ -261,10 +261,10 @@ namespace Sdelno
 
         SqlCommand cmd = new SqlCommand ();
         cmd.Connection = conn;
-        // Each operation gets the rate with the latest data_ot not after Global.rabMesec. Only
-        // employee records whose k_data_promqna falls between Global.rabMesec and the earning date
-        // are joined, and only staff numbers that start with the team code. Dates go in as
-        // MM-dd-yyyy text.
+        // Each operation gets the rate with the latest data_ot not after Global.rabMesec. Each
+        // earning is joined to the employee's latest record whose k_data_promqna falls between
+        // Global.rabMesec and the earning date, and only staff numbers that start with the team
+        // code are kept. Dates go in as MM-dd-yyyy text.
         cmd.CommandText = String.Format (
                             "select zar_id, zar_data_ot, k_slno, k_ime, op_kod, op_operaciq, " + 
                             "       zar_broi, op_mqrka, zar_suma, zar_flagove, razcenka, porachka_nomer " + 
@@ -281,7 +281,7 @@ namespace Sdelno
                             "  ) as tbl on sz.op_id = tbl.op_id " + 
                             "  left join sdelno_porachki sp on sz.porachka_id = sp.porachka_id " + 
                             "where zar_data_ot between '{1}' and '{2}' " + 
-                            "      and k_data_promqna between '{0}' and zar_data_ot " + 
+                            "      and k_data_promqna = (select max(k_data_promqna) from kadri where kad_id = k.kad_id and k_data_promqna between '{0}' and zar_data_ot) " + 
                             "      and k_slno like @zveno + '%' " + 
                             "order by zar_data_ot, k.kad_id", 
           Global.rabMesec.ToString ("MM-dd-yyyy"),

@@ -387,8 +387,11 @@ namespace Zaplati.Tests.SdelnoTests
                     kad, SdelnoDB.Mesec, kad.ToString(), "Служител " + kad);
                 NovaZarabotka(kad, op, 3, 10m, por);
             }
-            // An earning entered with no order, on day 5.
+            // An earning entered with no order, on day 5; a change of 7701's record on day 15 and an earning on day 20.
             NovaZarabotka(7701, op, 5, 6m, null);
+            db.Exec("insert into kadri (kad_id, k_data_promqna, k_slno, k_ime, k_egn, k_lnch) values (7701, @p0, '7701', N'Служител 7701', '8503120000', 0)",
+                SdelnoDB.Mesec.AddDays(14));
+            NovaZarabotka(7701, op, 20, 4m, por);
             using (FrmPodnevna frm = new FrmPodnevna())
             {
                 Forms.Field<TextBox>(frm, "eZveno").Text = "77";
@@ -398,7 +401,7 @@ namespace Zaplati.Tests.SdelnoTests
                 List<string> redove = new List<string>();
                 foreach (DataGridViewRow r in Forms.Field<DataGridView>(frm, "dgvResults").Rows)
                     redove.Add(r.Cells[0].Value + " " + r.Cells[1].Value + " " + r.Cells[7].Value);
-                Assert.Equal(new[] { "03-03-2024 7701 Н-1", "05-03-2024 7701 " }, redove);
+                Assert.Equal(new[] { "03-03-2024 7701 Н-1", "05-03-2024 7701 ", "20-03-2024 7701 Н-1" }, redove);
             }
         }
 
