@@ -152,10 +152,9 @@ namespace Zaplati.ZPClasses
                 // The source item now carries only the taxable rest.
                 p.sumaPero = this.fObl;
 
-                // The full sum is removed from the taxable base; no taxable amount is added back
-                // here.
+                // Only the non-taxable part leaves the taxable base; the taxable rest stays in it.
                 if (p.oblagaema)
-                    this.csSchet.fOblSuma -= this.fSuma;
+                    this.csSchet.fOblSuma += (this.fObl - this.fSuma);
                 // Net change in total earnings is fObl - fSuma, which is minus the non-taxable
                 // part.
                 this.csSchet.fSumaNach += (this.fObl - this.fSuma);

@@ -10,7 +10,7 @@ namespace Zaplati.Tests.ZPClassesTests
     {
         public PayItemTests(FirmaDB db) : base(db) { }
 
-        static int NovoPero(FirmaDB db, string ime, TIP_PERO tip)
+        internal static int NovoPero(FirmaDB db, string ime, TIP_PERO tip)
         {
             db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
                 "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, @p1, @p1, 1, 1, 0, 1, 0, 0, 0)", ime, (int)tip);
@@ -47,6 +47,32 @@ namespace Zaplati.Tests.ZPClassesTests
             List<string> dialozi = Dialogs.Closing(() => koef = new Tip21(peroId, k.schet[0]).Koeficient());
             Assert.Empty(dialozi);
             Assert.Equal(0m, koef);
+        }
+    }
+
+    /// <summary>Счетоводна информация: a voucher item (type 90) that frees part of an item from tax.</summary>
+    public class VoucherTests : NovaFirmaTests
+    {
+        public VoucherTests(FirmaDB db) : base(db) { }
+
+        // Ваучери (type 90): of a taxable item of 150 with 100 free of tax, the rest of 50 stays in the tax base.
+        [Fact]
+        public void VoucherLeavesTheTaxableRestInTheTaxBase()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
+            PayItemTests.NovoPero(db, "Ваучери за храна", TIP_PERO.t19_TIP19_TYPE);
+            db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, " +
+                "pero_fl_ros, pero_fl_gen99, pero_flag) values (@p0, 90, 90, 1, 1, 0, 0, 0, 0, 0)", "Необлагаеми ваучери");
+            const string pero = "insert into schet_pera (schet_id, pero_id, double1, int1) " +
+                "select s.schet_id, p.pero_id, @p1, @p2 from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = @p3";
+            db.Exec(pero, kadID, 150m, 0, 19);
+            db.Exec(pero, kadID, 100m, 19, 90);
+            Schetovodna s = null;
+            Dialogs.Closing(() => { s = new KadarCollection((long)kadID, Dekemvri).schet[0]; s.SmetniSumi(); });
+
+            Assert.Equal(s.pera[1, true].zakraglenaSumaPero + 50m, s.oblagaemaSuma);
         }
     }
 }
