@@ -363,6 +363,8 @@ namespace Zaplati.ZPClasses
 
 		/// <summary>
 		/// Връща резултата
+		/// With the work split (ParalelnoIzch), an object[] with each worker's result in the order
+		/// of its part.
 		/// </summary>
 		public object resultat
 		{
@@ -506,6 +508,9 @@ namespace Zaplati.ZPClasses
 					}
 				}
 			}
+
+			// Each worker keeps its result in its own place.
+			this.res = new object[this.threadCnt];
 
 			// масив threads
 			this.workerThreads = new Thread[this.threadCnt];
@@ -651,9 +656,12 @@ namespace Zaplati.ZPClasses
 			}
 			else if (metod is ZPClasses.SpravkaMetodRes)
 			{
-				// Every worker assigns res, so with several workers it holds whichever finished
-				// last.
-				res = ((ZPClasses.SpravkaMetodRes)metod).Invoke((BackgroundWorkerMasiv)sender, e, thr.parametri);
+				// With the work split, each worker's result goes to its own place in res.
+				object r = ((ZPClasses.SpravkaMetodRes)metod).Invoke((BackgroundWorkerMasiv)sender, e, thr.parametri);
+				if (this.bMultiThread)
+					((object[])res)[thr.index] = r;
+				else
+					res = r;
 			}
 		}
 
