@@ -1576,9 +1576,9 @@ namespace Zaplati
 				this.cbPeriod.SelectedIndex = i;
 				this.bInit = false;
 				this.rbDanni.Enabled = true;
-				this.bIztrii.Enabled = true;
-				this.bShablon.Enabled = true;
-				this.bGrupa.Enabled = true;
+				// Back in period mode these need the same right as in ZarediDanni.
+				this.bIztrii.Enabled = this.bShablon.Enabled = this.bGrupa.Enabled = Global.prava.schetRedak &&
+					(!(Global.rabMesec < Global.tekMesec) || !Global.promBaziRMesec.izvajdaneKorekcii);
 
 				this.schet = this.schet.ownerKad.schet[i];
 				this.schet.SmetniSumi();
