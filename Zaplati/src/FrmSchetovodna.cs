@@ -1119,7 +1119,7 @@ namespace Zaplati
 
 			if(pero.PokajiDialog(this) != DialogResult.OK)	return;
 
-			if(pero.IsDOD())
+			if(add && pero.IsDOD())
 			{
 				// A period may hold only one income tax item of the three kinds.
 				if( schet.pera[TIP_PERO.t40_DOD_TYPE] != null || schet.pera[TIP_PERO.t41_DODI_TYPE] != null ||
