@@ -1117,11 +1117,10 @@ namespace Zaplati
 				add = true;
 			}
 
-			if(pero.PokajiDialog(this) != DialogResult.OK)	return;
-
 			if(add && pero.IsDOD())
 			{
-				// A period may hold only one income tax item of the three kinds.
+				// A period may hold only one income tax item of the three kinds. Checked before the
+				// dialog, because the dialog's OK already writes a new item to the database.
 				if( schet.pera[TIP_PERO.t40_DOD_TYPE] != null || schet.pera[TIP_PERO.t41_DODI_TYPE] != null ||
 					schet.pera[TIP_PERO.t48_ADOD_TYPE] != null)
 				{
@@ -1129,6 +1128,8 @@ namespace Zaplati
 					return;
 				}
 			}
+
+			if(pero.PokajiDialog(this) != DialogResult.OK)	return;
 
 			if(Global.kad.schet.Count > 1)
 			{
