@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Zaplati.Tests.SqlServerLibTests;
@@ -12,7 +13,7 @@ using Forms = Zaplati.Tests.AppServiceUpdateTests.AppServiceUpdateTests;
 namespace Zaplati.Tests.ZaplatiTests
 {
     /// <summary>
-    /// Файл > Кадри and Файл > Отсъствия on an employee of March 2024 (fixture FirmaDB), with the
+    /// Файл > Кадри, Файл > Отсъствия and Счетоводна информация on an employee of March 2024 (fixture FirmaDB), with the
     /// globals MainForm sets after login: the month, the employee list, the current employee.
     /// </summary>
     public class KadriTests : IClassFixture<FirmaDB>
@@ -40,6 +41,11 @@ namespace Zaplati.Tests.ZaplatiTests
                 db.Exec("insert into schetovodna (kad_id, rab_mesec, do_data, flag, sbor_sch) values (@p0, @p1, @p2, 0, 0)", KadID, Mesec, new DateTime(2024, 3, 31));
                 db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
                     "values (N'Неплатен отпуск', @p0, 114, 1, 0, 0, 0, 0, 0, 0)", (int)TIP_PERO.t114_NPOL_TYPE);
+                // Two income tax deductions, of the kinds a period may hold only one of.
+                db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                    "values (N'ДОД', @p0, 140, 0, 0, 0, 0, 0, 0, 0)", (int)TIP_PERO.t40_DOD_TYPE);
+                db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                    "values (N'ДОД по ставка', @p0, 148, 0, 0, 0, 0, 0, 0, 0)", (int)TIP_PERO.t48_ADOD_TYPE);
             }
             // What the main form loads at start: the items by code and the month's base values.
             Pero.InitNachUdr();
@@ -55,6 +61,21 @@ namespace Zaplati.Tests.ZaplatiTests
             Global.prava.administrator = true;
             Global.kadList = new KadriPoRedCollection(Mesec);
             Global.CurrentKadIx = Global.kadList.IndexOf(KadID);
+        }
+
+        // While the action runs, an item's data dialog is accepted with its OK and message boxes are closed.
+        static void AcceptingItemDialogs(Action action)
+        {
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                    if (f is FrmDanniPero) Forms.Field<Button>(f, "bOK").PerformClick();
+                    else f.Close();
+            };
+            t.Start();
+            try { action(); }
+            finally { t.Dispose(); }
         }
 
         // Кадри: what was typed stays when a dialog closes (Mono then refreshes and activates the
@@ -107,6 +128,49 @@ namespace Zaplati.Tests.ZaplatiTests
             }
             // 14 and 15.03 are working days, 16.03 a Saturday.
             Assert.Equal(19, KadarCollection.GetOtrDni(KadID, 1, 31, Mesec));
+        }
+
+        // Счетоводна: for a user without the edit right, ticking and unticking the cumulative view
+        // leaves Изтрий, Шаблон and Група disabled.
+        [Fact]
+        public void CumulativeViewKeepsEditButtonsToTheEditRight()
+        {
+            Global.prava.administrator = false;
+            using (FrmSchetovodna frm = new FrmSchetovodna())
+            {
+                Dialogs.Closing(() => frm.Show());
+                CheckBox ckbObstaSchet = Forms.Field<CheckBox>(frm, "ckbObstaSchet");
+                ckbObstaSchet.Checked = true;
+                ckbObstaSchet.Checked = false;
+                Assert.False(Forms.Field<Button>(frm, "bIztrii").Enabled);
+                Assert.False(Forms.Field<Button>(frm, "bShablon").Enabled);
+                Assert.False(Forms.Field<Button>(frm, "bGrupa").Enabled);
+            }
+        }
+
+        // Счетоводна: the period's income tax item, chosen again, is edited and taken (the choice is
+        // cleared); a second income tax item is refused and not stored.
+        [Fact]
+        public void IncomeTaxItemIsEditedAndASecondOneIsNotStored()
+        {
+            db.Exec("insert into schet_pera (schet_id, pero_id) select schet_id, (select pero_id from pera where pero_kod = 140) from schetovodna where kad_id = @p0", KadID);
+            try
+            {
+                Global.CurrentKadIx = Global.kadList.IndexOf(KadID);
+                using (FrmSchetovodna frm = new FrmSchetovodna())
+                {
+                    AcceptingItemDialogs(() => frm.Show());
+                    ComboBox cbUdr = Forms.Field<ComboBox>(frm, "cbUdr");
+                    AcceptingItemDialogs(() => cbUdr.SelectedIndex = cbUdr.FindString("140."));
+                    Assert.Equal(-1, cbUdr.SelectedIndex);
+                    AcceptingItemDialogs(() => cbUdr.SelectedIndex = cbUdr.FindString("148."));
+                }
+                Assert.Equal(0, db.Exec("update schet_pera set pero_id = pero_id where pero_id = (select pero_id from pera where pero_kod = 148)"));
+            }
+            finally
+            {
+                db.Exec("delete from schet_pera");
+            }
         }
     }
 }
