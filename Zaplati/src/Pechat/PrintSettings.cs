@@ -307,9 +307,10 @@ namespace Zaplati.Pechat
                 if (lines[currLine].Contains("\f"))
                 {
                     alPages.Add(currLine + 1);
-                    iPerPage = 0;
+                    // The increment below brings this to 0: no line of the new page is counted yet.
+                    iPerPage = -1;
                 }
-                else if (iPerPage >= this.iLinesPerPage - 1)
+                else if (iPerPage >= this.iLinesPerPage)
                 {
                     alPages.Add(currLine);
                     iPerPage = 0;

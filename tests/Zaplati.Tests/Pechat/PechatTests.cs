@@ -467,6 +467,28 @@ namespace Zaplati.Tests.PechatTests
         }
 
         [Fact]
+        public void APageHoldsAsManyLinesAsFitAlsoAfterAFormFeed()
+        {
+            PrintSettings ps = new PrintSettings();
+            ps.CalcLinesPerPage(new Font("DejaVu Sans Mono", 10));
+            int perPage = ps.LinesPerPage;
+
+            string[] lines = new string[2 * perPage];
+            for (int i = 0; i < lines.Length; i++)
+                lines[i] = "ред " + i;
+            Assert.Equal(2, ps.PagesCount(lines));
+            Assert.Equal(new List<int> { 0, perPage }, ps.pages);
+
+            // A form feed alone on the first line, then one full page.
+            lines = new string[perPage + 1];
+            lines[0] = "\f";
+            for (int i = 1; i < lines.Length; i++)
+                lines[i] = "ред " + i;
+            Assert.Equal(2, ps.PagesCount(lines));
+            Assert.Equal(new List<int> { 0, 1 }, ps.pages);
+        }
+
+        [Fact]
         public void WithoutAPrinterRichTextIsOnePage()
         {
             PrintSettings ps = new PrintSettings();
