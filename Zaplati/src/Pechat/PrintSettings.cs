@@ -344,17 +344,20 @@ namespace Zaplati.Pechat
                 {
                     PrinterSettings prset = new PrinterSettings();
                     prset.PrinterName = printer;
-                    prset.DefaultPageSettings.Landscape = this.bLandscape;
-                    pageBounds = prset.DefaultPageSettings.Bounds;
+                    // .NET Framework makes a new copy on each read of DefaultPageSettings, so one
+                    // copy is set and used.
+                    PageSettings ps = prset.DefaultPageSettings;
+                    ps.Landscape = this.bLandscape;
+                    pageBounds = ps.Bounds;
                     // Right and Bottom are set as absolute coordinates, not margin widths. So
                     // prnBounds below is the printable area, for example 827 - 78 - 78 = 671 wide
                     // on portrait A4.
-                    prset.DefaultPageSettings.Margins = new Margins(this.inLeft, pageBounds.Width - this.inRight,
+                    ps.Margins = new Margins(this.inLeft, pageBounds.Width - this.inRight,
                         this.inTop, pageBounds.Height - this.inBottom);
-                    Rectangle prnBounds = new Rectangle(prset.DefaultPageSettings.Margins.Left,
-                        prset.DefaultPageSettings.Margins.Top,
-                        prset.DefaultPageSettings.Margins.Right - prset.DefaultPageSettings.Margins.Left,
-                        prset.DefaultPageSettings.Margins.Bottom - prset.DefaultPageSettings.Margins.Top);
+                    Rectangle prnBounds = new Rectangle(ps.Margins.Left,
+                        ps.Margins.Top,
+                        ps.Margins.Right - ps.Margins.Left,
+                        ps.Margins.Bottom - ps.Margins.Top);
                     Graphics gr = MeasurementGraphics(prset);
                     // The device context must stay held until FormatRangeDone has run, and is
                     // released only after it.
@@ -366,7 +369,7 @@ namespace Zaplati.Pechat
                         // position where the next page begins.
                         alPages.Add(charsFormatted);
                         charsFormatted = Win32GDI.FormatRange(rtbHandle, text, true,
-                            grDC, prset.DefaultPageSettings.Bounds, prnBounds, charsFormatted, text.Length);
+                            grDC, ps.Bounds, prnBounds, charsFormatted, text.Length);
                         // When formatting makes no progress the loop stops, so it cannot spin
                         // forever on text that will not fit.
                         if (charsFormatted == alPages[alPages.Count - 1])
