@@ -26,6 +26,8 @@ namespace Zaplati.Pechat {
 		private Button bZatvori;
 		private int trackTicks;
 		private String[] lines;
+		// The lines as given, with their tabs, which the load turns into spaces in lines.
+		private String[] tabLines;
 		private int maxWidth;
 		private float charWidth;
 		private float charHeight;
@@ -227,6 +229,7 @@ namespace Zaplati.Pechat {
 		public FrmExpExcel( String[] inLines ) {
 			InitializeComponent();
 			lines = inLines;
+			tabLines = ( String[] ) inLines.Clone();
 			lstData = new List<List<String>>();
 			splitChars = new List<int>();
 
@@ -434,7 +437,7 @@ namespace Zaplati.Pechat {
 		private void RazdeliPoSimvol() {
 			for ( int i = 0; i < lines.Length; i++ ) {
 				int index = 0;
-				String rest = lines[i];
+				String rest = ckbTab.Checked ? tabLines[i] : lines[i];
 				lstData.Add( new List<string>() );
 				while ( true ) {
 					int iTab = -1;

@@ -444,6 +444,18 @@ namespace Zaplati.Tests.PechatTests
             }
         }
 
+        [Fact]
+        public void AnExportToExcelCutsShownLinesAtTabs()
+        {
+            using (FrmExpExcel frm = new FrmExpExcel(new[] { "Иван Петров\t1250.00\tмарт" }))
+            {
+                frm.Show();
+                Field<CheckBox>(frm, "ckbTab").Checked = true;
+                typeof(FrmExpExcel).GetMethod("RazdeliPoSimvol", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, null);
+                Assert.Equal(new List<string> { "Иван Петров", "1250.00", "март" }, frm.lstData[0]);
+            }
+        }
+
         // ---- rules of PrintSettings ----
 
         [Fact]
