@@ -210,7 +210,7 @@ namespace Zaplati.Pechat
             }
             else // Иначе по настройкам страницы в конфигурации
             {
-                iLinesPerPage = (int)((PageBounds.Height - this.inTop - this.inBottom) / fnt.GetHeight());
+                iLinesPerPage = (int)((PageBounds.Height - this.inTop - this.inBottom) / fnt.GetHeight(100));
             }
         }
 
@@ -243,7 +243,7 @@ namespace Zaplati.Pechat
                 // In landscape the page height is the short A4 side (827), so the rectangle's
                 // Width is taken here.
                 int height = ZPGlobal.Global.usrSettings.pageOrientation ? r.Width : r.Height;
-                return (int)((height - pTop - pBottom) / fnt.GetHeight());
+                return (int)((height - pTop - pBottom) / fnt.GetHeight(100));
             }
         }
 
