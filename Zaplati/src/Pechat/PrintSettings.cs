@@ -174,8 +174,8 @@ namespace Zaplati.Pechat
 
         /// <summary>
         /// The printer's measurement graphics. Mono has no CreateMeasurementGraphics (it throws
-        /// NotImplementedException); there the graphics is one of the printer's resolution,
-        /// measuring in hundredths of an inch as a printer graphics does.
+        /// NotImplementedException); there the graphics is of the kind Mono prints on, libgdiplus'
+        /// PostScript graphics (writing nowhere), measuring in hundredths of an inch as it prints.
         /// </summary>
         private static Graphics MeasurementGraphics(PrinterSettings prs)
         {
@@ -185,15 +185,16 @@ namespace Zaplati.Pechat
             }
             catch (NotImplementedException)
             {
-                Bitmap bmp = new Bitmap(1, 1);
                 PrinterResolution res = prs.DefaultPageSettings.PrinterResolution;
-                if (res != null && res.X > 0 && res.Y > 0)
-                    bmp.SetResolution(res.X, res.Y);
-                Graphics g = Graphics.FromImage(bmp);
-                g.PageUnit = GraphicsUnit.Display;
-                return g;
+                int dpi = res != null && res.X > 0 ? res.X : 300;
+                IntPtr g;
+                GdipGetPostScriptGraphicsContext("/dev/null", 827, 1169, dpi, dpi, out g);
+                return Graphics.FromHdc(g);
             }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdiplus", CharSet = System.Runtime.InteropServices.CharSet.Ansi)]
+        private static extern int GdipGetPostScriptGraphicsContext(string file, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
 
         /// <summary>
         /// Рассчитывает требуемое количество строк на странице
