@@ -254,7 +254,7 @@ namespace Zaplati.Spravki
               if (AS[k].Length > 12)
                 AS[k] = AS[k].Remove(12);
             writer.WriteStartElement("Row");
-            writer.WriteElementString("Type", "1");
+            writer.WriteElementString("Type", "2");
             writer.WriteElementString("Acc", AS[0]);
             writer.WriteStartElement("Levels");
             for (int k = 1; k < AS.Count; k++)

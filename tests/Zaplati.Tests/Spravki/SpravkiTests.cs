@@ -592,5 +592,30 @@ namespace Zaplati.Tests.SpravkiTests
                 Assert.NotNull(b.Image);
             }
         }
+
+        // АС2007 export: each document has the template's debit row (type 1) and its credit row
+        // (type 2).
+        [Fact]
+        public void AC2007ExportWritesTheCreditRowWithTheCreditType()
+        {
+            KulturaNaPrograma();
+            Sluzitel(885, "8501", "Андрей Колев", 0);
+            Zaplata(885);
+            SchetovodnaShema sh = new SchetovodnaShema("АС2007 март");
+            Assert.True(sh.DobaviDB(null));
+            Assert.True(new SchShablon { shema = sh, shablon = "85", smetkaDebit = "604", smetkaKredit = "421",
+                procent = 100m, osd = SchShablon.OsD.ОсД_ФРЗ, rodeni = FilterRodeni.bezuslovno, voKododove = "", opisanie = "" }.DobaviDB(null));
+            VPapka();
+            using (FrmExpAC2007 f = new FrmExpAC2007(new List<SchetovodnaShema> { new SchetovodnaShema(sh.schID) }))
+            {
+                f.Show();
+                Forms.Field<TextBox>(f, "eIzhod").Text = Path.Combine(papka, "ac.xml");
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            xml.Load(Path.Combine(papka, "ac.xml"));
+            Assert.Equal(new[] { "1", "2" }, System.Linq.Enumerable.Select(
+                System.Linq.Enumerable.Cast<System.Xml.XmlNode>(xml.SelectNodes("//Document/Row/Type")), n => n.InnerText));
+        }
     }
 }
