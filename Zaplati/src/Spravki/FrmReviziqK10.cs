@@ -679,7 +679,7 @@ public class FrmReviziqK10 : Form
             }
             else
             {
-                schet = kadar.schet[0];
+                continue;
             }
 
             decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.t97_OsVn_TYPE, 1m, true);
@@ -802,7 +802,7 @@ public class FrmReviziqK10 : Form
             }
             else
             {
-                schet = kadar.schet[0];
+                continue;
             }
 
             decimal procentRl = schet.ProcentSumator(sumRl, TIP_PERO.t97_OsVn_TYPE, 1m, true);
@@ -957,7 +957,7 @@ public class FrmReviziqK10 : Form
             }
             else
             {
-                schet = kadar.schet[0];
+                continue;
             }
 
             decimal procentRlVariant = schet.ProcentSumator(sumRlVariant, TIP_PERO.t97_OsVn_TYPE, 1m, true);

@@ -617,5 +617,28 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Equal(new[] { "1", "2" }, System.Linq.Enumerable.Select(
                 System.Linq.Enumerable.Cast<System.Xml.XmlNode>(xml.SelectNodes("//Document/Row/Type")), n => n.InnerText));
         }
+
+        // Образец К-10: an employee of the unit with no accounting record for the month is left
+        // out, and the others' sums still make the month's row.
+        [Fact]
+        public void K10RevisionLeavesOutAnEmployeeWithNoAccountingRecord()
+        {
+            KulturaNaPrograma();
+            Sluzitel(881, "8101", "Борис Стоев", 0);
+            Sluzitel(882, "8102", "Петя Илиева", 0);
+            Zaplata(882);
+            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
+            VPapka("srevk10.tpl");
+            using (FrmReviziqK10 f = new FrmReviziqK10())
+            {
+                Forms.Click(f, "FrmReviziqK10_Load");
+                f.Controls.Find("eZveno", true)[0].Text = "81";
+                f.Controls.Find("eOt", true)[0].Text = "03-24";
+                f.Controls.Find("eDo", true)[0].Text = "03-24";
+                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
