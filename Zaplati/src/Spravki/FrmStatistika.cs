@@ -752,7 +752,7 @@ namespace Zaplati.Spravki
                 }
                 else
                 {
-                    schetovodna = kadarCol.schet[0];
+                    continue;
                 }
 
                 // SmetniSumi must run before any SumaPoTip or SumaSumator call on this object
@@ -1293,7 +1293,7 @@ namespace Zaplati.Spravki
                 }
                 else
                 {
-                    sc = kad.schet[0];
+                    continue;
                 }
 
                 sc.SmetniSumi();

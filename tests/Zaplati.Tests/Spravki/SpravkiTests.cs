@@ -640,5 +640,24 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Справка 'Статистика', first quarter: an employee of the unit with no accounting record
+        // for March is left out, and the others are still counted in March.
+        [Fact]
+        public void QuarterlyStatisticsLeavesOutAnEmployeeWithNoAccountingRecord()
+        {
+            Sluzitel(886, "8601", "Росица Банова", 0);
+            Sluzitel(887, "8602", "Огнян Желев", 0);
+            Zaplata(887);
+            VPapka("stat.tpl");
+            using (FrmStatistika f = new FrmStatistika())
+            {
+                f.Show();
+                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
+                Forms.Field<TextBox>(f, "eZveno").Text = "86";
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
