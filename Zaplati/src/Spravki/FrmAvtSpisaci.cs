@@ -461,7 +461,7 @@ namespace Zaplati.Spravki
 
                   // The return value, not only the ref argument, becomes the correction amount
                   // added to this month's sum.
-                  val = scht.KorekciiPoKod(pera[peroIx].kodPero, pera[peroIx].nachislenie, otMes, SravnenieData.ravno, out val);
+                  val = scht.KorekciiPoKod(pera[peroIx].kodPero, pera[peroIx].nachislenie, doMes, SravnenieData.ravno, out val);
 
                   if (_dictKadr.ContainsKey(key))
                      _dictKadr[key] += (peroSchet != null ? peroSchet.zakraglenaSumaPero : 0) + val;

@@ -659,5 +659,34 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Автоматични списъци for February to March: March's sum of the item holds the correction
+        // made in March for March.
+        [Fact]
+        public void AutomaticListAddsEachMonthsOwnCorrection()
+        {
+            KulturaNaPrograma();
+            Sluzitel(884, "8401", "Тодор Илиев", 0);
+            Zaplata(884);
+            db.Exec("if not exists (select * from pera where pero_kod = 999) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
+                "(N'Корекция', 99, 999, 1, 1, 1, 1, 0, 1, 0)");
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, date1, int1, int2) select schet_id, (select pero_id " +
+                "from pera where pero_kod = 999), 50, '2024-03-01', 901, 1 from schetovodna where kad_id = 884");
+            VPapka();
+            using (FrmAvtSpisaci f = new FrmAvtSpisaci())
+            {
+                f.Show();
+                ComboBox cbNach = Forms.Field<ComboBox>(f, "cbNach");
+                cbNach.SelectedIndex = cbNach.FindString("901.");
+                ListBox lbPera = Forms.Field<ListBox>(f, "lbPera");
+                lbPera.SelectedIndex = lbPera.FindString("901.");
+                Forms.Field<TextBox>(f, "eOt").Text = "02-24";
+                Forms.Field<TextBox>(f, "eDo").Text = "03-24";
+                Forms.Field<TextBox>(f, "eZveno").Text = "84";
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@"8401 Тодор Илиев +1050\.00", File.ReadAllText("ALST901.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
