@@ -547,7 +547,7 @@ public class FrmReviziqK10 : Form
                     (FilterRodeni)nastr.iRodeni,
                     ckbKorekcii.Checked,
                     mesec,
-                    ot
+                    mesec
                 };
                 infoEkran = new FrmInfoEkran(zaglavie, metod, param);
             }
@@ -569,7 +569,7 @@ public class FrmReviziqK10 : Form
                     (FilterRodeni)nastr.iRodeni,
                     ckbKorekcii.Checked,
                     mesec,
-                    ot
+                    mesec
                 };
                 infoEkran = new FrmInfoEkran(zaglavie, metod, param);
             }
@@ -591,7 +591,7 @@ public class FrmReviziqK10 : Form
                     (FilterRodeni)nastr.iRodeni,
                     ckbKorekcii.Checked,
                     mesec,
-                    ot
+                    mesec
                 };
                 infoEkran = new FrmInfoEkran(zaglavie, metod, param);
             }

@@ -688,5 +688,33 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@"8401 Тодор Илиев +1050\.00", File.ReadAllText("ALST901.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Образец К-10 with corrections, February to March: March's row holds the correction made
+        // in March for March.
+        [Fact]
+        public void K10RevisionAddsEachMonthsOwnCorrection()
+        {
+            KulturaNaPrograma();
+            Sluzitel(888, "8701", "Галя Петкова", 0);
+            Zaplata(888);
+            db.Exec("if not exists (select * from pera where pero_kod = 999) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
+                "(N'Корекция', 99, 999, 1, 1, 1, 1, 0, 1, 0)");
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, date1, int1, int2) select schet_id, (select pero_id " +
+                "from pera where pero_kod = 999), 50, '2024-03-01', 901, 1 from schetovodna where kad_id = 888");
+            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
+            VPapka("srevk10.tpl");
+            using (FrmReviziqK10 f = new FrmReviziqK10())
+            {
+                Forms.Click(f, "FrmReviziqK10_Load");
+                f.Controls.Find("eZveno", true)[0].Text = "87";
+                f.Controls.Find("eOt", true)[0].Text = "02-24";
+                f.Controls.Find("eDo", true)[0].Text = "03-24";
+                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
+                ((CheckBox)f.Controls.Find("ckbKorekcii", true)[0]).Checked = true;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@" 03-2024 +\| +1050\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
