@@ -897,7 +897,7 @@ namespace Zaplati.Spravki
                     // currDni holds one entry per calendar day, so index j is day minus one. The
                     // range runs from the day of this record's change, and the Length check keeps
                     // a short day string from being overrun.
-                    for (int j = kadarCol[red].dataPromqna.Day - 1; j <= kadarCol.KadrovaDoData(red).Day && j < currDni.Length; j++)
+                    for (int j = kadarCol[red].dataPromqna.Day - 1; j < kadarCol.KadrovaDoData(red).Day && j < currDni.Length; j++)
                     {
                         // A day counts toward the average headcount when its marker contains '$',
                         // or contains '*' and does not start with 'x' or 'X'.

@@ -716,5 +716,24 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@" 03-2024 +\| +1050\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Справка 'Статистика', first quarter: an employee whose hours change on 11 March counts
+        // each worked day of March once.
+        [Fact]
+        public void QuarterlyStatisticsCountsEachWorkedDayOnce()
+        {
+            Sluzitel(883, "8301", "Весела Петрова", 0);
+            Promqna(883, "8301", "Весела Петрова", 0, new DateTime(2024, 3, 11), 6);
+            Zaplata(883);
+            VPapka("stat.tpl");
+            using (FrmStatistika f = new FrmStatistika())
+            {
+                f.Show();
+                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
+                Forms.Field<TextBox>(f, "eZveno").Text = "83";
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
