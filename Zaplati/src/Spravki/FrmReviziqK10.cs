@@ -405,10 +405,10 @@ public class FrmReviziqK10 : Form
     private void FrmReviziqK10_Load(object sender, EventArgs e)
     {
         // The blank summator at index 0 gives a choice with no advance pera. If the saved name is
-        // not found, FindStringExact returns -1 and nothing is selected.
+        // not found, FindStringExact returns -1 and the blank summator is selected.
         cbSumAvans.Items.AddRange(Sumator.SumatoriVMesec(Global.rabMesec, false, null).ToArray());
         cbSumAvans.Items.Insert(0, new Sumator(0, "", Global.rabMesec, 0, 0, new PeroCollection()));
-        cbSumAvans.SelectedIndex = cbSumAvans.FindStringExact(nastr.sSumAvans);
+        cbSumAvans.SelectedIndex = Math.Max(0, cbSumAvans.FindStringExact(nastr.sSumAvans));
 
         VOCollection voList = new VOCollection(true);
         voList.PopylniListControl(cbVO.Items);

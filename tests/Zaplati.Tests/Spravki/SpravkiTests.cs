@@ -735,5 +735,29 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Образец К-10: a saved advance summator that the month no longer has leaves the blank one
+        // chosen, and OK gives the month's row.
+        [Fact]
+        public void K10RevisionRunsWhenTheSavedAdvanceSummatorIsGone()
+        {
+            KulturaNaPrograma();
+            Sluzitel(889, "8801", "Нина Стоева", 0);
+            Zaplata(889);
+            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
+            VPapka("srevk10.tpl");
+            using (FrmReviziqK10 f = new FrmReviziqK10())
+            {
+                object nastr = Forms.Field<object>(f, "nastr");
+                nastr.GetType().GetField("sSumAvans").SetValue(nastr, "  7. Аванси");
+                Forms.Click(f, "FrmReviziqK10_Load");
+                f.Controls.Find("eZveno", true)[0].Text = "88";
+                f.Controls.Find("eOt", true)[0].Text = "03-24";
+                f.Controls.Find("eDo", true)[0].Text = "03-24";
+                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+        }
     }
 }
