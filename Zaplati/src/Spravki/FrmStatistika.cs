@@ -524,18 +524,18 @@ namespace Zaplati.Spravki
 
             this.cbSumDop.Items.AddRange(arr);
             // The saved choice is the summator's display text, matched back with FindStringExact.
-            // If the text is not found the combo is left with no selection (-1).
-            this.cbSumDop.SelectedIndex = this.cbSumDop.FindStringExact(this.nastr.sSumDop);
+            // If the text is not found the blank summator (index 0) is selected.
+            this.cbSumDop.SelectedIndex = Math.Max(0, this.cbSumDop.FindStringExact(this.nastr.sSumDop));
             cbSumObezst.Items.AddRange(arr);
-            cbSumObezst.SelectedIndex = cbSumObezst.FindStringExact(this.nastr.sSumObezst);
+            cbSumObezst.SelectedIndex = Math.Max(0, cbSumObezst.FindStringExact(this.nastr.sSumObezst));
             cbSumObezstGod.Items.AddRange(arr);
-            cbSumObezstGod.SelectedIndex = cbSumObezstGod.FindStringExact(this.nastr.sSumObezstGod);
+            cbSumObezstGod.SelectedIndex = Math.Max(0, cbSumObezstGod.FindStringExact(this.nastr.sSumObezstGod));
             this.cbSumOsig.Items.AddRange(arr);
-            this.cbSumOsig.SelectedIndex = cbSumOsig.FindStringExact(this.nastr.sSumOsig);
+            this.cbSumOsig.SelectedIndex = Math.Max(0, cbSumOsig.FindStringExact(this.nastr.sSumOsig));
             this.cbSumPremii.Items.AddRange(arr);
-            this.cbSumPremii.SelectedIndex = cbSumPremii.FindStringExact(this.nastr.sSumPremii);
+            this.cbSumPremii.SelectedIndex = Math.Max(0, cbSumPremii.FindStringExact(this.nastr.sSumPremii));
             this.cbSumSoc.Items.AddRange(arr);
-            this.cbSumSoc.SelectedIndex = cbSumSoc.FindStringExact(this.nastr.sSumSoc);
+            this.cbSumSoc.SelectedIndex = Math.Max(0, cbSumSoc.FindStringExact(this.nastr.sSumSoc));
 
 
             eGodina.Text = Global.rabMesec.Year.ToString();

@@ -759,5 +759,23 @@ namespace Zaplati.Tests.SpravkiTests
             }
             Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
         }
+
+        // Справка 'Статистика': a saved summator that the month no longer has leaves the blank one
+        // chosen, and OK writes the report.
+        [Fact]
+        public void StatisticsRunsWhenASavedSummatorIsGone()
+        {
+            VPapka("stat.tpl");
+            using (FrmStatistika f = new FrmStatistika())
+            {
+                object nastr = Forms.Field<object>(f, "nastr");
+                nastr.GetType().GetField("sSumDop").SetValue(nastr, "  7. Премии");
+                f.Show();
+                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
+                Forms.Field<TextBox>(f, "eZveno").Text = "80";
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            Assert.True(File.Exists("stat.ref"));
+        }
     }
 }
