@@ -179,10 +179,9 @@ namespace Zaplati.VedRecap
                         }
                     }
 
-                    // obstiParag is filled by PoParagrafi during the dialog; the same list
-                    // instance is stored per department, so clearing it for the next department
-                    // also empties earlier entries.
-                    dicPodParag.Add(lstPodeleniq[i], obstiParag);
+                    // obstiParag is filled by PoParagrafi during the dialog; a copy is stored per
+                    // department, as the list is cleared again for the next department.
+                    dicPodParag.Add(lstPodeleniq[i], new List<Paragraf>(obstiParag));
 
                     string Recap = "Рекапитуалция по параграфи";
 

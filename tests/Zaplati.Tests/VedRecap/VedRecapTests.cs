@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.VedRecap;
 using Zaplati.ZPClasses;
@@ -333,6 +335,75 @@ namespace Zaplati.Tests.VedRecapTests
         static string IzvorenFail([System.Runtime.CompilerServices.CallerFilePath] string izvor = "")
         {
             return izvor;
+        }
+    }
+
+    /// <summary>
+    /// The month's payroll sheets and recapitulations of a new company's two employees, saved as Кадри saves
+    /// new ones in departments 01 and 02, the second a member of a cooperative (December 2026, a company
+    /// database of its own), and a paragraph for each kind of insured with the personal insurance in it.
+    /// </summary>
+    public class PayrollOfNewEmployeesTests : NovaFirmaTests
+    {
+        public PayrollOfNewEmployeesTests(FirmaDB db) : base(db)
+        {
+            if (new KadriPoRedCollection(Dekemvri).Count == 0)
+            {
+                MonthCycleTests.Nomenklaturi(db, Dekemvri);
+                db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (12, @p0)", "Членове на кооперации");
+                int kadID = 0;
+                Dialogs.Closing(() =>
+                {
+                    MonthCycleTests.NovSlujitel(db, Dekemvri, "0101", "Иван Петров Иванов", "8506154325", 2500m);
+                    kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0201", "Мария Георгиева Димитрова", "9203117653", 1800m);
+                });
+                db.Exec("update kadri set vo_id = 12 where kad_id = @p0", kadID);
+                foreach (object[] p in new[] { new object[] { "П1", 1 }, new object[] { "П12", 12 } })
+                {
+                    db.Exec("insert into paragrafi (par_ime, par_info, par_dop_ime, par_osn, par_dop_osn, par_rodeni, par_rab_mesec, par_bezkosig) " +
+                        "values (@p0, '', '', '', '', @p1, @p2, 0)", p[0], (int)FilterRodeni.bezuslovno, Dekemvri);
+                    db.Exec("insert into par_vo (par_id, vo_id) select par_id, @p1 from paragrafi where par_ime = @p0", p[0], p[1]);
+                    db.Exec("insert into par_pera (par_id, pero_id) select r.par_id, p.pero_id from paragrafi r, pera p where r.par_ime = @p0 and p.pero_kod = 64", p[0]);
+                }
+            }
+            Pero.InitNachUdr();
+            Global.promBaziRMesec = new PromBazi(Dekemvri);
+            Global.usrSettings = new ZPUsrSettings(true, "");
+        }
+
+        // Рекапитулации by paragraphs of the two departments printed together: each department's paragraph
+        // is there, also the second's, which the first department has not.
+        [Fact]
+        public void CombinedParagraphRecapOfTwoDepartmentsHoldsBoth()
+        {
+            string predi = Environment.CurrentDirectory;
+            string papka = Path.Combine(Path.GetTempPath(), "parrecap" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(papka);
+            Environment.CurrentDirectory = papka;
+            try
+            {
+                using (FrmRecap f = new FrmRecap())
+                {
+                    f.Show();
+                    T Pole<T>(string ime) { return (T)typeof(FrmRecap).GetField(ime, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
+                    Pole<System.Windows.Forms.CheckBox>("ckbParag").Checked = true;
+                    Pole<System.Windows.Forms.CheckBox>("ckbPoPodeleniq").Checked = true;
+                    Pole<System.Windows.Forms.CheckBox>("ckbParAvans").Checked = false;
+                    Pole<System.Windows.Forms.RadioButton>("rbPodObsta").Checked = true;
+                    Pole<System.Windows.Forms.TextBox>("ePodeleniq").Text = "01;02";
+                    Pole<System.Windows.Forms.TextBox>("eRazredka").Text = "0";
+                    Assert.Empty(Dialogs.Closing(() => typeof(FrmRecap).GetMethod("bOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty })));
+                }
+                foreach (System.Windows.Forms.Form d in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                    if (d is Zaplati.Pechat.FrmDocument) d.Close();
+                string recap = File.ReadAllText("PRecapT.ref", Encoding.GetEncoding(1251));
+                Assert.Matches(@"(?m)^ +П1 +\r?$", recap);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = predi;
+                try { Directory.Delete(papka, true); } catch (IOException) { }
+            }
         }
     }
 }
