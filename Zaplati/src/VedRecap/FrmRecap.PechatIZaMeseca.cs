@@ -34,16 +34,22 @@ namespace Zaplati.VedRecap
                 int s = 0;
                 // The first department's paragraph list is taken as the base and every later
                 // department's paragraphs are added onto the base entry with the same par_id. A
-                // paragraph that appears only in a later department is never added, so the base
-                // list decides which paragraphs are printed.
+                // paragraph that appears only in a later department is appended to the list.
                 foreach (KeyValuePair<string, List<Paragraf>> kvp in dicPodParag)
                     if (s++ == 0)
                         lstParag.AddRange(kvp.Value);
                     else
                         foreach (Paragraf pg in kvp.Value)
-                            for (int p = 0; p < lstParag.Count; p++)
+                        {
+                            int p;
+                            for (p = 0; p < lstParag.Count; p++)
                                 if (pg.par_id == lstParag[p].par_id)
-                                    lstParag[p] += pg;
+                                    break;
+                            if (p < lstParag.Count)
+                                lstParag[p] += pg;
+                            else
+                                lstParag.Add(pg);
+                        }
 
                 string zaglavie = "Рекапитуалция по параграфи";
                 // The advance variant takes its month or period wording from rbPeriod. The plain

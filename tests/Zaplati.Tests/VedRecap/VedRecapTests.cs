@@ -398,6 +398,7 @@ namespace Zaplati.Tests.VedRecapTests
                     if (d is Zaplati.Pechat.FrmDocument) d.Close();
                 string recap = File.ReadAllText("PRecapT.ref", Encoding.GetEncoding(1251));
                 Assert.Matches(@"(?m)^ +П1 +\r?$", recap);
+                Assert.Matches(@"(?m)^ +П12 +\r?$", recap);
             }
             finally
             {
