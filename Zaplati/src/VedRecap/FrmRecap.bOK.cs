@@ -59,7 +59,6 @@ namespace Zaplati.VedRecap
                 fR = FilterRodeni.sled59;
 
             DateTime otM = Global.rabMesec;
-            DateTime otd;
 
             // Separate files per department are made only when the option is ticked and at least
             // two codes are listed; otherwise the single code in eZveno is used.

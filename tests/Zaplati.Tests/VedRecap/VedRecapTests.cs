@@ -397,6 +397,8 @@ namespace Zaplati.Tests.VedRecapTests
                 foreach (System.Windows.Forms.Form d in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
                     if (d is Zaplati.Pechat.FrmDocument) d.Close();
                 string recap = File.ReadAllText("PRecapT.ref", Encoding.GetEncoding(1251));
+                // The month's title, as each department's own file has it.
+                Assert.StartsWith("Рекапитуалция по параграфи за м. ", recap);
                 Assert.Matches(@"(?m)^ +П1 +\r?$", recap);
                 Assert.Matches(@"(?m)^ +П12 +\r?$", recap);
             }
