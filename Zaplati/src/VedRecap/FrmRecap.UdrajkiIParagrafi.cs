@@ -116,6 +116,10 @@ namespace Zaplati.VedRecap
                     continue;
                 if (p.tipPero == TIP_PERO.t98_CORRECT_TYPE && schet.pera[((Tip98)p).korPero.kodPero, false] != null)
                     continue;
+                // With korMesec set, a TIP_99 correction for another month is skipped, as in
+                // KorekciiPoKod.
+                if (p.tipPero == TIP_PERO.t99_CORDOP_TYPE && korMesec != Konstanti.NullDate && ((Tip99)p).mesec != korMesec)
+                    continue;
 
                 // Anything that is not TIP_99 is cast to Tip98. Any other type reaching that cast
                 // throws InvalidCastException.

@@ -544,8 +544,8 @@ namespace Zaplati.VedRecap
             }
              peraNach = schet.korekcii.NachUdr(true);
              // This loop runs only when bKorekcii is true. It brings in corrections to accruals
-             // that have no current-month record of their own. The records are not filtered by
-             // korMesec here.
+             // that have no current-month record of their own. With korMesec set, a Tip99 record
+             // counts only when it is for that month, as in KorekciiPoKod.
              for (int i = 0; i < peraNach.Count && bKorekcii != false; i++)
              {
                  // Correction records that are not NACHISLENIE are treated as Tip98. Any other
@@ -558,7 +558,7 @@ namespace Zaplati.VedRecap
                      // with their corrections, in the first loop; taking them again would count
                      // the same correction twice. Items held by any of the four insurance and
                      // social summators are left out, as in the first loop.
-                     if (t99.korPero.sumira && (schet.pera[t99.korPero.kodPero, true] == null &&
+                     if (t99.korPero.sumira && (korMesec == Konstanti.NullDate || t99.mesec == korMesec) && (schet.pera[t99.korPero.kodPero, true] == null &&
                      schet.otsastviq[t99.korPero.kodPero, true] == null) &&
                      !(sumOsd.SadarjaPero(t99.korPero.kodPero, true) ||
                      sumZO.SadarjaPero(t99.korPero.kodPero, true) ||

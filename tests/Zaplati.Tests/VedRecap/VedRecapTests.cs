@@ -247,6 +247,40 @@ namespace Zaplati.Tests.VedRecapTests
         }
 
         [Fact]
+        public void CorrectionsRecapForOneMonthLeavesOutCorrectionsOfOtherMonths()
+        {
+            Global.rabMesec = Global.tekMesec = Mesec;
+            Schetovodna schet = new Schetovodna();
+            schet.schetovodni = new SchetovodnaCollection(-1, Mesec, false);
+            // Corrections of the bonus (an accrual) and of the union dues (a deduction) for January and
+            // for February, neither item being on the record itself.
+            foreach (object[] k in new[] { new object[] { 102, true, 1 }, new object[] { 102, true, 2 }, new object[] { 504, false, 1 }, new object[] { 504, false, 2 } })
+            {
+                Tip99 kor = new Tip99();
+                kor.schetovodna = schet;
+                kor.korPero = new Pero((int)k[0], (bool)k[1]);
+                kor.korPero.sumira = kor.sumira = true;
+                kor.nachislenie = (bool)k[1];
+                kor.mesec = new DateTime(2024, (int)k[2], 1);
+                kor.sumaPero = 10m * (int)k[2];
+                kor.smetnataSuma = true;
+                schet.korekcii.Dobavi(kor);
+            }
+
+            // The recap of the corrections made in March for February, as its second run takes a record.
+            object frm = FormatterServices.GetUninitializedObject(typeof(FrmRecap));
+            GC.SuppressFinalize(frm);
+            Rekapt rek = new Rekapt();
+            object[] param = { rek, schet, 1, Mesec, true, new DateTime(2024, 2, 1) };
+            typeof(FrmRecap).GetMethod("DrugiNachSumi", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, param);
+            typeof(FrmRecap).GetMethod("KorekciiBezOsnovnoPero", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, param);
+
+            Assert.Equal(20m, rek[RekElementi.NACH_Drugi, 1, new RekaptDanniKliuch(new Pero(102, true).peroId, 0)].suma);
+            Assert.Equal(20m, rek[RekElementi.NACH_Vsichko, 1, new RekaptDanniKliuch(23, 0)].suma);
+            Assert.Equal(20m, rek[RekElementi.UDR, 1, new RekaptDanniKliuch(new Pero(504, false).peroId, 0)].suma);
+        }
+
+        [Fact]
         public void EmployerPaidItemOfTheRecapAddsUpItsOwnAmounts()
         {
             Global.rabMesec = Global.tekMesec = Mesec;
