@@ -99,11 +99,12 @@ namespace Zaplati.VedRecap
 				conn.Open();
 				// The rows are ordered by payment date, newest first, so ExecuteScalar takes the
 				// id of the latest statement for that month. No row leaves the id at -1, which
-				// later saves treat as a new statement.
+				// later saves treat as a new statement, dated today as a new one is.
 				object o = dbCmd.ExecuteScalar();
 				if(o == null)
 				{
 					iVed_id = -1;
+					dPlastane = System.DateTime.Today;
 					return;
 				}
 				iVed_id = int.Parse(o.ToString());

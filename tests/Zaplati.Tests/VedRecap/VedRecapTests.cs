@@ -405,6 +405,22 @@ namespace Zaplati.Tests.VedRecapTests
             Global.usrSettings = new ZPUsrSettings(true, "");
         }
 
+        // A sheet filled from the accounting record where the employee has none yet and no payment date is
+        // given is saved dated today.
+        [Fact]
+        public void NewPayrollSheetWithoutPaymentDateIsSavedDatedToday()
+        {
+            int kadID = new KadriPoRedCollection("01", Dekemvri, true, 0)[0].kadID;
+            Schetovodna schet = new KadarCollection((long)kadID, Dekemvri).schet[0];
+            schet.SmetniSumi();
+
+            Vedomost ved = null;
+            Assert.Empty(Dialogs.Closing(() => ved = Vedomost.PopalvaneVedomost(kadID, schet, Konstanti.NullDate, Dekemvri, true)));
+
+            Assert.True(ved.vedID > 0);
+            Assert.Equal(DateTime.Today, new Vedomost(kadID, Dekemvri).plastane);
+        }
+
         // Рекапитулации by paragraphs of the two departments printed together: each department's paragraph
         // is there, also the second's, which the first department has not.
         [Fact]
