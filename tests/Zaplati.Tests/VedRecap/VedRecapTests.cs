@@ -377,13 +377,17 @@ namespace Zaplati.Tests.VedRecapTests
     /// new ones in departments 01 and 02, the second a member of a cooperative (December 2026, a company
     /// database of its own), and a paragraph for each kind of insured with the personal insurance in it.
     /// </summary>
-    public class PayrollOfNewEmployeesTests : NovaFirmaTests
+    public class PayrollOfNewEmployeesTests : NovaFirmaTests, IDisposable
     {
+        readonly string predi = Environment.CurrentDirectory;
+        readonly string papka = Path.Combine(Path.GetTempPath(), "zprecap" + Guid.NewGuid().ToString("N"));
+
         public PayrollOfNewEmployeesTests(FirmaDB db) : base(db)
         {
             if (new KadriPoRedCollection(Dekemvri).Count == 0)
             {
                 MonthCycleTests.Nomenklaturi(db, Dekemvri);
+                db.Exec("update kat_personal set kgp_ime = @p0 where kgp_nom = 1", "Работници");
                 db.Exec("insert into vid_osiguren (vo_id, vo_ime) values (12, @p0)", "Членове на кооперации");
                 int kadID = 0;
                 Dialogs.Closing(() =>
@@ -403,6 +407,44 @@ namespace Zaplati.Tests.VedRecapTests
             Pero.InitNachUdr();
             Global.promBaziRMesec = new PromBazi(Dekemvri);
             Global.usrSettings = new ZPUsrSettings(true, "");
+            // The recaps write their files to the current folder.
+            Directory.CreateDirectory(papka);
+            Environment.CurrentDirectory = papka;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = predi;
+            try { Directory.Delete(papka, true); } catch (IOException) { }
+        }
+
+        // Рекапитулации with two departments printed together, as a user opens it.
+        static FrmRecap Forma()
+        {
+            FrmRecap f = new FrmRecap();
+            f.Show();
+            ((System.Windows.Forms.CheckBox)Pole(f, "ckbPoPodeleniq")).Checked = true;
+            ((System.Windows.Forms.RadioButton)Pole(f, "rbPodObsta")).Checked = true;
+            Pole(f, "ePodeleniq").Text = "01;02";
+            Pole(f, "eRazredka").Text = "0";
+            return f;
+        }
+
+        static System.Windows.Forms.Control Pole(FrmRecap f, string ime)
+        {
+            return (System.Windows.Forms.Control)typeof(FrmRecap).GetField(ime, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+        }
+
+        // The form's OK: the message boxes it shows, and the combined file when one was written.
+        static List<string> OK(FrmRecap f, out string fail)
+        {
+            List<string> dialozi = Dialogs.Closing(() => typeof(FrmRecap).GetMethod("bOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty }));
+            foreach (System.Windows.Forms.Form d in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                if (d is Zaplati.Pechat.FrmDocument) d.Close();
+            string[] faili = Directory.GetFiles(".", "*RecapT.ref");
+            fail = faili.Length == 0 ? null : File.ReadAllText(faili[0], Encoding.GetEncoding(1251));
+            foreach (string ff in Directory.GetFiles(".")) File.Delete(ff);
+            return dialozi;
         }
 
         // A sheet filled from the accounting record where the employee has none yet and no payment date is
@@ -426,37 +468,45 @@ namespace Zaplati.Tests.VedRecapTests
         [Fact]
         public void CombinedParagraphRecapOfTwoDepartmentsHoldsBoth()
         {
-            string predi = Environment.CurrentDirectory;
-            string papka = Path.Combine(Path.GetTempPath(), "parrecap" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(papka);
-            Environment.CurrentDirectory = papka;
-            try
+            string recap;
+            using (FrmRecap f = Forma())
             {
-                using (FrmRecap f = new FrmRecap())
-                {
-                    f.Show();
-                    T Pole<T>(string ime) { return (T)typeof(FrmRecap).GetField(ime, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
-                    Pole<System.Windows.Forms.CheckBox>("ckbParag").Checked = true;
-                    Pole<System.Windows.Forms.CheckBox>("ckbPoPodeleniq").Checked = true;
-                    Pole<System.Windows.Forms.CheckBox>("ckbParAvans").Checked = false;
-                    Pole<System.Windows.Forms.RadioButton>("rbPodObsta").Checked = true;
-                    Pole<System.Windows.Forms.TextBox>("ePodeleniq").Text = "01;02";
-                    Pole<System.Windows.Forms.TextBox>("eRazredka").Text = "0";
-                    Assert.Empty(Dialogs.Closing(() => typeof(FrmRecap).GetMethod("bOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty })));
-                }
-                foreach (System.Windows.Forms.Form d in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
-                    if (d is Zaplati.Pechat.FrmDocument) d.Close();
-                string recap = File.ReadAllText("PRecapT.ref", Encoding.GetEncoding(1251));
-                // The month's title, as each department's own file has it.
-                Assert.StartsWith("Рекапитуалция по параграфи за м. ", recap);
-                Assert.Matches(@"(?m)^ +П1 +\r?$", recap);
-                Assert.Matches(@"(?m)^ +П12 +\r?$", recap);
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = true;
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParAvans")).Checked = false;
+                Assert.Empty(OK(f, out recap));
             }
-            finally
+            // The month's title, as each department's own file has it.
+            Assert.StartsWith("Рекапитуалция по параграфи за м. ", recap);
+            Assert.Matches(@"(?m)^ +П1 +\r?$", recap);
+            Assert.Matches(@"(?m)^ +П12 +\r?$", recap);
+        }
+
+        // Рекапитулации for a period of the two departments printed together: November to December is refused,
+        // as department 02 has no recap of November, and the form stays open; December alone then sums each
+        // department's recap once.
+        [Fact]
+        public void CombinedPeriodRecapConfirmedAgainCountsEachDepartmentOnce()
+        {
+            foreach (object[] r in new[] { new object[] { "01", new DateTime(2026, 11, 1), 100m }, new object[] { "01", Dekemvri, 1000m }, new object[] { "02", Dekemvri, 10m } })
             {
-                Environment.CurrentDirectory = predi;
-                try { Directory.Delete(papka, true); } catch (IOException) { }
+                Rekapt rek = new Rekapt((string)r[0], (DateTime)r[1], true, FilterRodeni.bezuslovno, 0, false);
+                rek[RekElementi.FRZ, 1].Add(new RekaptDanniKliuch(5, 0), new RekaptDanni((decimal)r[2], 0));
+                Assert.True(rek.DobaviDB(null));
             }
+            string recap;
+            using (FrmRecap f = Forma())
+            {
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = true;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbPeriod")).Checked = true;
+                Pole(f, "eOtMes").Text = "11-26";
+                Pole(f, "eDoMes").Text = "12-26";
+                Assert.Single(OK(f, out recap));
+                Pole(f, "eOtMes").Text = "12-26";
+                Assert.Empty(OK(f, out recap));
+            }
+            Assert.Contains("1010.00", recap);
         }
     }
 }
