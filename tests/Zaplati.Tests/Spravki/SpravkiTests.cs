@@ -111,6 +111,61 @@ namespace Zaplati.Tests.SpravkiTests
             Pero.InitNachUdr();
         }
 
+        // A correction (type 99) of 50.00 to the pay (901), made in the employee's March record for March.
+        void Korekciq(int kadId)
+        {
+            db.Exec("if not exists (select * from pera where pero_kod = 999) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
+                "(N'Корекция', 99, 999, 1, 1, 1, 1, 0, 1, 0)");
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, date1, int1, int2) select schet_id, (select pero_id " +
+                "from pera where pero_kod = 999), 50, '2024-03-01', 901, 1 from schetovodna where kad_id = @p0", kadId);
+        }
+
+        // Образец К-10 for НЗОК of the unit for months ot to doMes, run as a user runs it (with the
+        // employer's health insurance summator -508 of the month, and the saved advance summator when
+        // given): the report's text.
+        string K10(string zveno, string ot, string doMes, bool korekcii = false, string sumAvans = null)
+        {
+            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
+            VPapka("srevk10.tpl");
+            using (FrmReviziqK10 f = new FrmReviziqK10())
+            {
+                if (sumAvans != null)
+                {
+                    object nastr = Forms.Field<object>(f, "nastr");
+                    nastr.GetType().GetField("sSumAvans").SetValue(nastr, sumAvans);
+                }
+                Forms.Click(f, "FrmReviziqK10_Load");
+                f.Controls.Find("eZveno", true)[0].Text = zveno;
+                f.Controls.Find("eOt", true)[0].Text = ot;
+                f.Controls.Find("eDo", true)[0].Text = doMes;
+                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
+                if (korekcii)
+                    ((CheckBox)f.Controls.Find("ckbKorekcii", true)[0]).Checked = true;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+            return File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251));
+        }
+
+        // Справка 'Статистика' for the first quarter of the unit, run as a user runs it (with the saved
+        // summator of additional pay when given); it writes stat.ref.
+        void Statistika(string zveno, string sumDop = null)
+        {
+            VPapka("stat.tpl");
+            using (FrmStatistika f = new FrmStatistika())
+            {
+                if (sumDop != null)
+                {
+                    object nastr = Forms.Field<object>(f, "nastr");
+                    nastr.GetType().GetField("sSumDop").SetValue(nastr, sumDop);
+                }
+                f.Show();
+                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
+                Forms.Field<TextBox>(f, "eZveno").Text = zveno;
+                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
+            }
+        }
+
         // The culture MainForm sets for the program: bg-BG with '.' as the decimal separator.
         static void KulturaNaPrograma()
         {
@@ -434,19 +489,7 @@ namespace Zaplati.Tests.SpravkiTests
             KulturaNaPrograma();
             Sluzitel(912, "9201", "Петър Колев", 0);
             Zaplata(912);
-            // The employer's health insurance summator (-508) of the month.
-            db.Exec(Sumator, -508, "Здравно осигуряване", 998);
-            VPapka("srevk10.tpl");
-            using (FrmReviziqK10 f = new FrmReviziqK10())
-            {
-                Forms.Click(f, "FrmReviziqK10_Load");
-                f.Controls.Find("eZveno", true)[0].Text = "92";
-                f.Controls.Find("eOt", true)[0].Text = "03-24";
-                f.Controls.Find("eDo", true)[0].Text = "03-24";
-                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
-            string k10 = File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251));
+            string k10 = K10("92", "03-24", "03-24");
             Assert.Matches(@" 03-2024 +\| +1000\.00 \|[^\r\n]+\| +1000\.00 \| +\| +48\.00 \| +32\.00 \|", k10);
         }
 
@@ -627,18 +670,7 @@ namespace Zaplati.Tests.SpravkiTests
             Sluzitel(881, "8101", "Борис Стоев", 0);
             Sluzitel(882, "8102", "Петя Илиева", 0);
             Zaplata(882);
-            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
-            VPapka("srevk10.tpl");
-            using (FrmReviziqK10 f = new FrmReviziqK10())
-            {
-                Forms.Click(f, "FrmReviziqK10_Load");
-                f.Controls.Find("eZveno", true)[0].Text = "81";
-                f.Controls.Find("eOt", true)[0].Text = "03-24";
-                f.Controls.Find("eDo", true)[0].Text = "03-24";
-                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
-            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", K10("81", "03-24", "03-24"));
         }
 
         // Справка 'Статистика', first quarter: an employee of the unit with no accounting record
@@ -649,14 +681,7 @@ namespace Zaplati.Tests.SpravkiTests
             Sluzitel(886, "8601", "Росица Банова", 0);
             Sluzitel(887, "8602", "Огнян Желев", 0);
             Zaplata(887);
-            VPapka("stat.tpl");
-            using (FrmStatistika f = new FrmStatistika())
-            {
-                f.Show();
-                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
-                Forms.Field<TextBox>(f, "eZveno").Text = "86";
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
+            Statistika("86");
             Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
 
@@ -668,11 +693,7 @@ namespace Zaplati.Tests.SpravkiTests
             KulturaNaPrograma();
             Sluzitel(884, "8401", "Тодор Илиев", 0);
             Zaplata(884);
-            db.Exec("if not exists (select * from pera where pero_kod = 999) insert into pera (pero_ime, pero_tip, pero_kod, " +
-                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
-                "(N'Корекция', 99, 999, 1, 1, 1, 1, 0, 1, 0)");
-            db.Exec("insert into schet_pera (schet_id, pero_id, double1, date1, int1, int2) select schet_id, (select pero_id " +
-                "from pera where pero_kod = 999), 50, '2024-03-01', 901, 1 from schetovodna where kad_id = 884");
+            Korekciq(884);
             VPapka();
             using (FrmAvtSpisaci f = new FrmAvtSpisaci())
             {
@@ -697,24 +718,8 @@ namespace Zaplati.Tests.SpravkiTests
             KulturaNaPrograma();
             Sluzitel(888, "8701", "Галя Петкова", 0);
             Zaplata(888);
-            db.Exec("if not exists (select * from pera where pero_kod = 999) insert into pera (pero_ime, pero_tip, pero_kod, " +
-                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
-                "(N'Корекция', 99, 999, 1, 1, 1, 1, 0, 1, 0)");
-            db.Exec("insert into schet_pera (schet_id, pero_id, double1, date1, int1, int2) select schet_id, (select pero_id " +
-                "from pera where pero_kod = 999), 50, '2024-03-01', 901, 1 from schetovodna where kad_id = 888");
-            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
-            VPapka("srevk10.tpl");
-            using (FrmReviziqK10 f = new FrmReviziqK10())
-            {
-                Forms.Click(f, "FrmReviziqK10_Load");
-                f.Controls.Find("eZveno", true)[0].Text = "87";
-                f.Controls.Find("eOt", true)[0].Text = "02-24";
-                f.Controls.Find("eDo", true)[0].Text = "03-24";
-                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
-                ((CheckBox)f.Controls.Find("ckbKorekcii", true)[0]).Checked = true;
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
-            Assert.Matches(@" 03-2024 +\| +1050\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+            Korekciq(888);
+            Assert.Matches(@" 03-2024 +\| +1050\.00 \|", K10("87", "02-24", "03-24", true));
         }
 
         // Справка 'Статистика', first quarter: an employee whose hours change on 11 March counts
@@ -725,14 +730,7 @@ namespace Zaplati.Tests.SpravkiTests
             Sluzitel(883, "8301", "Весела Петрова", 0);
             Promqna(883, "8301", "Весела Петрова", 0, new DateTime(2024, 3, 11), 6);
             Zaplata(883);
-            VPapka("stat.tpl");
-            using (FrmStatistika f = new FrmStatistika())
-            {
-                f.Show();
-                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
-                Forms.Field<TextBox>(f, "eZveno").Text = "83";
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
+            Statistika("83");
             Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
 
@@ -744,20 +742,7 @@ namespace Zaplati.Tests.SpravkiTests
             KulturaNaPrograma();
             Sluzitel(889, "8801", "Нина Стоева", 0);
             Zaplata(889);
-            db.Exec("if not exists (select * from sumatori where sum_kod = -508) " + Sumator, -508, "Здравно осигуряване", 998);
-            VPapka("srevk10.tpl");
-            using (FrmReviziqK10 f = new FrmReviziqK10())
-            {
-                object nastr = Forms.Field<object>(f, "nastr");
-                nastr.GetType().GetField("sSumAvans").SetValue(nastr, "  7. Аванси");
-                Forms.Click(f, "FrmReviziqK10_Load");
-                f.Controls.Find("eZveno", true)[0].Text = "88";
-                f.Controls.Find("eOt", true)[0].Text = "03-24";
-                f.Controls.Find("eDo", true)[0].Text = "03-24";
-                ((ComboBox)f.Controls.Find("cbZa", true)[0]).SelectedIndex = 1;
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
-            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", File.ReadAllText("srevk10.ref", Encoding.GetEncoding(1251)));
+            Assert.Matches(@" 03-2024 +\| +1000\.00 \|", K10("88", "03-24", "03-24", sumAvans: "  7. Аванси"));
         }
 
         // Справка 'Статистика': a saved summator that the month no longer has leaves the blank one
@@ -765,16 +750,7 @@ namespace Zaplati.Tests.SpravkiTests
         [Fact]
         public void StatisticsRunsWhenASavedSummatorIsGone()
         {
-            VPapka("stat.tpl");
-            using (FrmStatistika f = new FrmStatistika())
-            {
-                object nastr = Forms.Field<object>(f, "nastr");
-                nastr.GetType().GetField("sSumDop").SetValue(nastr, "  7. Премии");
-                f.Show();
-                Forms.Field<ComboBox>(f, "cbPeriod").SelectedIndex = 0;
-                Forms.Field<TextBox>(f, "eZveno").Text = "80";
-                Dialogs.Closing(() => Forms.Click(f, "bOK_Click"));
-            }
+            Statistika("80", "  7. Премии");
             Assert.True(File.Exists("stat.ref"));
         }
     }
