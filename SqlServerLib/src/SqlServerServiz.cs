@@ -150,11 +150,14 @@ namespace SqlServerLib
      csBackUp.ContinueAfterError = false;
 
      // Starts the backup asynchronously. The loop below pumps UI messages so progress events can
-     // update the form, and the method returns only once the backup stops running.
+     // update the form, and the method returns only once the backup stops running; a backup that
+     // failed throws its error.
      csBackUp.SqlBackupAsync(svr);
 
      while (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
        Application.DoEvents();
+     if (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.Failed)
+       throw csBackUp.AsyncStatus.LastException;
      }
 
    public void BackUpDB(string serv, string user, SecureString pass, string dbName, BackupDeviceItem backDeviceItm)
@@ -177,6 +180,8 @@ namespace SqlServerLib
 
      while (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
        Application.DoEvents();
+     if (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.Failed)
+       throw csBackUp.AsyncStatus.LastException;
      }
 
    public void BackUpDBSqlAuth(SqlConnectionInfo sci, string dbName, BackupDeviceItem backDeviceItm)
@@ -199,6 +204,7 @@ namespace SqlServerLib
 
      csBackUp.SqlBackupAsync(svr);
      while (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress) Application.DoEvents();
+     if (csBackUp.AsyncStatus.ExecutionStatus == ExecutionStatus.Failed) throw csBackUp.AsyncStatus.LastException;
      }
 
    public void RestoreDB(string serv, string user, SecureString pass, string dbName, BackupDeviceItem backDeviceItm, int waitSeconds)

@@ -68,10 +68,21 @@ namespace Zaplati.Tests.SqlServerLibTests
             SqlServerServiz srv = new SqlServerServiz();
             List<SqlErrorInfo> completes = new List<SqlErrorInfo>();
             srv.backUp.Complete += (s, e) => { lock (completes) completes.Add(new SqlErrorInfo(e)); };
-            srv.BackUpDB(SqlStandIn.Server, "sa", SqlStandIn.SecurePassword(), "ZpNoSuchDb", new BackupDeviceItem(file, DeviceType.File));
+            Assert.ThrowsAny<Exception>(() => srv.BackUpDB(SqlStandIn.Server, "sa", SqlStandIn.SecurePassword(), "ZpNoSuchDb", new BackupDeviceItem(file, DeviceType.File)));
             Assert.Equal(ExecutionStatus.Failed, srv.backUp.AsyncStatus.ExecutionStatus);
             Assert.Single(completes);
             Assert.True(completes[0].Class > 10);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void BackUpWithAWrongPasswordThrowsTheLoginError()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ZpWrongPass.bak");
+            SqlServerServiz srv = new SqlServerServiz();
+            System.Security.SecureString wrong = new System.Security.SecureString();
+            foreach (char c in "greshna") wrong.AppendChar(c);
+            Assert.ThrowsAny<Exception>(() => srv.BackUpDB(SqlStandIn.Server, "sa", wrong, "master", new BackupDeviceItem(file, DeviceType.File)));
             Assert.False(File.Exists(file));
         }
 
