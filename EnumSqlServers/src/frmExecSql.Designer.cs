@@ -200,7 +200,7 @@ namespace EnumSqlServers
 			// Read file content
 			try
 			{
-				using (System.IO.StreamReader sr = new System.IO.StreamReader(fileDlg.FileName, System.Text.Encoding.Unicode, true))
+				using (System.IO.StreamReader sr = new System.IO.StreamReader(fileDlg.FileName, System.Text.Encoding.GetEncoding(1251), true))
 				{
 					while (sr.Peek() != -1)
 						this.eSqlScript.AppendText(sr.ReadLine() + "\n");

@@ -226,6 +226,31 @@ namespace Zaplati.Tests.EnumSqlServersTests
         }
 
         [Fact]
+        public void OpeningAScriptSavedWithoutAByteOrderMarkShowsItsText()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ZpBezBom.sql");
+            File.WriteAllBytes(file, Encoding.GetEncoding(1251).GetBytes("select N'Заплата'\r\n"));
+            using (frmExecSql f = new frmExecSql())
+            {
+                // Mono's open dialog is answered with the file, as a user types its name and opens it.
+                Timer t = new Timer { Interval = 150 };
+                t.Tick += delegate
+                {
+                    foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.GetType().Name == "DialogForm").ToList())
+                    {
+                        FileDialog fd = (FileDialog)d.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fd)).Text = file;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fd)).PerformClick();
+                    }
+                };
+                t.Start();
+                try { Handler(f, "bOtvori_Click"); }
+                finally { t.Stop(); t.Dispose(); File.Delete(file); }
+                Assert.Equal("select N'Заплата'\n", Field<RichTextBox>(f, "eSqlScript").Text);
+            }
+        }
+
+        [Fact]
         public void PickingAServerThatDoesNotAnswerShowsTheError()
         {
             using (frmSqlServer f = new frmSqlServer())
