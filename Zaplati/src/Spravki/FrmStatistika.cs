@@ -929,9 +929,13 @@ namespace Zaplati.Spravki
                     }
 
                     // Sick-leave and maternity days are taken out of the days-not-worked count
-                    // because they are reported separately through broiNeprisustvie.
-                    neotr -= schetovodna.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, true) +
-                        schetovodna.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, true);
+                    // because they are reported separately through broiNeprisustvie. They count the
+                    // whole month, so they are taken out once, with the first record.
+                    if (red == 0)
+                    {
+                        neotr -= schetovodna.DniOtsastvaPoTip(TIP_PERO.t20_BOLN_TYPE, true) +
+                            schetovodna.DniOtsastvaPoTip(TIP_PERO.t23_BREMIR_TYPE, true);
+                    }
 
                     danniMes.otraboteniDni[0, voTable] += otrDni;
                     danniMes.otraboteniDni[1, voTable] += otrDniNepalno;

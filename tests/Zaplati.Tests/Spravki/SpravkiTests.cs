@@ -734,6 +734,26 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Matches(@"Отработени човекодни - общо +\| +0 \| +0 \| +21\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
 
+        // Справка 'Статистика', first quarter: an employee whose hours change on 11 March, on sick
+        // leave on 12-14 March, has no other days not worked; the sick days are taken out once.
+        [Fact]
+        public void QuarterlyStatisticsTakesOutSickDaysOnce()
+        {
+            Sluzitel(890, "8201", "Диана Колева", 0);
+            Promqna(890, "8201", "Диана Колева", 0, new DateTime(2024, 3, 11), 6);
+            db.Exec("update kadri set k_otrd = @p0 where kad_id = 890",
+                "*;-;-;*;*;*;*;*;-;-;*;*920;*920;*920;*;-;-;*;*;*;*;*;-;-;*;*;*;*;*;-;-;");
+            Zaplata(890);
+            db.Exec("if not exists (select * from pera where pero_kod = 920) insert into pera (pero_ime, pero_tip, pero_kod, " +
+                "pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) values " +
+                "(N'Болничен', @p0, 920, 1, 1, 1, 1, 0, 1, 0)", (int)TIP_PERO.t20_BOLN_TYPE);
+            db.Exec("insert into schet_pera (schet_id, pero_id, date1, date2, date3) select schet_id, (select pero_id from pera " +
+                "where pero_kod = 920), '2024-03-12', '2024-03-12', '2024-03-14' from schetovodna where kad_id = 890");
+            Pero.InitNachUdr();
+            Statistika("82");
+            Assert.Matches(@"Неотработени човекодни +\| +0 \| +0 \| +0\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
+        }
+
         // Образец К-10: a saved advance summator that the month no longer has leaves the blank one
         // chosen, and OK gives the month's row.
         [Fact]
