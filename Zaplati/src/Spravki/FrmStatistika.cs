@@ -830,13 +830,14 @@ namespace Zaplati.Spravki
                 // Not dismissed: counted at month end, but only when a hire date exists. Otherwise
                 // the rest is skipped. Row 1 holds part-time staff, row 2 staff with sick,
                 // maternity or work-injury days, and row 3 staff on full hours (or with no
-                // full-day hours set) whose base pay equals min_zap.
+                // full-day hours set) whose base pay equals min_zap; the hours are those of the
+                // month's last record.
                 if (uvolnena == DateTime.MinValue)
                 {
                     if (naznachena != DateTime.MinValue)
                     {
                         danniMes.kraiMesec[0, voTable]++;
-                        if ((kadarCol[0].prodRabDen < kadarCol.palenRabDen))
+                        if ((kadarCol[kadarCol.Count - 1].prodRabDen < kadarCol.palenRabDen))
                         {
                             danniMes.kraiMesec[1, voTable]++;
                         }
@@ -846,7 +847,7 @@ namespace Zaplati.Spravki
                             danniMes.kraiMesec[2, voTable]++;
                         }
 
-                        if (((kadarCol[0].prodRabDen == kadarCol.palenRabDen) || (kadarCol.palenRabDen == 0)) &&
+                        if (((kadarCol[kadarCol.Count - 1].prodRabDen == kadarCol.palenRabDen) || (kadarCol.palenRabDen == 0)) &&
                             (schetovodna.pera[TIP_PERO.t01_OZ1_TYPE] != null) &&
                             (((Tip01)schetovodna.pera[TIP_PERO.t01_OZ1_TYPE]).osnovnaSuma == danniMes.min_zap))
                         {
@@ -1022,10 +1023,10 @@ namespace Zaplati.Spravki
                 {
                     if ((uvolnena == DateTime.MinValue) &&
                         (broiNeprisustvie == 0) &&
-                        (kadarCol[0].kvGrupa.nom > 0) && (kadarCol[0].kvGrupa.nom < 10))
+                        (kadarCol[kadarCol.Count - 1].kvGrupa.nom > 0) && (kadarCol[kadarCol.Count - 1].kvGrupa.nom < 10))
                     {
                         danniMes.zaetiLica[0]++;
-                        danniMes.zaetiLica[kadarCol[0].kvGrupa.nom]++;
+                        danniMes.zaetiLica[kadarCol[kadarCol.Count - 1].kvGrupa.nom]++;
                     }
                 }
 

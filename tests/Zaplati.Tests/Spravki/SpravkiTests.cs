@@ -754,6 +754,21 @@ namespace Zaplati.Tests.SpravkiTests
             Assert.Matches(@"Неотработени човекодни +\| +0 \| +0 \| +0\r?\n", File.ReadAllText("stat.ref", Encoding.GetEncoding(1251)));
         }
 
+        // Справка 'Статистика', first quarter: an employee in category 1 who moves to 6 hours and
+        // category 2 on 11 March is counted at the end of March as part-time and in category 2.
+        [Fact]
+        public void QuarterlyStatisticsTakesTheMonthEndRecordForPartTimeAndCategory()
+        {
+            Sluzitel(891, "7901", "Стела Данова", 0);
+            Promqna(891, "7901", "Стела Данова", 0, new DateTime(2024, 3, 11), 6);
+            db.Exec("update kadri set kv_grupa_nom = case when k_data_promqna < '2024-03-11' then 1 else 2 end where kad_id = 891");
+            Zaplata(891);
+            Statistika("79");
+            string stat = File.ReadAllText("stat.ref", Encoding.GetEncoding(1251));
+            Assert.Matches(@"в края на месеца +\| +0 \| +0 \| +1\r?\n +в т.ч. на непълно работно време +\| +0 \| +0 \| +1\r?\n", stat);
+            Assert.Matches(@"\n +1 \| +0 \| +1 \| +0 \|", stat);
+        }
+
         // Образец К-10: a saved advance summator that the month no longer has leaves the blank one
         // chosen, and OK gives the month's row.
         [Fact]
