@@ -358,7 +358,7 @@ namespace Zaplati {
 					tekP = 1;
 					ArhiviraiPredpriqtie();
 				} else { // zad==2 - veztanowqwane
-					if (MessageBox.Show(this, "Сигурни ли сте, че искате да възстановите данните за " + Global.predpriqtie + " от архив " + sBakFile + "?\r\n\r\n(Проверете дали сте избрали правилния файл, за да не възстановите данни от друго предприятие!", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
+					if (MessageBox.Show(this, "Сигурни ли сте, че искате да възстановите данните за " + Global.predpriqtie + " от архив " + ePat.Text + "?\r\n\r\n(Проверете дали сте избрали правилния файл, за да не възстановите данни от друго предприятие!", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
 						Close();
 						return;
 					}

@@ -82,5 +82,33 @@ namespace Zaplati.Tests.ZaplatiTests
             }
             Assert.Equal(0, db.Exec("update paragrafi set par_ime = par_ime"));
         }
+
+        // Възстановяване: a file is picked in the dialog, then another is typed in the path box; the
+        // confirmation names the file that the restore reads, the box's (answered No, nothing restored).
+        [Fact]
+        public void RestoreConfirmationNamesTheFileInTheBox()
+        {
+            string shown = null;
+            Zaplati.ZPGlobal.Global.usrSettings = new Zaplati.ZPGlobal.ZPUsrSettings(true, "");
+            using (FrmArhivirane frm = new FrmArhivirane(2))
+            {
+                typeof(FrmArhivirane).GetField("sBakFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(frm, "/tmp/izbran.bak");
+                Forms.Field<TextBox>(frm, "ePat").Text = "/tmp/vaveden.bak";
+                Forms.Field<TextBox>(frm, "ePass").Text = "Parola1";
+                Timer t = new Timer { Interval = 100 };
+                t.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        shown = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+                        f.DialogResult = DialogResult.No;
+                    }
+                };
+                t.Start();
+                Forms.Click(frm, "bStart_Click");
+                t.Dispose();
+            }
+            Assert.Contains("/tmp/vaveden.bak", shown);
+        }
     }
 }
