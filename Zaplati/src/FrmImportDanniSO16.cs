@@ -1069,9 +1069,7 @@ namespace Zaplati
                 eColDnevni.Focus();
                 return;
             }
-            // The night-hours column may be left empty when the fixed night value is checked,
-            // because the value then comes from the night-rate box.
-            if (eColNostni.Text == "" && !ckbFixNostna.Checked)
+            if (eColNostni.Text == "")
             {
                 MessageBox.Show(this, "Не сте въвели коя е колоната, съдържаща нощните часове!",
                     Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1311,14 +1309,14 @@ namespace Zaplati
                                 }
                                 //
                                 cell = colNostni + row.ToString();
-                                // With a fixed night value, double1 takes sumaNostna, parsed from
-                                // the night-rate box, instead of the night-hours cell.
-                                if (fixNostna)
-                                    brDnevni = sumaNostna;
-                                else
-                                    brDnevni = Convert.ToDecimal(sheet.get_Range(cell, cell).Value2);
+                                brDnevni = Convert.ToDecimal(sheet.get_Range(cell, cell).Value2);
                                 cell = colNostnaSuma + row.ToString(); 
-                                sumaDnevna = Convert.ToDecimal(sheet.get_Range(cell, cell).Value2);
+                                // With a fixed night rate, double2 takes sumaNostna, parsed from
+                                // the night-rate box, instead of the night-rate cell.
+                                if (fixNostna)
+                                    sumaDnevna = sumaNostna;
+                                else
+                                    sumaDnevna = Convert.ToDecimal(sheet.get_Range(cell, cell).Value2);
                                 //
                                 com.CommandText = string.Format("select id from schet_pera where pero_id = {0} and schet_id = {1}",
                                     peroNostni, schet.Value);
