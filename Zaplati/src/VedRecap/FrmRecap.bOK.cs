@@ -18,11 +18,12 @@ namespace Zaplati.VedRecap
 	{
         void bOK_Click(object sender, EventArgs e)
         {
-            // The per-run lists and the combined totals are emptied because the form can be
-            // confirmed again after a validation error without being reopened.
+            // The per-run lists, the combined totals and overpaid sums are emptied because the form
+            // can be confirmed again after a validation error without being reopened.
             lstPodeleniq.Clear();
             dicPodParag.Clear();
             dicPodRekapt.Clear();
+            nadvzeti.Clear();
             obsta = null;
 
             // Spacing value 0 to 6 is passed on as the report's line spacing; anything outside

@@ -508,5 +508,40 @@ namespace Zaplati.Tests.VedRecapTests
             }
             Assert.Contains("1010.00", recap);
         }
+
+        // Department 01's employee with more deducted than accrued this month (an advance of 7500 on a salary of
+        // 2500), for the recap's overpaid sums.
+        void Nadvzeto(Action a)
+        {
+            db.Exec("insert into pera (pero_ime, pero_tip, pero_kod, pero_fl_nach, pero_fl_sum, pero_fl_get, pero_fl_obl, pero_fl_ros, pero_fl_gen99, pero_flag) " +
+                "select @p0, @p1, 42, 0, 1, 0, 0, 0, 0, 0 where not exists (select * from pera where pero_kod = 42)", "Аванс", (int)TIP_PERO.t42_AVANS_TYPE);
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, double2, int1) select s.schet_id, p.pero_id, 7500, 0, 0 " +
+                "from schetovodna s, kadri k, pera p where s.kad_id = k.kad_id and k.k_slno = '0101' and p.pero_kod = 42");
+            try { a(); }
+            finally { db.Exec("delete from schet_pera where pero_id in (select pero_id from pera where pero_kod = 42)"); }
+        }
+
+        // Рекапитулации for the month of two departments printed together: a first OK naming a department
+        // without employees is refused, and OK again lists department 01's overpaid sum once.
+        [Fact]
+        public void CombinedMonthRecapConfirmedAgainListsTheOverpaidSumOnce()
+        {
+            string recap = null;
+            Nadvzeto(() =>
+            {
+                using (FrmRecap f = Forma())
+                {
+                    ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+                    ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
+                    ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+                    ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
+                    Pole(f, "ePodeleniq").Text = "01;03";
+                    Assert.Single(OK(f, out recap));
+                    Pole(f, "ePodeleniq").Text = "01;02";
+                    Assert.Empty(OK(f, out recap));
+                }
+            });
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(recap, "Иван Петров Иванов"));
+        }
     }
 }
