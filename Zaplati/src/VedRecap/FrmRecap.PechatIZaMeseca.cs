@@ -375,6 +375,9 @@ namespace Zaplati.VedRecap
                 }
             }
 
+            // ZaMeseca adds this unit's overpaid sums after those already listed, e.g. the earlier
+            // departments' when departments are printed together.
+            int nadvOt = nadvzeti.Count;
             FrmInfoEkran frmInfo = null;
             string txtZaglavie = this.Text;
             SpravkaMetod metodRecap = new SpravkaMetod(ZaMeseca);
@@ -415,11 +418,11 @@ namespace Zaplati.VedRecap
 
             // Overpaid records are rewritten only for full, unfiltered runs with corrections. The
             // old records are deleted first, so a rerun for the same month does not duplicate
-            // them.
+            // them, and only this run's sums are written.
             if (ckbKor.Checked && eFiltur == FilterRodeni.bezuslovno && !ckbPoPera.Checked)
             {
                 Minus.IztriiMinusi(eZveno.Text, Global.rabMesec);
-                for (s = 0; s < nadvzeti.Count; s++)
+                for (s = nadvOt; s < nadvzeti.Count; s++)
                     new Minus(nadvzeti[s], Global.rabMesec).DobaviDB();
             }
 

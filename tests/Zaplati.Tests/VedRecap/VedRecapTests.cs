@@ -543,5 +543,35 @@ namespace Zaplati.Tests.VedRecapTests
             });
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(recap, "Иван Петров Иванов"));
         }
+
+        // Рекапитулации for the month with corrections of two departments printed together stores department
+        // 01's overpaid sum once, also after department 02's run.
+        [Fact]
+        public void CombinedMonthRecapStoresEachOverpaidSumOnce()
+        {
+            Nadvzeto(() =>
+            {
+                try
+                {
+                    using (FrmRecap f = Forma())
+                    {
+                        ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+                        ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = true;
+                        ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+                        ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
+                        string recap;
+                        Assert.Empty(OK(f, out recap));
+                    }
+                    Assert.Equal(1, Convert.ToInt32(SqlStandIn.Scalar(db.Ime, "select count(*) from nadvzeti_sumi n, kadri k where n.kad_id = k.kad_id and k.k_slno = '0101'")));
+                }
+                finally
+                {
+                    // The month's recaps with corrections are CombinedPeriodRecapConfirmedAgainCountsEachDepartmentOnce's.
+                    db.Exec("delete from rekapt_pera where rec_id in (select rec_id from rekapitulacii where rec_korekcii = 1)");
+                    db.Exec("delete from rekapitulacii where rec_korekcii = 1");
+                    db.Exec("delete from nadvzeti_sumi");
+                }
+            });
+        }
     }
 }
