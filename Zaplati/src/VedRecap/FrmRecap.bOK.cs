@@ -659,12 +659,12 @@ namespace Zaplati.VedRecap
                 PechatObsta();
 
 
-            if (!ckbPoPodeleniq.Checked || rbPodObsta.Checked)
+            if (!ckbPoPodeleniq.Checked || rbPodObsta.Checked || lstPodeleniq.Count == 1)
             {
                 // On the combined path the last department's file name only tells paragraph from
                 // plain recap; the viewer then opens the shared name without a department suffix,
                 // which PechatObsta is expected to have written when several departments are
-                // combined.
+                // combined, and which a single department's file has.
                 if (sRecapName.StartsWith("P"))
                     sRecapName = "PRecapT.ref";
                 else

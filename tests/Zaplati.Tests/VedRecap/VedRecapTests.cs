@@ -509,6 +509,25 @@ namespace Zaplati.Tests.VedRecapTests
             Assert.Contains("1010.00", recap);
         }
 
+        // Рекапитулации for the month by departments printed separately, with one department given: the recap
+        // opened is the file written.
+        [Fact]
+        public void SeparateRecapOfOneDepartmentOpensItsFile()
+        {
+            string recap;
+            using (FrmRecap f = Forma())
+            {
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbPodOtdelni")).Checked = true;
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
+                Pole(f, "ePodeleniq").Text = "01;";
+                Assert.Empty(OK(f, out recap));
+            }
+            Assert.StartsWith("Рекапитуалция за м. ", recap);
+        }
+
         // Department 01's employee with more deducted than accrued this month (an advance of 7500 on a salary of
         // 2500), for the recap's overpaid sums.
         void Nadvzeto(Action a)
