@@ -62,10 +62,10 @@ namespace Zaplati.VedRecap
 
             DateTime otM = Global.rabMesec;
 
-            // Separate files per department are made only when the option is ticked and at least
-            // two codes are listed; otherwise the single code in eZveno is used.
+            // The listed departments are used only when the option is ticked and at least one code
+            // is listed; otherwise the single code in eZveno is used.
             string[] Podelenija = ePodeleniq.Text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-            if (ckbPoPodeleniq.Checked && Podelenija.Length > 1)
+            if (ckbPoPodeleniq.Checked && Podelenija.Length > 0)
                 lstPodeleniq.AddRange(Podelenija);
             else
                 lstPodeleniq.Add(eZveno.Text);

@@ -528,6 +528,24 @@ namespace Zaplati.Tests.VedRecapTests
             Assert.StartsWith("Рекапитуалция за м. ", recap);
         }
 
+        // Рекапитулации for the month by departments with one department given, 02: its salary of 1800 alone,
+        // not the company's 4300.
+        [Fact]
+        public void RecapOfOneDepartmentGivenHoldsOnlyThatDepartment()
+        {
+            string recap;
+            using (FrmRecap f = Forma())
+            {
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+                ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+                ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
+                Pole(f, "ePodeleniq").Text = "02;";
+                Assert.Empty(OK(f, out recap));
+            }
+            Assert.Contains("Всичко ФРЗ                                    1800.00", recap);
+        }
+
         // Department 01's employee with more deducted than accrued this month (an advance of 7500 on a salary of
         // 2500), for the recap's overpaid sums.
         void Nadvzeto(Action a)
