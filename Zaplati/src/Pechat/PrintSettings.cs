@@ -376,6 +376,9 @@ namespace Zaplati.Pechat
                         if (charsFormatted == alPages[alPages.Count - 1])
                             break;
                     }
+                    // An empty text is one page, as without a printer.
+                    if (alPages.Count == 0)
+                        alPages.Add(0);
                     Win32GDI.FormatRangeDone(rtbHandle);
                     gr.ReleaseHdc(grDC);
                 }

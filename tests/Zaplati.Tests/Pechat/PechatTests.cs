@@ -510,6 +510,15 @@ namespace Zaplati.Tests.PechatTests
         }
 
         [Fact]
+        public void RichTextWithNoTextIsOnePage()
+        {
+            Global.appSettings.currentPrinter = CupsPrinter.Name;
+            PrintSettings ps = new PrintSettings();
+            Assert.Equal(1, ps.PagesCount(IntPtr.Zero, ""));
+            Assert.Equal(1, ps.CurrentPageFromCharPos(0));
+        }
+
+        [Fact]
         public void AnUninstalledPrinterIsNotValid()
         {
             Assert.True(PrintSettings.IsPrinterValid(CupsPrinter.Name));
