@@ -130,12 +130,14 @@ namespace Zaplati.Pechat
             // screen font height.
             if (IsPrinterValid(sPrinterName))
             {
-                PageSettings ps = new PageSettings();
+                PrinterSettings prs = new PrinterSettings();
+                prs.PrinterName = sPrinterName;
+                // The page is the chosen printer's paper; a PageSettings made without printer
+                // settings has the default printer's.
+                PageSettings ps = new PageSettings(prs);
                 ps.Landscape = ZPGlobal.Global.usrSettings.pageOrientation;
                 rectPageBounds = ps.Bounds;
 
-                PrinterSettings prs = new PrinterSettings();
-                prs.PrinterName = sPrinterName;
                 graphics = MeasurementGraphics(prs);
             }
             else
