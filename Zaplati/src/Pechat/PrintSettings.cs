@@ -232,11 +232,12 @@ namespace Zaplati.Pechat
             string printer = ZPGlobal.Global.appSettings.currentPrinter;
             if (IsPrinterValid(printer))
             {
-                PageSettings ps = new PageSettings();
-                ps.Landscape = ZPGlobal.Global.usrSettings.pageOrientation;
-                r = ps.Bounds;
                 PrinterSettings prs = new PrinterSettings();
                 prs.PrinterName = printer;
+                // The chosen printer's paper, as in the constructor.
+                PageSettings ps = new PageSettings(prs);
+                ps.Landscape = ZPGlobal.Global.usrSettings.pageOrientation;
+                r = ps.Bounds;
                 Graphics gr = MeasurementGraphics(prs);                
                 return (int)((r.Height - pTop - pBottom) / fnt.GetHeight(gr));
             }
@@ -258,7 +259,10 @@ namespace Zaplati.Pechat
             string printer = ZPGlobal.Global.appSettings.currentPrinter;
             if (IsPrinterValid(printer))
             {
-                PageSettings ps = new PageSettings();
+                PrinterSettings prs = new PrinterSettings();
+                prs.PrinterName = printer;
+                // The chosen printer's paper, as in the constructor.
+                PageSettings ps = new PageSettings(prs);
                 ps.Landscape = ZPGlobal.Global.usrSettings.pageOrientation;
                 // Bounds are in hundredths of an inch, so width / 100 * dpi gives dots. For
                 // example, 827 at 600 dpi gives 4962.
