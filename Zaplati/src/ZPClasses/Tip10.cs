@@ -470,9 +470,9 @@ namespace Zaplati.ZPClasses
 		{
 			int iSamoMes = csSchet.ownerKad.GetOtrDni(this.csSchet.otDen, this.csSchet.doData.Day);
 			
-			// Divides by iOtraboteniDni with no check for zero, which throws. Example: 3000.00 /
-			// 20 × 8 days = 1200.00, leaving 1800.00 on the base item.
-			fSumaZaMesec = Math.Round((fSumaZaMesec / this.iOtraboteniDni) * iSamoMes, 2, MidpointRounding.AwayFromZero);
+			// Example: 3000.00 / 20 × 8 days = 1200.00, leaving 1800.00 on the base item. With zero
+			// days entered the daily sum is 0, as in SmetniSuma, so the base item keeps the whole sum.
+			fSumaZaMesec = this.iOtraboteniDni <= 0 ? 0 : Math.Round((fSumaZaMesec / this.iOtraboteniDni) * iSamoMes, 2, MidpointRounding.AwayFromZero);
 
 			Tip10 t10BazovoPero = (Tip10)bazovoPero;
 			t10BazovoPero.fSumaZaMesec -= this.fSumaZaMesec;

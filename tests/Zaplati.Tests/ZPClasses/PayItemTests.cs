@@ -75,4 +75,29 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Equal(s.pera[1, true].zakraglenaSumaPero + 50m, s.oblagaemaSuma);
         }
     }
+
+    /// <summary>Счетоводна информация: an interval split by a change within the month.</summary>
+    public class SplitTests : NovaFirmaTests
+    {
+        public SplitTests(FirmaDB db) : base(db) { }
+
+        // Счетоводна информация, a change on the 15th: a type-10 item of 3000 with no days worked entered is split,
+        // the new interval's part gets nothing and the first keeps the whole sum.
+        [Fact]
+        public void Type10ItemWithNoDaysWorkedIsSplitAtAChange()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
+            PayItemTests.NovoPero(db, "Заработка", TIP_PERO.t10_ZAR_TYPE);
+            db.Exec("insert into schet_pera (schet_id, pero_id, double1, int1) select s.schet_id, p.pero_id, 3000, 0 " +
+                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 10", kadID);
+            Schetovodna s = new KadarCollection((long)kadID, Dekemvri).schet[0];
+
+            Schetovodna nova = null;
+            Assert.Empty(Dialogs.Closing(() => nova = s.Promqna(15)));
+            Assert.Equal(0m, ((Tip10)nova.pera[10, true]).sumaZaMesec);
+            Assert.Equal(3000m, ((Tip10)s.pera[10, true]).sumaZaMesec);
+        }
+    }
 }
