@@ -233,9 +233,8 @@ namespace Zaplati.ZPClasses
             comm.Parameters.AddWithValue("@pero_id", iPero_id);
             comm.Parameters.AddWithValue("@sh_id", sh_id);
             comm.Parameters.AddWithValue("@double1", fSuma);
-            // Only the computed-amount bit is stored for templates, so the employer flag is read
-            // back from a template as false.
-            comm.Parameters.AddWithValue("@int1", bSmqtaneSuma ? 1 : 0);
+            // The same bits as DobaviDB: 1 for the computed amount, 2 for paid by the employer.
+            comm.Parameters.AddWithValue("@int1", (bSmqtaneSuma ? 1 : 0) | (bOtRabotodatel ? 2 : 0));
             try
             {
                 if (trans == null)

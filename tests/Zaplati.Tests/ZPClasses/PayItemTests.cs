@@ -33,6 +33,21 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Equal(5, procheten.nachalnaData);
         }
 
+        // Шаблони: a type-55 item paid by the employer is read back from the template as paid by the employer.
+        [Fact]
+        public void Type55ItemPaidByTheEmployerIsKeptInTheTemplate()
+        {
+            int peroId = NovoPero(db, "Доброволно пенсионно", TIP_PERO.t55_PZ_TYPE);
+            Tip55 t = (Tip55)Pero.ClasPoTip(TIP_PERO.t55_PZ_TYPE, peroId);
+            t.suma = 60m;
+            t.otRabotodatel = true;
+            Assert.True(t.DobaviShablonDB(7, null));
+
+            Tip55 procheten = (Tip55)Pero.ClasPoTip(TIP_PERO.t55_PZ_TYPE, peroId);
+            procheten.ZarediDanniShablon(peroId, 7);
+            Assert.True(procheten.otRabotodatel);
+        }
+
         // Отсъствия, type 21: an adult with no insurance record behind him gets coefficient 0.
         [Fact]
         public void Type21CoefficientIsZeroForAnAdultWithoutInsurance()
