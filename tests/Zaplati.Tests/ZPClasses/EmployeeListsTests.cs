@@ -1,5 +1,6 @@
 using System;
 using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
 
@@ -74,6 +75,29 @@ namespace Zaplati.Tests.ZPClassesTests
             Assert.Equal(new DateTime(2024, 5, 31), periodi[0].To);
             Assert.Equal(new DateTime(2024, 6, 1), periodi[1].From);
             Assert.Equal(new DateTime(2024, 7, 1), periodi[2].From);
+        }
+    }
+
+    /// <summary>Кадрова информация's fields as the field chooser of the reports (FrmIzborPole) names them.</summary>
+    public class EmployeeFieldsTests : NovaFirmaTests
+    {
+        public EmployeeFieldsTests(FirmaDB db) : base(db) { }
+
+        // Every field named as the chooser offers it gives the employee's value, the NKPD code among them.
+        [Fact]
+        public void EachOfferedFieldGivesTheEmployeesValue()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0001", "Иван Петров Иванов", "8506154325", 2500m));
+            Kadar k = new KadarCollection((long)kadID, Dekemvri)[0];
+            k.nkpd = new Nkpd("24116001", "Счетоводител", 2026);
+            k.nomerDopSporaz = "17";
+            k.oid = 1;
+
+            string[] poleta = ((ImeGrupaAttribute)typeof(Kadar).GetCustomAttributes(typeof(ImeGrupaAttribute), false)[0]).poleta;
+            for (int i = 0; i < poleta.Length; i++)
+                Assert.Equal(k[i, TipDanni.код], k[poleta[i], TipDanni.код]);
         }
     }
 }
