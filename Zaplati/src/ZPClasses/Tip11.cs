@@ -231,10 +231,10 @@ namespace Zaplati.ZPClasses
                 ostDniMG[0] -= (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg1Dni, date.Month - 1);
             // The older balances are reduced here only when last year's data exists.
             if (schet.clStariSumi[date.Year - 1] != null && predni > 1)
-                ostDniMG[1] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month) : 0) +
+                ostDniMG[1] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg2Dni, date.Month - 1) : 0) +
                     (int)schet.clStariSumi[date.Year - 1].Obsto(StariSumiPole.pomg1Dni, 12);
             if (schet.clStariSumi[date.Year - 1] != null && schet.clStariSumi[date.Year - 2] != null && predni > 2)
-                ostDniMG[2] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month) : 0) +
+                ostDniMG[2] -= (schet.clStariSumi[date.Year] != null ? (int)schet.clStariSumi[date.Year].Obsto(StariSumiPole.pomg3Dni, date.Month - 1) : 0) +
                     (int)schet.clStariSumi[date.Year - 1].Obsto(StariSumiPole.pomg2Dni, 12) +
                     (int)schet.clStariSumi[date.Year - 2].Obsto(StariSumiPole.pomg1Dni, 12);
             if (schet.clStariSumi[date.Year - 1] != null)

@@ -207,6 +207,33 @@ namespace Zaplati.Tests.ZPClassesTests
         }
     }
 
+    /// <summary>Отсъствия: the paid leave of earlier years still unused (Неизплатен ПО, the form's button for it).</summary>
+    public class PaidLeaveOfEarlierYearsTests : NovaFirmaTests
+    {
+        public PaidLeaveOfEarlierYearsTests(FirmaDB db) : base(db) { }
+
+        // 10 days are left of 2024; a leave of 7-11.12 takes 5 of them, which December's old sums already hold: 5 are left.
+        [Fact]
+        public void DaysOfTheMonthAlreadyInItsOldSumsAreTakenOnce()
+        {
+            MonthCycleTests.Nomenklaturi(db, Dekemvri);
+            int kadID = 0;
+            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
+            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3, int1, int2, int3) select s.schet_id, p.pero_id, @p1, @p2, 1, 1, 2024 " +
+                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 111", kadID, new DateTime(2026, 12, 7), new DateTime(2026, 12, 11));
+            db.Exec("update kadri set k_otrd = @p1 where kad_id = @p0", kadID,
+                "*;*;*;*;-;-;*111;*111;*111;*111;*111;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 2)) + "*;*;*;*;");
+            db.Exec("insert into stari_sumi (kad_id, godina, mesec, ss_pl_otp_dni) values (@p0, 2025, 13, 20), (@p0, 2024, 13, 10)", kadID);
+            Assert.Equal(1, db.Exec("update stari_sumi set ss_pomg2_dni = 5 where kad_id = @p0 and godina = 2026 and mesec = 12", kadID));
+
+            Schetovodna s = null;
+            Dialogs.Closing(() => { s = new KadarCollection((long)kadID, Dekemvri).schet[0]; s.SmetniSumi(); });
+            int[] ostatak = new int[3];
+            Tip11.OstavastiDniMG(ostatak, s, 3);
+            Assert.Equal(5, ostatak[1]);
+        }
+    }
+
     /// <summary>
     /// Справки on the working month's payroll of two employees saved as Кадри saves new ones (December 2026,
     /// a company database of its own): the reports recompute the month's old sums from its accounting.
