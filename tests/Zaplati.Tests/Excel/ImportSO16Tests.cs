@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
 using Zaplati.ZPGlobal;
@@ -14,7 +15,7 @@ using Zaplati.ZPGlobal;
 namespace Zaplati.Tests.ExcelTests
 {
     /// <summary>
-    /// The SO16 import of salaries (FrmImportDanniSO16, "БТВ" page) reading an Excel XML file through the
+    /// The SO16 imports (FrmImportDanniSO16, its "БТВ" and "График" pages) reading an Excel XML file through the
     /// Excel stand-in, into a company database made by the project's script (fixture FirmaDB).
     /// </summary>
     public class ImportSO16Tests : IClassFixture<FirmaDB>
@@ -72,6 +73,20 @@ namespace Zaplati.Tests.ExcelTests
             return o == null || o is DBNull ? (decimal?)null : Convert.ToDecimal(o);
         }
 
+        // The form's import (ImportBtv or ImportGrafik) with the parameters its button hands on; messages it shows
+        // (none expected for the cells) are answered OK.
+        static void Import(string metod, object[] param)
+        {
+            using (FrmImportDanniSO16 frm = new FrmImportDanniSO16())
+            {
+                // The dialog last browsed another file (the other page shares it); the import reads its own path.
+                ((OpenFileDialog)typeof(FrmImportDanniSO16).GetField("ofdExcel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm)).FileName = param[0] + ".other.xls";
+                BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                Dialogs.Answering(DialogResult.OK, () => typeof(FrmImportDanniSO16).GetMethod(metod, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(frm, new object[] { worker, new DoWorkEventArgs(null), param }));
+            }
+        }
+
         [Fact]
         public void SalariesAreImportedFromTheSheetCells()
         {
@@ -85,30 +100,42 @@ namespace Zaplati.Tests.ExcelTests
             Tablica(file);
             try
             {
-                using (FrmImportDanniSO16 frm = new FrmImportDanniSO16())
-                {
-                    // The dialog last browsed another file (the schedule page shares it); the import reads its own path.
-                    ((OpenFileDialog)typeof(FrmImportDanniSO16).GetField("ofdExcel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm)).FileName = file + ".grafik.xls";
-                    BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-                    object[] param = { file, "Заплати", bonus, soc, Zaplati.ZPClasses.Pero.ClasPoTip(TIP_PERO.t18_PREMIA_TYPE, ktu), "B", "C", "E", 2, 3, "A", praznik, "D" };
-                    // Messages the import shows (none expected for the cells) are answered OK.
-                    Timer t = new Timer { Interval = 100 };
-                    t.Tick += delegate
-                    {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                            f.DialogResult = DialogResult.OK;
-                    };
-                    t.Start();
-                    typeof(FrmImportDanniSO16).GetMethod("ImportBtv", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(frm, new object[] { worker, new DoWorkEventArgs(null), param });
-                    t.Dispose();
-                }
+                Import("ImportBtv", new object[] { file, "Заплати", bonus, soc, Zaplati.ZPClasses.Pero.ClasPoTip(TIP_PERO.t18_PREMIA_TYPE, ktu), "B", "C", "E", 2, 3, "A", praznik, "D" });
                 Assert.Equal(250.5m, Stoinost(schet1, bonus, "double1"));
                 Assert.Equal(40m, Stoinost(schet1, soc, "double1"));
                 Assert.Equal(8m, Stoinost(schet1, praznik, "double1"));
                 Assert.Equal(120m, Stoinost(schet2, bonus, "double1"));
                 Assert.Null(Stoinost(schet2, soc, "double1"));
                 Assert.Equal(4.5m, Stoinost(schet2, praznik, "double1"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        // With the night rate fixed (its box holding 2.5 instead of a column), the night hours come from their
+        // column and the rate from the box: hours 2, rate 2.5.
+        [Fact]
+        public void FixedNightRateIsTakenFromTheBox()
+        {
+            int dnevni = Pero("Дневни", TIP_PERO.t36_ZARCHAS_TYPE, 401);
+            int nostni = Pero("Нощни", TIP_PERO.t51_NT51_TYPE, 402);
+            int schet = Slujitel(8001, "6501010010");
+            // ЕГН, day hours, night hours, day rate.
+            string file = Path.Combine(Path.GetTempPath(), "grafik-" + Guid.NewGuid().ToString("N") + ".xls");
+            File.WriteAllText(file,
+                "<?xml version=\"1.0\"?>\r\n<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">\r\n" +
+                "<Worksheet ss:Name=\"График\"><Table>\r\n" +
+                "<Row><Cell><Data ss:Type=\"String\">6501010010</Data></Cell><Cell><Data ss:Type=\"Number\">8</Data></Cell><Cell><Data ss:Type=\"Number\">2</Data></Cell><Cell><Data ss:Type=\"Number\">1.5</Data></Cell></Row>\r\n" +
+                "</Table></Worksheet></Workbook>\r\n", Encoding.UTF8);
+            try
+            {
+                // As bImportGr_Click builds it: opts 2 marks the fixed night rate, parsed from the box into 2.5.
+                Import("ImportGrafik", new object[] { file, "График", dnevni, nostni, 0, 0, "B", "C", "D", "2.5", "G",
+                    1, 1, "A", 2, 0m, 2.5m, 0, 0, "H", 0 });
+                Assert.Equal(2m, Stoinost(schet, nostni, "double1"));
+                Assert.Equal(2.5m, Stoinost(schet, nostni, "double2"));
             }
             finally
             {

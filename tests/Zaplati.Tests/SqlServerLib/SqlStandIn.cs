@@ -86,6 +86,25 @@ namespace Zaplati.Tests.SqlServerLibTests
             return seen;
         }
 
+        /// <summary>Runs code that shows message boxes, noting each one and answering it with the given button.</summary>
+        public static List<string> Answering(DialogResult answer, Action action)
+        {
+            List<string> seen = new List<string>();
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    seen.Add(f.Text + "\n" + Texts(f));
+                    f.DialogResult = answer;
+                }
+            };
+            t.Start();
+            try { action(); }
+            finally { t.Dispose(); }
+            return seen;
+        }
+
         /// <summary>
         /// Mono's file dialogs open in the folder they were last left in, kept in ~/.mono/mwf_config from run to
         /// run; where that folder is gone (a test's, or another clone's), Save only says so in a message box.

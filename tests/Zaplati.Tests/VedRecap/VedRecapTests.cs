@@ -430,6 +430,17 @@ namespace Zaplati.Tests.VedRecapTests
             return f;
         }
 
+        // The same form set for the month's plain recap of every employee, with or without corrections.
+        static FrmRecap RecapZaMeseca(bool korekcii)
+        {
+            FrmRecap f = Forma();
+            ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
+            ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = korekcii;
+            ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
+            ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
+            return f;
+        }
+
         static System.Windows.Forms.Control Pole(FrmRecap f, string ime)
         {
             return (System.Windows.Forms.Control)typeof(FrmRecap).GetField(ime, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
@@ -515,13 +526,9 @@ namespace Zaplati.Tests.VedRecapTests
         public void SeparateRecapOfOneDepartmentOpensItsFile()
         {
             string recap;
-            using (FrmRecap f = Forma())
+            using (FrmRecap f = RecapZaMeseca(false))
             {
                 ((System.Windows.Forms.RadioButton)Pole(f, "rbPodOtdelni")).Checked = true;
-                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
-                ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
-                ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
-                ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
                 Pole(f, "ePodeleniq").Text = "01;";
                 Assert.Empty(OK(f, out recap));
             }
@@ -534,12 +541,8 @@ namespace Zaplati.Tests.VedRecapTests
         public void RecapOfOneDepartmentGivenHoldsOnlyThatDepartment()
         {
             string recap;
-            using (FrmRecap f = Forma())
+            using (FrmRecap f = RecapZaMeseca(false))
             {
-                ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
-                ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
-                ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
-                ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
                 Pole(f, "ePodeleniq").Text = "02;";
                 Assert.Empty(OK(f, out recap));
             }
@@ -566,12 +569,8 @@ namespace Zaplati.Tests.VedRecapTests
             string recap = null;
             Nadvzeto(() =>
             {
-                using (FrmRecap f = Forma())
+                using (FrmRecap f = RecapZaMeseca(false))
                 {
-                    ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
-                    ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = false;
-                    ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
-                    ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
                     Pole(f, "ePodeleniq").Text = "01;03";
                     Assert.Single(OK(f, out recap));
                     Pole(f, "ePodeleniq").Text = "01;02";
@@ -590,12 +589,8 @@ namespace Zaplati.Tests.VedRecapTests
             {
                 try
                 {
-                    using (FrmRecap f = Forma())
+                    using (FrmRecap f = RecapZaMeseca(true))
                     {
-                        ((System.Windows.Forms.CheckBox)Pole(f, "ckbParag")).Checked = false;
-                        ((System.Windows.Forms.CheckBox)Pole(f, "ckbKor")).Checked = true;
-                        ((System.Windows.Forms.RadioButton)Pole(f, "rbVsichki")).Checked = true;
-                        ((System.Windows.Forms.RadioButton)Pole(f, "rbMesec")).Checked = true;
                         string recap;
                         Assert.Empty(OK(f, out recap));
                     }

@@ -188,16 +188,23 @@ namespace Zaplati.Tests.ZPClassesTests
         // A paid leave of 7-11.12, stored as Отсъствия stores it (the period on the accounting record, the
         // days marked with the item's code), stays in the closed month's old sums with its days and pay
         // (Стари суми, read by the next leave's and sick leave's pay and by Удостоверение за доходи).
-        [Fact]
-        public void PaidLeaveIsKeptInTheClosedMonthsOldSums()
+        // A new employee's paid leave of 7-11.12 for the given year, stored as Отсъствия stores it; the employee's id.
+        internal static int PlatenOtpusk(FirmaDB db, int godina)
         {
             MonthCycleTests.Nomenklaturi(db, Dekemvri);
             int kadID = 0;
             Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
-            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3, int1, int2, int3) select s.schet_id, p.pero_id, @p1, @p2, 1, 1, 2023 " +
-                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 111", kadID, new DateTime(2026, 12, 7), new DateTime(2026, 12, 11));
+            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3, int1, int2, int3) select s.schet_id, p.pero_id, @p1, @p2, 1, 1, @p3 " +
+                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 111", kadID, new DateTime(2026, 12, 7), new DateTime(2026, 12, 11), godina);
             db.Exec("update kadri set k_otrd = @p1 where kad_id = @p0", kadID,
                 "*;*;*;*;-;-;*111;*111;*111;*111;*111;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 2)) + "*;*;*;*;");
+            return kadID;
+        }
+
+        [Fact]
+        public void PaidLeaveIsKeptInTheClosedMonthsOldSums()
+        {
+            int kadID = PlatenOtpusk(db, 2023);
             List<string> dialozi;
             Assert.True(MonthCycleTests.Prikliuchi(db, Dekemvri, out dialozi));
 
@@ -216,13 +223,7 @@ namespace Zaplati.Tests.ZPClassesTests
         [Fact]
         public void DaysOfTheMonthAlreadyInItsOldSumsAreTakenOnce()
         {
-            MonthCycleTests.Nomenklaturi(db, Dekemvri);
-            int kadID = 0;
-            Dialogs.Closing(() => kadID = MonthCycleTests.NovSlujitel(db, Dekemvri, "0002", "Мария Георгиева Димитрова", "9203117653", 1800m));
-            db.Exec("insert into schet_pera (schet_id, pero_id, date2, date3, int1, int2, int3) select s.schet_id, p.pero_id, @p1, @p2, 1, 1, 2024 " +
-                "from schetovodna s, pera p where s.kad_id = @p0 and p.pero_kod = 111", kadID, new DateTime(2026, 12, 7), new DateTime(2026, 12, 11));
-            db.Exec("update kadri set k_otrd = @p1 where kad_id = @p0", kadID,
-                "*;*;*;*;-;-;*111;*111;*111;*111;*111;-;-;" + string.Concat(System.Linq.Enumerable.Repeat("*;*;*;*;*;-;-;", 2)) + "*;*;*;*;");
+            int kadID = PaidLeaveTests.PlatenOtpusk(db, 2024);
             db.Exec("insert into stari_sumi (kad_id, godina, mesec, ss_pl_otp_dni) values (@p0, 2025, 13, 20), (@p0, 2024, 13, 10)", kadID);
             Assert.Equal(1, db.Exec("update stari_sumi set ss_pomg2_dni = 5 where kad_id = @p0 and godina = 2026 and mesec = 12", kadID));
 

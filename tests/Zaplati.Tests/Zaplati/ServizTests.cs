@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using Zaplati.Tests.SqlServerLibTests;
 using Zaplati.Tests.ZPClassesTests;
 using Zaplati.ZPClasses;
 // the form helpers (private field, handler call) of the updater tests
@@ -88,27 +90,16 @@ namespace Zaplati.Tests.ZaplatiTests
         [Fact]
         public void RestoreConfirmationNamesTheFileInTheBox()
         {
-            string shown = null;
+            List<string> shown;
             Zaplati.ZPGlobal.Global.usrSettings = new Zaplati.ZPGlobal.ZPUsrSettings(true, "");
             using (FrmArhivirane frm = new FrmArhivirane(2))
             {
                 typeof(FrmArhivirane).GetField("sBakFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(frm, "/tmp/izbran.bak");
                 Forms.Field<TextBox>(frm, "ePat").Text = "/tmp/vaveden.bak";
                 Forms.Field<TextBox>(frm, "ePass").Text = "Parola1";
-                Timer t = new Timer { Interval = 100 };
-                t.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        shown = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
-                        f.DialogResult = DialogResult.No;
-                    }
-                };
-                t.Start();
-                Forms.Click(frm, "bStart_Click");
-                t.Dispose();
+                shown = Dialogs.Answering(DialogResult.No, () => Forms.Click(frm, "bStart_Click"));
             }
-            Assert.Contains("/tmp/vaveden.bak", shown);
+            Assert.Contains("/tmp/vaveden.bak", Assert.Single(shown));
         }
     }
 }

@@ -27,20 +27,6 @@ namespace Zaplati.Tests.ZaplatiTests
             Global.rabMesec = Global.tekMesec = new DateTime(2024, 3, 1);
         }
 
-        // Message boxes shown while the action runs are answered with the given button.
-        static void Answering(DialogResult answer, Action action)
-        {
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    f.DialogResult = answer;
-            };
-            t.Start();
-            try { action(); }
-            finally { t.Dispose(); }
-        }
-
         // Щат: the first of two posts is picked and deleted with the Delete key (confirmed); that post
         // leaves the database, the other one stays.
         [Fact]
@@ -56,7 +42,7 @@ namespace Zaplati.Tests.ZaplatiTests
                 DataGridView dgv = Forms.Field<DataGridView>(frm, "dgvDlajnosti");
                 dgv.CurrentCell = dgv.Rows[0].Cells[0];
                 dgv.Rows[0].Selected = true;
-                Answering(DialogResult.Yes, () => typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                Dialogs.Answering(DialogResult.Yes, () => typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(dgv, new object[] { new KeyEventArgs(Keys.Delete) }));
             }
             Assert.Equal(0, db.Exec("update pod_dlajnost set pdl_broi = pdl_broi where pod_shifar = N'7' and dl_id = 1"));
